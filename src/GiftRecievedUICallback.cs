@@ -1,0 +1,45 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Applies a downloaded friend photo to one gift entry and caches it by user id.
+/// </summary>
+public class GiftRecievedUICallback : HttpRequestCallback
+{
+    FriendsProfile p;
+    Image img;
+    public GameObject loadingObj;
+    private Sprite defaultImage;
+
+    public GiftRecievedUICallback(Image imgae, FriendsProfile _item, GameObject _loadingObj,Sprite _defaultImage)
+    {
+        img = imgae;
+        p = _item;
+        loadingObj = _loadingObj;
+        defaultImage = _defaultImage;
+    }
+
+    public override void ImageDownloaded(Sprite sp)
+    {
+        // A successful photo is cached even when the image no longer exists.
+        if (sp != null)
+        {
+            if (img != null)
+            {
+                img.sprite = sp;
+                loadingObj.SetActive(false);
+            }
+            PlayerProfile.addUserPhoto(p.UserID, sp);
+        }
+        else
+        {
+            img.sprite = defaultImage;
+            loadingObj.SetActive(false);
+        }
+    }
+
+    public override void Failed()
+    {
+        loadingObj.SetActive(false);
+    }
+}

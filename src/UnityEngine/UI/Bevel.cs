@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+namespace UnityEngine.UI
+{
+    [AddComponentMenu("UI/Effects/Bevel", 1)]
+    public class Bevel : Shadow
+    {
+        [SerializeField]
+        public Color highlightColor;
+
+        protected Bevel() { }
+    #if UNITY_EDITOR
+        protected override void Reset()
+        {
+            graphic = GetComponent<Graphic>();
+        }
+    #endif
+
+        public override void ModifyMesh(Mesh mesh)
+        {
+            if (!IsActive())
+                return;
+
+            var verts = new List<UIVertex>();
+
+            using (var helper = new VertexHelper(mesh))
+            {
+                helper.GetUIVertexStream(verts);
+            }
+
+            ModifyVertices(verts);
+        }
+
+        public void ModifyVertices(List<UIVertex> verts)
+        {
+            if (!IsActive())
+                return;
+
+            var start = 1;
+            var end = verts.Count;
+            ApplyShadow(verts, effectColor, start, 2, -effectDistance.x, effectDistance.y);
+
+            start = end - 2;
+            ApplyShadow(verts, highlightColor, start, end, effectDistance.x, effectDistance.y);
+        }
+    }
+}
