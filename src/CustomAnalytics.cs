@@ -554,7 +554,7 @@ public class CustomAnalytics : Singleton<CustomAnalytics> {
     /// </summary>
     public void logUnityEvent(string title)
     {
-        Analytics.CustomEvent(title, dictionaryToSend);
+        UnityEngine.Analytics.Analytics.CustomEvent(title, dictionaryToSend);
     }
 		
 	#region Best Player Behaviour

@@ -127,7 +127,7 @@ public class HttpRequest : MonoBehaviour
             {
                 www.SetRequestHeader("Cookie", sessionID);
             }
-            AsyncOperation op1 = www.Send();
+            UnityEngine.AsyncOperation op1 = www.Send();
             yield return op1;
 
             if (state == HTTP_STATE.SAVE_STORAGE_DATA)

@@ -233,12 +233,12 @@ public class ToDoHandler
 	/// add tasks from level up data
 	/// </summary>
 	/// <param name="items">Items.</param>
-	public void addTask(List<LevelUp.ItemUnlcoked> items)
+	public void addTask(List<LevelUp.ItemUnlcoked> unlocked)
 	{
 		//First sort and then add the item task
-		items.Sort ();
-		for (int i = 0; i < items.Count; i++) {
-			LevelUp.ItemUnlcoked item=items[i];
+		unlocked.Sort ();
+		for (int i = 0; i < unlocked.Count; i++) {
+			LevelUp.ItemUnlcoked item=unlocked[i];
 			if (item.Type == ITEM_UNLOCK_TYPE.ITEM_TYPE_FACTORY) {
 				FactoryDetails factory=Factory.GetFactory(item.ItemId);
 				string message=string.Empty;

@@ -5,11 +5,11 @@ namespace Analytics
 	/// Lazily finds or creates one T. Once any instance is destroyed, Instance returns null for the
 	/// rest of the run.
 	/// </summary>
-	public class MonoSingleton<T> : MonoBehaviour where T : MonoBehaviour
+	public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		private static T s_Instance;
 		private static bool s_IsDestroyed;
-		public MonoSingleton()
+		public Singleton()
 		{
 		}
 		public static T Instance

@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using Assets.SimpleLocalization;
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The shop page selling gem packs (tab 0) and coin packs (tab 1) for real money. Pack amounts
+/// come from the server's welcome answer as comma lists. No billing service is present, so a
+/// purchase is never paid: the pack button reports it unpaid and grants nothing.
+/// </summary>
+public class ShopScreen : Singleton<ShopScreen>
+{
+    public const int TAB_GEMS = 0, TAB_COINS = 1;
+
+    public static int[] GemsPacks = new int[] { 10, 50, 120, 300, 700 };
+    public static int[] CoinsPacks = new int[] { 1000, 5500, 12000, 30000, 70000 };
+
+    public GameObject gemsPanel;
+    public GameObject coinsPanel;
+    public Text[] gemsPackTexts = new Text[0];
+    public Text[] coinsPackTexts = new Text[0];
+    public Text statusText;
+
+    public int SelectedTab;
+    /// <summary>What the last pack button got from the store: false while no purchase is paid.</summary>
+    public bool LastPurchasePaid;
+
+    /// <summary>
+    /// Reads the welcome answer's "gems_purchase_reward" and "coins_purchase_reward" lists, e.g.
+    /// "10,50,120"; an empty or unreadable list keeps the amounts already set.
+    /// </summary>
+    public static void resetGemsPacks(string gemsCsv, string coinsCsv)
+    {
+        GemsPacks = parse(gemsCsv, GemsPacks);
+        CoinsPacks = parse(coinsCsv, CoinsPacks);
+    }
+
+    static int[] parse(string csv, int[] fallback)
+    {
+        if (string.IsNullOrEmpty(csv))
+        {
+            return fallback;
+        }
+        List<int> values = new List<int>();
+        foreach (string part in csv.Split(','))
+        {
+            int value;
+            if (!int.TryParse(part.Trim(), out value))
+            {
+                return fallback;
+            }
+            values.Add(value);
+        }
+        return values.Count > 0 ? values.ToArray() : fallback;
+    }
+
+    public void setData(int tab)
+    {
+        SelectedTab = tab == TAB_COINS ? TAB_COINS : TAB_GEMS;
+        if (gemsPanel != null)
+        {
+            gemsPanel.SetActive(SelectedTab == TAB_GEMS);
+        }
+        if (coinsPanel != null)
+        {
+            coinsPanel.SetActive(SelectedTab == TAB_COINS);
+        }
+        fill(gemsPackTexts, GemsPacks);
+        fill(coinsPackTexts, CoinsPacks);
+        if (statusText != null)
+        {
+            statusText.text = string.Empty;
+        }
+    }
+
+    static void fill(Text[] texts, int[] amounts)
+    {
+        for (int i = 0; i < texts.Length; i++)
+        {
+            if (texts[i] != null)
+            {
+                texts[i].text = i < amounts.Length ? amounts[i].ToString() : string.Empty;
+            }
+        }
+    }
+
+    public void BuyGemsPack(int index)
+    {
+        buy(index, GemsPacks);
+    }
+
+    public void BuyCoinsPack(int index)
+    {
+        buy(index, CoinsPacks);
+    }
+
+    /// <summary>
+    /// A pack costs real money, which only a store purchase can pay; without one the purchase
+    /// stays unpaid, so nothing is added and the page says so.
+    /// </summary>
+    void buy(int index, int[] packs)
+    {
+        SoundManager.Play(SOUND.BTN_CLICK);
+        LastPurchasePaid = false;
+        if (index < 0 || index >= packs.Length)
+        {
+            return;
+        }
+        if (statusText != null)
+        {
+            statusText.text = LocalizationManager.Localize("Purchase_not_completed");
+        }
+    }
+}
