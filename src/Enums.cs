@@ -146,7 +146,7 @@ public enum FACTORY_TYPE
 	TEXTILE = 11,
 	MARKET = 12,
 	DECORATIVE = 13,
-	SALE_FACTORY = 14,
+	SALE_FACTORY = 19,
 	GLASS_SUPERMALL = 15,
 	CAT_HOUSE = 16,
 	DOG_HOUSE = 17
@@ -388,18 +388,16 @@ public enum ACTION_TO_DO
 	COLLECT_FROM_SHOP
 }
 
-/// <summary>A map building's state; saved as the map item's "st" number.</summary>
-public enum BuildingState
+/// <summary>A map building's state, the number MapItem.State holds (saved as the map item's "st").</summary>
+public static class BuildingState
 {
-	CAN_BE_BUILD,
-	NEEDS_UPGRADE,
-	BUILT
+	public const int CAN_BE_BUILD = 0, NEEDS_UPGRADE = 1, BUILT = 2;
 }
 
 /// <summary>A map item's state as ToDoHandler reads it: BUILD (0, the same number as BuildingState.CAN_BE_BUILD) is still being built.</summary>
-public enum NAVIGATION_STATE
+public static class NAVIGATION_STATE
 {
-	BUILD
+	public const int BUILD = 0;
 }
 
 public enum TAB_SELECTED

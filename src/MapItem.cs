@@ -13,29 +13,6 @@ public class MapItem
     /// </summary>
     public const int STATE_BUILD = 0, STATE_READY = 2, STATE_IDLE = 3, STATE_PRODUCING = 4;
 
-    /// <summary>
-    /// A map item's state number. It is set from and compared with plain numbers, and compared
-    /// with BuildingState and NAVIGATION_STATE by their numbers.
-    /// </summary>
-    [System.Serializable]
-    public struct ItemState
-    {
-        private int value;
-        public ItemState(int v) { value = v; }
-        public static implicit operator ItemState(int v) { return new ItemState(v); }
-        public static implicit operator int(ItemState s) { return s.value; }
-        public static bool operator ==(ItemState a, ItemState b) { return a.value == b.value; }
-        public static bool operator !=(ItemState a, ItemState b) { return a.value != b.value; }
-        public static bool operator ==(ItemState a, int b) { return a.value == b; }
-        public static bool operator !=(ItemState a, int b) { return a.value != b; }
-        public static bool operator ==(ItemState a, BuildingState b) { return a.value == (int)b; }
-        public static bool operator !=(ItemState a, BuildingState b) { return a.value != (int)b; }
-        public static bool operator ==(ItemState a, NAVIGATION_STATE b) { return a.value == (int)b; }
-        public static bool operator !=(ItemState a, NAVIGATION_STATE b) { return a.value != (int)b; }
-        public override bool Equals(object obj) { return obj is ItemState && ((ItemState)obj).value == value; }
-        public override int GetHashCode() { return value; }
-        public override string ToString() { return value.ToString(); }
-    }
     public const int DEFAULT_QUEUE_COUNT = 3;
 
     private int itemId;
@@ -44,7 +21,7 @@ public class MapItem
     public int MapItemPositionCol;
     public int getTotalRows = 1;
     public int getTotalCols = 1;
-    public ItemState State;
+    public int State;
     public int FlipID;
     public int FlipAnimID;
     public int CurrentQueCount = DEFAULT_QUEUE_COUNT;

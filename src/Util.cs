@@ -58,7 +58,7 @@ public class Util
         return number.ToString();
     }
 
-    public static string AppendString(string[] array)
+    public static string AppendString(params string[] array)
     {
         sb.Length = 0;
         sb.Capacity = 0;

@@ -322,6 +322,12 @@ namespace SimpleJSON
             data = value;
         }
 
+        /// <summary>A number given as text; text that is not a number gives 0.</summary>
+        public JSONNumber(string value)
+        {
+            double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out data);
+        }
+
         public override string Value { get { return data.ToString("R", CultureInfo.InvariantCulture); } }
 
         public override double AsDouble { get { return data; } }

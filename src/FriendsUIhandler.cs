@@ -1,0 +1,79 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+/// <summary>
+/// The friends scene's page for the friend being visited: their roadside shop (shopUI) and the
+/// like / friend-request button with the likes count.
+/// </summary>
+public class FriendsUIhandler : MonoBehaviour
+{
+    public RoadsideShopUi shopUI;
+    public Button likeButton;
+    public Text likesText;
+    public GameObject likedMark;
+    public GameObject addFriendButton;
+    public GameObject requestSentMark;
+
+    void Awake()
+    {
+        if (shopUI == null)
+        {
+            GameObject shop = new GameObject("FriendShop");
+            shop.SetActive(false);
+            shop.transform.SetParent(transform, false);
+            shopUI = shop.AddComponent<RoadsideShopUi>();
+            shopUI.friendsShop = true;
+        }
+        SceneManager.sceneLoaded += onSceneLoaded;
+    }
+
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= onSceneLoaded;
+    }
+
+    /// <summary>One made on demand outside a scene (kept on load) gives way to the next scene's own.</summary>
+    private void onSceneLoaded(Scene scene, LoadSceneMode mode)
+    {
+        if (gameObject.scene.name == "DontDestroyOnLoad")
+        {
+            Destroy(gameObject);
+        }
+    }
+
+    void Start()
+    {
+        updateLikeButtonUi();
+    }
+
+    public void updateLikeButtonUi()
+    {
+        FriendsProfile friend = PlayerProfile.SelectedFriend;
+        if (friend == null)
+        {
+            return;
+        }
+        if (likesText != null)
+        {
+            likesText.text = friend.LikesCount.ToString();
+        }
+        if (likeButton != null)
+        {
+            likeButton.interactable = !friend.IsLiked;
+        }
+        if (likedMark != null)
+        {
+            likedMark.SetActive(friend.IsLiked);
+        }
+        bool isFriend = PlayerProfile.isAlreadyAFriend(friend) || PlayerProfile.isAlreadyAFriendUnapproved(friend);
+        if (addFriendButton != null)
+        {
+            addFriendButton.SetActive(!isFriend && !friend.IsFriendRequestSent);
+        }
+        if (requestSentMark != null)
+        {
+            requestSentMark.SetActive(friend.IsFriendRequestSent);
+        }
+    }
+}

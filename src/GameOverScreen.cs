@@ -1,0 +1,66 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// The store's end-of-day page (UI_PAGES_ID.GAME_FINISH). When shown it lists the day's results,
+/// opens the daily rewards panel if a reward is due, and on the first days points a hand at the
+/// one way on: after day 1 at the next day (NextDayHandObject), after day 2 at the map
+/// (mapHandObject). Other buttons check these hands before acting.
+/// </summary>
+public class GameOverScreen : MonoBehaviour
+{
+	public static GameOverScreen Instance;
+
+	public GameObject dailyRewards;
+	public GameObject mapHandObject;
+	public GameObject NextDayHandObject;
+	public Text customersServedText;
+	public Text coinsEarnedText;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	void OnEnable()
+	{
+		if (customersServedText != null)
+		{
+			customersServedText.text = ObjectiveHandler.getInstance().CustomersServed.ToString();
+		}
+		if (coinsEarnedText != null)
+		{
+			coinsEarnedText.text = ObjectiveHandler.totalCoinsEarned.ToString();
+		}
+		if (dailyRewards != null)
+		{
+			dailyRewards.SetActive(DayRewardsUiHandler.PhyscialDay != -1 && !DayRewardsUiHandler.alreadyShownDailyRewards);
+		}
+		SetHands(XP.CurrentDAY == 2, XP.CurrentDAY == 3);
+	}
+
+	void OnDisable()
+	{
+		SetHands(false, false);
+	}
+
+	void OnDestroy()
+	{
+		if (Instance == this)
+		{
+			Instance = null;
+		}
+	}
+
+	void SetHands(bool nextDay, bool map)
+	{
+		if (NextDayHandObject != null)
+		{
+			NextDayHandObject.SetActive(nextDay);
+		}
+		if (mapHandObject != null)
+		{
+			mapHandObject.SetActive(map);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// The seed effect that GameObjectPooling keeps ready; nothing in the code reaches it beyond
+/// taking it from the pool and handing it back.
+/// </summary>
+public class Seeds : MonoBehaviour
+{
+}
