@@ -4,8 +4,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The player's shop assistant: sent to a shelf, it walks there with the trolley (filled from the
-/// inventory up to its limit, as the auto-fill power-up does), cleans the shelf and stocks it; the units fly from the trolley onto
-/// the shelf (AutoFiller), each one leaving the inventory. Shelves tapped while busy wait their turn.
+/// inventory up to its limit, as the auto-fill power-up does), cleans the shelf and stocks it; the
+/// units fly from the trolley onto the shelf (AutoFiller), each one leaving the inventory. Shelves
+/// tapped while busy wait their turn; speed shoes (TYPE_SKATE) double its speed.
 /// </summary>
 public class HeroController : Singleton<HeroController>
 {
@@ -29,6 +30,16 @@ public class HeroController : Singleton<HeroController>
     public STATE State { get { return state; } }
     /// <summary>The shelf being stocked while State is FILLING_SHELF.</summary>
     public Shelf FillingShelfView { get { return state == STATE.FILLING_SHELF && target != null ? target.Shelf : null; } }
+
+    void Awake()
+    {
+        if (TrollyFill == null)
+        {
+            GameObject fill = new GameObject("TrollyFill");
+            fill.transform.SetParent(transform, false);
+            TrollyFill = fill.AddComponent<Image>();
+        }
+    }
 
     StoreWalker Walker
     {

@@ -113,7 +113,7 @@ public class IngameNotification : HttpRequestCallback
     /// The sprite is cached under userId even when it is null, because this override, unlike
     /// DownloadCallback, does not check the sprite.
     /// </summary>
-    public virtual void ImageDownloaded(Sprite sp)
+    public override void ImageDownloaded(Sprite sp)
     {
         if (img != null)
         {
