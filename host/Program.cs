@@ -33,8 +33,11 @@ public static class Program
                 next = null;
             }
         }
+        EngineLoop.Quit();
         Console.WriteLine("after " + frames + " frames: scene " + SceneManager.GetActiveScene().name + ", player " + PlayerProfile.getInstance().UserID
-            + ", level " + XP.CurrentXP + ", coins " + XP.Coins + ", map items " + MapInfo.Instance.ItemsOnMap.Count + ", server requests " + server.RequestCount);
+            + ", loading complete " + LoadingGame.loadingComplete + ", level " + XP.CurrentXP + ", coins " + XP.Coins + ", map items " + MapInfo.Instance.ItemsOnMap.Count + ", server requests " + server.RequestCount);
+        if (StoryHandler.Instance != null) Console.WriteLine("StoryBoard: connection error pop-up " + (StoryHandler.Instance.connectionErrorPopUp.activeSelf ? "shown: " + StoryHandler.Instance.connectionErrorMessege.text.Replace("\n", " ") : "hidden")
+            + ", loading text \"" + LoadingGame.Instance.loadingText.text + "\"");
         foreach (Exception e in EngineLoop.Exceptions) Console.WriteLine("script exception: " + e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace);
         server.Stop();
         return EngineLoop.Exceptions.Count == 0 ? 0 : 1;

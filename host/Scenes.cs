@@ -16,8 +16,8 @@ public static class Scenes
     {
         SceneManager.Register(SupermallConstants.StoryBoard_SCENE_NAME, 0, StoryBoard);
         SceneManager.Register(SupermallConstants.MAP_SCENE_NAME, 1, Map);
-        SceneManager.Register(SupermallConstants.GAMEPLAY_SCENE_NAME, 2, () => Store(false));
-        SceneManager.Register(SupermallConstants.GLASS_GAMEPLAY_SCENE_NAME, 3, () => Store(true));
+        SceneManager.Register(SupermallConstants.GAMEPLAY_SCENE_NAME, 2, Store);
+        SceneManager.Register(SupermallConstants.GLASS_GAMEPLAY_SCENE_NAME, 3, Store);
         SceneManager.Register(SupermallConstants.FRIENDS_SCENE_NAME, 4, Friends);
     }
 
@@ -40,22 +40,24 @@ public static class Scenes
     }
 
     /// <summary>Adds T to go and fills its unwired UI fields.</summary>
-    public static T Add<T>(GameObject go) where T : Component
+    public static T Add<T>(GameObject go, Action<T> setup = null) where T : Component
     {
-        return Fill(go.AddComponent<T>());
+        T c = go.AddComponent<T>();
+        setup?.Invoke(c);
+        return Fill(c);
     }
 
     /// <summary>A new object named after T carrying T (filled).</summary>
-    public static T Make<T>(Transform parent = null, bool ui = false) where T : Component
+    public static T Make<T>(Transform parent = null, bool ui = false, Action<T> setup = null) where T : Component
     {
-        return Add<T>(ui ? Ui(typeof(T).Name, parent) : Go(typeof(T).Name, parent));
+        return Add(ui ? Ui(typeof(T).Name, parent) : Go(typeof(T).Name, parent), setup);
     }
 
     /// <summary>A prefab (asset) carrying T: its scripts run only in the copies Instantiate makes.</summary>
     public static T Prefab<T>(Action<T> setup = null, bool ui = true) where T : Component
     {
         T c = null;
-        EngineLoop.Prefab(() => { c = Make<T>(null, ui); setup?.Invoke(c); return c.gameObject; });
+        EngineLoop.Prefab(() => (c = Make(null, ui, setup)).gameObject);
         return c;
     }
 
@@ -74,6 +76,7 @@ public static class Scenes
             Type t = f.FieldType;
             if (t == typeof(Sprite)) f.SetValue(c, Sprite.Placeholder(f.Name));
             else if (t == typeof(GameObject)) f.SetValue(c, Ui(f.Name, c.transform));
+            else if (t.IsArray && (t.GetElementType() == typeof(GameObject) || t.GetElementType() == typeof(Sprite) || Array.IndexOf(leaves, t.GetElementType()) >= 0)) f.SetValue(c, Array.CreateInstance(t.GetElementType(), 0));
             else if (Array.IndexOf(leaves, t) >= 0)
             {
                 GameObject child = Ui(f.Name, c.transform);
@@ -91,6 +94,22 @@ public static class Scenes
         return b;
     }
 
+    /// <summary>A page of the scene's UIManager: hidden until UIManager.ShowPage(id) opens it.</summary>
+    public static T Page<T>(UIManager ui, UI_PAGES_ID id, Action<T> setup = null) where T : Component
+    {
+        T page = Make(ui.transform, true, setup);
+        ui.RegisterPage(id, page.gameObject);
+        return page;
+    }
+
+    static void Pages(UIManager ui, params UI_PAGES_ID[] plain)
+    {
+        foreach (UI_PAGES_ID id in plain) ui.RegisterPage(id, Ui(id.ToString(), ui.transform));
+        Page<PopUp>(ui, UI_PAGES_ID.POP_UP);
+        Page<ShopScreen>(ui, UI_PAGES_ID.SHOP_SCREEN);
+        Page<SellerShopUI>(ui, UI_PAGES_ID.SELLER_SHOP);
+    }
+
     // ---- objects that live through every scene ----
 
     /// <summary>The kept objects (engine, scene loader, server calls, analytics, ads, sound), made once by whichever scene opens first.</summary>
@@ -104,13 +123,23 @@ public static class Scenes
         Add<SceneLoader>(keep);
         Add<HttpRequestHandler>(keep);
         Add<AdsManager>(keep);
-        Add<CustomAnalytics>(keep).httpreQuest = Prefab<AnalyticsRequest>(null, false);
+        Add<CustomAnalytics>(keep, a => a.httpreQuest = Prefab<AnalyticsRequest>(null, false));
         Make<LoadAllAssets>(keep.transform);
         Make<ProductColor>(keep.transform);
-        Make<GameObjectPooling>(keep.transform);
+        Make<GameObjectPooling>(keep.transform, false, p =>
+        {
+            p.TodoTaskItemPrefeb = Prefab<TaskItemUI>().gameObject;
+            p.achivementItem = Prefab<AchivementUI>().gameObject;
+            p.ticker = Prefab<Ticker>();
+            p.seed = Prefab<Seeds>();
+            p.effect = Prefab<XPEffect>();
+            p.saleProfileUI = Prefab<SaleProfileUI>();
+        });
         Make<GiftManager>(keep.transform);
         Make<TextManager>(keep.transform);
+        Make<GooglePlaySericesHandler>(keep.transform);
         Make<SoundManager>();
+        Make<DummyLoading>(null, true);
     }
 
     static Transform Canvas(string name = "Canvas")
@@ -146,12 +175,12 @@ public static class Scenes
     }
 
     /// <summary>A town map item: an iso object carrying the view, tagged as the tutorial finds it.</summary>
-    static MapItemView MapItem(FACTORY_TYPE type, Decorative_type decorative = Decorative_type.NONE, Transform parent = null)
+    static MapItemView View(FACTORY_TYPE type, Transform parent, int row = -1, int col = -1)
     {
         MapItemView v = Make<MapItemView>(parent);
         v.name = type.ToString();
         v.FactoryType = type;
-        v.decorative_type = decorative;
+        if (row >= 0) v.Item = new global::MapItem((int)type, 0, false) { MapItemPositionRow = row, MapItemPositionCol = col };
         v.tag = type == FACTORY_TYPE.FARM ? SupermallConstants.TAG_Farm : type == FACTORY_TYPE.MARKET ? SupermallConstants.TAG_Market : "Untagged";
         v.gameObject.AddComponent<BoxCollider2D>();
         return v;
@@ -175,8 +204,8 @@ public static class Scenes
         LoadingGame loading = Loading(canvas);
         UIManager ui = Make<UIManager>(canvas, true);
         MapEngine engine = Go("Map").AddComponent<MapEngine>();
-        MapItemView market = MapItem(FACTORY_TYPE.MARKET, Decorative_type.NONE, engine.transform);
-        engine.DefaultFactory = new[] { market };
+        MapItemView market = View(FACTORY_TYPE.MARKET, engine.transform, 44, 44);
+        engine.DefaultFactory = new[] { market, View(FACTORY_TYPE.FARM, engine.transform, 40, 48) };
         var factories = new System.Collections.Generic.List<MapEngine.FactoryObj>();
         foreach (FACTORY_TYPE t in Enum.GetValues(typeof(FACTORY_TYPE)))
         {
@@ -197,44 +226,135 @@ public static class Scenes
         engine.UIManagerObject = ui.gameObject;
         Fill(engine);
 
-        Camera camera = Go("Main Camera").AddComponent<Camera>();
-        camera.tag = "MainCamera";
-        camera.orthographic = true;
-        CameraController cc = camera.gameObject.AddComponent<CameraController>();
+        CameraController cc = MainCamera().gameObject.AddComponent<CameraController>();
         cc.loadingGame = loading.gameObject;
         cc.superMarkert = market.gameObject;
         cc.map = engine.transform;
-        cc.glassSupermall = MapItem(FACTORY_TYPE.GLASS_SUPERMALL, Decorative_type.NONE, engine.transform).gameObject;
+        cc.glassSupermall = View(FACTORY_TYPE.GLASS_SUPERMALL, engine.transform).gameObject;
         cc.waterObject = Go("Water");
         cc.waterAudioSrc = cc.waterObject.AddComponent<AudioSource>();
         Fill(cc);
 
         Make<MapAssets>().Crops = new Crops[0];
         Make<FtueManager>(canvas, true);
-        Make<HudEffect>(canvas, true);
-        Make<UpdateCoins>(canvas, true);
-        Make<UpdateGems>(canvas, true);
-        Make<UpdateXP>(canvas, true);
-        Make<UpdateBarn>(canvas, true);
+        Hud(canvas);
         Make<BirdsGenerator>().birdPrefab = Prefab<Transform>(null, false).gameObject;
         Make<ShowTimeUI>(canvas, true);
         Make<ShowInputUI>(canvas, true);
         Make<ProductInputDetails>(canvas, true);
         Make<ToastManager>(canvas, true);
-        Make<DummyLoading>(canvas, true);
         Make<InGameConnectionErrorPopup>(canvas, true).connectionerrorCanvas.enabled = false;
         Make<InGamePushNotifierHandler>(canvas, true);
         Make<DealSeller>();
         Make<MallUpgrader>(canvas, true);
+        Make<CharactorHelpUIHandler>(canvas, true);
+        Pages(ui, UI_PAGES_ID.SellerHelp, UI_PAGES_ID.MIKE_POPUP);
+        Page<ConnectionErrorPopup>(ui, UI_PAGES_ID.ConnectionErrorPopup);
+        Page<DayRewardsUiHandler>(ui, UI_PAGES_ID.DailyRewards, d => d.dayRewards = new System.Collections.Generic.List<DayRewardItemUI>());
+        Page<AdvertisementManager>(ui, UI_PAGES_ID.Advertisements);
+        Page<WatchVideoSocialUI>(ui, UI_PAGES_ID.RewardedAdPopUP);
+        Page<SocialManager>(ui, UI_PAGES_ID.SocialUi);
+        Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, st => st.loadingRotater = Make<LoadingRotator>(st.transform, true));
+        Page<RoadsideShopUi>(ui, UI_PAGES_ID.RoadsideShopUI);
+        Page<PlantFactoryUI>(ui, UI_PAGES_ID.PLANT_FACTORY);
+        Page<FactoryProductionViewScreen>(ui, UI_PAGES_ID.ITEM_PRODUCTION, f =>
+        {
+            f.FactoryProduct = Prefab<FactoryProductViewUI>();
+            f.QueueItem = Prefab<FactoryProductQueueViewUI>();
+            f.CurrentWorkingQueueItem = Make<FactoryProductQueueViewUI>(f.transform, true);
+        });
+        Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
     }
 
-    static void Store(bool glass)
+    /// <summary>The HUD counters both the map and the store show.</summary>
+    static void Hud(Transform canvas)
+    {
+        Make<HudEffect>(canvas, true);
+        Make<UpdateCoins>(canvas, true);
+        Make<UpdateGems>(canvas, true);
+        Make<UpdateXP>(canvas, true);
+        Make<UpdateBarn>(canvas, true);
+    }
+
+    static Camera MainCamera()
+    {
+        Camera camera = Go("Main Camera").AddComponent<Camera>();
+        camera.tag = "MainCamera";
+        camera.orthographic = true;
+        return camera;
+    }
+
+    /// <summary>The store: a floor of walkable tiles (the A* grid), shelves standing on some of them, the customers' entry, cashier and trolley.</summary>
+    static void Store()
     {
         Persistent();
+        MainCamera().gameObject.AddComponent<IngGameCameraController>();
+        Transform canvas = Canvas();
+        UIManager ui = Make<UIManager>(canvas, true);
+        Pages(ui, UI_PAGES_ID.InGameDecoratives);
+        Page<PauseMenuHandler>(ui, UI_PAGES_ID.Pause);
+        Page<GameOverScreen>(ui, UI_PAGES_ID.GAME_FINISH);
+        Hud(canvas);
+        Transform floor = Go("Floor").transform;
+        var shelves = new System.Collections.Generic.List<ShelfView>();
+        for (int x = 0; x < 12; x++)
+        {
+            for (int y = 0; y < 8; y++)
+            {
+                Tile tile = Go("Tile" + x + "_" + y, floor).AddComponent<Tile>();
+                tile.x = x;
+                tile.y = y;
+                tile.transform.position = new Vector3(x, y, 0);
+                if (y == 5 && x % 2 == 1 && x < 11)
+                {
+                    ShelfView shelf = Make<ShelfView>(floor, false, v => { v.shelfID = shelves.Count; v.tile = tile; v.dirtPrefab = Prefab<DirtInfo>(null, false); });
+                    shelf.transform.position = tile.transform.position;
+                    shelf.standPoint.position = new Vector3(x, y - 1, 0);
+                    shelves.Add(shelf);
+                }
+            }
+        }
+        Transform entry = Go("CustomerEntry").transform;
+        entry.position = new Vector3(0, 0, 0);
+        Make<SupermallEngine>(null, false, e =>
+        {
+            e.Shelves = shelves.ToArray();
+            e.customerEntry = entry;
+            e.customerPrefab = Prefab<Customer>(null, false);
+            e.uiEffect = Make<UIEffectHandler>(canvas, true);
+        });
+        Make<UiTest>(canvas, true);
+        Make<LoadinShutter>(canvas, true);
+        Make<CustomerGenerationLogic>();
+        GameObject paths = Go("PathRequestManager");
+        paths.AddComponent<PathFinding>();
+        paths.AddComponent<PathRequestManager>();
+        Make<HeroController>(canvas, true);
+        Make<BillingCounter>();
+        Make<CashierHandler>();
+        Make<PowerUpHandler>(canvas, true);
+        Make<StoreCapacityBarControl>(canvas, true);
+        Make<InBucketStandController>();
+        Make<AutoFiller>(null, false, a => a.fillPrefab = Prefab<ParabolicFill>(null, false));
+        Make<TickManager>(null, false, t => t.tickPrefab = Prefab<Transform>(null, false).gameObject);
+        Make<InvetoryView>(canvas, true);
+        Make<ShelfViewUI>(canvas, true);
+        Make<InGameDecorationsHandler>();
+        Make<ItemsAddeerCollectItem>();
+        Make<ToastManager>(canvas, true);
     }
 
+    /// <summary>A friend's town: the camera, the friend's roadside shop and like/add-friend buttons, the HUD.</summary>
     static void Friends()
     {
         Persistent();
+        MainCamera().gameObject.AddComponent<FriendsCameraController>();
+        Go("IsoWorld").AddComponent<IsoTools.IsoWorld>();
+        Transform canvas = Canvas();
+        UIManager ui = Make<UIManager>(canvas, true);
+        Pages(ui);
+        Make<FriendsUIhandler>(canvas, true, f => f.shopUI = Page<RoadsideShopUi>(ui, UI_PAGES_ID.RoadsideShopUI, r => r.friendsShop = true));
+        Hud(canvas);
+        Make<ToastManager>(canvas, true);
     }
 }
