@@ -53,6 +53,7 @@ public class UIManager : MonoBehaviour
         instance = this;
         openPages.Clear();
         CurrentPage = UI_PAGES_ID.NONE;
+        isUIActive = false;
     }
 
     void OnDestroy()
@@ -86,11 +87,11 @@ public class UIManager : MonoBehaviour
         {
             return;
         }
+        GameObject page = Instance.GetPage(id);
         openPages.Remove(id);
         openPages.Add(id);
         CurrentPage = id;
         isUIActive = true;
-        GameObject page = Instance.GetPage(id);
         if (page != null)
         {
             page.SetActive(true);

@@ -1,0 +1,99 @@
+using System;
+using Analytics;
+using System.Net;
+using System.Net.Sockets;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// <summary>Job 19: server calls go out through HttpRequestHandler and HttpRequest; analytics events reach the service.</summary>
+public class ServerTests : IDisposable
+{
+    readonly GameServerStandIn.GameServer server = new GameServerStandIn.GameServer();
+
+    public ServerTests()
+    {
+        World.Fresh();
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        World.Make<AdsManager>();
+        PlayerProfile.setNull();
+        HttpRequest.sessionID = null;
+        CustomAnalytics.isStarted = false;
+        CustomAnalytics.enableFenvotroAnalytics = true;
+    }
+
+    public void Dispose()
+    {
+        server.Stop();
+        FtueManager.isLoadingForTheFirstTime = true;
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
+    }
+
+    class Callback : HttpRequestCallback
+    {
+        public int failures;
+        public override void Failed() { failures++; }
+    }
+
+    [Fact]
+    public void WelcomeCallGivesThePlayerAnIdAndTheServerTime()
+    {
+        SceneManager.Register(SupermallConstants.MAP_SCENE_NAME, 1, () => { });
+        FtueManager.isLoadingForTheFirstTime = false;
+        SaveTests.MakeAnalytics();
+        EngineLoop.Step();
+        Util.ServerTimeDiffernceInSeconds = 3600;
+
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.WELCOME_API);
+        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.getInstance().UserID != null, 100));
+
+        Assert.Equal("1000", PlayerProfile.getInstance().UserID);
+        Assert.InRange(Util.ServerTimeDiffernceInSeconds, -5, 5);
+        Assert.NotNull(HttpRequest.sessionID);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AFailedConnectionTellsTheCallerAndDropsTheChosenGift()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+        Callback callback = new Callback();
+        SocialManager.GiftSelectedIndex = 2;
+
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.PURCHASE_SALE, callback);
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SEND_GIFT_API);
+        EngineLoop.RunUntil(() => callback.failures > 0 && SocialManager.GiftSelectedIndex == -1, 100);
+
+        Assert.Equal(1, callback.failures);
+        Assert.Equal(-1, SocialManager.GiftSelectedIndex);
+        Assert.Equal(0, server.RequestCount);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AnalyticsEventsWaitForTheProfileThenReachTheService()
+    {
+        CustomAnalytics analytics = SaveTests.MakeAnalytics();
+        EngineLoop.Step();
+        analytics.logSourceEvent(CustomAnalytics.Coins_Key, 50, "test");
+        EngineLoop.Run(3);
+        Assert.Empty(server.AnalyticsEvents);
+
+        analytics.startAnalytics();
+        Assert.True(EngineLoop.RunUntil(() => CustomAnalytics.isStarted, 100));
+        analytics.logSourceEvent(CustomAnalytics.Coins_Key, 50, "test");
+        EngineLoop.RunUntil(() => server.AnalyticsEvents.Count > 1, 100);
+
+        Assert.Equal(1, PlayerPrefs.GetInt("gameAliveUserID", -1));
+        Assert.Equal(2, server.AnalyticsEvents.Count);
+        Assert.Equal("FireEvent.php", (string)server.AnalyticsEvents[1]["service"]);
+        Assert.Equal("Source_Coins", (string)server.AnalyticsEvents[1]["eventName"]);
+        Assert.Equal(50, (double)server.AnalyticsEvents[1]["Coins"]);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+}

@@ -1,0 +1,243 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Threading;
+using System.Text.Json.Nodes;
+using Firebase.Messaging;
+using Firebase.Sample.Messaging;
+using GameServerStandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs 17 and 18: avatar choice, received gifts, push messages and the friend's market name.</summary>
+public class SocialTests : System.IDisposable
+{
+    public void Dispose() => Hud.Clean();
+
+    /// <summary>The game-server stand-in, with the player signed in as its seeded user "1".</summary>
+    static GameServer Server()
+    {
+        GameServer s = new GameServer();
+        s.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", s.BaseUrl);
+        AdsManager.FilePath = Application.persistentDataPath + "/";
+        PlayerProfile.setNull();
+        PlayerProfile.getInstance().UserID = "1";
+        return s;
+    }
+
+    /// <summary>A request made by another device straight to the server, as a second player would.</summary>
+    static JsonNode Post(GameServer s, string state, string body)
+    {
+        using (HttpClient c = new HttpClient())
+        {
+            HttpResponseMessage r = c.PostAsync(s.BaseUrl + "/" + state, new StringContent(body, Encoding.UTF8, "application/json")).Result;
+            return JsonNode.Parse(r.Content.ReadAsStringAsync().Result);
+        }
+    }
+
+    static GameAvatarItem AvatarItem(Game_Avatar avatar, bool final = false)
+    {
+        GameObject go = new GameObject("Avatar" + avatar);
+        go.SetActive(false);
+        GameAvatarItem item = go.AddComponent<GameAvatarItem>();
+        item.avatar = avatar;
+        item.finalSelected = final;
+        item.icon = World.Make<Image>();
+        item.selecttionImage = World.Make<Image>();
+        go.SetActive(true);
+        return item;
+    }
+
+    static GameAvatarSelectionManager AvatarPage(out Image profilePicture)
+    {
+        Hud.Assets();
+        profilePicture = World.Make<Image>("ProfilePicture");
+        World.Make<SocialManager>().profileImage = profilePicture;
+        GameObject page = new GameObject("AvatarPage");
+        page.SetActive(false);
+        GameAvatarSelectionManager m = page.AddComponent<GameAvatarSelectionManager>();
+        m.titleText = World.Make<Text>();
+        m.buttonText = World.Make<Text>();
+        m.avatarItems = new List<GameAvatarItem> { AvatarItem(Game_Avatar.NONE), AvatarItem(Game_Avatar.PLAYER) };
+        m.finalAvatrSelected = AvatarItem(Game_Avatar.NONE, true);
+        page.SetActive(true);
+        return m;
+    }
+
+    [Fact]
+    public void ChosenAvatarIsStoredInTheProfileAndSentToTheServer()
+    {
+        World.Fresh();
+        GameServer server = Server();
+        try
+        {
+            Game.GameData.AvtarID = AVTAR_ID.BOY;
+            GameAvatarSelectionManager page = AvatarPage(out Image profilePicture);
+            Assert.True(page.avatarItems[0].selecttionImage.enabled);
+
+            page.selectAvatarItem((int)Game_Avatar.PLAYER);
+            Assert.False(page.avatarItems[0].selecttionImage.enabled);
+            Assert.True(page.avatarItems[1].selecttionImage.enabled);
+            Assert.Same(LoadAllAssets.DefaultProfileImageBoy, page.finalAvatrSelected.icon.sprite);
+            page.Use();
+
+            Assert.False(page.gameObject.activeSelf);
+            Assert.Equal(Game_Avatar.PLAYER, PlayerProfile.getInstance().GameAvatar);
+            Assert.Same(LoadAllAssets.DefaultProfileImageBoy, profilePicture.sprite);
+            string body = "{\"uid\":\"1\",\"target\":\"1\"}";
+            Assert.True(EngineLoop.RunUntil(() => (int)Post(server, "GET_VISIT_FIRENDS_PROFILE", body)["Data"]["gameAvatar"] == (int)Game_Avatar.PLAYER, 300));
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void ClosingTheAvatarPageDropsTheChoice()
+    {
+        World.Fresh();
+        AdsManager.FilePath = Application.persistentDataPath + "/";
+        PlayerProfile.setNull();
+        GameAvatarSelectionManager page = AvatarPage(out Image profilePicture);
+        page.selectAvatarItem((int)Game_Avatar.PLAYER);
+
+        page.close();
+
+        Assert.False(page.gameObject.activeSelf);
+        Assert.Equal(Game_Avatar.NONE, PlayerProfile.getInstance().GameAvatar);
+        page.gameObject.SetActive(true);
+        Assert.True(page.avatarItems[0].selecttionImage.enabled);
+        Assert.False(page.avatarItems[1].selecttionImage.enabled);
+    }
+
+    static void Push(NOTIFICATION_TYPE type, string sentFor, string from = "1000", string name = "Anna")
+    {
+        string data = "{\"NotificationType\":" + (int)type + ",\"sentFor\":\"" + sentFor + "\",\"userId\":\"" + from
+            + "\",\"userName\":\"" + name + "\",\"xpLvl\":\"4\",\"AvtarId\":1,\"gameAvatar\":" + (int)Game_Avatar.PLAYER + "}";
+        FirebaseMessaging.TestRaiseMessage(new Dictionary<string, string> { { "additionalData", data } });
+    }
+
+    static void StartMessaging()
+    {
+        World.Make<LocalNotificationManager>();
+        World.Make<FCMHandler>();
+        EngineLoop.Step();
+        Assert.True(SpinWait.SpinUntil(() => FirebaseMessaging.TestHasMessageHandler && FirebaseMessaging.TestIsSubscribed("TestTopic"), 5000));
+    }
+
+    [Fact]
+    public void PushedGiftIsFetchedAndAcceptingItAddsItsProductAndGemsAndConsumesIt()
+    {
+        World.Fresh();
+        GameServer server = Server();
+        try
+        {
+            string friend = (string)Post(server, "WELCOME_API", "{\"device\":\"friend-phone\"}")["Data"]["Profile"]["Data"]["userId"];
+            Post(server, "UPDATE_PROFILE", "{\"uid\":\"" + friend + "\",\"profile\":{\"userName\":\"Anna\"}}");
+            Post(server, "SEND_GIFT_API", "{\"uid\":\"" + friend + "\",\"target\":\"1\",\"gift\":{\"productId\":" + (int)PRODUCT_IDS.MILK + ",\"gems\":2}}");
+            XP.Gems = 10;
+            PlayerProfile.GiftFromFriendsList.Clear();
+            PlayerProfile.RemoveGiftAutoId = null;
+            Hud.Make();
+            ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
+            int before = milk.OrganicCount;
+            StartMessaging();
+
+            Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, "1");
+            Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
+            FriendsProfile gift = PlayerProfile.GiftFromFriendsList[0];
+            Assert.Equal(friend, gift.UserID);
+
+            GiftRecieved row = World.Make<GiftRecieved>();
+            row.giftIcon = World.Make<Image>();
+            row.iconImage = World.Make<Image>();
+            row.title = World.Make<Text>();
+            row.userName = World.Make<Text>();
+            row.msg = World.Make<Text>();
+            row.loadingObj = new GameObject("Loading");
+            row.setData(gift);
+            Assert.Equal("Anna", row.userName.text);
+            Assert.Equal(SupermallConstants.NotificationGift_tittle, row.title.text);
+            Assert.Equal("milk_o", row.giftIcon.sprite.name);
+            UIManager ui = World.Make<UIManager>();
+            ui.RegisterPage(UI_PAGES_ID.SocialUi, new GameObject("SocialPage"));
+            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+
+            row.approveFriend();
+
+            Assert.Equal(before + 1, milk.OrganicCount);
+            Assert.Equal(12, XP.Gems);
+            Assert.Empty(PlayerProfile.GiftFromFriendsList);
+            EngineLoop.Run(10);
+            Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
+            Assert.True(EngineLoop.RunUntil(() => Post(server, "RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray().Count == 0, 300));
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void FriendRequestPushShowsAnInGameNoticeAndTheAcceptedOneMakesAFriend()
+    {
+        World.Fresh();
+        GameEngine.activeScenename = SupermallConstants.GAMEPLAY_SCENE_NAME;
+        AdsManager.FilePath = Application.persistentDataPath + "/";
+        PlayerProfile.setNull();
+        PlayerProfile.getInstance().UserID = "1";
+        PlayerProfile.Friends.Clear();
+        PlayerProfile.UnApporvedFriends.Clear();
+        Hud.Assets();
+        InGamePushNotifierHandler notices = World.Make<InGamePushNotifierHandler>();
+        StartMessaging();
+
+        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "77");
+        Assert.False(notices.banner.activeSelf);
+        Assert.Empty(PlayerProfile.UnApporvedFriends);
+
+        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "1");
+        Assert.True(notices.banner.activeSelf);
+        Assert.Equal("Anna", notices.nameText.text);
+        Assert.Equal(SupermallConstants.Friend_request_Recieved, notices.messegeText.text);
+        Assert.Same(LoadAllAssets.getAvatarImage(Game_Avatar.PLAYER, AVTAR_ID.GIRL), notices.userImage.sprite);
+        Assert.Equal("1000", Assert.Single(PlayerProfile.UnApporvedFriends).UserID);
+        EngineLoop.Run(100);
+        Assert.False(notices.banner.activeSelf);
+
+        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST_ACCEPTED, "1");
+        Assert.Empty(PlayerProfile.UnApporvedFriends);
+        Assert.Equal("Anna", Assert.Single(PlayerProfile.Friends).UserName);
+
+        GameEngine.activeScenename = SupermallConstants.StoryBoard_SCENE_NAME;
+        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "1", "1001", "Ben");
+        Assert.Empty(PlayerProfile.UnApporvedFriends);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void FriendsMarketShowsTheFriendsNameAndPicture()
+    {
+        World.Fresh();
+        Hud.Assets();
+        PlayerProfile.SelectedFriend = new FriendsProfile { UserID = "5", UserName = "Anna", AvtarId = AVTAR_ID.GIRL };
+        FriendsNameUIHandler title = null;
+        EngineLoop.Build(() =>
+        {
+            title = World.Make<FriendsNameUIHandler>();
+            title.text = World.Make<Text>();
+            title.uiImage = World.Make<Image>();
+        });
+        EngineLoop.Step();
+
+        Assert.Equal("Anna's Market", title.text.text);
+        Assert.Same(LoadAllAssets.DefaultProfileImageGirl, title.uiImage.sprite);
+        Assert.Same(title, FriendsNameUIHandler.Instance);
+    }
+}
