@@ -76,6 +76,7 @@ public static class Hud
     public static void Clean()
     {
         PlayerProfile.setNull();
+        PlayerProfile.SelectedFriend = null;
         LoadAllAssets.Instance = null;
         HudEffect.Insatnce = null;
         GameEngine.activeScenename = SupermallConstants.StoryBoard_SCENE_NAME;

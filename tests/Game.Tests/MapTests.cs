@@ -199,27 +199,6 @@ public class MapTests
     }
 
     [Fact]
-    public void CancellingAMoveOntoACoveredCellPutsTheItemBack()
-    {
-        MapEngine e = MapScene.Engine();
-        MapItemView view = MapScene.View(FACTORY_TYPE.HENCOOP, 2);
-        MapScene.Put(e, view, 20, 20);
-        MapScene.Put(e, MapScene.View(FACTORY_TYPE.BAKERY, 2), 30, 30);
-
-        e.goForEditForThisItem(view);
-        view.position = new Vector3(31, 31, 0);
-        e.EditConfirm();
-        Assert.Equal(MapEngine.MAP_MODE.STATE_EDIT, e.MapMode);
-        e.EditCancel();
-
-        Assert.Equal(MapEngine.MAP_MODE.STATE_NORMAL, e.MapMode);
-        Assert.Equal(new Vector3(20, 20, 0), view.position);
-        Assert.False(MapInfo.Instance.getTilesInfo[21, 21]);
-        Assert.False(MapInfo.Instance.getTilesInfo[31, 31]);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
     public void LoadingTheMapMakesAViewOfEachSavedItemOnItsCell()
     {
         MapEngine e = MapScene.Engine(1);

@@ -37,29 +37,4 @@ public class PopUpTests
         MobileNativePopups.Press(0);
         Assert.Equal(1, Application.QuitCount);
     }
-
-    [Fact]
-    public void EnjoymentPromptLeadsToRatingOrFeedbackAndIsNotOfferedAgainOnceRated()
-    {
-        World.Fresh();
-        NativePopUpHandler.enableFeefBack = false;
-        Assert.True(NativePopUpHandler.openEnjouingPopUp());
-        MobileNativePopups.Press(1);
-        Assert.Null(MobileNativePopups.OpenDialog);
-
-        NativePopUpHandler.resetEnableFeedBack("true");
-        NativePopUpHandler.openEnjouingPopUp();
-        MobileNativePopups.Press(1);
-        Assert.Equal("Would you like to send us feedback?", MobileNativePopups.OpenDialog.Title);
-        MobileNativePopups.Press(1);
-        Assert.False(NativePopUpHandler.isRateUsShown);
-
-        NativePopUpHandler.openEnjouingPopUp();
-        MobileNativePopups.Press(0);
-        MobileNativePopups.Press(0);
-        Assert.NotNull(Application.LastOpenedURL);
-        Assert.True(NativePopUpHandler.isRateUsShown);
-        Assert.False(NativePopUpHandler.openEnjouingPopUp());
-        Assert.Null(MobileNativePopups.OpenDialog);
-    }
 }

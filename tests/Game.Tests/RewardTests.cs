@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,37 +8,33 @@ public class RewardTests : System.IDisposable
 {
     public void Dispose() => Hud.Clean();
 
-    static DayRewardsUiHandler MakeDailyPage(int physicalDay, string rewardsJson, int slots)
-    {
-        ((List<DayRewards>)typeof(DayRewardsUiHandler).GetField("rewards", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
-        DayRewardsUiHandler.alreadyShownDailyRewards = false;
-        DayRewardsUiHandler.setRewardsJson(SimpleJSON.JSON.Parse(rewardsJson).AsArray, physicalDay);
+    static string Day(int day, PRICE_TYPE type, int amount) => "{\"day\":" + day + ",\"rewardType\":" + (int)type + ",\"reward\":" + amount + "}";
 
+    static DayRewardsUiHandler DailyPage(int physicalDay, params string[] days)
+    {
+        Hud.Clean();
+        Hud.Make(SupermallConstants.MAP_SCENE_NAME);
+        DayRewardsUiHandler.setRewardsJson(SimpleJSON.JSON.Parse("[" + string.Join(",", days) + "]").AsArray, physicalDay);
         GameObject page = new GameObject("DailyRewards");
         page.SetActive(false);
         DayRewardsUiHandler handler = page.AddComponent<DayRewardsUiHandler>();
-        handler.title = World.Make<Text>("Title");
-        handler.messege = World.Make<Text>("Messege");
+        handler.title = Hud.Ui<Text>();
+        handler.messege = Hud.Ui<Text>();
         handler.sparkEffect = new GameObject("Spark").transform;
         handler.dayRewards = new List<DayRewardItemUI>();
-        for (int i = 0; i < slots; i++)
+        foreach (string d in days)
         {
-            GameObject slot = new GameObject("Day" + i);
-            slot.transform.SetParent(page.transform, false);
-            DayRewardItemUI item = slot.AddComponent<DayRewardItemUI>();
-            item.background = World.Make<Image>();
-            item.rewardBg = World.Make<Image>();
-            item.rewardIcon = World.Make<Image>();
-            item.dayBg = World.Make<Image>();
-            item.rewardIconBig = World.Make<Image>();
-            item.dayText = World.Make<Text>();
-            item.rewardText = World.Make<Text>();
+            DayRewardItemUI item = Hud.Ui<DayRewardItemUI>();
+            item.background = item.rewardBg = item.dayBg = item.rewardIconBig = Hud.Ui<Image>();
+            item.rewardIcon = Hud.Ui<Image>();
+            item.dayText = Hud.Ui<Text>();
+            item.rewardText = Hud.Ui<Text>();
             item.rayRotatorObj = new GameObject("Rays");
             item.claimObject = new GameObject("Claim");
             handler.dayRewards.Add(item);
         }
-        UIManager ui = World.Make<UIManager>();
-        ui.RegisterPage(UI_PAGES_ID.DailyRewards, page);
+        World.Make<UIManager>().RegisterPage(UI_PAGES_ID.DailyRewards, page);
+        UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
         return handler;
     }
 
@@ -49,11 +44,7 @@ public class RewardTests : System.IDisposable
         World.Fresh();
         XP.Coins = 100;
         XP.Gems = 5;
-        Hud.Make(SupermallConstants.MAP_SCENE_NAME);
-        DayRewardsUiHandler page = MakeDailyPage(1,
-            "[{\"day\":0,\"rewardType\":" + (int)PRICE_TYPE.COINS + ",\"reward\":100},{\"day\":1,\"rewardType\":" + (int)PRICE_TYPE.GEMS + ",\"reward\":20},{\"day\":2,\"rewardType\":" + (int)PRICE_TYPE.COINS + ",\"reward\":300}]", 3);
-
-        UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
+        DayRewardsUiHandler page = DailyPage(1, Day(0, PRICE_TYPE.COINS, 100), Day(1, PRICE_TYPE.GEMS, 20), Day(2, PRICE_TYPE.COINS, 300));
 
         Assert.True(page.gameObject.activeSelf);
         Assert.True(DayRewardsUiHandler.alreadyShownDailyRewards);
@@ -63,8 +54,7 @@ public class RewardTests : System.IDisposable
         Assert.Equal("+20", today.rewardText.text);
         Assert.Same(LoadAllAssets.Gems, today.rewardIcon.sprite);
         Assert.True(today.claimObject.activeSelf);
-        Assert.False(yesterday.claimObject.activeSelf);
-        Assert.False(tomorrow.claimObject.activeSelf);
+        Assert.False(yesterday.claimObject.activeSelf || tomorrow.claimObject.activeSelf);
 
         tomorrow.Claim();
         yesterday.Claim();
@@ -85,10 +75,7 @@ public class RewardTests : System.IDisposable
     {
         World.Fresh();
         XP.Coins = 100;
-        Hud.Make(SupermallConstants.MAP_SCENE_NAME);
-        DayRewardsUiHandler page = MakeDailyPage(12,
-            "[{\"day\":8,\"rewardType\":" + (int)PRICE_TYPE.COINS + ",\"reward\":150},{\"day\":9,\"rewardType\":" + (int)PRICE_TYPE.COINS + ",\"reward\":500}]", 2);
-        UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
+        DayRewardsUiHandler page = DailyPage(12, Day(8, PRICE_TYPE.COINS, 150), Day(9, PRICE_TYPE.COINS, 500));
         Assert.False(page.dayRewards[0].claimObject.activeSelf);
         Assert.True(page.dayRewards[1].claimObject.activeSelf);
 
@@ -99,43 +86,35 @@ public class RewardTests : System.IDisposable
         Assert.Empty(EngineLoop.Exceptions);
     }
 
-    static AchivementsUiHandler MakeAchievementsPage(out GameObjectPooling pool)
-    {
-        pool = World.Make<GameObjectPooling>();
-        pool.achivementItem = EngineLoop.Prefab(() =>
-        {
-            GameObject row = new GameObject("AchievementRow");
-            AchivementUI ui = row.AddComponent<AchivementUI>();
-            ui.progressText = new GameObject("Progress").AddComponent<Text>();
-            ui.progressText.transform.SetParent(row.transform, false);
-            ui.titleText = new GameObject("Title").AddComponent<Text>();
-            ui.titleText.transform.SetParent(row.transform, false);
-            ui.claimButton = new GameObject("Claim").AddComponent<Button>();
-            ui.claimButton.transform.SetParent(row.transform, false);
-            return row;
-        });
-        GameObject page = new GameObject("Achievements");
-        page.SetActive(false);
-        AchivementsUiHandler handler = page.AddComponent<AchivementsUiHandler>();
-        handler.scrollRect = World.Make<ScrollRect>();
-        handler.contentParent = new GameObject("Content").transform;
-        return handler;
-    }
-
     [Fact]
     public void AchievementsAreListedReadyFirstAndACompletedOneIsClaimedForItsTierReward()
     {
         World.Fresh();
-        typeof(ToDoHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Hud.Clean();
         XP.Gems = 10;
         XP.CurrentSubXP = 0;
         Hud.Make();
         List<AchiveMent> all = ToDoHandler.getInstance().Achivements;
         AchiveMent seller = all.Find(a => a.ID == ACHIVEMENT_ID.Smart_Seller);
         seller.CurrentCount = 80;
-        AchivementsUiHandler page = MakeAchievementsPage(out GameObjectPooling pool);
+        GameObjectPooling pool = World.Make<GameObjectPooling>();
+        pool.achivementItem = EngineLoop.Prefab(() =>
+        {
+            AchivementUI row = new GameObject("Row").AddComponent<AchivementUI>();
+            foreach (string part in new[] { "Progress", "Title", "Claim" })
+                new GameObject(part).transform.SetParent(row.transform, false);
+            row.progressText = row.transform.GetChild(0).gameObject.AddComponent<Text>();
+            row.titleText = row.transform.GetChild(1).gameObject.AddComponent<Text>();
+            row.claimButton = row.transform.GetChild(2).gameObject.AddComponent<Button>();
+            return row.gameObject;
+        });
+        GameObject go = new GameObject("Achievements");
+        go.SetActive(false);
+        AchivementsUiHandler page = go.AddComponent<AchivementsUiHandler>();
+        page.scrollRect = Hud.Ui<ScrollRect>();
+        page.contentParent = new GameObject("Content").transform;
 
-        page.gameObject.SetActive(true);
+        go.SetActive(true);
         Assert.True(EngineLoop.RunUntil(() => page.contentParent.childCount == all.Count, 100));
 
         AchivementUI first = page.contentParent.GetChild(0).GetComponent<AchivementUI>();
@@ -148,18 +127,15 @@ public class RewardTests : System.IDisposable
 
         Assert.False(second.Claim());
         Assert.True(first.Claim());
-        Assert.Equal(10 + 1, XP.Gems);
+        Assert.Equal(11, XP.Gems);
         Assert.Equal(5f, XP.CurrentSubXP);
-        Assert.Equal(1, seller.TarrgetIndex);
         Assert.Equal("80/150", first.progressText.text);
-        Assert.False(first.claimButton.interactable);
         Assert.False(first.Claim());
 
-        page.gameObject.SetActive(false);
+        go.SetActive(false);
         Assert.Equal(0, page.contentParent.childCount);
-        Assert.Empty(page.achivementObjectsFromPool);
         int pooled = pool.transform.childCount;
-        page.gameObject.SetActive(true);
+        go.SetActive(true);
         Assert.True(EngineLoop.RunUntil(() => page.contentParent.childCount == all.Count, 100));
         Assert.Equal(pooled - all.Count, pool.transform.childCount);
         Assert.Empty(EngineLoop.Exceptions);

@@ -10,14 +10,6 @@ public class SaveTests
         World.Fresh();
         World.Make<AdsManager>();
         World.Make<MapEngine>();
-        Inventory.SetInstanceToNull();
-        MapInfo.setInstanceToNull();
-        GameData.setInstance(null);
-        PlayerProfile.setNull();
-        SellerManagement.setNull();
-        ProductsCountMaintainer.setNull();
-        DemandGenerationDetails.setNull();
-        TreeSetDataController.setNull();
         LoadingGame.loadingComplete = true;
         GameData.isLocalDataFailed = false;
         GameEngine.activeScenename = SupermallConstants.MAP_SCENE_NAME;
@@ -32,12 +24,7 @@ public class SaveTests
         XP.Coins = 0;
         XP.Gems = 0;
         XP.CurrentXP = 1;
-        Inventory.SetInstanceToNull();
-        MapInfo.setInstanceToNull();
-        GameData.setInstance(null);
-        PlayerProfile.setNull();
-        SellerManagement.setNull();
-        ProductsCountMaintainer.setNull();
+        World.Forget();
     }
 
     [Fact]

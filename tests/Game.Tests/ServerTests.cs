@@ -17,7 +17,6 @@ public class ServerTests : IDisposable
         server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
         World.Make<AdsManager>();
-        PlayerProfile.setNull();
         HttpRequest.sessionID = null;
         CustomAnalytics.isStarted = false;
         CustomAnalytics.enableFenvotroAnalytics = true;

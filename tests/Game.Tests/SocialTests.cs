@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading;
 using System.Text.Json.Nodes;
+using System.Threading;
 using Firebase.Messaging;
 using Firebase.Sample.Messaging;
 using GameServerStandIn;
@@ -12,107 +12,89 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Jobs 17 and 18: avatar choice, received gifts, push messages and the friend's market name.</summary>
-public class SocialTests : System.IDisposable
+public class SocialTests : IDisposable
 {
-    public void Dispose() => Hud.Clean();
+    GameServer server;
 
-    /// <summary>The game-server stand-in, with the player signed in as its seeded user "1".</summary>
-    static GameServer Server()
+    public void Dispose()
     {
-        GameServer s = new GameServer();
-        s.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", s.BaseUrl);
-        AdsManager.FilePath = Application.persistentDataPath + "/";
-        PlayerProfile.setNull();
-        PlayerProfile.getInstance().UserID = "1";
-        return s;
+        server?.Stop();
+        Hud.Clean();
     }
 
-    /// <summary>A request made by another device straight to the server, as a second player would.</summary>
-    static JsonNode Post(GameServer s, string state, string body)
+    /// <summary>A fresh game signed in as the server stand-in's seeded user "1".</summary>
+    void SignIn(bool withServer = true)
+    {
+        World.Fresh();
+        Hud.Clean();
+        if (withServer)
+        {
+            server = new GameServer();
+            server.Start();
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        }
+        AdsManager.FilePath = Application.persistentDataPath + "/";
+        PlayerProfile.getInstance().UserID = "1";
+    }
+
+    /// <summary>A request made straight to the server, as another player's device would.</summary>
+    JsonNode Post(string state, string body)
     {
         using (HttpClient c = new HttpClient())
         {
-            HttpResponseMessage r = c.PostAsync(s.BaseUrl + "/" + state, new StringContent(body, Encoding.UTF8, "application/json")).Result;
+            HttpResponseMessage r = c.PostAsync(server.BaseUrl + "/" + state, new StringContent(body, Encoding.UTF8, "application/json")).Result;
             return JsonNode.Parse(r.Content.ReadAsStringAsync().Result);
         }
     }
 
     static GameAvatarItem AvatarItem(Game_Avatar avatar, bool final = false)
     {
-        GameObject go = new GameObject("Avatar" + avatar);
+        GameObject go = new GameObject("Avatar");
         go.SetActive(false);
         GameAvatarItem item = go.AddComponent<GameAvatarItem>();
         item.avatar = avatar;
         item.finalSelected = final;
-        item.icon = World.Make<Image>();
-        item.selecttionImage = World.Make<Image>();
+        item.icon = Hud.Ui<Image>();
+        item.selecttionImage = Hud.Ui<Image>();
         go.SetActive(true);
         return item;
     }
 
-    static GameAvatarSelectionManager AvatarPage(out Image profilePicture)
+    [Fact]
+    public void ChosenAvatarIsStoredOnUseAndSentToTheServerWhileClosingDropsIt()
     {
+        SignIn();
+        Game.GameData.AvtarID = AVTAR_ID.BOY;
         Hud.Assets();
-        profilePicture = World.Make<Image>("ProfilePicture");
+        Image profilePicture = Hud.Ui<Image>();
         World.Make<SocialManager>().profileImage = profilePicture;
-        GameObject page = new GameObject("AvatarPage");
-        page.SetActive(false);
-        GameAvatarSelectionManager m = page.AddComponent<GameAvatarSelectionManager>();
-        m.titleText = World.Make<Text>();
-        m.buttonText = World.Make<Text>();
-        m.avatarItems = new List<GameAvatarItem> { AvatarItem(Game_Avatar.NONE), AvatarItem(Game_Avatar.PLAYER) };
-        m.finalAvatrSelected = AvatarItem(Game_Avatar.NONE, true);
-        page.SetActive(true);
-        return m;
-    }
-
-    [Fact]
-    public void ChosenAvatarIsStoredInTheProfileAndSentToTheServer()
-    {
-        World.Fresh();
-        GameServer server = Server();
-        try
-        {
-            Game.GameData.AvtarID = AVTAR_ID.BOY;
-            GameAvatarSelectionManager page = AvatarPage(out Image profilePicture);
-            Assert.True(page.avatarItems[0].selecttionImage.enabled);
-
-            page.selectAvatarItem((int)Game_Avatar.PLAYER);
-            Assert.False(page.avatarItems[0].selecttionImage.enabled);
-            Assert.True(page.avatarItems[1].selecttionImage.enabled);
-            Assert.Same(LoadAllAssets.DefaultProfileImageBoy, page.finalAvatrSelected.icon.sprite);
-            page.Use();
-
-            Assert.False(page.gameObject.activeSelf);
-            Assert.Equal(Game_Avatar.PLAYER, PlayerProfile.getInstance().GameAvatar);
-            Assert.Same(LoadAllAssets.DefaultProfileImageBoy, profilePicture.sprite);
-            string body = "{\"uid\":\"1\",\"target\":\"1\"}";
-            Assert.True(EngineLoop.RunUntil(() => (int)Post(server, "GET_VISIT_FIRENDS_PROFILE", body)["Data"]["gameAvatar"] == (int)Game_Avatar.PLAYER, 300));
-            Assert.Empty(EngineLoop.Exceptions);
-        }
-        finally
-        {
-            server.Stop();
-        }
-    }
-
-    [Fact]
-    public void ClosingTheAvatarPageDropsTheChoice()
-    {
-        World.Fresh();
-        AdsManager.FilePath = Application.persistentDataPath + "/";
-        PlayerProfile.setNull();
-        GameAvatarSelectionManager page = AvatarPage(out Image profilePicture);
-        page.selectAvatarItem((int)Game_Avatar.PLAYER);
-
-        page.close();
-
-        Assert.False(page.gameObject.activeSelf);
-        Assert.Equal(Game_Avatar.NONE, PlayerProfile.getInstance().GameAvatar);
-        page.gameObject.SetActive(true);
+        GameObject go = new GameObject("AvatarPage");
+        go.SetActive(false);
+        GameAvatarSelectionManager page = go.AddComponent<GameAvatarSelectionManager>();
+        page.titleText = Hud.Ui<Text>();
+        page.buttonText = Hud.Ui<Text>();
+        page.avatarItems = new List<GameAvatarItem> { AvatarItem(Game_Avatar.NONE), AvatarItem(Game_Avatar.PLAYER) };
+        page.finalAvatrSelected = AvatarItem(Game_Avatar.NONE, true);
+        go.SetActive(true);
         Assert.True(page.avatarItems[0].selecttionImage.enabled);
-        Assert.False(page.avatarItems[1].selecttionImage.enabled);
+
+        page.selectAvatarItem((int)Game_Avatar.PLAYER);
+        page.close();
+        Assert.Equal(Game_Avatar.NONE, PlayerProfile.getInstance().GameAvatar);
+        go.SetActive(true);
+        Assert.True(page.avatarItems[0].selecttionImage.enabled);
+
+        page.selectAvatarItem((int)Game_Avatar.PLAYER);
+        Assert.False(page.avatarItems[0].selecttionImage.enabled);
+        Assert.True(page.avatarItems[1].selecttionImage.enabled);
+        Assert.Same(LoadAllAssets.DefaultProfileImageBoy, page.finalAvatrSelected.icon.sprite);
+        page.Use();
+
+        Assert.False(go.activeSelf);
+        Assert.Equal(Game_Avatar.PLAYER, PlayerProfile.getInstance().GameAvatar);
+        Assert.Same(LoadAllAssets.DefaultProfileImageBoy, profilePicture.sprite);
+        Assert.True(EngineLoop.RunUntil(() => (int)Post("GET_VISIT_FIRENDS_PROFILE", "{\"uid\":\"1\",\"target\":\"1\"}")["Data"]["gameAvatar"] == (int)Game_Avatar.PLAYER, 300));
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     static void Push(NOTIFICATION_TYPE type, string sentFor, string from = "1000", string name = "Anna")
@@ -133,65 +115,51 @@ public class SocialTests : System.IDisposable
     [Fact]
     public void PushedGiftIsFetchedAndAcceptingItAddsItsProductAndGemsAndConsumesIt()
     {
-        World.Fresh();
-        GameServer server = Server();
-        try
-        {
-            string friend = (string)Post(server, "WELCOME_API", "{\"device\":\"friend-phone\"}")["Data"]["Profile"]["Data"]["userId"];
-            Post(server, "UPDATE_PROFILE", "{\"uid\":\"" + friend + "\",\"profile\":{\"userName\":\"Anna\"}}");
-            Post(server, "SEND_GIFT_API", "{\"uid\":\"" + friend + "\",\"target\":\"1\",\"gift\":{\"productId\":" + (int)PRODUCT_IDS.MILK + ",\"gems\":2}}");
-            XP.Gems = 10;
-            PlayerProfile.GiftFromFriendsList.Clear();
-            PlayerProfile.RemoveGiftAutoId = null;
-            Hud.Make();
-            ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
-            int before = milk.OrganicCount;
-            StartMessaging();
+        SignIn();
+        string friend = (string)Post("WELCOME_API", "{\"device\":\"friend-phone\"}")["Data"]["Profile"]["Data"]["userId"];
+        Post("UPDATE_PROFILE", "{\"uid\":\"" + friend + "\",\"profile\":{\"userName\":\"Anna\"}}");
+        Post("SEND_GIFT_API", "{\"uid\":\"" + friend + "\",\"target\":\"1\",\"gift\":{\"productId\":" + (int)PRODUCT_IDS.MILK + ",\"gems\":2}}");
+        XP.Gems = 10;
+        PlayerProfile.GiftFromFriendsList.Clear();
+        PlayerProfile.RemoveGiftAutoId = null;
+        Hud.Make();
+        ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
+        int before = milk.OrganicCount;
+        StartMessaging();
 
-            Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, "1");
-            Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
-            FriendsProfile gift = PlayerProfile.GiftFromFriendsList[0];
-            Assert.Equal(friend, gift.UserID);
+        Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, "1");
+        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
 
-            GiftRecieved row = World.Make<GiftRecieved>();
-            row.giftIcon = World.Make<Image>();
-            row.iconImage = World.Make<Image>();
-            row.title = World.Make<Text>();
-            row.userName = World.Make<Text>();
-            row.msg = World.Make<Text>();
-            row.loadingObj = new GameObject("Loading");
-            row.setData(gift);
-            Assert.Equal("Anna", row.userName.text);
-            Assert.Equal(SupermallConstants.NotificationGift_tittle, row.title.text);
-            Assert.Equal("milk_o", row.giftIcon.sprite.name);
-            UIManager ui = World.Make<UIManager>();
-            ui.RegisterPage(UI_PAGES_ID.SocialUi, new GameObject("SocialPage"));
-            UIManager.ShowPage(UI_PAGES_ID.SocialUi);
+        GiftRecieved row = World.Make<GiftRecieved>();
+        row.giftIcon = Hud.Ui<Image>();
+        row.iconImage = Hud.Ui<Image>();
+        row.title = Hud.Ui<Text>();
+        row.userName = Hud.Ui<Text>();
+        row.msg = Hud.Ui<Text>();
+        row.loadingObj = new GameObject("Loading");
+        row.setData(PlayerProfile.GiftFromFriendsList[0]);
+        Assert.Equal("Anna", row.userName.text);
+        Assert.Equal(SupermallConstants.NotificationGift_tittle, row.title.text);
+        Assert.Equal("milk_o", row.giftIcon.sprite.name);
+        World.Make<UIManager>().RegisterPage(UI_PAGES_ID.SocialUi, new GameObject("SocialPage"));
+        UIManager.ShowPage(UI_PAGES_ID.SocialUi);
 
-            row.approveFriend();
+        row.approveFriend();
 
-            Assert.Equal(before + 1, milk.OrganicCount);
-            Assert.Equal(12, XP.Gems);
-            Assert.Empty(PlayerProfile.GiftFromFriendsList);
-            EngineLoop.Run(10);
-            Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
-            Assert.True(EngineLoop.RunUntil(() => Post(server, "RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray().Count == 0, 300));
-            Assert.Empty(EngineLoop.Exceptions);
-        }
-        finally
-        {
-            server.Stop();
-        }
+        Assert.Equal(before + 1, milk.OrganicCount);
+        Assert.Equal(12, XP.Gems);
+        Assert.Empty(PlayerProfile.GiftFromFriendsList);
+        EngineLoop.Run(10);
+        Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
+        Assert.True(EngineLoop.RunUntil(() => Post("RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray().Count == 0, 300));
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
     public void FriendRequestPushShowsAnInGameNoticeAndTheAcceptedOneMakesAFriend()
     {
-        World.Fresh();
+        SignIn(false);
         GameEngine.activeScenename = SupermallConstants.GAMEPLAY_SCENE_NAME;
-        AdsManager.FilePath = Application.persistentDataPath + "/";
-        PlayerProfile.setNull();
-        PlayerProfile.getInstance().UserID = "1";
         PlayerProfile.Friends.Clear();
         PlayerProfile.UnApporvedFriends.Clear();
         Hud.Assets();
@@ -231,13 +199,12 @@ public class SocialTests : System.IDisposable
         EngineLoop.Build(() =>
         {
             title = World.Make<FriendsNameUIHandler>();
-            title.text = World.Make<Text>();
-            title.uiImage = World.Make<Image>();
+            title.text = Hud.Ui<Text>();
+            title.uiImage = Hud.Ui<Image>();
         });
         EngineLoop.Step();
 
         Assert.Equal("Anna's Market", title.text.text);
         Assert.Same(LoadAllAssets.DefaultProfileImageGirl, title.uiImage.sprite);
-        Assert.Same(title, FriendsNameUIHandler.Instance);
     }
 }

@@ -72,6 +72,7 @@ public class StorageTests
         }
         finally
         {
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
             server.Stop();
         }
     }
@@ -88,6 +89,7 @@ public class StorageTests
         Assert.Equal(4, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
         EngineLoop.RunUntil(() => Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount == 7, 100);
 
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
         Assert.Equal(7, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
         Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
     }

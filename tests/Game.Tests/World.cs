@@ -8,7 +8,7 @@ using Xunit;
 
 /// <summary>
 /// A fresh run of the engine stand-in for each test: its own data folder, no objects, and the game's
-/// singletons forgotten (a destroyed one otherwise stays null for the rest of the process).
+/// singletons and saved data forgotten (a destroyed singleton otherwise stays null for the rest of the process).
 /// </summary>
 public static class World
 {
@@ -27,6 +27,7 @@ public static class World
         {
             File.Delete(f);
         }
+        Forget();
         foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
         {
             for (Type b = t.BaseType; b != null; b = b.BaseType)
@@ -41,6 +42,19 @@ public static class World
                 }
             }
         }
+    }
+
+    /// <summary>Forgets the game's data held in memory, as a new run of the game starts.</summary>
+    public static void Forget()
+    {
+        Inventory.SetInstanceToNull();
+        MapInfo.setInstanceToNull();
+        Game.GameData.setInstance(null);
+        PlayerProfile.setNull();
+        SellerManagement.setNull();
+        ProductsCountMaintainer.setNull();
+        DemandGenerationDetails.setNull();
+        TreeSetDataController.setNull();
     }
 
     public static T Make<T>(string name = null) where T : Component
