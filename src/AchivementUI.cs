@@ -3,7 +3,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// One achievement row of the achievements page: title, message, progress "current/target"
-/// with its bar, and the tier's XP and gem rewards. Claiming a tier that reached its target
+/// and the tier's XP and gem rewards. Claiming a tier that reached its target
 /// grants the rewards and moves the achievement to its next tier.
 /// </summary>
 public class AchivementUI : MonoBehaviour
@@ -13,9 +13,7 @@ public class AchivementUI : MonoBehaviour
     public Text messageText;
     public Text xpText;
     public Text gemText;
-    public Image progressFill;
     public Button claimButton;
-    public GameObject claimedObject;
 
     AchiveMent task;
     TaskType type;
@@ -26,9 +24,7 @@ public class AchivementUI : MonoBehaviour
     int gemReward;
     bool claimed;
 
-    public AchiveMent Task { get { return task; } }
-
-    public bool CanClaim { get { return task != null && !claimed && currentCount >= target; } }
+    bool CanClaim { get { return task != null && !claimed && currentCount >= target; } }
 
     public void setData(string progress, string title, string messege, string xp, string gems, TaskType _type, int _itemID, int _currentCount, int _target, int _xpReward, int _gemReward, AchiveMent _task, bool _claimed)
     {
@@ -50,9 +46,7 @@ public class AchivementUI : MonoBehaviour
         if (progressText != null) progressText.text = progress;
         if (xpText != null) xpText.text = xp;
         if (gemText != null) gemText.text = gems;
-        if (progressFill != null) progressFill.fillAmount = target > 0 ? Mathf.Clamp01((float)currentCount / target) : 1f;
         if (claimButton != null) claimButton.interactable = CanClaim;
-        if (claimedObject != null) claimedObject.SetActive(claimed);
     }
 
     /// <summary>Grants the tier's gems and XP and advances the achievement; false when not claimable.</summary>

@@ -8,7 +8,6 @@ using UnityEngine.UI;
 /// </summary>
 public class AdvertisementManager : MonoBehaviour
 {
-    private static AdvertisementManager instance;
 
     public GameObject loadingObject;
     public GameObject noDataObject;
@@ -18,23 +17,13 @@ public class AdvertisementManager : MonoBehaviour
     private readonly System.Collections.Generic.List<Text> rows = new System.Collections.Generic.List<Text>();
     private bool waiting;
 
-    public static AdvertisementManager Instance
-    {
-        get { return instance; }
-    }
+    public static AdvertisementManager Instance { get; private set; }
 
     void Awake()
     {
-        instance = this;
+        Instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
 
     void OnEnable()
     {

@@ -20,19 +20,9 @@ public class BirdsGenerator : MonoBehaviour
     private bool started;
     private float nextTime;
 
-    public int BirdCount { get { return birds.Count; } }
-
     void Awake()
     {
         Instance = this;
-    }
-
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
     }
 
     public IEnumerator CustomStart()

@@ -13,8 +13,6 @@ public class CharactorHelpUIHandler : MonoBehaviour
     public Text helpText;
     public float margin = 150f;
 
-    public bool IsAtTop { get; private set; }
-
     public void setPostion()
     {
         GameObject hand = Singleton<FtueManager>.Instance.Hand;
@@ -23,7 +21,6 @@ public class CharactorHelpUIHandler : MonoBehaviour
         {
             handLow = CameraController.mainCamera.WorldToViewportPoint(hand.transform.position).y < 0.5f;
         }
-        IsAtTop = handLow;
         if (panel != null)
         {
             panel.position = new Vector3(Screen.width * 0.5f, handLow ? Screen.height - margin : margin, 0);

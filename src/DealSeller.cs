@@ -11,13 +11,6 @@ public class DealSeller : MonoBehaviour
         Instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
 
     public void customOnMouseUpAsButton()
     {

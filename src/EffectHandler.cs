@@ -9,11 +9,8 @@ public class EffectHandler : MonoBehaviour
     public Animator animator;
     public float lifeTime = 1.5f;
 
-    public int EffectId { get; private set; }
-
     public void changeEffect(int effectId)
     {
-        EffectId = effectId;
         if (animator == null)
         {
             animator = GetComponent<Animator>();

@@ -3,8 +3,8 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The factory screen's panel for the run in progress: the product, the units it gives, the time
-/// left and a progress bar, updated every frame until the run ends; the run can be finished at
-/// once for the gems given to SetData.
+/// left, a progress bar and the gems it would take to skip it, updated every frame until the run
+/// ends.
 /// </summary>
 public class FactoryCurrentProductionItemUI : MonoBehaviour
 {
@@ -20,7 +20,6 @@ public class FactoryCurrentProductionItemUI : MonoBehaviour
     public FACTORY_TYPE factoryType;
 
     Job job;
-    int skipGems;
 
     public static FactoryCurrentProductionItemUI Insatance
     {
@@ -34,8 +33,6 @@ public class FactoryCurrentProductionItemUI : MonoBehaviour
         }
     }
 
-    public Job CurrentJob { get { return job; } }
-
     void Awake()
     {
         insatance = this;
@@ -44,7 +41,6 @@ public class FactoryCurrentProductionItemUI : MonoBehaviour
     public void ResetValue()
     {
         job = null;
-        skipGems = 0;
         if (unitText != null) unitText.text = string.Empty;
         if (timeText != null) timeText.text = string.Empty;
         if (skipCostText != null) skipCostText.text = string.Empty;
@@ -55,7 +51,6 @@ public class FactoryCurrentProductionItemUI : MonoBehaviour
     public void SetData(Sprite sprite, int productionUnit, int gemsToSkip, Job _job)
     {
         job = _job;
-        skipGems = gemsToSkip;
         if (icon != null) icon.sprite = sprite;
         if (unitText != null) unitText.text = Util.AppendString("x", productionUnit.ToString());
         if (skipCostText != null) skipCostText.text = gemsToSkip.ToString();
@@ -84,28 +79,5 @@ public class FactoryCurrentProductionItemUI : MonoBehaviour
         }
         if (timeText != null) timeText.text = Util.GetTimeStringfromMilliseconnds(job.RemainingTime);
         if (progressFill != null) progressFill.fillAmount = job.Progress;
-    }
-
-    /// <summary>Finishes the run now for its gems; false without a run or with too few gems.</summary>
-    public bool Skip()
-    {
-        SoundManager.Play(SOUND.BTN_CLICK);
-        if (job == null || job.IsCompleted || XP.Gems < skipGems)
-        {
-            return false;
-        }
-        MapItem owner = null;
-        foreach (MapItem item in MapInfo.Instance.ItemsOnMap)
-        {
-            if (item.QueueForProduction.Count > 0 && item.QueueForProduction[0].Job == job)
-            {
-                owner = item;
-            }
-        }
-        XP.Gems -= skipGems;
-        job.FinishThisTask();
-        ResetValue();
-        FactoryProductViewUI.RefreshScreen(owner);
-        return true;
     }
 }

@@ -17,8 +17,6 @@ public class FactoryProductViewUI : MonoBehaviour
 
     ProductionItem slot;
 
-    public ProductionItem Slot { get { return slot; } }
-
     public bool IsLocked
     {
         get { return slot == null || slot.ProductInfo == null || slot.ProductInfo.LevelForUnlock > XP.CurrentXP; }

@@ -11,8 +11,6 @@ public class FtueManager : MonoBehaviour
 {
     /// <summary>XP level at which the roadside shop (and its David help) and the advertisements button open.</summary>
     public const int ROADS_SIDE_SHOP_UNLOCK = 5;
-    /// <summary>Step at which the build menu is to be opened (MapEngine shows a badge of 1 there).</summary>
-    public const int OPEN_BUILD_MENU_STEP = 9;
     /// <summary>From this step on the player's name board is shown.</summary>
     public const int NAME_UI_STEP = 32;
 

@@ -44,13 +44,6 @@ public class GameOverScreen : MonoBehaviour
 		SetHands(false, false);
 	}
 
-	void OnDestroy()
-	{
-		if (Instance == this)
-		{
-			Instance = null;
-		}
-	}
 
 	void SetHands(bool nextDay, bool map)
 	{

@@ -20,21 +20,12 @@ public class InGamePushNotifierHandler : MonoBehaviour
     private IngameNotification current;
     private float timeLeft;
 
-    void Awake()
+    void Start()
     {
-        if (banner == null)
+        if (current == null)
         {
-            banner = new GameObject("NotificationBanner");
-            banner.transform.SetParent(transform, false);
-            nameText = banner.AddComponent<Text>();
-            GameObject msg = new GameObject("Messege");
-            msg.transform.SetParent(banner.transform, false);
-            messegeText = msg.AddComponent<Text>();
-            GameObject img = new GameObject("UserImage");
-            img.transform.SetParent(banner.transform, false);
-            userImage = img.AddComponent<Image>();
+            banner.SetActive(false);
         }
-        banner.SetActive(false);
     }
 
     public void addNotification(string userName, string picUrl, string messege, int type = 0, string userId = null,

@@ -38,9 +38,6 @@ public class Job
         sellerProduct = owner;
     }
 
-    /// <summary>Start, in milliseconds since 1970 as Util.getCurrentMillis gives.</summary>
-    public long InitialTime { get { return initialTime; } }
-    public long TimeRequired { get { return timeRequired; } }
     public bool IsCompleted { get { return completed; } }
 
     public long RemainingTime

@@ -19,8 +19,6 @@ public class JobController
         return instance;
     }
 
-    public List<Job> Jobs { get { return jobs; } }
-
     public void addJob(Job job)
     {
         if (job != null && !job.IsCompleted && !jobs.Contains(job))

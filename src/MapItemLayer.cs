@@ -12,7 +12,6 @@ public class MapItemLayer : MonoBehaviour
 
     private SpriteRenderer[] renderers;
     private int[] baseOrders;
-    public int CurrentOrder { get; private set; }
 
     private void collect()
     {
@@ -42,7 +41,6 @@ public class MapItemLayer : MonoBehaviour
     private void apply(int order)
     {
         collect();
-        CurrentOrder = order;
         for (int i = 0; i < renderers.Length; i++)
         {
             if (renderers[i] != null)

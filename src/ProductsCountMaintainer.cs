@@ -31,13 +31,6 @@ public class ProductsCountMaintainer
         soldProducts[(int)id] = have + count;
     }
 
-    public int getSoldProductsCount(PRODUCT_IDS id)
-    {
-        int have;
-        soldProducts.TryGetValue((int)id, out have);
-        return have;
-    }
-
     /// <summary>Writes this store to its file; it becomes the current one.</summary>
     public void saveData()
     {

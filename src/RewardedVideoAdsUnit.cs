@@ -8,25 +8,14 @@ using UnityEngine;
 /// </summary>
 public class RewardedVideoAdsUnit : MonoBehaviour
 {
-    private static RewardedVideoAdsUnit instance;
 
-    public static RewardedVideoAdsUnit Instance
-    {
-        get { return instance; }
-    }
+    public static RewardedVideoAdsUnit Instance { get; private set; }
 
     void Awake()
     {
-        instance = this;
+        Instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
 
     /// <summary>A watch button; reward is an ADS_REWARD number.</summary>
     public void watchVideo(int reward)

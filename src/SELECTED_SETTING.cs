@@ -35,7 +35,6 @@ public class SELECTED_SETTING
         }
     }
 
-    public GAME_MODE Mode { get { return mode; } }
     public XP_GAME_SETTINGS Setting { get { return setting; } }
     public MODE_SETTINGS ModeSetting { get { return setting != null ? setting.getModeSetting(mode) : null; } }
     public int MaxOrdersToCreate { get { return setting.maxOrdersToDemand; } }

@@ -21,8 +21,6 @@ public class SellerManagement
 
     public bool HasDoneIAp;
     private List<int> offeredSaleLevels = new List<int>();
-    private int currentSaleLevel = -1;
-    private long saleStartTime;
 
     public static SellerManagement getInstance()
     {
@@ -52,20 +50,6 @@ public class SellerManagement
         }
     }
 
-    /// <summary>XP level of the sale on offer, or -1.</summary>
-    public int CurrentSaleLevel { get { return currentSaleLevel; } }
-    public long SaleStartTime { get { return saleStartTime; } }
-
-    /// <summary>Discount percent of the sale on offer, 0 when none is.</summary>
-    public int CurrentDiscount
-    {
-        get
-        {
-            int index = Array.IndexOf(SALE_LEVELS, currentSaleLevel);
-            return index < 0 ? 0 : SaleDiscounts[index];
-        }
-    }
-
     /// <summary>Offers the sale of the highest level reached that was not offered yet.</summary>
     public bool checkForSale()
     {
@@ -80,20 +64,11 @@ public class SellerManagement
                         offeredSaleLevels.Add(SALE_LEVELS[k]);
                     }
                 }
-                currentSaleLevel = SALE_LEVELS[i];
-                saleStartTime = Util.getCurrentMillis(true);
                 generatedSale = true;
                 return true;
             }
         }
         return false;
-    }
-
-    /// <summary>Records a paid purchase; the sale on offer ends.</summary>
-    public void purchaseDone()
-    {
-        HasDoneIAp = true;
-        currentSaleLevel = -1;
     }
 
     public void saveData()

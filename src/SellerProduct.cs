@@ -64,6 +64,7 @@ public class SellerProduct
         }
         Job = new Job(Util.getCurrentMillis(true), ShipmentTime, this);
         JobController.getInstance().addJob(Job);
+        Game.GameData.TotalShipenetsPurchased++;
         return true;
     }
 

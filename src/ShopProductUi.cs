@@ -12,8 +12,6 @@ public class ShopProductUi : MonoBehaviour
 
     ProductDetails details;
 
-    public ProductDetails Details { get { return details; } }
-
     public void setData(ProductDetails _details)
     {
         details = _details;

@@ -1,12 +1,10 @@
 using System.Collections.Generic;
-using Assets.SimpleLocalization;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// The shop page selling gem packs (tab 0) and coin packs (tab 1) for real money. Pack amounts
-/// come from the server's welcome answer as comma lists. No billing service is present, so a
-/// purchase is never paid: the pack button reports it unpaid and grants nothing.
+/// The shop page showing the gem packs (tab 0) and coin packs (tab 1) sold for real money. Pack
+/// amounts come from the server's welcome answer as comma lists.
 /// </summary>
 public class ShopScreen : Singleton<ShopScreen>
 {
@@ -19,11 +17,8 @@ public class ShopScreen : Singleton<ShopScreen>
     public GameObject coinsPanel;
     public Text[] gemsPackTexts = new Text[0];
     public Text[] coinsPackTexts = new Text[0];
-    public Text statusText;
 
     public int SelectedTab;
-    /// <summary>What the last pack button got from the store: false while no purchase is paid.</summary>
-    public bool LastPurchasePaid;
 
     /// <summary>
     /// Reads the welcome answer's "gems_purchase_reward" and "coins_purchase_reward" lists, e.g.
@@ -67,10 +62,6 @@ public class ShopScreen : Singleton<ShopScreen>
         }
         fill(gemsPackTexts, GemsPacks);
         fill(coinsPackTexts, CoinsPacks);
-        if (statusText != null)
-        {
-            statusText.text = string.Empty;
-        }
     }
 
     static void fill(Text[] texts, int[] amounts)
@@ -81,34 +72,6 @@ public class ShopScreen : Singleton<ShopScreen>
             {
                 texts[i].text = i < amounts.Length ? amounts[i].ToString() : string.Empty;
             }
-        }
-    }
-
-    public void BuyGemsPack(int index)
-    {
-        buy(index, GemsPacks);
-    }
-
-    public void BuyCoinsPack(int index)
-    {
-        buy(index, CoinsPacks);
-    }
-
-    /// <summary>
-    /// A pack costs real money, which only a store purchase can pay; without one the purchase
-    /// stays unpaid, so nothing is added and the page says so.
-    /// </summary>
-    void buy(int index, int[] packs)
-    {
-        SoundManager.Play(SOUND.BTN_CLICK);
-        LastPurchasePaid = false;
-        if (index < 0 || index >= packs.Length)
-        {
-            return;
-        }
-        if (statusText != null)
-        {
-            statusText.text = LocalizationManager.Localize("Purchase_not_completed");
         }
     }
 }

@@ -23,19 +23,9 @@ public class ShowInputUI : MonoBehaviour
 
     private MapItemView selected;
 
-    public MapItemView Selected { get { return selected; } }
-
     void Awake()
     {
         Instance = this;
-    }
-
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
     }
 
     /// <summary>Opens the popup over the factory.</summary>

@@ -20,14 +20,6 @@ public class ShowTimeUI : MonoBehaviour
         Instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (Instance == this)
-        {
-            Instance = null;
-        }
-    }
-
     public void ShowObject(MapItemView view)
     {
         shown = view;
@@ -48,11 +40,6 @@ public class ShowTimeUI : MonoBehaviour
         }
     }
 
-    public bool isShowing()
-    {
-        return shown != null;
-    }
-
     void Update()
     {
         if (shown != null)
@@ -71,26 +58,11 @@ public class ShowTimeUI : MonoBehaviour
         }
         if (timeText != null)
         {
-            timeText.text = formatTime(job.RemainingTime);
+            timeText.text = Util.GetTimeStringfromMilliseconnds(job.RemainingTime);
         }
         if (progressBar != null)
         {
             progressBar.fillAmount = job.Progress;
         }
-    }
-
-    /// <summary>Milliseconds as "1h 05m", "4m 09s" or "7s".</summary>
-    public static string formatTime(long millis)
-    {
-        long s = (millis + 999) / 1000;
-        if (s >= 3600)
-        {
-            return (s / 3600) + "h " + ((s % 3600) / 60).ToString("00") + "m";
-        }
-        if (s >= 60)
-        {
-            return (s / 60) + "m " + (s % 60).ToString("00") + "s";
-        }
-        return s + "s";
     }
 }

@@ -11,7 +11,6 @@ public class SocialManager : MonoBehaviour
 {
     public const long GIFT_HOLD_MILLIS = 86400000L;
 
-    private static SocialManager instance;
     private static readonly HTTP_STATE[] leaderBoards = { HTTP_STATE.GET_LEADER_BOARD_GLOBAL, HTTP_STATE.GET_LEADER_BOARD_RICHEST, HTTP_STATE.GET_LEADER_BOARD_MOST_LIKED };
 
     /// <summary>The product (a PRODUCT_IDS number) chosen as the gift for the selected friend; -1 when none.</summary>
@@ -31,23 +30,13 @@ public class SocialManager : MonoBehaviour
     private readonly List<LeaderBoardItem>[] lists = new List<LeaderBoardItem>[3];
     private readonly List<Text> rows = new List<Text>();
 
-    public static SocialManager Instance
-    {
-        get { return instance; }
-    }
+    public static SocialManager Instance { get; private set; }
 
     void Awake()
     {
-        instance = this;
+        Instance = this;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
 
     void OnEnable()
     {

@@ -6,8 +6,8 @@ using UnityEngine;
 /// The lucky wheel. Statically it keeps how long the free spin is held after a free spin (the
 /// welcome answer's "spinHoldTimeInHours") and when the last free spin was; with
 /// "spinHoldTimeconsiderHalf" a spin for a rewarded video opens only once half the hold has
-/// passed, otherwise at any time during the hold. The component turns the wheel to a randomly
-/// drawn segment, slowing down over spinTime, and then grants that segment's coins or gems.
+/// passed, otherwise at any time during the hold. A spin of the component draws one of its
+/// segments at random and grants that segment's coins or gems.
 /// </summary>
 public class SpinWheelHandler : MonoBehaviour
 {
@@ -29,25 +29,12 @@ public class SpinWheelHandler : MonoBehaviour
     public static long HoldTime = Util.HOURS_TO_MILLISECEOND;
     public static bool ConsiderHalf = true;
 
-    public RectTransform wheel;
     public Segment[] segments = new Segment[]
     {
         new Segment(PRICE_TYPE.COINS, 50), new Segment(PRICE_TYPE.GEMS, 1), new Segment(PRICE_TYPE.COINS, 100),
         new Segment(PRICE_TYPE.COINS, 200), new Segment(PRICE_TYPE.GEMS, 2), new Segment(PRICE_TYPE.COINS, 500),
         new Segment(PRICE_TYPE.COINS, 150), new Segment(PRICE_TYPE.GEMS, 5)
     };
-    public float spinTime = 4f;
-    public int fullTurns = 5;
-
-    float angle;
-    float startAngle;
-    float endAngle;
-    float elapsed;
-    Segment drawn;
-    Action<Segment> onDone;
-
-    public bool IsSpinning { get; private set; }
-    public Segment LastReward { get { return drawn; } }
 
     /// <summary>Hours may be fractional ("0.5"); an unreadable value keeps the current hold.</summary>
     public static void resetHoldTime(string hours, bool considerHalf)
@@ -89,50 +76,16 @@ public class SpinWheelHandler : MonoBehaviour
         get { return !IsFreeSpinReady && (!ConsiderHalf || RemainingHoldTime * 2 <= HoldTime); }
     }
 
-    /// <summary>
-    /// Starts a spin; false while one is running. Segment i is centred at i * (360 / count)
-    /// degrees, and the wheel ends with the drawn segment under the pointer at 0 degrees.
-    /// </summary>
-    public bool Spin(Action<Segment> done)
+    /// <summary>Draws a segment and grants it; null when there are no segments.</summary>
+    public Segment Spin()
     {
-        if (IsSpinning || segments.Length == 0)
+        if (segments.Length == 0)
         {
-            return false;
+            return null;
         }
-        int index = UnityEngine.Random.Range(0, segments.Length);
-        drawn = segments[index];
-        onDone = done;
-        float target = Mathf.Repeat(-index * 360f / segments.Length, 360f);
-        startAngle = angle;
-        endAngle = angle - fullTurns * 360f - Mathf.Repeat(Mathf.Repeat(angle, 360f) - target, 360f);
-        elapsed = 0;
-        IsSpinning = true;
-        return true;
-    }
-
-    void Update()
-    {
-        if (!IsSpinning)
-        {
-            return;
-        }
-        elapsed += Time.deltaTime;
-        float t = spinTime > 0 ? Mathf.Clamp01(elapsed / spinTime) : 1f;
-        float eased = 1f - (1f - t) * (1f - t) * (1f - t);
-        angle = Mathf.Lerp(startAngle, endAngle, eased);
-        if (wheel != null)
-        {
-            wheel.localEulerAngles = new Vector3(0, 0, angle);
-        }
-        if (t >= 1f)
-        {
-            IsSpinning = false;
-            grant(drawn);
-            if (onDone != null)
-            {
-                onDone(drawn);
-            }
-        }
+        Segment drawn = segments[UnityEngine.Random.Range(0, segments.Length)];
+        grant(drawn);
+        return drawn;
     }
 
     void grant(Segment s)

@@ -1,10 +1,9 @@
-using Assets.SimpleLocalization;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// The lucky wheel page: a free spin once the hold time is over, or a spin for a rewarded video
-/// (granted only when the ad service rewards one); it shows the time left and the reward won.
+/// (given when the ad service rewards one, AdsManager); it shows the time left and the reward won.
 /// </summary>
 public class SpinWheelUIHandler : Singleton<SpinWheelUIHandler>
 {
@@ -36,14 +35,13 @@ public class SpinWheelUIHandler : Singleton<SpinWheelUIHandler>
     void refresh()
     {
         bool free = SpinWheelHandler.IsFreeSpinReady;
-        bool spinning = wheel != null && wheel.IsSpinning;
         if (spinButton != null)
         {
-            spinButton.interactable = free && !spinning;
+            spinButton.interactable = free;
         }
         if (watchVideoButton != null)
         {
-            watchVideoButton.SetActive(!spinning && SpinWheelHandler.IsAdSpinAllowed);
+            watchVideoButton.SetActive(SpinWheelHandler.IsAdSpinAllowed);
         }
         if (timerText != null)
         {
@@ -55,46 +53,28 @@ public class SpinWheelUIHandler : Singleton<SpinWheelUIHandler>
     public void Spin()
     {
         SoundManager.Play(SOUND.BTN_CLICK);
-        if (isSpinWheelAvaible() && wheel != null && wheel.Spin(showReward))
+        if (isSpinWheelAvaible() && spin())
         {
             SpinWheelHandler.LastSpinTime = Util.getCurrentMillis(true);
             Singleton<CustomAnalytics>.Instance.SpinWheelClicked("Free spin");
         }
     }
 
-    /// <summary>Asks the ad service for a rewarded video; its reward calls spinFromRewardedAds.</summary>
-    public void WatchVideoForSpin()
-    {
-        SoundManager.Play(SOUND.BTN_CLICK);
-        if (!SpinWheelHandler.IsAdSpinAllowed)
-        {
-            return;
-        }
-        if (AdsManager.Instance == null || !AdsManager.Instance.isAdLoaded())
-        {
-            if (rewardText != null)
-            {
-                rewardText.text = LocalizationManager.Localize("ADS_NO_AVAILABLE");
-            }
-            return;
-        }
-        AdsManager.Instance.generateRewardType(ADS_REWARD.SPIN);
-        AdsManager.Instance.ShowRewardBasedVideo();
-    }
-
     public void spinFromRewardedAds()
     {
-        if (wheel != null && wheel.Spin(showReward))
+        if (spin())
         {
             Singleton<CustomAnalytics>.Instance.SpinWheelClicked("Rewarded video spin");
         }
     }
 
-    void showReward(SpinWheelHandler.Segment s)
+    bool spin()
     {
-        if (rewardText != null)
+        SpinWheelHandler.Segment s = wheel != null ? wheel.Spin() : null;
+        if (s != null && rewardText != null)
         {
             rewardText.text = Util.AppendString("+", s.amount.ToString());
         }
+        return s != null;
     }
 }

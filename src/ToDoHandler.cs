@@ -232,7 +232,7 @@ public class ToDoHandler
 	/// <summary>
 	/// add tasks from level up data
 	/// </summary>
-	/// <param name="items">Items.</param>
+	/// <param name="unlocked">Items.</param>
 	public void addTask(List<LevelUp.ItemUnlcoked> unlocked)
 	{
 		//First sort and then add the item task

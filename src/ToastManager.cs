@@ -44,13 +44,6 @@ public class ToastManager : MonoBehaviour
         toastObject.SetActive(false);
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
 
     public static string getToastText(TOST_TYPE type)
     {

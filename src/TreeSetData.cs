@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// A group of trees covering map cells, cleared with blades and blocks over a cutting time.
+/// A group of trees covering map cells, cleared over a cutting time.
 /// </summary>
 [Serializable]
 public class TreeSetData
@@ -11,8 +11,6 @@ public class TreeSetData
     public int col;
     public int rows = 1;
     public int cols = 1;
-    public int bladesNeeded = 1;
-    public int blocksNeeded = 1;
     public bool isCut;
     public long cutStartTime;
     public long cutTimeRequired;

@@ -46,31 +46,6 @@ public class TreeSetDataController
     }
 
     /// <summary>
-    /// Spends the blades and blocks the set needs and starts cutting it; false when another set is
-    /// being cut, the set is unknown or already cut, or the tools are short.
-    /// </summary>
-    public bool startCutting(string key, long timeRequired)
-    {
-        TreeSetData data;
-        if (cuttingKey != null || !ListOfTreeSet.TryGetValue(key, out data) || data.isCut)
-        {
-            return false;
-        }
-        ProductInfo blade = Inventory.GetProduct(49);
-        ProductInfo blocks = Inventory.GetProduct(50);
-        if (blade == null || blocks == null || blade.Qty < data.bladesNeeded || blocks.Qty < data.blocksNeeded)
-        {
-            return false;
-        }
-        blade.RemoveCount(data.bladesNeeded);
-        blocks.RemoveCount(data.blocksNeeded);
-        data.cutStartTime = Util.getCurrentMillis(true);
-        data.cutTimeRequired = timeRequired;
-        cuttingKey = key;
-        return true;
-    }
-
-    /// <summary>
     /// Ends a cut whose time is up: the set is cleared and its cells are freed on the map. The
     /// store is written afterwards.
     /// </summary>

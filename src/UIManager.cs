@@ -56,13 +56,6 @@ public class UIManager : MonoBehaviour
         isUIActive = false;
     }
 
-    void OnDestroy()
-    {
-        if (instance == this)
-        {
-            instance = null;
-        }
-    }
 
     /// <summary>Registers (or replaces) the page object shown for id; it starts hidden.</summary>
     public void RegisterPage(UI_PAGES_ID id, GameObject page)
@@ -75,7 +68,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public GameObject GetPage(UI_PAGES_ID id)
+    GameObject GetPage(UI_PAGES_ID id)
     {
         PageEntry entry = pages.Find(e => e.id == id);
         return entry == null ? null : entry.page;

@@ -24,13 +24,6 @@ public class UpdateBarn : MonoBehaviour
 		SetBarnCount();
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
 
 	public static void SetBarnCount()
 	{

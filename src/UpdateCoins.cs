@@ -21,13 +21,6 @@ public class UpdateCoins : MonoBehaviour
 		SetCoins();
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
 
 	public static void SetCoins()
 	{

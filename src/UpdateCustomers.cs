@@ -25,13 +25,6 @@ public class UpdateCustomers : MonoBehaviour
 		SetCustomers();
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
 
 	public static void SetCustomers()
 	{

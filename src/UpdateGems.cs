@@ -21,13 +21,6 @@ public class UpdateGems : MonoBehaviour
 		SetGems();
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
 
 	public static void SetGems()
 	{

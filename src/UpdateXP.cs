@@ -25,13 +25,6 @@ public class UpdateXP : MonoBehaviour
 		SetXp();
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
 
 	public static void SetXp()
 	{

@@ -1,5 +1,5 @@
 // Stand-in for the social sign-in service (Facebook.Unity), written from the game's calls (FB.IsLoggedIn).
-// Nobody is signed in: a login answers "cancelled". Only a test's own call (FB.TestSignIn) signs a user in.
+// Nobody is signed in: a login answers "cancelled".
 using System.Collections.Generic;
 
 namespace Facebook.Unity
@@ -10,18 +10,15 @@ namespace Facebook.Unity
     public interface IResult
     {
         string Error { get; }
-        bool Cancelled { get; }
     }
 
     public interface ILoginResult : IResult
     {
-        AccessToken AccessToken { get; }
     }
 
     public class AccessToken
     {
         public string UserId { get; set; }
-        public string TokenString { get; set; }
         public static AccessToken CurrentAccessToken { get { return FB.Token; } }
     }
 
@@ -41,25 +38,12 @@ namespace Facebook.Unity
         /// <summary>The user does not sign in: the callback gets a cancelled result.</summary>
         public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
         {
-            callback?.Invoke(new LoginResult { Cancelled = true, Error = "Login cancelled" });
-        }
-
-        public static void LogOut()
-        {
-            Token = null;
-        }
-
-        /// <summary>Test hook: signs the given user in (null signs out).</summary>
-        public static void TestSignIn(string userId)
-        {
-            Token = userId == null ? null : new AccessToken { UserId = userId, TokenString = "test-" + userId };
+            callback?.Invoke(new LoginResult { Error = "Login cancelled" });
         }
 
         private class LoginResult : ILoginResult
         {
             public string Error { get; set; }
-            public bool Cancelled { get; set; }
-            public AccessToken AccessToken { get { return null; } }
         }
     }
 }

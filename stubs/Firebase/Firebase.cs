@@ -1,6 +1,5 @@
 // Stand-in for the push-message service (Firebase, Firebase.Messaging), written from FCMHandler's calls.
-// Its tasks complete at once; no message or token arrives unless a test raises one
-// (FirebaseMessaging.TestRaiseMessage / TestRaiseToken).
+// Its tasks complete at once; no message arrives unless a test raises one (FirebaseMessaging.TestRaiseMessage).
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -24,11 +23,6 @@ namespace Firebase
     public class FirebaseException : Exception
     {
         public int ErrorCode { get; private set; }
-
-        public FirebaseException(int errorCode, string message) : base(message)
-        {
-            ErrorCode = errorCode;
-        }
     }
 }
 
@@ -37,27 +31,18 @@ namespace Firebase.Messaging
     /// <summary>Error codes of the messaging service, as carried in FirebaseException.ErrorCode.</summary>
     public enum Error
     {
-        None = 0,
-        Unknown = 1,
-        InvalidTopicName = 2,
-        ServiceUnavailable = 3
+        None = 0
     }
 
     public sealed class FirebaseNotification : IDisposable
     {
-        public string Title { get; set; }
-        public string Body { get; set; }
-        public bool Disposed { get; private set; }
-
         public void Dispose()
         {
-            Disposed = true;
         }
     }
 
     public sealed class FirebaseMessage
     {
-        public string From { get; set; }
         public IDictionary<string, string> Data { get; set; } = new Dictionary<string, string>();
         public FirebaseNotification Notification { get; set; }
     }
@@ -75,11 +60,6 @@ namespace Firebase.Messaging
     public sealed class TokenReceivedEventArgs : EventArgs
     {
         public string Token { get; private set; }
-
-        public TokenReceivedEventArgs(string token)
-        {
-            Token = token;
-        }
     }
 
     public static class FirebaseMessaging
@@ -90,7 +70,6 @@ namespace Firebase.Messaging
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
 
         public static bool TokenRegistrationOnInitEnabled { get; set; } = true;
-        public static bool PermissionGranted { get; private set; }
 
         public static Task SubscribeAsync(string topic)
         {
@@ -106,7 +85,6 @@ namespace Firebase.Messaging
 
         public static Task RequestPermissionAsync()
         {
-            PermissionGranted = true;
             return Task.CompletedTask;
         }
 
@@ -123,20 +101,14 @@ namespace Firebase.Messaging
         }
 
         /// <summary>Test hook: delivers a data message to the handlers, as a push from the server would.</summary>
-        public static void TestRaiseMessage(IDictionary<string, string> data, string from = "/topics/TestTopic")
+        public static void TestRaiseMessage(IDictionary<string, string> data)
         {
-            FirebaseMessage message = new FirebaseMessage { From = from, Notification = new FirebaseNotification() };
+            FirebaseMessage message = new FirebaseMessage { Notification = new FirebaseNotification() };
             foreach (KeyValuePair<string, string> pair in data)
             {
                 message.Data[pair.Key] = pair.Value;
             }
             MessageReceived?.Invoke(null, new MessageReceivedEventArgs(message));
-        }
-
-        /// <summary>Test hook: hands a registration token to the handlers.</summary>
-        public static void TestRaiseToken(string token)
-        {
-            TokenReceived?.Invoke(null, new TokenReceivedEventArgs(token));
         }
     }
 }

@@ -10,17 +10,13 @@ namespace GoogleMobileAds.Api
     {
         /// <summary>Test hook: while true, loads fill and a shown ad opens, rewards and closes.</summary>
         public static bool TestFill = false;
-        public static string AppId { get; private set; }
-        public static bool PauseOnBackground { get; private set; }
 
         public static void Initialize(string appId)
         {
-            AppId = appId;
         }
 
         public static void SetiOSAppPauseOnBackground(bool pause)
         {
-            PauseOnBackground = pause;
         }
     }
 
@@ -66,8 +62,6 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs
     {
-        public string Type { get; set; }
-        public double Amount { get; set; }
     }
 
     /// <summary>What both ad kinds share: a load that fails with no fill unless TestFill is on.</summary>
@@ -80,7 +74,6 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         private bool loaded;
-        public string AdUnitId { get; protected set; }
 
         public bool IsLoaded()
         {
@@ -123,7 +116,6 @@ namespace GoogleMobileAds.Api
     {
         public InterstitialAd(string adUnitId)
         {
-            AdUnitId = adUnitId;
         }
 
         public void LoadAd(AdRequest request)
@@ -150,14 +142,13 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            AdUnitId = adUnitId;
             Load(request);
         }
 
         protected override void Played()
         {
             OnAdStarted?.Invoke(this, EventArgs.Empty);
-            OnAdRewarded?.Invoke(this, new Reward { Type = "reward", Amount = 1 });
+            OnAdRewarded?.Invoke(this, new Reward());
         }
     }
 }

@@ -3,8 +3,6 @@ using System;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
     public sealed class Camera : Behaviour
     {
         public bool orthographic { get; set; } = true;
@@ -12,10 +10,6 @@ namespace UnityEngine
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = new Color(0.19f, 0.3f, 0.47f, 0);
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.SolidColor;
         /// <summary>Normalized viewport rect on the screen.</summary>
         public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
         public Rect pixelRect => new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height);
@@ -23,16 +17,12 @@ namespace UnityEngine
         public int pixelHeight => (int)pixelRect.height;
         public float aspect { get => aspectSet ?? (pixelHeight == 0 ? 1f : (float)pixelWidth / pixelHeight); set => aspectSet = value; }
         float? aspectSet;
-        public void ResetAspect() => aspectSet = null;
 
         /// <summary>The first enabled camera tagged "MainCamera" on an active object.</summary>
         public static Camera main
         {
             get { foreach (Camera c in EngineLoop.FindLive(typeof(Camera))) if (c.enabled && c.CompareTag("MainCamera")) return c; return null; }
         }
-        public static Camera current => main;
-        public static Camera[] allCameras => Array.ConvertAll(FindObjectsOfType(typeof(Camera)), o => (Camera)o);
-        public static int allCamerasCount => allCameras.Length;
 
         float HalfHeight(float distance) => orthographic ? orthographicSize : distance * (float)Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
 
@@ -57,19 +47,5 @@ namespace UnityEngine
         public Vector3 ScreenToViewportPoint(Vector3 sp) { var r = pixelRect; return new Vector3(r.width == 0 ? 0 : (sp.x - r.x) / r.width, r.height == 0 ? 0 : (sp.y - r.y) / r.height, sp.z); }
         public Vector3 WorldToScreenPoint(Vector3 world) => ViewportToScreenPoint(WorldToViewportPoint(world));
         public Vector3 ScreenToWorldPoint(Vector3 screen) => ViewportToWorldPoint(ScreenToViewportPoint(screen));
-
-        /// <summary>What an orthographic camera sees, as bounds (used by Renderer.isVisible).</summary>
-        internal Bounds ViewBounds
-        {
-            get
-            {
-                var b = new Bounds(ViewportToWorldPoint(new Vector3(0, 0, nearClipPlane)), Vector3.zero);
-                b.Encapsulate(ViewportToWorldPoint(new Vector3(1, 1, farClipPlane)));
-                b.Encapsulate(ViewportToWorldPoint(new Vector3(0, 1, nearClipPlane)));
-                b.Encapsulate(ViewportToWorldPoint(new Vector3(1, 0, farClipPlane)));
-                return b;
-            }
-        }
     }
-
 }

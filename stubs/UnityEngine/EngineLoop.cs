@@ -35,9 +35,6 @@ namespace UnityEngine
         static readonly List<Action> posted = new List<Action>();
 
         internal sealed class InvokeEntry { public MonoBehaviour owner; public string method; public double at; public float repeat; }
-
-        /// <summary>Tasks (web requests) that the next Step waits for before running the frame.</summary>
-        public static IReadOnlyList<Task> Pending { get { lock (pending) return pending.ToArray(); } }
         public static void Track(Task t) { if (t != null) lock (pending) pending.Add(t); }
         /// <summary>Runs an action at the start of the next frame (callbacks the engine delivers later).</summary>
         internal static void Post(Action a) { lock (posted) posted.Add(a); }
@@ -79,6 +76,7 @@ namespace UnityEngine
                 for (int i = 0; i < operations.Count; i++) { var op = operations[i]; if (!op.isDone) op.Tick(); }
                 operations.RemoveAll(o => o.isDone);
                 RunStarts();
+                SendMouseEvents();
                 CallAll("Update");
                 RunInvokes();
                 RunCoroutines(false);
@@ -115,6 +113,23 @@ namespace UnityEngine
         public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); if (paused) PlayerPrefs.Save(); }
         public static void Focus(bool focused) => Broadcast("OnApplicationFocus", focused);
         public static void Quit() { Broadcast("OnApplicationQuit", null); PlayerPrefs.Save(); }
+
+        static Collider2D mouseDownOn;
+        /// <summary>OnMouseUpAsButton goes to the scripts of the collider under the mouse when the button is released over the collider it was pressed on.</summary>
+        static void SendMouseEvents()
+        {
+            if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0) || Camera.main == null) return;
+            Collider2D under = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero).collider;
+            if (Input.GetMouseButtonDown(0)) mouseDownOn = under;
+            if (!Input.GetMouseButtonUp(0)) return;
+            if (under != null && under == mouseDownOn)
+                foreach (var mb in under.GetComponents<MonoBehaviour>())
+                {
+                    var m = Lifecycle.Find(mb.GetType(), "OnMouseUpAsButton", false);
+                    if (m != null && mb.live) Invoke(mb, m, null);
+                }
+            mouseDownOn = null;
+        }
 
         static void Broadcast(string message, object arg)
         {
@@ -383,16 +398,9 @@ namespace UnityEngine
         public static float timeScale { get => scale; set => scale = Math.Max(0, value); }
         public static float unscaledDeltaTime => EngineLoop.FrameTime;
         public static float deltaTime => EngineLoop.FrameTime * scale;
-        public static float smoothDeltaTime => deltaTime;
         public static float time => (float)timeDouble;
-        public static double timeAsDouble => timeDouble;
-        public static float unscaledTime => (float)unscaledTimeDouble;
-        public static float timeSinceLevelLoad => (float)(timeDouble - levelLoadTime);
-        public static float realtimeSinceStartup => (float)unscaledTimeDouble;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedUnscaledDeltaTime => fixedDeltaTime;
-        public static float fixedTime => (float)timeDouble;
-        public static float maximumDeltaTime { get; set; } = 0.3333333f;
         public static int frameCount { get; private set; }
         internal static double levelLoadTime;
 

@@ -36,7 +36,6 @@ namespace UnityEngine
         public GameObject gameObject => this;
         public bool activeSelf => activeFlag;
         public bool activeInHierarchy => activeFlag && !destroyed && (tr.parentT == null || tr.parentT.go.activeInHierarchy);
-        [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }
         public bool isStatic { get; set; }
         public Scene scene => isAsset ? default : keepOnLoad ? new Scene("DontDestroyOnLoad", -1) : SceneManager.GetActiveScene();
         public string tag { get => tagValue; set => tagValue = string.IsNullOrEmpty(value) ? "Untagged" : value; }
@@ -79,11 +78,7 @@ namespace UnityEngine
 
         public T GetComponent<T>() { foreach (var c in comps) if (c is T t) return t; return default; }
         public Component GetComponent(Type type) { foreach (var c in comps) if (type.IsInstanceOfType(c)) return c; return null; }
-        public Component GetComponent(string type) { foreach (var c in comps) for (var t = c.GetType(); t != null; t = t.BaseType) if (t.Name == type) return c; return null; }
-        public bool TryGetComponent<T>(out T component) { component = GetComponent<T>(); return component != null; }
         public T[] GetComponents<T>() { var l = new List<T>(); foreach (var c in comps) if (c is T t) l.Add(t); return l.ToArray(); }
-        public void GetComponents<T>(List<T> result) { result.Clear(); foreach (var c in comps) if (c is T t) result.Add(t); }
-        public Component[] GetComponents(Type type) { var l = new List<Component>(); foreach (var c in comps) if (type.IsInstanceOfType(c)) l.Add(c); return l.ToArray(); }
 
         void Collect<T>(bool includeInactive, List<T> result, bool firstOnly)
         {
@@ -92,23 +87,14 @@ namespace UnityEngine
             foreach (var ch in tr.kids.ToArray()) { ch.go.Collect(includeInactive, result, firstOnly); if (firstOnly && result.Count > 0) return; }
         }
         public T GetComponentInChildren<T>(bool includeInactive = false) { var l = new List<T>(); Collect(includeInactive, l, true); return l.Count > 0 ? l[0] : default; }
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) { foreach (var c in GetComponentsInChildren(type, includeInactive)) return c; return null; }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { var l = new List<T>(); Collect(includeInactive, l, false); return l.ToArray(); }
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) { result.Clear(); Collect(includeInactive, result, false); }
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            var l = new List<Component>(); Collect(includeInactive, l, false);
-            return l.FindAll(type.IsInstanceOfType).ToArray();
-        }
         public T GetComponentInParent<T>() { for (var t = tr; t != null; t = t.parentT) if (t.go.activeInHierarchy) { var c = t.go.GetComponent<T>(); if (c != null) return c; } return default; }
-        public Component GetComponentInParent(Type type) { for (var t = tr; t != null; t = t.parentT) if (t.go.activeInHierarchy) { var c = t.go.GetComponent(type); if (c != null) return c; } return null; }
         public T[] GetComponentsInParent<T>(bool includeInactive = false)
         {
             var l = new List<T>();
             for (var t = tr; t != null; t = t.parentT) if (includeInactive || t.go.activeInHierarchy) l.AddRange(t.go.GetComponents<T>());
             return l.ToArray();
         }
-
 
         /// <summary>Finds an active object by name, or by a path "A/B/C" from a root object.</summary>
         public static GameObject Find(string name)

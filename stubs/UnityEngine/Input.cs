@@ -5,7 +5,6 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-    public enum TouchType { Direct, Indirect, Stylus }
 
     public struct Touch
     {
@@ -16,10 +15,7 @@ namespace UnityEngine
         public float deltaTime { get; set; }
         public int tapCount { get; set; }
         public TouchPhase phase { get; set; }
-        public TouchType type { get; set; }
-        public float pressure { get; set; }
     }
-
 
     public static class Input
     {
@@ -29,9 +25,6 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get => mouse; set => mouse = value; }
         public static Vector2 mouseScrollDelta { get; set; }
-        public static bool touchSupported { get; set; } = true;
-        public static bool multiTouchEnabled { get; set; } = true;
-        public static bool mousePresent { get; set; } = true;
 
         public static bool GetMouseButton(int button) => button >= 0 && button < 3 && held[button];
         public static bool GetMouseButtonDown(int button) => button >= 0 && button < 3 && down[button];
@@ -45,10 +38,8 @@ namespace UnityEngine
             if (!pressed && held[button]) up[button] = true;
             held[button] = pressed;
         }
-        public static void SetMouse(Vector3 position) => mouse = position;
 
         public static int touchCount => touchList.Count;
-        public static Touch[] touches => touchList.ToArray();
         public static Touch GetTouch(int index)
         {
             if (index < 0 || index >= touchList.Count) throw new ArgumentException("Index out of bounds.");
@@ -61,8 +52,6 @@ namespace UnityEngine
             touchList.RemoveAll(x => x.fingerId == fingerId);
             touchList.Add(new Touch { fingerId = fingerId, position = position, rawPosition = position, deltaPosition = delta, phase = phase, tapCount = 1, deltaTime = Time.unscaledDeltaTime });
         }
-
-        public static float GetAxis(string axisName) => axisName == "Mouse ScrollWheel" ? mouseScrollDelta.y : 0f;
 
         internal static void EndFrame()
         {

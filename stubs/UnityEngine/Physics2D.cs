@@ -11,17 +11,6 @@ namespace UnityEngine
         /// <summary>The shape's outline in world space (a circle answers through its own overrides).</summary>
         internal abstract Vector2[] WorldOutline();
         internal virtual bool ContainsWorld(Vector2 p) => Physics2D.InPolygon(WorldOutline(), p);
-        public bool OverlapPoint(Vector2 point) => ContainsWorld(point);
-        public virtual Bounds bounds
-        {
-            get
-            {
-                var o = WorldOutline(); if (o.Length == 0) return new Bounds(transform.position, Vector3.zero);
-                var b = new Bounds(new Vector3(o[0].x, o[0].y, transform.position.z), Vector3.zero);
-                foreach (var p in o) b.Encapsulate(new Vector3(p.x, p.y, transform.position.z));
-                return b;
-            }
-        }
         protected Vector2[] ToWorld(Vector2[] local)
         {
             var w = new Vector2[local.Length];
@@ -67,7 +56,6 @@ namespace UnityEngine
         public int pathCount { get => Math.Max(1, paths.Count); set { while (paths.Count < value) paths.Add(new Vector2[0]); if (paths.Count > value) paths.RemoveRange(value, paths.Count - value); } }
         public Vector2[] GetPath(int index) => index == 0 ? points : (Vector2[])paths[index].Clone();
         public void SetPath(int index, Vector2[] path) { pathCount = Math.Max(pathCount, index + 1); paths[index] = path; }
-        public int GetTotalPointCount() { int n = 0; for (int i = 0; i < pathCount; i++) n += GetPath(i).Length; return n; }
         internal override Vector2[] WorldOutline() => ToWorld(points);
         internal override bool ContainsWorld(Vector2 p)
         {
@@ -92,7 +80,6 @@ namespace UnityEngine
     public static class Physics2D
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
         public static bool queriesStartInColliders { get; set; } = true;
         public static bool queriesHitTriggers { get; set; } = true;
 

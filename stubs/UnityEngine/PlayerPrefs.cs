@@ -32,13 +32,10 @@ namespace UnityEngine
         static string Get(string key, string type) => Values.TryGetValue(key, out var v) && v.Length == 2 && v[0] == type ? v[1] : null;
 
         public static void SetInt(string key, int value) => Set(key, "i", value.ToString(CultureInfo.InvariantCulture));
-        public static void SetFloat(string key, float value) => Set(key, "f", value.ToString("R", CultureInfo.InvariantCulture));
         public static void SetString(string key, string value) => Set(key, "s", value ?? "");
         public static int GetInt(string key, int defaultValue = 0) { var v = Get(key, "i"); return v != null ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { var v = Get(key, "f"); return v != null ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue; }
         public static string GetString(string key, string defaultValue = "") => Get(key, "s") ?? defaultValue;
         public static bool HasKey(string key) => Values.ContainsKey(key);
-        public static void DeleteKey(string key) { if (Values.Remove(key)) dirty = true; }
         public static void DeleteAll() { Values.Clear(); dirty = true; Save(); }
 
         public static void Save()
@@ -53,8 +50,5 @@ namespace UnityEngine
             }
             catch (Exception e) { Debug.LogWarning("PlayerPrefs not saved: " + e.Message); }
         }
-
-        /// <summary>Forgets the values held in memory, so the next access reads the file again.</summary>
-        public static void Reload() { values = null; dirty = false; }
     }
 }

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene : IEquatable<Scene>
     {
@@ -14,16 +14,6 @@ namespace UnityEngine.SceneManagement
         public string name => sceneName;
         public int buildIndex => sceneName == null ? -1 : index;
         public bool IsValid() => sceneName != null;
-        public bool isLoaded => sceneName != null;
-        public string path => sceneName == null ? null : "Scenes/" + sceneName + ".unity";
-        public GameObject[] GetRootGameObjects()
-        {
-            var l = new List<GameObject>();
-            foreach (var go in EngineLoop.LiveObjects()) if (go.tr.parentT == null && !go.keepOnLoad) l.Add(go);
-            return l.ToArray();
-        }
-        public static bool operator ==(Scene a, Scene b) => a.Equals(b);
-        public static bool operator !=(Scene a, Scene b) => !a.Equals(b);
         public bool Equals(Scene o) => sceneName == o.sceneName && index == o.index;
         public override bool Equals(object o) => o is Scene s && Equals(s);
         public override int GetHashCode() => HashCode.Combine(sceneName, index);
@@ -46,12 +36,7 @@ namespace UnityEngine.SceneManagement
             scenes.RemoveAll(e => e.name == name || e.index == buildIndex);
             scenes.Add(new Entry { name = name, index = buildIndex, build = build });
         }
-
-        public static int sceneCountInBuildSettings => scenes.Count;
-        public static int sceneCount => active.IsValid() ? 1 : 0;
         public static Scene GetActiveScene() => active;
-        public static Scene GetSceneByName(string name) => active.name == name ? active : default;
-        public static Scene GetSceneByBuildIndex(int index) => active.buildIndex == index ? active : default;
 
         static Entry Lookup(string name)
         {
@@ -68,9 +53,7 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Loads at the start of the next frame, as the engine does.</summary>
         public static void LoadScene(string name, LoadSceneMode mode = LoadSceneMode.Single) => queued.Add(Lookup(name));
-        public static void LoadScene(int index, LoadSceneMode mode = LoadSceneMode.Single) => queued.Add(Lookup(index));
         public static AsyncOperation LoadSceneAsync(string name, LoadSceneMode mode = LoadSceneMode.Single) => Async(Lookup(name));
-        public static AsyncOperation LoadSceneAsync(int index, LoadSceneMode mode = LoadSceneMode.Single) => Async(Lookup(index));
 
         static AsyncOperation Async(Entry e)
         {

@@ -1,11 +1,10 @@
 // Part of the stand-in for the Unity engine: Transform (hierarchy, local and world values through the parent chain) and RectTransform.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum Space { World, Self }
+    public enum Space { Self }
 
     public class Transform : Component, IEnumerable
     {
@@ -18,9 +17,7 @@ namespace UnityEngine
         protected internal Transform() { }
 
         public virtual Vector3 localPosition { get => lpos; set => lpos = value; }
-        public Quaternion localRotation { get => LRot; set => lrot = value; }
         public Vector3 localScale { get => LScale; set => lscale = value; }
-        public Vector3 localEulerAngles { get => LRot.eulerAngles; set => lrot = Quaternion.Euler(value); }
         internal virtual Quaternion LRot => lrot;
         internal virtual Vector3 LScale => lscale;
 
@@ -36,8 +33,6 @@ namespace UnityEngine
         }
         public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
         public Vector3 lossyScale => parentT == null ? LScale : Vector3.Scale(parentT.lossyScale, LScale);
-        public Vector3 right => rotation * Vector3.right;
-        public Vector3 up => rotation * Vector3.up;
         public Vector3 forward => rotation * Vector3.forward;
 
         public Vector3 TransformPoint(Vector3 p)
@@ -45,7 +40,6 @@ namespace UnityEngine
             var v = localPosition + LRot * Vector3.Scale(LScale, p);
             return parentT == null ? v : parentT.TransformPoint(v);
         }
-        public Vector3 TransformPoint(float x, float y, float z) => TransformPoint(new Vector3(x, y, z));
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             if (parentT != null) p = parentT.InverseTransformPoint(p);
@@ -53,23 +47,17 @@ namespace UnityEngine
             var sc = LScale;
             return new Vector3(Div(v.x, sc.x), Div(v.y, sc.y), Div(v.z, sc.z));
         }
-        public Vector3 InverseTransformPoint(float x, float y, float z) => InverseTransformPoint(new Vector3(x, y, z));
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
         public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
         public Vector3 TransformVector(Vector3 v) => TransformPoint(v) - TransformPoint(Vector3.zero);
-        public Vector3 InverseTransformVector(Vector3 v) => InverseTransformPoint(v) - InverseTransformPoint(Vector3.zero);
 
         public void Translate(Vector3 v, Space relativeTo = Space.Self) => position += relativeTo == Space.Self ? TransformDirection(v) : v;
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) => Translate(new Vector3(x, y, z), relativeTo);
-        public void Translate(Vector3 v, Transform relativeTo) => position += relativeTo != null ? relativeTo.TransformDirection(v) : v;
         public void Rotate(Vector3 euler, Space relativeTo = Space.Self)
         {
             var q = Quaternion.Euler(euler);
             if (relativeTo == Space.Self) lrot = lrot * q; else rotation = q * rotation;
         }
         public void Rotate(float x, float y, float z, Space relativeTo = Space.Self) => Rotate(new Vector3(x, y, z), relativeTo);
-        public void SetPositionAndRotation(Vector3 p, Quaternion r) { position = p; rotation = r; }
 
         public Transform parent { get => parentT; set => SetParent(value, true); }
         public void SetParent(Transform p) => SetParent(p, true);
@@ -96,7 +84,6 @@ namespace UnityEngine
         public Transform root { get { var t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount => kids.Count;
         public Transform GetChild(int index) => kids[index];
-        public bool IsChildOf(Transform p) { for (var t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
         /// <summary>Finds a child by name, or by a path "A/B" below this transform (inactive children included).</summary>
         public Transform Find(string n)
         {
@@ -111,17 +98,7 @@ namespace UnityEngine
             }
             return t;
         }
-        public Transform FindChild(string n) => Find(n);
-        public void DetachChildren() { foreach (var k in kids.ToArray()) k.SetParent(null, true); }
         public int GetSiblingIndex() => parentT == null ? EngineLoop.RootIndex(this) : parentT.kids.IndexOf(this);
-        public void SetSiblingIndex(int i)
-        {
-            if (parentT == null) return;
-            var l = parentT.kids; l.Remove(this); l.Insert(Mathf.Clamp(i, 0, l.Count), this);
-        }
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-        public bool hasChanged { get; set; } = true;
         public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
 
         /// <summary>Puts another transform of the same object in this one's place (AddComponent&lt;RectTransform&gt;).</summary>
@@ -139,15 +116,8 @@ namespace UnityEngine
 
     public class RectTransform : Transform
     {
-        public enum Axis { Horizontal, Vertical }
 
         Vector2 amin = new Vector2(0.5f, 0.5f), amax = new Vector2(0.5f, 0.5f), apos, size = new Vector2(100, 100), piv = new Vector2(0.5f, 0.5f);
-
-        public Vector2 anchorMin { get => amin; set => amin = value; }
-        public Vector2 anchorMax { get => amax; set => amax = value; }
-        public Vector2 pivot { get => piv; set => piv = value; }
-        public Vector2 anchoredPosition { get => apos; set => apos = value; }
-        public Vector3 anchoredPosition3D { get => new Vector3(apos.x, apos.y, lpos.z); set { apos = value; lpos.z = value.z; } }
         public Vector2 sizeDelta { get => IsRootCanvas ? RootSize : size; set => size = value; }
 
         Canvas RootCanvasComp { get { var c = go?.GetComponent<Canvas>(); return c != null && c.renderMode != RenderMode.WorldSpace && (parentT == null || parentT.go.GetComponentInParent<Canvas>() == null) ? c : null; } }
@@ -198,24 +168,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector2 offsetMin
-        {
-            get => apos - Vector2.Scale(size, piv);
-            set { var d = value - offsetMin; size -= d; apos += Vector2.Scale(d, Vector2.one - piv); }
-        }
-        public Vector2 offsetMax
-        {
-            get => apos + Vector2.Scale(size, Vector2.one - piv);
-            set { var d = value - offsetMax; size += d; apos += Vector2.Scale(d, piv); }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float s)
-        {
-            int i = (int)axis; var pr = ParentRect;
-            float parentSize = i == 0 ? pr.width : pr.height;
-            var sd = size; sd[i] = s - parentSize * (amax[i] - amin[i]); size = sd;
-        }
-
         /// <summary>Corners in world space: bottom-left, top-left, top-right, bottom-right.</summary>
         public void GetLocalCorners(Vector3[] corners)
         {
@@ -228,6 +180,5 @@ namespace UnityEngine
             GetLocalCorners(corners);
             for (int i = 0; i < 4; i++) corners[i] = TransformPoint(corners[i]);
         }
-        public void ForceUpdateRectTransforms() { }
     }
 }

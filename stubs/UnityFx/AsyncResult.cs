@@ -15,7 +15,6 @@ namespace UnityFx.Async
 
         public bool IsCompleted { get; private set; }
         public Exception Exception { get; private set; }
-        public bool IsCompletedSuccessfully { get { return IsCompleted && Exception == null; } }
 
         public event AsyncCompletedEventHandler Completed
         {

@@ -58,7 +58,7 @@ public class FactoryTests
         Assert.Equal("Bakery", s.FactoryName.text);
         Assert.Equal(Factory.GetFactory(FACTORY_TYPE.BAKERY).FactoryItems.Length, s.FactoryProductParent.childCount);
         FactoryProductViewUI bread = s.FactoryProductParent.GetChild(0).GetComponent<FactoryProductViewUI>();
-        Assert.Equal(PRODUCT_IDS.BREAD, bread.Slot.ItemID);
+        Assert.Equal(Inventory.getProductNameLocalised((int)PRODUCT_IDS.BREAD), bread.nameText.text);
 
         Assert.True(bread.OnClick());
         EngineLoop.Step();
@@ -67,7 +67,8 @@ public class FactoryTests
         Assert.Equal(5, s.FactoryProductParent.childCount);
         Assert.Equal(MapItem.STATE_PRODUCING, bakery.Item.State);
         Assert.NotNull(bakery.Item.QueueForProduction[0].Job);
-        Assert.Same(bakery.Item.QueueForProduction[0].Job, FactoryCurrentProductionItemUI.Insatance.CurrentJob);
+        Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
+        Assert.Equal("x" + Inventory.GetProduct(PRODUCT_IDS.BREAD).ProductionUnit, FactoryCurrentProductionItemUI.Insatance.unitText.text);
         FactoryProductViewUI again = s.FactoryProductParent.GetChild(0).GetComponent<FactoryProductViewUI>();
         Assert.True(again.OnClick());
         Assert.True(again.OnClick());

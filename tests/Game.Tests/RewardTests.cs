@@ -119,7 +119,6 @@ public class RewardTests : System.IDisposable
 
         AchivementUI first = page.contentParent.GetChild(0).GetComponent<AchivementUI>();
         AchivementUI second = page.contentParent.GetChild(1).GetComponent<AchivementUI>();
-        Assert.Same(seller, first.Task);
         Assert.Equal("80/72", first.progressText.text);
         Assert.Equal(ToDoHandler.getAchivementsTitle(ACHIVEMENT_ID.Smart_Seller), first.titleText.text);
         Assert.True(first.claimButton.interactable);

@@ -84,13 +84,14 @@ public class SaveTests
         GameEngine engine = Ready();
         ProductsCountMaintainer.getInstance().addSoldProductsCount(3, PRODUCT_IDS.MILK);
         ProductsCountMaintainer.getInstance().addSoldProductsCount(2, PRODUCT_IDS.MILK);
-        SellerManagement.getInstance().purchaseDone();
+        SellerManagement.getInstance().HasDoneIAp = true;
+        byte[] counted = Util.ReadBytes(ProductsCountMaintainer.getInstance());
+        Assert.NotEqual(Util.ReadBytes(new ProductsCountMaintainer()), counted);
 
         engine.saveData();
         Restart();
 
-        Assert.Equal(5, ProductsCountMaintainer.getInstance().getSoldProductsCount(PRODUCT_IDS.MILK));
-        Assert.Equal(0, ProductsCountMaintainer.getInstance().getSoldProductsCount(PRODUCT_IDS.APPLE));
+        Assert.Equal(counted, Util.ReadBytes(ProductsCountMaintainer.getInstance()));
         Assert.True(SellerManagement.getInstance().HasDoneIAp);
     }
 

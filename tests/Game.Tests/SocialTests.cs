@@ -163,7 +163,7 @@ public class SocialTests : IDisposable
         PlayerProfile.Friends.Clear();
         PlayerProfile.UnApporvedFriends.Clear();
         Hud.Assets();
-        InGamePushNotifierHandler notices = World.Make<InGamePushNotifierHandler>();
+        InGamePushNotifierHandler notices = MapScene.Fill(World.Make<InGamePushNotifierHandler>());
         StartMessaging();
 
         Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "77");

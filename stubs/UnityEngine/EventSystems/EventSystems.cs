@@ -12,56 +12,30 @@ namespace UnityEngine.EventSystems
 
     public abstract class AbstractEventData
     {
-        protected bool m_Used;
-        public virtual bool used => m_Used;
-        public virtual void Use() { m_Used = true; }
-        public virtual void Reset() { m_Used = false; }
     }
 
     public class BaseEventData : AbstractEventData
     {
-        readonly EventSystem m_EventSystem;
-        public BaseEventData(EventSystem eventSystem) { m_EventSystem = eventSystem; }
-        public GameObject selectedObject
-        {
-            get => m_EventSystem != null ? m_EventSystem.currentSelectedGameObject : null;
-            set { if (m_EventSystem != null) m_EventSystem.SetSelectedGameObject(value, this); }
-        }
+        public BaseEventData(EventSystem eventSystem) { }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public int pointerId { get; set; } = -1;
         public Vector2 position { get; set; }
-        public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public InputButton button { get; set; }
-        public int clickCount { get; set; }
-        public float clickTime { get; set; }
-        public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public RaycastResult pointerCurrentRaycast { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject;
-        public float distance;
         public float index;
         public int depth;
-        public int sortingOrder;
-        public Vector3 worldPosition;
-        public Vector2 screenPosition;
-        public bool isValid => gameObject != null;
-        public void Clear() { this = default; }
         public override string ToString() => "Name: " + gameObject + " depth: " + depth + " index: " + index;
     }
 
     public interface IEventSystemHandler { }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerClickHandler : IEventSystemHandler { }
 
     /// <summary>
     /// The scene's event system. RaycastAll hit-tests every active Graphic that is a raycast target: its
@@ -71,7 +45,6 @@ namespace UnityEngine.EventSystems
     public class EventSystem : UIBehaviour
     {
         static EventSystem s_Current;
-        GameObject m_Selected;
 
         public static EventSystem current
         {
@@ -83,18 +56,6 @@ namespace UnityEngine.EventSystems
                 return s_Current != null ? s_Current : null;
             }
             set => s_Current = value;
-        }
-
-        public GameObject currentSelectedGameObject => m_Selected != null ? m_Selected : null;
-        public void SetSelectedGameObject(GameObject selected) { m_Selected = selected; }
-        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer) { m_Selected = selected; }
-
-        public bool IsPointerOverGameObject() => IsPointerOverGameObject(-1);
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            var results = new List<RaycastResult>();
-            RaycastAll(new PointerEventData(this) { pointerId = pointerId, position = Input.mousePosition }, results);
-            return results.Count > 0;
         }
 
         public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
@@ -116,9 +77,7 @@ namespace UnityEngine.EventSystems
                 var g = hits[i].g;
                 raycastResults.Add(new RaycastResult
                 {
-                    gameObject = g.gameObject, index = i, depth = hits[i].path.Count, sortingOrder = hits[i].order,
-                    screenPosition = eventData.position, worldPosition = g.transform.position,
-                    distance = EventCamera(g.canvas) is Camera c && c != null ? Vector3.Distance(c.transform.position, g.transform.position) : 0f
+                    gameObject = g.gameObject, index = i, depth = hits[i].path.Count
                 });
             }
         }

@@ -23,7 +23,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest : IDisposable
     {
-        public const string kHttpVerbGET = "GET", kHttpVerbPOST = "POST";
+        public const string kHttpVerbGET = "GET";
 
         static readonly HttpClient client = new HttpClient(new HttpClientHandler { UseCookies = false, AllowAutoRedirect = true }) { Timeout = Timeout.InfiniteTimeSpan };
 
@@ -36,7 +36,6 @@ namespace UnityEngine.Networking
 
         public UnityWebRequest() { }
         public UnityWebRequest(string url) { this.url = url; }
-        public UnityWebRequest(string url, string method) { this.url = url; this.method = method; }
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         {
             this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler;
@@ -55,15 +54,11 @@ namespace UnityEngine.Networking
         public bool isDone => done;
         public bool isModifiable => operation == null;
         public bool isNetworkError { get; private set; }
-        public bool isHttpError { get; private set; }
         /// <summary>The older name of isNetworkError: the request did not get an answer (no connection, time-out, abort).</summary>
         public bool isError => isNetworkError;
         public string error { get; private set; }
         public long responseCode { get; private set; } = -1;
         public float downloadProgress { get; private set; } = -1f;
-        public float uploadProgress { get; private set; } = -1f;
-        public ulong downloadedBytes { get; private set; }
-        public ulong uploadedBytes { get; private set; }
 
         public static UnityWebRequest Get(string uri) => new UnityWebRequest(uri, kHttpVerbGET, new DownloadHandlerBuffer(), null);
         public static UnityWebRequest GetTexture(string uri) => GetTexture(uri, false);
@@ -75,9 +70,7 @@ namespace UnityEngine.Networking
             if (!isModifiable) throw new InvalidOperationException("UnityWebRequest has already been sent; its request headers cannot be altered");
             requestHeaders[name] = value;
         }
-        public string GetRequestHeader(string name) => requestHeaders.TryGetValue(name, out var v) ? v : null;
         public string GetResponseHeader(string name) => responseHeaders != null && responseHeaders.TryGetValue(name, out var v) ? v : null;
-        public Dictionary<string, string> GetResponseHeaders() => responseHeaders;
 
         public UnityWebRequestAsyncOperation Send() => SendWebRequest();
 
@@ -87,7 +80,7 @@ namespace UnityEngine.Networking
             if (operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; it cannot be sent again");
             operation = new UnityWebRequestAsyncOperation { webRequest = this };
             cancel = timeout > 0 ? new CancellationTokenSource(TimeSpan.FromSeconds(timeout)) : new CancellationTokenSource();
-            downloadProgress = 0f; uploadProgress = 0f;
+            downloadProgress = 0f;
             EngineLoop.AddOperation(operation);
             EngineLoop.Track(Task.Run(Run));
             return operation;
@@ -113,8 +106,6 @@ namespace UnityEngine.Networking
                     }
                     else req.Headers.TryAddWithoutValidation(h.Key, h.Value);
                 }
-                uploadedBytes = (ulong)(uploadHandler?.data?.Length ?? 0);
-                uploadProgress = 1f;
                 using var resp = await client.SendAsync(req, cancel.Token).ConfigureAwait(false);
                 byte[] body = await resp.Content.ReadAsByteArrayAsync(cancel.Token).ConfigureAwait(false);
                 var headers = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -122,13 +113,9 @@ namespace UnityEngine.Networking
                 foreach (var h in resp.Content.Headers) headers[h.Key] = string.Join(", ", h.Value);
                 responseHeaders = headers;
                 responseCode = (long)resp.StatusCode;
-                downloadedBytes = (ulong)body.Length;
                 downloadHandler?.Receive(body, resp.Content.Headers.ContentType?.MediaType);
                 if (responseCode >= 400)
-                {
-                    isHttpError = true;
                     error = "HTTP/" + resp.Version + " " + responseCode + " " + resp.ReasonPhrase;
-                }
             }
             catch (OperationCanceledException)
             {
@@ -170,18 +157,15 @@ namespace UnityEngine.Networking
         protected byte[] m_Data;
         internal string contentType;
         public bool isDone { get; private set; }
-        public byte[] data => GetData();
         public string text => GetText();
 
         internal virtual void Receive(byte[] bytes, string type) { m_Data = bytes; contentType = type; isDone = true; }
-        protected virtual byte[] GetData() => m_Data;
         protected virtual string GetText() => m_Data == null ? null : Encoding.UTF8.GetString(m_Data);
         public virtual void Dispose() { }
     }
 
     public sealed class DownloadHandlerBuffer : DownloadHandler
     {
-        public static string GetContent(UnityWebRequest www) => www.downloadHandler?.text;
     }
 
     /// <summary>Keeps the bytes; texture is a Texture2D made from them (on first read, on the frame loop's thread).</summary>
@@ -205,8 +189,6 @@ namespace UnityEngine.Networking
                 return m_Texture;
             }
         }
-
-        public static Texture2D GetContent(UnityWebRequest www) => (www.downloadHandler as DownloadHandlerTexture)?.texture;
     }
 
     public class UploadHandler : IDisposable
@@ -214,7 +196,6 @@ namespace UnityEngine.Networking
         protected byte[] m_Data;
         public byte[] data => m_Data;
         public string contentType { get; set; }
-        public float progress => 1f;
         public virtual void Dispose() { }
     }
 

@@ -16,14 +16,12 @@ namespace UnityEngine.UI
         [SerializeField] protected Material m_Material;
         [SerializeField] Color m_Color = Color.white;
         [SerializeField] bool m_RaycastTarget = true;
-        bool m_VertsDirty = true, m_MaterialDirty = true, m_LayoutDirty = true;
 
         public virtual Color color { get => m_Color; set { if (m_Color != value) { m_Color = value; SetVerticesDirty(); } } }
         public virtual bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         public virtual Material defaultMaterial => defaultGraphicMaterial;
         public virtual Material material { get => m_Material != null ? m_Material : defaultMaterial; set { if (m_Material != value) { m_Material = value; SetMaterialDirty(); } } }
         public virtual Material materialForRendering => material;
-        public virtual Texture mainTexture => null;
         public RectTransform rectTransform => transform as RectTransform;
         public Canvas canvas
         {
@@ -34,18 +32,11 @@ namespace UnityEngine.UI
                 return null;
             }
         }
-        public int depth { get { int d = 0; for (var t = transform; t != null; t = t.parent) d++; return d; } }
-
-        /// <summary>True from a change of the geometry until the next RebuildMesh.</summary>
-        public bool verticesDirty => m_VertsDirty;
-        public bool materialDirty => m_MaterialDirty;
-        public bool layoutDirty => m_LayoutDirty;
 
         public virtual void SetAllDirty() { SetLayoutDirty(); SetVerticesDirty(); SetMaterialDirty(); }
-        public virtual void SetVerticesDirty() { m_VertsDirty = true; }
-        public virtual void SetMaterialDirty() { m_MaterialDirty = true; }
-        public virtual void SetLayoutDirty() { m_LayoutDirty = true; }
-        public virtual void SetNativeSize() { }
+        public virtual void SetVerticesDirty() { }
+        public virtual void SetMaterialDirty() { }
+        public virtual void SetLayoutDirty() { }
 
         public Rect GetPixelAdjustedRect() => rectTransform != null ? rectTransform.rect : new Rect(0, 0, 0, 0);
 
@@ -58,7 +49,6 @@ namespace UnityEngine.UI
             var vh = new VertexHelper();
             OnPopulateMesh(vh);
             foreach (var modifier in GetComponents<IMeshModifier>()) modifier.ModifyMesh(vh);
-            m_VertsDirty = m_MaterialDirty = m_LayoutDirty = false;
             return vh;
         }
 
@@ -83,13 +73,12 @@ namespace UnityEngine.UI
 
     public abstract class MaskableGraphic : Graphic
     {
-        public bool maskable { get; set; } = true;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
-        public enum FillMethod { Horizontal, Vertical, Radial90, Radial180, Radial360 }
+        public enum Type { Simple, Filled }
+        public enum FillMethod { Horizontal, Vertical, Radial360 }
 
         [SerializeField] Sprite m_Sprite;
         Sprite m_OverrideSprite;
@@ -103,19 +92,7 @@ namespace UnityEngine.UI
         public FillMethod fillMethod { get; set; } = FillMethod.Radial360;
         /// <summary>For horizontal fill 0 = from the left, 1 = from the right; for vertical 0 = from the bottom, 1 = from the top.</summary>
         public int fillOrigin { get; set; }
-        public bool fillClockwise { get; set; } = true;
-        public bool fillCenter { get; set; } = true;
         public bool preserveAspect { get; set; }
-        public override Texture mainTexture => overrideSprite != null ? overrideSprite.texture : null;
-
-        public override void SetNativeSize()
-        {
-            Sprite s = overrideSprite;
-            if (s == null || rectTransform == null) return;
-            rectTransform.anchorMax = rectTransform.anchorMin;
-            rectTransform.sizeDelta = new Vector2(s.rect.width, s.rect.height);
-            SetAllDirty();
-        }
 
         /// <summary>The rect (shrunk to the sprite's aspect if preserveAspect), cut by fillAmount for a linear fill; nothing when the fill is empty.</summary>
         protected override void OnPopulateMesh(VertexHelper vh)
@@ -157,15 +134,6 @@ namespace UnityEngine.UI
 
         public Texture texture { get => m_Texture; set { if (m_Texture != value) { m_Texture = value; SetAllDirty(); } } }
         public Rect uvRect { get => m_UVRect; set { m_UVRect = value; SetVerticesDirty(); } }
-        public override Texture mainTexture => m_Texture;
-
-        public override void SetNativeSize()
-        {
-            if (m_Texture == null || rectTransform == null) return;
-            rectTransform.anchorMax = rectTransform.anchorMin;
-            rectTransform.sizeDelta = new Vector2(m_Texture.width * uvRect.width, m_Texture.height * uvRect.height);
-            SetAllDirty();
-        }
 
         protected override void OnPopulateMesh(VertexHelper vh)
         {
@@ -192,9 +160,7 @@ namespace UnityEngine.UI
         public virtual string text { get => m_Text; set { string v = value ?? ""; if (m_Text != v) { m_Text = v; SetVerticesDirty(); SetLayoutDirty(); } } }
         public Font font { get => m_Font; set { if (m_Font != value) { m_Font = value; SetAllDirty(); } } }
         public int fontSize { get => m_FontSize; set { m_FontSize = value; SetVerticesDirty(); } }
-        public FontStyle fontStyle { get; set; } = FontStyle.Normal;
         public TextAnchor alignment { get; set; } = TextAnchor.UpperLeft;
-        public bool alignByGeometry { get; set; }
         public bool supportRichText { get; set; } = true;
         public bool resizeTextForBestFit { get; set; }
         public int resizeTextMinSize { get; set; } = 10;
@@ -202,12 +168,9 @@ namespace UnityEngine.UI
         public HorizontalWrapMode horizontalOverflow { get; set; } = HorizontalWrapMode.Wrap;
         public VerticalWrapMode verticalOverflow { get; set; } = VerticalWrapMode.Truncate;
         public float lineSpacing { get; set; } = 1f;
-        public override Texture mainTexture => font != null ? font.material?.mainTexture : null;
 
         /// <summary>The layout of the current text in the current rect (refreshed on every read).</summary>
         public TextGenerator cachedTextGenerator { get { (m_Generator ??= new TextGenerator()).Populate(this); return m_Generator; } }
-        public float preferredWidth { get { float w = 0; foreach (var l in Visible().Split('\n')) w = Mathf.Max(w, l.Length * fontSize * CharWidth); return w; } }
-        public float preferredHeight => cachedTextGenerator.lineCount * fontSize * lineSpacing;
 
         internal string Visible() => supportRichText ? RichTag.Replace(m_Text ?? "", "") : (m_Text ?? "");
 
@@ -223,16 +186,14 @@ namespace UnityEngine.UI
 
 namespace UnityEngine
 {
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-    public enum HorizontalWrapMode { Wrap, Overflow }
-    public enum VerticalWrapMode { Truncate, Overflow }
+    public enum TextAnchor { UpperLeft }
+    public enum HorizontalWrapMode { Wrap }
+    public enum VerticalWrapMode { Truncate }
 
     /// <summary>Lays out a UI Text with the Text's fixed metric (see UnityEngine.UI.Text); keeps the result.</summary>
     public sealed class TextGenerator
     {
         public int fontSizeUsedForBestFit { get; private set; }
-        public int lineCount => lines.Count;
         public int characterCountVisible { get; private set; }
         public readonly List<UIVertex> verts = new List<UIVertex>();
         readonly List<string> lines = new List<string>();
@@ -320,5 +281,5 @@ namespace UnityEngine
 namespace UnityEngine.Rendering
 {
     /// <summary>Depth/stencil comparison, as set on UI materials (the _StencilComp property).</summary>
-    public enum CompareFunction { Disabled, Never, Less, Equal, LessEqual, Greater, NotEqual, GreaterEqual, Always }
+    public enum CompareFunction { Equal = 3 }
 }

@@ -1,4 +1,4 @@
-// Part of the stand-in for the Unity engine: UI vertices and mesh effects (UIVertex, VertexHelper, IMeshModifier, BaseMeshEffect, Shadow, Outline), working on real vertex lists.
+// Part of the stand-in for the Unity engine: UI vertices and mesh effects (UIVertex, VertexHelper, IMeshModifier, BaseMeshEffect, Shadow), working on real vertex lists.
 using System;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
@@ -11,12 +11,12 @@ namespace UnityEngine
         public Vector3 normal;
         public Vector4 tangent;
         public Color32 color;
-        public Vector2 uv0, uv1, uv2, uv3;
+        public Vector2 uv0, uv1;
 
         public static UIVertex simpleVert = new UIVertex
         {
             position = Vector3.zero, normal = new Vector3(0f, 0f, -1f), tangent = new Vector4(1f, 0f, 0f, -1f),
-            color = new Color32(255, 255, 255, 255), uv0 = Vector2.zero, uv1 = Vector2.zero, uv2 = Vector2.zero, uv3 = Vector2.zero
+            color = new Color32(255, 255, 255, 255), uv0 = Vector2.zero, uv1 = Vector2.zero
         };
     }
 }
@@ -55,7 +55,6 @@ namespace UnityEngine.UI
         }
 
         public int currentVertCount => m_Verts.Count;
-        public int currentIndexCount => m_Indices.Count;
 
         public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
         public void Dispose() { Clear(); }
@@ -70,26 +69,7 @@ namespace UnityEngine.UI
             v.position = position; v.color = color; v.uv0 = uv0;
             m_Verts.Add(v);
         }
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0, Vector2 uv1, Vector3 normal, Vector4 tangent)
-        {
-            m_Verts.Add(new UIVertex { position = position, color = color, uv0 = uv0, uv1 = uv1, normal = normal, tangent = tangent });
-        }
         public void AddTriangle(int idx0, int idx1, int idx2) { m_Indices.Add(idx0); m_Indices.Add(idx1); m_Indices.Add(idx2); }
-
-        /// <summary>Four vertices as a quad: triangles (0,1,2) and (2,3,0).</summary>
-        public void AddUIVertexQuad(UIVertex[] verts)
-        {
-            int start = m_Verts.Count;
-            for (int i = 0; i < 4; i++) m_Verts.Add(verts[i]);
-            AddTriangle(start, start + 1, start + 2);
-            AddTriangle(start + 2, start + 3, start);
-        }
-
-        public void AddUIVertexStream(List<UIVertex> verts, List<int> indices)
-        {
-            if (verts != null) m_Verts.AddRange(verts);
-            if (indices != null) m_Indices.AddRange(indices);
-        }
 
         /// <summary>Every three vertices of the stream are one triangle.</summary>
         public void AddUIVertexTriangleStream(List<UIVertex> verts)
@@ -125,7 +105,6 @@ namespace UnityEngine.UI
 
     public interface IMeshModifier
     {
-        void ModifyMesh(Mesh mesh);
         void ModifyMesh(VertexHelper verts);
     }
 
@@ -160,7 +139,6 @@ namespace UnityEngine.UI
 
         public Color effectColor { get => m_EffectColor; set { m_EffectColor = value; if (graphic != null) graphic.SetVerticesDirty(); } }
         public Vector2 effectDistance { get => m_EffectDistance; set { m_EffectDistance = value; if (graphic != null) graphic.SetVerticesDirty(); } }
-        public bool useGraphicAlpha { get => m_UseGraphicAlpha; set { m_UseGraphicAlpha = value; if (graphic != null) graphic.SetVerticesDirty(); } }
 
         /// <summary>
         /// For the vertices in [start, end): appends an unchanged copy of each at the end of the list and turns the
@@ -189,28 +167,6 @@ namespace UnityEngine.UI
             ApplyShadow(output, effectColor, 0, output.Count, effectDistance.x, effectDistance.y);
             vh.Clear();
             vh.AddUIVertexTriangleStream(output);
-        }
-    }
-
-    /// <summary>A shadow at each of the four diagonal offsets (±x, ±y).</summary>
-    public class Outline : Shadow
-    {
-        protected Outline() { }
-
-        public override void ModifyMesh(VertexHelper vh)
-        {
-            if (!IsActive()) return;
-            var verts = new List<UIVertex>();
-            vh.GetUIVertexStream(verts);
-            float x = effectDistance.x, y = effectDistance.y;
-            int start = 0, end = verts.Count;
-            foreach (var d in new[] { new Vector2(x, y), new Vector2(x, -y), new Vector2(-x, y), new Vector2(-x, -y) })
-            {
-                ApplyShadow(verts, effectColor, start, end, d.x, d.y);
-                start = end; end = verts.Count;
-            }
-            vh.Clear();
-            vh.AddUIVertexTriangleStream(verts);
         }
     }
 }
