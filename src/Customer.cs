@@ -42,11 +42,7 @@ public class Customer : MonoBehaviour
         {
             if (walker == null)
             {
-                walker = GetComponent<StoreWalker>();
-                if (walker == null)
-                {
-                    walker = gameObject.AddComponent<StoreWalker>();
-                }
+                walker = StoreWalker.On(gameObject);
             }
             return walker;
         }

@@ -47,11 +47,7 @@ public class HeroController : Singleton<HeroController>
         {
             if (walker == null)
             {
-                walker = GetComponent<StoreWalker>();
-                if (walker == null)
-                {
-                    walker = gameObject.AddComponent<StoreWalker>();
-                }
+                walker = StoreWalker.On(gameObject);
             }
             return walker;
         }

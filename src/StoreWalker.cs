@@ -13,6 +13,13 @@ public class StoreWalker : MonoBehaviour
 
     public bool Walking { get { return waitingForPath || Path.Count > 0; } }
 
+    /// <summary>The walker of a hero or customer, added on first use.</summary>
+    public static StoreWalker On(GameObject go)
+    {
+        StoreWalker walker = go.GetComponent<StoreWalker>();
+        return walker != null ? walker : go.AddComponent<StoreWalker>();
+    }
+
     public void WalkTo(Vector3 target)
     {
         Path.Clear();
