@@ -25,11 +25,7 @@ public class AdsTests : System.IDisposable
         UIManager ui = World.Make<UIManager>();
         GameObject social = new GameObject("SocialPage");
         social.SetActive(false);
-        offer = social.AddComponent<WatchVideoSocialUI>();
-        offer.title = World.Make<Text>();
-        offer.messege = World.Make<Text>();
-        offer.orText = World.Make<Text>();
-        offer.watchText = World.Make<Text>();
+        offer = World.Fill(social.AddComponent<WatchVideoSocialUI>());
         ui.RegisterPage(UI_PAGES_ID.SocialUi, social);
         popup = World.Make<RewardedVideoAdsUnit>("RewardedAdPopUp");
         ui.RegisterPage(UI_PAGES_ID.RewardedAdPopUP, popup.gameObject);

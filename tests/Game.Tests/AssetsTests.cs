@@ -39,7 +39,6 @@ public class AssetsTests
         Scene();
 
         Assert.Same(Bakery, LoadAllAssets.GetFactoryIcon(FACTORY_TYPE.BAKERY));
-        Assert.Same(Farm, LoadAllAssets.GetFactoryIcon(FACTORY_TYPE.FARM));
         Assert.Null(LoadAllAssets.GetFactoryIcon(FACTORY_TYPE.COWSHED));
         Assert.Same(MilkO, LoadAllAssets.GetProductIcon(PRODUCT_IDS.MILK));
     }

@@ -1,6 +1,4 @@
-using Analytics;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 16: the store's decorations shop sells an extra basket for coins and locks it once bought; without coins it opens the coins shop.</summary>
@@ -9,14 +7,14 @@ public class DecorativeTests
     static InGameDecorativeshandler Shop(out InGameDecorativeshandler.DecorativeObject entry)
     {
         World.Fresh();
-        FactoryTests.NoArt();
+        World.NoArt();
         XP.CurrentDAY = 3;
         InGameDecoratives.Instance.setJosn(null, 0, null);
         InGameDecorativeshandler shop = null;
         InGameDecorativeshandler.DecorativeObject e = new InGameDecorativeshandler.DecorativeObject { type = INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET };
         EngineLoop.Build(() =>
         {
-            MapScene.Analytics();
+            World.Analytics();
             LoadinShutter shutter = new GameObject("Shutter").AddComponent<LoadinShutter>();
             shutter.loadingAnimator = shutter.gameObject.AddComponent<Animator>();
             shutter.loadingAnimator.SetInteger(SupermallConstants.open, LoadinShutter.open);
@@ -33,7 +31,7 @@ public class DecorativeTests
             }
             e = (InGameDecorativeshandler.DecorativeObject)boxed;
             e.purchaseIcon.transform.SetParent(e.btn.transform);
-            shop = MapScene.Fill(new GameObject("Decoratives").AddComponent<InGameDecorativeshandler>());
+            shop = World.Fill(new GameObject("Decoratives").AddComponent<InGameDecorativeshandler>());
             shop.decoratives = new[] { e };
         });
         entry = e;

@@ -1,5 +1,3 @@
-using System.Collections;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -7,34 +5,20 @@ using Xunit;
 /// <summary>Job 5: a factory's production screen lists its products, queues runs, and its shelves hand finished goods to the barn.</summary>
 public class FactoryTests
 {
-    /// <summary>An asset lookup with empty icon lists (no art), as LoadAllAssets' static readers need.</summary>
-    public static void NoArt()
-    {
-        LoadAllAssets assets = new GameObject("Assets").AddComponent<LoadAllAssets>();
-        foreach (FieldInfo f in typeof(LoadAllAssets).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-        {
-            if (typeof(IList).IsAssignableFrom(f.FieldType) && f.GetValue(assets) == null)
-            {
-                f.SetValue(assets, System.Activator.CreateInstance(f.FieldType));
-            }
-        }
-        LoadAllAssets.Instance = assets;
-    }
-
     static FactoryProductionViewScreen Screen()
     {
         World.Fresh();
         MapInfo.setInstanceToNull();
         Inventory.SetInstanceToNull();
         XP.CurrentXP = 50;
-        NoArt();
+        World.NoArt();
         FactoryProductionViewScreen s = null;
         EngineLoop.Build(() =>
         {
-            s = MapScene.Fill(new GameObject("Production").AddComponent<FactoryProductionViewScreen>());
+            s = World.Fill(new GameObject("Production").AddComponent<FactoryProductionViewScreen>());
             s.Transparent = Sprite.Placeholder("Transparent", 8, 8);
-            s.FactoryProduct = EngineLoop.Prefab(() => MapScene.Fill(new GameObject("Product").AddComponent<FactoryProductViewUI>()).gameObject).GetComponent<FactoryProductViewUI>();
-            s.QueueItem = EngineLoop.Prefab(() => MapScene.Fill(new GameObject("Queued").AddComponent<FactoryProductQueueViewUI>()).gameObject).GetComponent<FactoryProductQueueViewUI>();
+            s.FactoryProduct = EngineLoop.Prefab(() => World.Fill(new GameObject("Product").AddComponent<FactoryProductViewUI>()).gameObject).GetComponent<FactoryProductViewUI>();
+            s.QueueItem = EngineLoop.Prefab(() => World.Fill(new GameObject("Queued").AddComponent<FactoryProductQueueViewUI>()).gameObject).GetComponent<FactoryProductQueueViewUI>();
             s.Shelves = new Transform[3];
             for (int i = 0; i < 3; i++)
             {
@@ -43,7 +27,7 @@ public class FactoryTests
                 shelf.icon.transform.SetParent(shelf.transform);
                 s.Shelves[i] = shelf.transform;
             }
-            MapScene.Fill(new GameObject("Current").AddComponent<FactoryCurrentProductionItemUI>());
+            World.Fill(new GameObject("Current").AddComponent<FactoryCurrentProductionItemUI>());
         });
         return s;
     }

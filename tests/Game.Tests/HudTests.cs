@@ -11,15 +11,12 @@ public static class Hud
     public static Text Coins, Gems, Level;
     const BindingFlags Any = BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
 
-    public static T Ui<T>(string name = null) where T : Component => World.Make<T>(name);
-
     public static HudEffect Make(string scene = SupermallConstants.GAMEPLAY_SCENE_NAME)
     {
         GameEngine.activeScenename = scene;
         Assets();
         Game.GameData d = Game.GameData.Instance;
-        AnalyticsRequest request = EngineLoop.Prefab(() => new GameObject("Request").AddComponent<AnalyticsRequest>().gameObject).GetComponent<AnalyticsRequest>();
-        EngineLoop.Build(() => World.Make<CustomAnalytics>().httpreQuest = request);
+        World.Analytics();
         GameObject icon = EngineLoop.Prefab(() =>
         {
             GameObject go = new GameObject("HudIcon");
@@ -35,13 +32,13 @@ public static class Hud
         Effects.GemsDestination = Spot(900, 700);
         Effects.XpDestination = Spot(300, 700);
         Effects.BarnDestination = Spot(1100, 80);
-        Effects.AnimCoin = Ui<Animator>();
-        Effects.AnimGems = Ui<Animator>();
-        Effects.AnimXp = Ui<Animator>();
-        Effects.AnimBarn = Ui<Animator>();
-        (Coins = Ui<Text>()).gameObject.AddComponent<UpdateCoins>();
-        (Gems = Ui<Text>()).gameObject.AddComponent<UpdateGems>();
-        (Level = Ui<Text>()).gameObject.AddComponent<UpdateXP>().progressBar = Ui<Image>();
+        Effects.AnimCoin = World.Make<Animator>();
+        Effects.AnimGems = World.Make<Animator>();
+        Effects.AnimXp = World.Make<Animator>();
+        Effects.AnimBarn = World.Make<Animator>();
+        (Coins = World.Make<Text>()).gameObject.AddComponent<UpdateCoins>();
+        (Gems = World.Make<Text>()).gameObject.AddComponent<UpdateGems>();
+        (Level = World.Make<Text>()).gameObject.AddComponent<UpdateXP>().progressBar = World.Make<Image>();
         EngineLoop.Step();
         return Effects;
     }
@@ -56,8 +53,7 @@ public static class Hud
     /// <summary>The scene's asset table with placeholder art (LoadAllAssets keeps the first Instance otherwise).</summary>
     public static void Assets()
     {
-        LoadAllAssets.Instance = null;
-        LoadAllAssets a = World.Make<LoadAllAssets>();
+        LoadAllAssets a = World.NoArt();
         a.coins = Sprite.Placeholder("coins", 8, 8);
         a.gems = Sprite.Placeholder("gems", 8, 8);
         a.xp = Sprite.Placeholder("xp", 8, 8);
@@ -82,7 +78,6 @@ public static class Hud
         GameEngine.activeScenename = SupermallConstants.StoryBoard_SCENE_NAME;
         GoogleMobileAds.Api.MobileAds.TestFill = false;
         GoogleMobileAds.Api.RewardBasedVideoAd.TestReset();
-        typeof(ToDoHandler).GetField("instance", Any).SetValue(null, null);
         ((List<DayRewards>)typeof(DayRewardsUiHandler).GetField("rewards", Any).GetValue(null)).Clear();
         DayRewardsUiHandler.alreadyShownDailyRewards = false;
         ShowInputUI.cropsCount = 0;

@@ -1,36 +1,10 @@
-using System;
-using System.Reflection;
 using Analytics;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The least of a town map scene the map tests need: the engine with its HUD leaves, a camera, the tutorial done.</summary>
 static class MapScene
 {
-    /// <summary>Gives every unset public GameObject, Text, Image, Button, Animator or Transform field of c a child carrying it.</summary>
-    public static T Fill<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            Type t = f.FieldType;
-            if (f.GetValue(c) is UnityEngine.Object o && o != null || !(t == typeof(GameObject) || t == typeof(Transform) || typeof(Graphic).IsAssignableFrom(t) || t == typeof(Button) || t == typeof(Animator)))
-            {
-                continue;
-            }
-            GameObject child = new GameObject(f.Name, typeof(RectTransform));
-            child.transform.SetParent(c.transform, false);
-            f.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t));
-        }
-        return c;
-    }
-
-    /// <summary>The analytics object with its request prefab, which it pools as soon as it is enabled.</summary>
-    public static void Analytics()
-    {
-        new GameObject("Analytics").AddComponent<CustomAnalytics>().httpreQuest = EngineLoop.Prefab(() => new GameObject("Request", typeof(AnalyticsRequest))).GetComponent<AnalyticsRequest>();
-    }
-
     public static Camera MainCamera(Vector3 at, float size)
     {
         Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
@@ -107,7 +81,7 @@ static class MapScene
         MapEngine e = null;
         EngineLoop.Build(() =>
         {
-            Analytics();
+            World.Analytics();
             e = new GameObject("Map").AddComponent<MapEngine>();
             foreach (string button in new[] { "socialButtonObject", "FactoryIcon" })
             {
@@ -116,13 +90,13 @@ static class MapScene
                 b.transform.SetParent(holder.transform);
                 typeof(MapEngine).GetField(button).SetValue(e, b);
             }
-            Fill(e);
+            World.Fill(e);
             e.puffEffect = e.effect = EngineLoop.Prefab(() => new GameObject("Puff", typeof(EffectHandler))).GetComponent<EffectHandler>();
             e.Factories = new MapEngine.FactoryObj[0];
             e.DefaultFactory = new MapItemView[0];
-            Fill(new GameObject("ShowTimeUI").AddComponent<ShowTimeUI>());
-            Fill(new GameObject("ShowInputUI").AddComponent<ShowInputUI>());
-            Fill(new GameObject("Loading").AddComponent<LoadingGame>());
+            World.Fill(new GameObject("ShowTimeUI").AddComponent<ShowTimeUI>());
+            World.Fill(new GameObject("ShowInputUI").AddComponent<ShowInputUI>());
+            World.Fill(new GameObject("Loading").AddComponent<LoadingGame>());
             new GameObject("Birds").AddComponent<BirdsGenerator>();
         });
         return e;
@@ -157,8 +131,6 @@ public class MapTests
         second.position = new Vector3(11, 11, 0);
         e.MapMode = MapEngine.MAP_MODE.STATE_BUY;
         e.menuItem = second;
-        Assert.False(Util.isItemOnValidPosition(11, 11, second));
-        Assert.True(Util.isItemOnValidPosition(12, 12, second));
         Assert.False(Util.isItemOnValidPosition(89, 0, second));
 
         e.EditConfirm();

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>Job 8: the day's objective is set and judged by its rules; the perfection reward is shown and paid.</summary>
@@ -62,13 +61,9 @@ public class ObjectiveTests
         {
             GameObject go = new GameObject("perfection");
             go.SetActive(false);
-            popup = go.AddComponent<PerfectionRewardPopup>();
-            Text T(string n) { Text t = new GameObject(n).AddComponent<Text>(); t.transform.SetParent(go.transform); return t; }
-            popup.title = T("title"); popup.popularityText = T("popularity"); popup.rewardText = T("reward");
-            popup.rewardedText = T("rewarded"); popup.claimText = T("claim");
+            popup = World.Fill(go.AddComponent<PerfectionRewardPopup>());
             popup.ProgressBar = new GameObject("bar").AddComponent<RectTransform>();
             popup.ProgressBar.sizeDelta = new Vector2(20, 12);
-            popup.confiett = new GameObject("confetti");
             popup.confiett.SetActive(false);
         });
         return popup;
@@ -79,7 +74,7 @@ public class ObjectiveTests
     {
         World.Fresh();
         GameEngine.activeScenename = SupermallConstants.GAMEPLAY_SCENE_NAME;
-        StoreTests.Hud();
+        Hud.Make();
         EngineLoop.Step();
         PerfectionRewardPopup popup = Popup();
         CustomerGenerationDetails.CurrentPopularityForLevel = 100;

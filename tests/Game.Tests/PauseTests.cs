@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 using Analytics;
 
@@ -16,10 +15,7 @@ public class PauseTests
         {
             GameObject page = new GameObject("pausePage");
             page.SetActive(false);
-            menu = page.AddComponent<PauseMenuHandler>();
-            Text T(string n) { Text t = new GameObject(n).AddComponent<Text>(); t.transform.SetParent(page.transform); return t; }
-            menu.pausedText = T("paused"); menu.resumeText = T("resume"); menu.mainMenuText = T("mainMenu");
-            menu.mainMenuBtn = new GameObject("mainMenuBtn").AddComponent<Button>();
+            menu = World.Fill(page.AddComponent<PauseMenuHandler>());
             World.Make<UIManager>().RegisterPage(UI_PAGES_ID.Pause, page);
         });
         return menu;

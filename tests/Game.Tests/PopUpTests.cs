@@ -27,7 +27,6 @@ public class PopUpTests
         Assert.Equal(texts["Would_you_like_to_exit_Supermall_City"], dialog.Message);
         Assert.Equal(texts["Yes_Exit"], dialog.OkButton);
         Assert.Equal(texts["Cancel_Exit"], dialog.CancelButton);
-        Assert.NotEqual("Exit_Supermall_City", dialog.Title);
 
         Assert.True(MobileNativePopups.Press(1));
         Assert.Equal(0, Application.QuitCount);

@@ -19,12 +19,7 @@ public class PowerUpTests
             barBox.SetActive(false);
             p.ProgressBar = new GameObject("bar").AddComponent<Image>();
             p.ProgressBar.transform.SetParent(barBox.transform);
-            p.animator = p.gameObject.AddComponent<Animator>();
-            p.icon = new GameObject("icon").AddComponent<Image>();
-            p.CoolDownProgressBar = new GameObject("coolDown").AddComponent<Image>();
-            p.highlightAnimator = p.animator;
-            p.coolDownTimeText = new GameObject("coolDownTime").AddComponent<Text>();
-            p.SkipCostObject = new GameObject("skipCost");
+            World.Fill(p);
         });
         Singleton<PowerUpHandler>.Instance.powerUps = new[] { p };
         return p;
@@ -101,7 +96,7 @@ public class PowerUpTests
     {
         World.Fresh();
         ShelfView shelf = StoreTests.Store(PRODUCT_IDS.APPLE, 3);
-        StoreTests.Hud();
+        Hud.Make();
         powerUP autofill = Button(POWERUP_TYPE.TYPE_AUTOFILL, 0f);
         XP.Gems = 10;
 
@@ -122,7 +117,7 @@ public class PowerUpTests
     {
         World.Fresh();
         StoreTests.Store(PRODUCT_IDS.APPLE, 0);
-        StoreTests.Hud();
+        Hud.Make();
         EngineLoop.Step();
         Game.GameData.CreateNewinstance();
         Transform pickedUp = new GameObject("picked").transform;

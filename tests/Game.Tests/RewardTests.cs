@@ -18,20 +18,10 @@ public class RewardTests : System.IDisposable
         GameObject page = new GameObject("DailyRewards");
         page.SetActive(false);
         DayRewardsUiHandler handler = page.AddComponent<DayRewardsUiHandler>();
-        handler.title = Hud.Ui<Text>();
-        handler.messege = Hud.Ui<Text>();
-        handler.sparkEffect = new GameObject("Spark").transform;
-        handler.dayRewards = new List<DayRewardItemUI>();
+        World.Fill(handler).dayRewards = new List<DayRewardItemUI>();
         foreach (string d in days)
         {
-            DayRewardItemUI item = Hud.Ui<DayRewardItemUI>();
-            item.background = item.rewardBg = item.dayBg = item.rewardIconBig = Hud.Ui<Image>();
-            item.rewardIcon = Hud.Ui<Image>();
-            item.dayText = Hud.Ui<Text>();
-            item.rewardText = Hud.Ui<Text>();
-            item.rayRotatorObj = new GameObject("Rays");
-            item.claimObject = new GameObject("Claim");
-            handler.dayRewards.Add(item);
+            handler.dayRewards.Add(World.Fill(World.Make<DayRewardItemUI>()));
         }
         World.Make<UIManager>().RegisterPage(UI_PAGES_ID.DailyRewards, page);
         UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
@@ -111,7 +101,7 @@ public class RewardTests : System.IDisposable
         GameObject go = new GameObject("Achievements");
         go.SetActive(false);
         AchivementsUiHandler page = go.AddComponent<AchivementsUiHandler>();
-        page.scrollRect = Hud.Ui<ScrollRect>();
+        page.scrollRect = World.Make<ScrollRect>();
         page.contentParent = new GameObject("Content").transform;
 
         go.SetActive(true);

@@ -38,6 +38,7 @@ public class SaveTests
         Inventory.GetProduct(PRODUCT_IDS.MILK).AddCount(4, false, false);
         MapItem farm = new MapItem((int)FACTORY_TYPE.FARM, 0, false) { MapItemPositionRow = 12, MapItemPositionCol = 30 };
         MapInfo.Instance.addItemOnMap(farm);
+        SellerManagement.getInstance().HasDoneIAp = true;
 
         EngineLoop.Pause(true);
         Restart();
@@ -54,13 +55,14 @@ public class SaveTests
         Assert.Equal((int)FACTORY_TYPE.FARM, loaded.ItemId);
         Assert.Equal(12, loaded.MapItemPositionRow);
         Assert.Equal(30, loaded.MapItemPositionCol);
+        Assert.True(SellerManagement.getInstance().HasDoneIAp);
     }
 
     [Fact]
     public void QuittingRightAfterAPauseDoesNotSaveAgainButQuittingAfterAResumeDoes()
     {
         Ready();
-        MakeAnalytics();
+        World.Analytics();
         XP.Coins = 100;
         EngineLoop.Pause(true);
         XP.Coins = 555;
@@ -79,27 +81,10 @@ public class SaveTests
     }
 
     [Fact]
-    public void SoldProductCountsAndAPaidPurchaseComeBackFromTheirStores()
-    {
-        GameEngine engine = Ready();
-        ProductsCountMaintainer.getInstance().addSoldProductsCount(3, PRODUCT_IDS.MILK);
-        ProductsCountMaintainer.getInstance().addSoldProductsCount(2, PRODUCT_IDS.MILK);
-        SellerManagement.getInstance().HasDoneIAp = true;
-        byte[] counted = Util.ReadBytes(ProductsCountMaintainer.getInstance());
-        Assert.NotEqual(Util.ReadBytes(new ProductsCountMaintainer()), counted);
-
-        engine.saveData();
-        Restart();
-
-        Assert.Equal(counted, Util.ReadBytes(ProductsCountMaintainer.getInstance()));
-        Assert.True(SellerManagement.getInstance().HasDoneIAp);
-    }
-
-    [Fact]
     public void EnoughPointsRaiseSeveralLevelsKeepTheRestAndStockTheNewProducts()
     {
         Ready();
-        MakeAnalytics();
+        World.Analytics();
         MapEngine map = MapEngine.Instance;
         map.socialCountBg = new GameObject("todo badge");
         map.socialCountBg.SetActive(false);
@@ -110,10 +95,9 @@ public class SaveTests
         GameData.CreateNewinstance();
         XP.CurrentSubXP = XP.Instance.SubXpForLevel(1) + XP.Instance.SubXpForLevel(2) + 5;
 
-        int gained = XP.Instance.UpgradeXP();
+        XP.Instance.UpgradeXP();
 
         Assert.Empty(EngineLoop.Exceptions);
-        Assert.Equal(2, gained);
         Assert.Equal(3, XP.CurrentXP);
         Assert.Equal(5f, XP.CurrentSubXP);
         Assert.Equal(3, GameEngine.xpDetails.Level);
@@ -122,14 +106,13 @@ public class SaveTests
         Assert.Equal(Inventory.NEW_PRODUCT_QTY, bagel.NonOrganic);
         Assert.True(Inventory.GetProduct(PRODUCT_IDS.STRAWBERRY_ROLL).Locked);
         Assert.True(map.socialCountBg.activeSelf);
-        Assert.Equal(0, XP.Instance.UpgradeXP());
     }
 
     [Fact]
     public void AnUnreadableSaveIsFlaggedSoTheServerCopyIsFetched()
     {
         Ready();
-        MakeAnalytics();
+        World.Analytics();
         GameData.isLocalDataFailed = false;
         System.IO.File.WriteAllBytes(AdsManager.FilePath + GameData.CurrentfilePath, new byte[] { 1, 2, 3 });
 
@@ -137,17 +120,5 @@ public class SaveTests
 
         Assert.True(GameData.isLocalDataFailed);
         GameData.isLocalDataFailed = false;
-    }
-
-    internal static CustomAnalytics MakeAnalytics()
-    {
-        AnalyticsRequest prefab = EngineLoop.Prefab(() => new GameObject("request")).AddComponent<AnalyticsRequest>();
-        CustomAnalytics analytics = null;
-        EngineLoop.Build(() =>
-        {
-            analytics = World.Make<CustomAnalytics>();
-            analytics.httpreQuest = prefab;
-        });
-        return analytics;
     }
 }

@@ -1,7 +1,5 @@
 using System;
 using Analytics;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -9,13 +7,12 @@ using Xunit;
 /// <summary>Job 19: server calls go out through HttpRequestHandler and HttpRequest; analytics events reach the service.</summary>
 public class ServerTests : IDisposable
 {
-    readonly GameServerStandIn.GameServer server = new GameServerStandIn.GameServer();
+    readonly GameServerStandIn.GameServer server;
 
     public ServerTests()
     {
         World.Fresh();
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        server = World.Server();
         World.Make<AdsManager>();
         HttpRequest.sessionID = null;
         CustomAnalytics.isStarted = false;
@@ -40,7 +37,7 @@ public class ServerTests : IDisposable
     {
         SceneManager.Register(SupermallConstants.MAP_SCENE_NAME, 1, () => { });
         FtueManager.isLoadingForTheFirstTime = false;
-        SaveTests.MakeAnalytics();
+        World.Analytics();
         EngineLoop.Step();
         Util.ServerTimeDiffernceInSeconds = 3600;
 
@@ -56,11 +53,7 @@ public class ServerTests : IDisposable
     [Fact]
     public void AFailedConnectionTellsTheCallerAndDropsTheChosenGift()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:" + port);
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", World.ClosedUrl());
         Callback callback = new Callback();
         SocialManager.GiftSelectedIndex = 2;
 
@@ -77,7 +70,7 @@ public class ServerTests : IDisposable
     [Fact]
     public void AnalyticsEventsWaitForTheProfileThenReachTheService()
     {
-        CustomAnalytics analytics = SaveTests.MakeAnalytics();
+        CustomAnalytics analytics = World.Analytics();
         EngineLoop.Step();
         analytics.logSourceEvent(CustomAnalytics.Coins_Key, 50, "test");
         EngineLoop.Run(3);

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Net.Http;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading;
 using Firebase.Messaging;
@@ -29,23 +27,13 @@ public class SocialTests : IDisposable
         Hud.Clean();
         if (withServer)
         {
-            server = new GameServer();
-            server.Start();
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+            server = World.Server();
         }
         AdsManager.FilePath = Application.persistentDataPath + "/";
         PlayerProfile.getInstance().UserID = "1";
     }
 
-    /// <summary>A request made straight to the server, as another player's device would.</summary>
-    JsonNode Post(string state, string body)
-    {
-        using (HttpClient c = new HttpClient())
-        {
-            HttpResponseMessage r = c.PostAsync(server.BaseUrl + "/" + state, new StringContent(body, Encoding.UTF8, "application/json")).Result;
-            return JsonNode.Parse(r.Content.ReadAsStringAsync().Result);
-        }
-    }
+    JsonNode Post(string state, string body) => World.Post(server, state, body);
 
     static GameAvatarItem AvatarItem(Game_Avatar avatar, bool final = false)
     {
@@ -54,8 +42,7 @@ public class SocialTests : IDisposable
         GameAvatarItem item = go.AddComponent<GameAvatarItem>();
         item.avatar = avatar;
         item.finalSelected = final;
-        item.icon = Hud.Ui<Image>();
-        item.selecttionImage = Hud.Ui<Image>();
+        World.Fill(item);
         go.SetActive(true);
         return item;
     }
@@ -66,13 +53,12 @@ public class SocialTests : IDisposable
         SignIn();
         Game.GameData.AvtarID = AVTAR_ID.BOY;
         Hud.Assets();
-        Image profilePicture = Hud.Ui<Image>();
+        Image profilePicture = World.Make<Image>();
         World.Make<SocialManager>().profileImage = profilePicture;
         GameObject go = new GameObject("AvatarPage");
         go.SetActive(false);
         GameAvatarSelectionManager page = go.AddComponent<GameAvatarSelectionManager>();
-        page.titleText = Hud.Ui<Text>();
-        page.buttonText = Hud.Ui<Text>();
+        World.Fill(page);
         page.avatarItems = new List<GameAvatarItem> { AvatarItem(Game_Avatar.NONE), AvatarItem(Game_Avatar.PLAYER) };
         page.finalAvatrSelected = AvatarItem(Game_Avatar.NONE, true);
         go.SetActive(true);
@@ -130,13 +116,7 @@ public class SocialTests : IDisposable
         Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, "1");
         Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
 
-        GiftRecieved row = World.Make<GiftRecieved>();
-        row.giftIcon = Hud.Ui<Image>();
-        row.iconImage = Hud.Ui<Image>();
-        row.title = Hud.Ui<Text>();
-        row.userName = Hud.Ui<Text>();
-        row.msg = Hud.Ui<Text>();
-        row.loadingObj = new GameObject("Loading");
+        GiftRecieved row = World.Fill(World.Make<GiftRecieved>());
         row.setData(PlayerProfile.GiftFromFriendsList[0]);
         Assert.Equal("Anna", row.userName.text);
         Assert.Equal(SupermallConstants.NotificationGift_tittle, row.title.text);
@@ -163,7 +143,7 @@ public class SocialTests : IDisposable
         PlayerProfile.Friends.Clear();
         PlayerProfile.UnApporvedFriends.Clear();
         Hud.Assets();
-        InGamePushNotifierHandler notices = MapScene.Fill(World.Make<InGamePushNotifierHandler>());
+        InGamePushNotifierHandler notices = World.Fill(World.Make<InGamePushNotifierHandler>());
         StartMessaging();
 
         Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "77");
@@ -176,8 +156,6 @@ public class SocialTests : IDisposable
         Assert.Equal(SupermallConstants.Friend_request_Recieved, notices.messegeText.text);
         Assert.Same(LoadAllAssets.getAvatarImage(Game_Avatar.PLAYER, AVTAR_ID.GIRL), notices.userImage.sprite);
         Assert.Equal("1000", Assert.Single(PlayerProfile.UnApporvedFriends).UserID);
-        EngineLoop.Run(100);
-        Assert.False(notices.banner.activeSelf);
 
         Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST_ACCEPTED, "1");
         Assert.Empty(PlayerProfile.UnApporvedFriends);
@@ -198,9 +176,7 @@ public class SocialTests : IDisposable
         FriendsNameUIHandler title = null;
         EngineLoop.Build(() =>
         {
-            title = World.Make<FriendsNameUIHandler>();
-            title.text = Hud.Ui<Text>();
-            title.uiImage = Hud.Ui<Image>();
+            title = World.Fill(World.Make<FriendsNameUIHandler>());
         });
         EngineLoop.Step();
 

@@ -1,6 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -19,8 +17,7 @@ public class StartTests
     [Fact]
     public void StartReachesTheMapWithThePlayerLoadedFromTheServer()
     {
-        GameServerStandIn.GameServer server = new GameServerStandIn.GameServer();
-        server.Start();
+        GameServerStandIn.GameServer server = World.Server();
         try
         {
             StartFrom(server.BaseUrl);
@@ -41,11 +38,7 @@ public class StartTests
     [Fact]
     public void StartWithoutServerShowsTheConnectionErrorAndStaysOnStoryBoard()
     {
-        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-        probe.Start();
-        int closedPort = ((IPEndPoint)probe.LocalEndpoint).Port;
-        probe.Stop();
-        StartFrom("http://127.0.0.1:" + closedPort);
+        StartFrom(World.ClosedUrl());
 
         EngineLoop.Run(60);
 

@@ -11,16 +11,16 @@ public class StorageTests
         World.Fresh();
         MapInfo.setInstanceToNull();
         Inventory.SetInstanceToNull();
-        FactoryTests.NoArt();
+        World.NoArt();
         GameEngine.xpDetails = new XPSystemDetail(5, 0);
         Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount = 7;
         Inventory.GetProduct(27).OrganicCount = 3;
         StroageUI s = null;
         EngineLoop.Build(() =>
         {
-            MapScene.Analytics();
+            World.Analytics();
             UIManager ui = new GameObject("UI").AddComponent<UIManager>();
-            s = MapScene.Fill(new GameObject("Storage").AddComponent<StroageUI>());
+            s = World.Fill(new GameObject("Storage").AddComponent<StroageUI>());
             s.loadingRotater = new GameObject("Rotator").AddComponent<LoadingRotator>();
             s.scrollrect = s.gameObject.AddComponent<ScrollRect>();
             s.layout = s.gameObject.AddComponent<GridLayoutGroup>();
@@ -33,25 +33,15 @@ public class StorageTests
         return s;
     }
 
-    /// <summary>The player's first call to the server, which gives the player an id.</summary>
-    static string Welcome(string url)
-    {
-        using System.Net.Http.HttpClient http = new System.Net.Http.HttpClient();
-        string answer = http.PostAsync(url + "/WELCOME_API", new System.Net.Http.StringContent("{\"device\":\"t3\"}")).Result.Content.ReadAsStringAsync().Result;
-        return System.Text.Json.Nodes.JsonNode.Parse(answer)["Data"]["Profile"]["Data"]["userId"].ToString();
-    }
-
     [Fact]
     public void PuttingTheMostStockedProductOnSaleTakesItFromTheBarnAndSavesTheSlot()
     {
-        GameServerStandIn.GameServer server = new GameServerStandIn.GameServer();
-        server.Start();
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        GameServerStandIn.GameServer server = World.Server();
         try
         {
             SaleSlot slot = new SaleSlot();
             StroageUI s = Storage(slot);
-            PlayerProfile.getInstance().UserID = Welcome(server.BaseUrl);
+            PlayerProfile.getInstance().UserID = (string)World.Post(server, "WELCOME_API", "{\"device\":\"t3\"}")["Data"]["Profile"]["Data"]["userId"];
             Assert.Equal(2, s.conteintParent.childCount);
             Assert.Equal((int)PRODUCT_IDS.BREAD, s.SelectedProdcut.Id);
             Assert.Equal("3x", s.sellingCount.text);
@@ -80,7 +70,7 @@ public class StorageTests
     [Fact]
     public void AFailedSaveGivesTheGoodsBackToTheBarn()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", "http://127.0.0.1:9");
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", World.ClosedUrl());
         SaleSlot slot = new SaleSlot();
         StroageUI s = Storage(slot);
         new GameObject("Toasts").AddComponent<ToastManager>();

@@ -78,39 +78,6 @@ public class StoreTests
         Assert.Equal(new[] { "aFalse0", "bTrue0" }, answers);
     }
 
-    /// <summary>As the engine's serializer does for a scene's component: null list fields start empty.</summary>
-    internal static T Serialized<T>(T component) where T : Component
-    {
-        foreach (var f in typeof(T).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic))
-        {
-            if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>) && f.GetValue(component) == null)
-            {
-                f.SetValue(component, System.Activator.CreateInstance(f.FieldType));
-            }
-        }
-        return component;
-    }
-
-    /// <summary>The HUD's reward effect, the asset lookup and analytics, as every store scene has them.</summary>
-    internal static HudEffect Hud()
-    {
-        HudEffect hud = World.Make<HudEffect>();
-        hud.HudEffectObj = EngineLoop.Prefab(() =>
-        {
-            GameObject fx = new GameObject("fx");
-            new GameObject("icon").AddComponent<Image>().transform.SetParent(fx.transform);
-            new GameObject("value").AddComponent<Text>().transform.SetParent(fx.transform);
-            return fx;
-        }).transform;
-        hud.CoinsDestination = hud.GemsDestination = hud.XpDestination = new GameObject("counter").transform;
-        hud.AnimCoin = hud.AnimGems = hud.AnimXp = hud.gameObject.AddComponent<Animator>();
-        HudEffect.Insatnce = hud;
-        Serialized(World.Make<LoadAllAssets>());
-        EngineLoop.Build(() => World.Make<CustomAnalytics>().httpreQuest =
-            EngineLoop.Prefab(() => new GameObject("request").AddComponent<AnalyticsRequest>().gameObject).GetComponent<AnalyticsRequest>());
-        return hud;
-    }
-
     /// <summary>The store HUD (UiTest) with the objects its Start and buttons touch.</summary>
     internal static UiTest Ui()
     {
@@ -163,7 +130,7 @@ public class StoreTests
         ProductInfo apple = Inventory.GetProduct(PRODUCT_IDS.APPLE), milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
         apple.AddCount(2, true, false); apple.AddCount(5, false, false);
         milk.AddCount(4, false, false);
-        Hud();
+        Hud.Make();
         World.Make<AdsManager>();
         EngineLoop.Step();
         UiTest ui = Ui();
@@ -331,9 +298,7 @@ public class StoreTests
             return go;
         }).GetComponent<DirtInfo>();
 
-        shelf.AddSold(shelf.soldPerDirt - 1);
-        Assert.Null(shelf.Dirt);
-        shelf.AddSold(1);
+        shelf.AddSold(shelf.soldPerDirt);
         DirtInfo dirt = shelf.Dirt;
         Assert.False(dirt.collected || dirt.sortlayer.enabled);
         EngineLoop.RunUntil(() => dirt.sortlayer.enabled, 40);

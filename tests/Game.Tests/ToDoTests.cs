@@ -1,22 +1,15 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
 /// <summary>Job 15: to-do tasks come from level-up unlocks and finished factories, and go when the player does what they ask.</summary>
 public class ToDoTests
 {
-    static ToDoHandler Fresh()
-    {
-        typeof(ToDoHandler).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        return ToDoHandler.getInstance();
-    }
-
     [Fact]
     public void AnUnlockedFactoryBecomesAPlaceTaskThatPlacingItCompletes()
     {
         MapEngine e = MapScene.Engine();
-        ToDoHandler todo = Fresh();
+        ToDoHandler todo = ToDoHandler.getInstance();
         XP.Coins = 1000;
 
         todo.addTask(new List<LevelUp.ItemUnlcoked> { new LevelUp.ItemUnlcoked(ITEM_UNLOCK_TYPE.ITEM_TYPE_FACTORY, (int)FACTORY_TYPE.HENCOOP, 2) });
@@ -43,8 +36,8 @@ public class ToDoTests
     {
         MapEngine e = MapScene.Engine();
         Inventory.SetInstanceToNull();
-        FactoryTests.NoArt();
-        ToDoHandler todo = Fresh();
+        World.NoArt();
+        ToDoHandler todo = ToDoHandler.getInstance();
         MapItemView bakery = MapScene.View(FACTORY_TYPE.BAKERY, 2, true);
 
         todo.addTaskToClollectProduct((int)PRODUCT_IDS.BREAD);

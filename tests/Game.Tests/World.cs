@@ -1,7 +1,12 @@
 using System;
+using System.Collections;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text.Json.Nodes;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -28,6 +33,7 @@ public static class World
             File.Delete(f);
         }
         Forget();
+        typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
         {
             for (Type b = t.BaseType; b != null; b = b.BaseType)
@@ -60,5 +66,74 @@ public static class World
     public static T Make<T>(string name = null) where T : Component
     {
         return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+    }
+
+    /// <summary>Gives every unset public GameObject, Transform, Graphic, Button or Animator field of c a child carrying it, as a scene wires them.</summary>
+    public static T Fill<T>(T c) where T : Component
+    {
+        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        {
+            Type t = f.FieldType;
+            if (f.GetValue(c) is UnityEngine.Object o && o != null || !(t == typeof(GameObject) || t == typeof(Transform) || typeof(Graphic).IsAssignableFrom(t) || t == typeof(Button) || t == typeof(Animator)))
+            {
+                continue;
+            }
+            GameObject child = new GameObject(f.Name, typeof(RectTransform));
+            child.transform.SetParent(c.transform, false);
+            f.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t));
+        }
+        return c;
+    }
+
+    /// <summary>The analytics object with its request prefab, which it pools as soon as it is enabled.</summary>
+    public static CustomAnalytics Analytics()
+    {
+        AnalyticsRequest prefab = EngineLoop.Prefab(() => new GameObject("Request", typeof(AnalyticsRequest))).GetComponent<AnalyticsRequest>();
+        CustomAnalytics analytics = null;
+        EngineLoop.Build(() => (analytics = Make<CustomAnalytics>()).httpreQuest = prefab);
+        return analytics;
+    }
+
+    /// <summary>The asset table with empty icon lists (no art), as LoadAllAssets' static readers need.</summary>
+    public static LoadAllAssets NoArt()
+    {
+        LoadAllAssets assets = Make<LoadAllAssets>();
+        foreach (FieldInfo f in typeof(LoadAllAssets).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
+        {
+            if (typeof(IList).IsAssignableFrom(f.FieldType) && f.GetValue(assets) == null)
+            {
+                f.SetValue(assets, Activator.CreateInstance(f.FieldType));
+            }
+        }
+        return LoadAllAssets.Instance = assets;
+    }
+
+    /// <summary>The game-server stand-in, started, with the game pointed at it.</summary>
+    public static GameServerStandIn.GameServer Server()
+    {
+        GameServerStandIn.GameServer server = new GameServerStandIn.GameServer();
+        server.Start();
+        Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
+        return server;
+    }
+
+    /// <summary>A loopback address where nothing listens.</summary>
+    public static string ClosedUrl()
+    {
+        TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+        probe.Start();
+        int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+        probe.Stop();
+        return "http://127.0.0.1:" + port;
+    }
+
+    /// <summary>A request made straight to the server, as another player's device would.</summary>
+    public static JsonNode Post(GameServerStandIn.GameServer server, string state, string body)
+    {
+        using (System.Net.Http.HttpClient c = new System.Net.Http.HttpClient())
+        {
+            var r = c.PostAsync(server.BaseUrl + "/" + state, new System.Net.Http.StringContent(body, System.Text.Encoding.UTF8, "application/json")).Result;
+            return JsonNode.Parse(r.Content.ReadAsStringAsync().Result);
+        }
     }
 }
