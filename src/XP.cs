@@ -89,9 +89,8 @@ public class XP
     /// Raises the level while the points reach what the current level needs; the points needed are
     /// taken off at each step. Each new level adds the to-do tasks of what it unlocks and is
     /// reported to analytics; then new products get their starting stock and the server is told.
-    /// Returns the number of levels gained.
     /// </summary>
-    public int UpgradeXP()
+    public void UpgradeXP()
     {
         if (GameEngine.xpDetails == null || GameEngine.xpDetails.Level != CurrentXP)
         {
@@ -112,6 +111,5 @@ public class XP
             Inventory.Instance.AddQtyForNewProduct(CurrentXP);
             Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.UPDATE_XP_IN_PROFILE);
         }
-        return levels;
     }
 }
