@@ -31,16 +31,6 @@ public class HeroController : Singleton<HeroController>
     /// <summary>The shelf being stocked while State is FILLING_SHELF.</summary>
     public Shelf FillingShelfView { get { return state == STATE.FILLING_SHELF && target != null ? target.Shelf : null; } }
 
-    void Awake()
-    {
-        if (TrollyFill == null)
-        {
-            GameObject fill = new GameObject("TrollyFill");
-            fill.transform.SetParent(transform, false);
-            TrollyFill = fill.AddComponent<Image>();
-        }
-    }
-
     StoreWalker Walker
     {
         get

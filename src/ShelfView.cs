@@ -32,21 +32,6 @@ public class ShelfView : MonoBehaviour
             Shelf.ShelfID = shelfID;
         }
         Shelf.ShelfView = this;
-        if (ProgressBar == null)
-        {
-            ProgressBar = NewChild("ProgressBar").AddComponent<Image>();
-        }
-        if (Count == null)
-        {
-            Count = NewChild("Count").AddComponent<Text>();
-        }
-    }
-
-    GameObject NewChild(string childName)
-    {
-        GameObject child = new GameObject(childName);
-        child.transform.SetParent(transform, false);
-        return child;
     }
 
     public Vector3 StandPosition

@@ -31,7 +31,7 @@ public class StoreTests
         SupermallEngine.Pause = false;
         Inventory.SetInstanceToNull();
         Inventory.GetProduct(product).AddCount(inInventory, false, false);
-        ShelfView view = World.Make<ShelfView>("shelf");
+        ShelfView view = World.Fill(World.Make<ShelfView>("shelf"));
         view.transform.position = new Vector3(3, 0, 0);
         view.Shelf.CurrentItemId = (int)product;
         view.Shelf.UpgradeId = upgrade;
