@@ -196,7 +196,7 @@ public class SupermallEngine : Singleton<SupermallEngine>
 
     Customer SpawnCustomer(CUSTOMER_TYPE type, List<Order> orders, int xp)
     {
-        Customer customer = customerPrefab != null ? Instantiate(customerPrefab) : new GameObject("Customer").AddComponent<Customer>();
+        Customer customer = Instantiate(customerPrefab);
         customer.gameObject.SetActive(true);
         customer.transform.position = customerEntry != null ? customerEntry.position : transform.position;
         customer.SetOrder(type, orders, xp);

@@ -14,7 +14,7 @@ public class TickManager : Singleton<TickManager>
 
     public void AddTick(Transform over)
     {
-        GameObject tick = tickPrefab != null ? Instantiate(tickPrefab) : new GameObject("Tick");
+        GameObject tick = Instantiate(tickPrefab);
         tick.SetActive(true);
         tick.transform.SetParent(over, false);
         tick.transform.position = over.position + offset;
