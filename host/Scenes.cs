@@ -140,6 +140,8 @@ public static class Scenes
         Make<GooglePlaySericesHandler>(keep.transform);
         Make<SoundManager>();
         Make<DummyLoading>(null, true);
+        Make<CustomTimer>(keep.transform);
+        Make<FPS>(keep.transform, true);
     }
 
     static Transform Canvas(string name = "Canvas")

@@ -17,7 +17,7 @@ public class CustomTimer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 
-		time += Time.fixedUnscaledDeltaTime;
+		time += Time.unscaledDeltaTime;
 
 		if( time > 1 )
 		{

@@ -178,7 +178,7 @@ public class HttpRequestHandler : Singleton<HttpRequestHandler>
     /// </summary>
     private static JSONObject getStorageJson()
     {
-        JSONNode game = Util.readJsonFile(AdsManager.FilePath + Game.GameData.CurrentfilePath);
+        JSONNode game = LoadingGame.loadingComplete ? null : Util.readJsonFile(AdsManager.FilePath + Game.GameData.CurrentfilePath);
         if (game == null)
         {
             game = Game.GameData.Instance.GameInfo();

@@ -2,13 +2,12 @@ namespace Analytics
 {
 	using UnityEngine;
 	/// <summary>
-	/// Lazily finds or creates one T. Once any instance is destroyed, Instance returns null for the
-	/// rest of the run.
+	/// Lazily finds or creates one T. When the held instance is destroyed (its scene is left),
+	/// Instance finds the next scene's object.
 	/// </summary>
 	public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	{
 		private static T s_Instance;
-		private static bool s_IsDestroyed;
 		public Singleton()
 		{
 		}
@@ -16,10 +15,6 @@ namespace Analytics
 		{
 			get
 			{
-				if (s_IsDestroyed)
-				{
-					return (T)null;
-				}
 				if ((Object)s_Instance == (Object)null)
 				{
 					// An instance already in the scene wins; a new persistent object is made only
@@ -37,12 +32,10 @@ namespace Analytics
 		}
 		protected virtual void OnDestroy()
 		{
-			if ((bool)s_Instance)
+			if ((Object)s_Instance == (Object)this)
 			{
-				Destroy(s_Instance);
+				s_Instance = null;
 			}
-			s_Instance = null;
-			s_IsDestroyed = true;
 		}
 	}
 }

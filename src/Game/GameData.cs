@@ -678,6 +678,10 @@ namespace Game
             catch (Exception ex)
             {
                 UnityEngine.Debug.LogError("Could not Serialize the file since: " + ex.Message + ex.StackTrace + " Deleting the corrupt save file and resetting the values to default");
+                if (new FileInfo(filePath).Length == 0)
+                {
+                    File.Delete(filePath);
+                }
             }
         }
     }

@@ -235,10 +235,8 @@ namespace GameServerStandIn
                     };
                     return Ok(new JsonObject { ["time"] = Now(), ["GlobalVersion"] = me.Version, ["Data"] = data });
                 }
-                case "GET_FENVOTRO_CURRENT_TIME":
-                    return new JsonObject { ["Time"] = Now(), ["Country"] = country };
                 case "GET_APPON_CURRENT_TIME":
-                    return Ok(new JsonObject { ["time"] = Now() });
+                    return new JsonObject { ["Time"] = Now(), ["Country"] = country };
             }
             if (me == null)
             {

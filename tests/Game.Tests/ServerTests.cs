@@ -1,7 +1,6 @@
 using System;
 using Analytics;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>Job 19: server calls go out through HttpRequestHandler and HttpRequest; analytics events reach the service.</summary>
@@ -33,21 +32,25 @@ public class ServerTests : IDisposable
     }
 
     [Fact]
-    public void WelcomeCallGivesThePlayerAnIdAndTheServerTime()
+    public void ResumingAfterAPauseFetchesTheServerTimeAndEndsThePause()
     {
-        SceneManager.Register(SupermallConstants.MAP_SCENE_NAME, 1, () => { });
-        FtueManager.isLoadingForTheFirstTime = false;
-        World.Analytics();
-        EngineLoop.Step();
-        Util.ServerTimeDiffernceInSeconds = 3600;
+        GameServerStandIn.GameServer game = World.StartToMap();
+        try
+        {
+            EngineLoop.Pause(true);
+            Assert.True(UIManager.Pause);
+            Util.ServerTimeDiffernceInSeconds = 3600;
 
-        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.WELCOME_API);
-        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.getInstance().UserID != null, 100));
+            EngineLoop.Pause(false);
 
-        Assert.Equal("1000", PlayerProfile.getInstance().UserID);
-        Assert.InRange(Util.ServerTimeDiffernceInSeconds, -5, 5);
-        Assert.NotNull(HttpRequest.sessionID);
-        Assert.Empty(EngineLoop.Exceptions);
+            Assert.True(EngineLoop.RunUntil(() => !UIManager.Pause, 100));
+            Assert.InRange(Util.ServerTimeDiffernceInSeconds, -5, 5);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            game.Stop();
+        }
     }
 
     [Fact]

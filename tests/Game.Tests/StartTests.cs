@@ -1,32 +1,22 @@
 using System;
+using Analytics;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 1: the start goes from StoryBoard through the welcome call to the map, or shows the connection error.</summary>
+/// <summary>Job 1: the start goes from StoryBoard through the welcome call to the map, or shows the connection error; a later start finds what the last one left.</summary>
 public class StartTests
 {
-    static void StartFrom(string serverUrl)
-    {
-        World.Fresh();
-        Environment.SetEnvironmentVariable(MiveRiaConstants.SERVER_URL_SETTING, serverUrl);
-        Scenes.RegisterAll();
-        SceneManager.LoadScene(SupermallConstants.StoryBoard_SCENE_NAME);
-    }
-
     [Fact]
     public void StartReachesTheMapWithThePlayerLoadedFromTheServer()
     {
-        GameServerStandIn.GameServer server = World.Server();
+        GameServerStandIn.GameServer server = World.StartToMap();
         try
         {
-            StartFrom(server.BaseUrl);
-            bool onMap = EngineLoop.RunUntil(() => LoadingGame.loadingComplete && SceneManager.GetActiveScene().name == SupermallConstants.MAP_SCENE_NAME, 300);
-
-            Assert.True(onMap);
             Assert.Equal(1, Application.loadedLevel);
-            Assert.False(string.IsNullOrEmpty(PlayerProfile.getInstance().UserID));
-            Assert.True(server.RequestCount > 0);
+            Assert.Equal("1000", PlayerProfile.getInstance().UserID);
+            Assert.InRange(Util.ServerTimeDiffernceInSeconds, -5, 5);
+            Assert.NotNull(HttpRequest.sessionID);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
@@ -38,12 +28,58 @@ public class StartTests
     [Fact]
     public void StartWithoutServerShowsTheConnectionErrorAndStaysOnStoryBoard()
     {
-        StartFrom(World.ClosedUrl());
+        World.Fresh();
+        Environment.SetEnvironmentVariable(MiveRiaConstants.SERVER_URL_SETTING, World.ClosedUrl());
+        World.Launch();
 
         EngineLoop.Run(60);
 
         Assert.Equal(SupermallConstants.StoryBoard_SCENE_NAME, SceneManager.GetActiveScene().name);
         Assert.True(StoryHandler.Instance.connectionErrorPopUp.activeSelf);
         Assert.False(LoadingGame.loadingComplete);
+    }
+
+    [Fact]
+    public void QuittingBeforeTheMapHasLoadedLeavesANextStartThatReachesTheMap()
+    {
+        World.Fresh();
+        Environment.SetEnvironmentVariable(MiveRiaConstants.SERVER_URL_SETTING, World.ClosedUrl());
+        World.Launch();
+        EngineLoop.Run(60);
+        EngineLoop.Quit();
+
+        GameServerStandIn.GameServer server = World.Server();
+        try
+        {
+            World.Launch();
+            Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void EachVisitToTheStoreHasTheStoresOwnObjects()
+    {
+        GameServerStandIn.GameServer server = World.StartToMap();
+        try
+        {
+            for (int visit = 0; visit < 2; visit++)
+            {
+                Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.GAMEPLAY_SCENE_NAME);
+                Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == SupermallConstants.GAMEPLAY_SCENE_NAME, 600));
+                EngineLoop.Run(5);
+                Assert.Same(UnityEngine.Object.FindObjectOfType<SupermallEngine>(), Singleton<SupermallEngine>.Instance);
+                Assert.NotNull(Singleton<SupermallEngine>.Instance);
+                Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.MAP_SCENE_NAME);
+                Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+            }
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 }

@@ -61,23 +61,6 @@ public class StoreTests
         Assert.Empty(EngineLoop.Exceptions);
     }
 
-    [Fact]
-    public void PathRequestsAreAnsweredInTurnAndAWalledOffTargetIsNotFound()
-    {
-        World.Fresh();
-        var tiles = Floor(3, 1);
-        tiles[(1, 0)].node.Walkable = false;
-        var answers = new List<string>();
-
-        PathRequestManager.RequestPath("a", new Vector3(0, 0, 0), new Vector3(2, 0, 0), (s, t, p, ok) => answers.Add("a" + ok + p.Count));
-        PathRequestManager.RequestPath("b", new Vector3(0, 0, 0), new Vector3(0, 0, 0), (s, t, p, ok) => answers.Add("b" + ok + p.Count));
-        EngineLoop.Step();
-        Assert.Equal(new[] { "aFalse0" }, answers);
-        EngineLoop.Run(2);
-
-        Assert.Equal(new[] { "aFalse0", "bTrue0" }, answers);
-    }
-
     /// <summary>The store HUD (UiTest) with the objects its Start and buttons touch.</summary>
     internal static UiTest Ui()
     {

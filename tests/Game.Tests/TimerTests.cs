@@ -19,17 +19,20 @@ public class TimerTests
     }
 
     [Fact]
-    public void CustomTimerCountsWholeSecondsAndKeepsTheRest()
+    public void TheGameTimerCountsWholeSecondsOfPlay()
     {
-        World.Fresh();
-        World.Make<CustomTimer>();
-        int framesPerSecond = Mathf.RoundToInt(1f / Time.fixedUnscaledDeltaTime);
+        GameServerStandIn.GameServer server = World.StartToMap();
+        try
+        {
+            float start = CustomTimer.Time_Since_Start;
 
-        EngineLoop.Run(framesPerSecond);
-        Assert.Equal(0, CustomTimer.Time_Since_Start);
-        EngineLoop.Run(1);
-        Assert.Equal(1, CustomTimer.Time_Since_Start);
-        EngineLoop.Run(framesPerSecond * 2);
-        Assert.Equal(3, CustomTimer.Time_Since_Start);
+            EngineLoop.Run(Mathf.RoundToInt(10 / Time.unscaledDeltaTime));
+
+            Assert.InRange(CustomTimer.Time_Since_Start - start, 9, 10);
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 }

@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
@@ -13,7 +14,7 @@ using Xunit;
 
 /// <summary>
 /// A fresh run of the engine stand-in for each test: its own data folder, no objects, and the game's
-/// singletons and saved data forgotten (a destroyed singleton otherwise stays null for the rest of the process).
+/// saved data forgotten; or a new run of the program started as host/Program.cs starts it.
 /// </summary>
 public static class World
 {
@@ -33,26 +34,40 @@ public static class World
             File.Delete(f);
         }
         Forget();
-        typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
-        foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
-        {
-            for (Type b = t.BaseType; b != null; b = b.BaseType)
-            {
-                if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Analytics.Singleton<>))
-                {
-                    foreach (FieldInfo f in b.GetFields(BindingFlags.Static | BindingFlags.NonPublic))
-                    {
-                        f.SetValue(null, f.FieldType == typeof(bool) ? (object)false : null);
-                    }
-                    break;
-                }
-            }
-        }
+    }
+
+    /// <summary>A new run of the program as host/Program.cs starts it, on the same data folder: nothing left from the last run but its files, the scenes registered, StoryBoard loaded.</summary>
+    public static void Launch()
+    {
+        EngineLoop.Reset();
+        Forget();
+        Scenes.RegisterAll();
+        SceneManager.LoadScene(SupermallConstants.StoryBoard_SCENE_NAME);
+    }
+
+    public static bool OnMap() => LoadingGame.loadingComplete && SceneManager.GetActiveScene().name == SupermallConstants.MAP_SCENE_NAME;
+
+    /// <summary>A fresh game started as host/Program.cs starts it (the game-server stand-in, the scenes, StoryBoard), run until the map has loaded and its first requests are answered.</summary>
+    public static GameServerStandIn.GameServer StartToMap()
+    {
+        Fresh();
+        GameServerStandIn.GameServer server = Server();
+        Launch();
+        Assert.True(EngineLoop.RunUntil(OnMap, 600));
+        EngineLoop.Run(10);
+        return server;
     }
 
     /// <summary>Forgets the game's data held in memory, as a new run of the game starts.</summary>
     public static void Forget()
     {
+        XP.Name = "Name";
+        XP.CurrentXP = 1;
+        XP.CurrentSubXP = 0;
+        XP.Coins = 200;
+        XP.Gems = 10;
+        XP.CurrentDAY = 1;
+        XP.BarnUpgradeIndex = 0;
         Inventory.SetInstanceToNull();
         MapInfo.setInstanceToNull();
         Game.GameData.setInstance(null);
@@ -61,6 +76,20 @@ public static class World
         ProductsCountMaintainer.setNull();
         DemandGenerationDetails.setNull();
         TreeSetDataController.setNull();
+        LoadingGame.loadingComplete = false;
+        typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(MapEngine).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
+        {
+            for (Type b = t.BaseType; b != null; b = b.BaseType)
+            {
+                if (b.IsGenericType && b.GetGenericTypeDefinition() == typeof(Analytics.Singleton<>))
+                {
+                    b.GetField("s_Instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+                    break;
+                }
+            }
+        }
     }
 
     public static T Make<T>(string name = null) where T : Component
