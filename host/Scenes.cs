@@ -257,7 +257,7 @@ public static class Scenes
         Page<WatchVideoSocialUI>(ui, UI_PAGES_ID.RewardedAdPopUP);
         Page<SocialManager>(ui, UI_PAGES_ID.SocialUi);
         Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, st => st.loadingRotater = Make<LoadingRotator>(st.transform, true));
-        Page<RoadsideShopUi>(ui, UI_PAGES_ID.RoadsideShopUI);
+        RoadsideShop(ui, false);
         Page<PlantFactoryUI>(ui, UI_PAGES_ID.PLANT_FACTORY);
         Page<FactoryProductionViewScreen>(ui, UI_PAGES_ID.ITEM_PRODUCTION, f =>
         {
@@ -266,6 +266,24 @@ public static class Scenes
             f.CurrentWorkingQueueItem = Make<FactoryProductQueueViewUI>(f.transform, true);
         });
         Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
+    }
+
+    /// <summary>The roadside shop page (the player's own, or the visited friend's): a row per sale slot, each a button with its text and sold mark.</summary>
+    static RoadsideShopUi RoadsideShop(UIManager ui, bool friendsShop)
+    {
+        return Page<RoadsideShopUi>(ui, UI_PAGES_ID.RoadsideShopUI, r =>
+        {
+            r.friendsShop = friendsShop;
+            r.slotTexts = new Text[PlayerProfile.DefaultSlotsCount];
+            r.soldMarks = new GameObject[r.slotTexts.Length];
+            for (int i = 0; i < r.slotTexts.Length; i++)
+            {
+                GameObject slot = Ui("Slot" + i, r.transform);
+                slot.AddComponent<Button>();
+                r.slotTexts[i] = Ui("Text", slot.transform).AddComponent<Text>();
+                r.soldMarks[i] = Ui("Sold", slot.transform, false);
+            }
+        });
     }
 
     /// <summary>The HUD counters both the map and the store show.</summary>
@@ -355,7 +373,7 @@ public static class Scenes
         Transform canvas = Canvas();
         UIManager ui = Make<UIManager>(canvas, true);
         Pages(ui);
-        Make<FriendsUIhandler>(canvas, true, f => f.shopUI = Page<RoadsideShopUi>(ui, UI_PAGES_ID.RoadsideShopUI, r => r.friendsShop = true));
+        Make<FriendsUIhandler>(canvas, true, f => f.shopUI = RoadsideShop(ui, true));
         Hud(canvas);
         Make<ToastManager>(canvas, true);
     }
