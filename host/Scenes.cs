@@ -72,7 +72,8 @@ public static class Scenes
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
-            if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
+            object v = f.GetValue(c);
+            if (v != null && (!(v is UnityEngine.Object o) || o != null)) continue;
             Type t = f.FieldType;
             if (t == typeof(Sprite)) f.SetValue(c, Sprite.Placeholder(f.Name));
             else if (t == typeof(GameObject)) f.SetValue(c, Ui(f.Name, c.transform));
@@ -136,6 +137,8 @@ public static class Scenes
             p.saleProfileUI = Prefab<SaleProfileUI>();
         });
         Make<GiftManager>(keep.transform);
+        Make<LocalNotificationManager>(keep.transform);
+        Make<Firebase.Sample.Messaging.FCMHandler>(keep.transform);
         Make<TextManager>(keep.transform);
         Make<GooglePlaySericesHandler>(keep.transform);
         Make<SoundManager>();
@@ -266,6 +269,27 @@ public static class Scenes
             f.CurrentWorkingQueueItem = Make<FactoryProductQueueViewUI>(f.transform, true);
         });
         Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
+        SocialPage(engine, ui.GetComponentInChildren<SocialManager>(true));
+    }
+
+    /// <summary>The map's social button and the social page's rows: a friend row template, a gift row prefab whose buttons accept or decline, the selected friend's actions and the gift panel's products.</summary>
+    static void SocialPage(MapEngine engine, SocialManager s)
+    {
+        engine.socialButtonObject.AddComponent<Button>().onClick.AddListener(() => UIManager.ShowPage(UI_PAGES_ID.SocialUi));
+        Ui("Name", s.friendRow.transform).AddComponent<Text>();
+        s.giftRow = Prefab<GiftRecieved>(g =>
+        {
+            ButtonTo("Accept", g.transform, g.approveFriend);
+            ButtonTo("Decline", g.transform, g.unFriend);
+        });
+        ButtonTo("Visit", s.friendPanel.transform, s.visitFriend);
+        ButtonTo("Approve", s.friendPanel.transform, s.approveRequest);
+        ButtonTo("Remove", s.friendPanel.transform, s.unFriend);
+        ButtonTo("Gift", s.friendPanel.transform, () => s.giftPanel.SetActive(true));
+        foreach (PRODUCT_IDS p in new[] { PRODUCT_IDS.APPLE, PRODUCT_IDS.STRAWBERRY, PRODUCT_IDS.MILK })
+        {
+            ButtonTo(p.ToString(), s.giftPanel.transform, () => s.sendGift((int)p));
+        }
     }
 
     /// <summary>The roadside shop page (the player's own, or the visited friend's): a row per sale slot, each a button with its text and sold mark.</summary>
@@ -373,8 +397,23 @@ public static class Scenes
         Transform canvas = Canvas();
         UIManager ui = Make<UIManager>(canvas, true);
         Pages(ui);
-        Make<FriendsUIhandler>(canvas, true, f => f.shopUI = RoadsideShop(ui, true));
+        FriendsTown(canvas, Make<FriendsUIhandler>(canvas, true, f => f.shopUI = RoadsideShop(ui, true)));
         Hud(canvas);
         Make<ToastManager>(canvas, true);
+    }
+
+    /// <summary>The friend's market name, the like and add-friend buttons, the button opening the friend's shop, whose slot buttons buy, and the push banner.</summary>
+    static void FriendsTown(Transform canvas, FriendsUIhandler f)
+    {
+        Make<FriendsNameUIHandler>(canvas, true);
+        Make<InGamePushNotifierHandler>(canvas, true);
+        f.likeButton.onClick.AddListener(f.like);
+        f.addFriendButton.AddComponent<Button>().onClick.AddListener(f.addFriend);
+        ButtonTo("ShopButton", canvas, () => UIManager.ShowPage(UI_PAGES_ID.RoadsideShopUI));
+        for (int i = 0; i < f.shopUI.slotTexts.Length; i++)
+        {
+            int index = i;
+            f.shopUI.slotTexts[i].transform.parent.GetComponent<Button>().onClick.AddListener(() => f.shopUI.buySlot(index));
+        }
     }
 }

@@ -443,5 +443,6 @@ public enum HOLE_AT
 
 public enum TOST_TYPE
 {
-	INTERNET_CHECK
+	INTERNET_CHECK,
+	GIFT_ALREADY_SENT
 }

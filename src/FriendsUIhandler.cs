@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The friends scene's page for the friend being visited: their roadside shop (shopUI) and the
-/// like / friend-request button with the likes count.
+/// like / friend-request buttons with the likes count, shown as the server's answers set them.
 /// </summary>
 public class FriendsUIhandler : MonoBehaviour
 {
@@ -42,9 +42,25 @@ public class FriendsUIhandler : MonoBehaviour
         }
     }
 
+    /// <summary>Asks whether this player's friend request to the friend is still waiting.</summary>
     void Start()
     {
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.GET_CUSTOM_FRIENDS_FOR_USER);
+    }
+
+    void Update()
+    {
         updateLikeButtonUi();
+    }
+
+    public void like()
+    {
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.LIKE_USER_STATUS);
+    }
+
+    public void addFriend()
+    {
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.ADD_CUSTOM_FRIEND);
     }
 
     public void updateLikeButtonUi()

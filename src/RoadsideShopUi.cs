@@ -1,11 +1,12 @@
 using System.Collections.Generic;
+using SimpleJSON;
 using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
 /// The roadside shop page: one row per sale slot showing what is on sale, how many and the price,
 /// and a mark on the slots a buyer took. It shows the player's own slots, or, with friendsShop set
-/// (the shop of the friends scene), the slots of the friend being visited.
+/// (the shop of the friends scene), the slots of the friend being visited, which buySlot buys.
 /// </summary>
 public class RoadsideShopUi : MonoBehaviour
 {
@@ -49,6 +50,40 @@ public class RoadsideShopUi : MonoBehaviour
             {
                 soldMarks[i].SetActive(i < slots.Count && slots[i].IsSold);
             }
+        }
+    }
+
+    /// <summary>A slot button of the friend's shop: the server sells the slot; its answer gives the goods for the coins.</summary>
+    public void buySlot(int index)
+    {
+        JSONObject jc = new JSONObject();
+        jc.Add("slot", index);
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.PURCHASE_SALE, new Purchase(this, index), null, jc);
+    }
+
+    /// <summary>The answer to buySlot: the seller's profile with the slot now sold.</summary>
+    private class Purchase : HttpRequestCallback
+    {
+        private readonly RoadsideShopUi page;
+        private readonly int index;
+
+        public Purchase(RoadsideShopUi page, int index)
+        {
+            this.page = page;
+            this.index = index;
+        }
+
+        public override void PurchaseResponce(JSONNode json)
+        {
+            if ((string)json["Result"] != "OK")
+            {
+                return;
+            }
+            PlayerProfile.SelectedFriend.setData(json["Data"]);
+            SaleSlot slot = PlayerProfile.SelectedFriend.SaleSlots[index];
+            XP.Coins -= slot.Price;
+            Inventory.GetProduct((PRODUCT_IDS)slot.ItemToBeSold).AddCount(slot.Qty, true, false);
+            page.updateUi();
         }
     }
 }

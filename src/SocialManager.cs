@@ -4,7 +4,9 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The social page of the map (UI_PAGES_ID.SocialUi): the player's picture, the three leaderboards
-/// (0 global, 1 richest, 2 most liked) as the server answers them, and the gift sent to a friend.
+/// (0 global, 1 richest, 2 most liked) as the server answers them, a row per friend request and
+/// friend (a tap selects it and shows friendPanel, whose actions visit, approve, remove or send a
+/// gift to the selected one), and a row per gift received.
 /// Instance is null until the page has been opened in the current scene.
 /// </summary>
 public class SocialManager : MonoBehaviour
@@ -26,9 +28,17 @@ public class SocialManager : MonoBehaviour
     public Transform listContent;
     public Text rowPrefab;
     public int SelectedTab;
+    public Transform friendsContent;
+    public Button friendRow;
+    public GameObject friendPanel;
+    public Transform giftsContent;
+    public GiftRecieved giftRow;
 
     private readonly List<LeaderBoardItem>[] lists = new List<LeaderBoardItem>[3];
     private readonly List<Text> rows = new List<Text>();
+    private readonly List<Button> friendRows = new List<Button>();
+    private readonly List<GiftRecieved> giftRows = new List<GiftRecieved>();
+    private FriendsProfile selected;
 
     public static SocialManager Instance { get; private set; }
 
@@ -46,6 +56,102 @@ public class SocialManager : MonoBehaviour
             achivementHelpObject.SetActive(isAchivementHelpenabled);
         }
         isAchivementHelpenabled = false;
+        if (friendPanel != null)
+        {
+            friendPanel.SetActive(false);
+        }
+        showGifts();
+    }
+
+    void Update()
+    {
+        showFriends();
+    }
+
+    /// <summary>The requests received, then the friends, in the order of the rows.</summary>
+    private static List<FriendsProfile> listedFriends()
+    {
+        List<FriendsProfile> list = new List<FriendsProfile>(PlayerProfile.UnApporvedFriends);
+        list.AddRange(PlayerProfile.Friends);
+        return list;
+    }
+
+    private void showFriends()
+    {
+        List<FriendsProfile> list = listedFriends();
+        for (int i = 0; i < list.Count && friendRow != null; i++)
+        {
+            if (i == friendRows.Count)
+            {
+                Button row = Instantiate<Button>(friendRow);
+                row.transform.SetParent(friendsContent, false);
+                int index = i;
+                row.onClick.AddListener(() => selectFriend(index));
+                friendRows.Add(row);
+            }
+            bool request = PlayerProfile.UnApporvedFriends.Contains(list[i]);
+            friendRows[i].GetComponentInChildren<Text>().text = request ? Util.AppendString(list[i].UserName, " ", SupermallConstants.Friend_request_Recieved) : list[i].UserName;
+            friendRows[i].gameObject.SetActive(true);
+        }
+        for (int i = list.Count; i < friendRows.Count; i++)
+        {
+            friendRows[i].gameObject.SetActive(false);
+        }
+    }
+
+    private void showGifts()
+    {
+        foreach (GiftRecieved row in giftRows)
+        {
+            Destroy(row.gameObject);
+        }
+        giftRows.Clear();
+        for (int i = 0; i < PlayerProfile.GiftFromFriendsList.Count && giftRow != null; i++)
+        {
+            GiftRecieved row = Instantiate<GiftRecieved>(giftRow);
+            row.transform.SetParent(giftsContent, false);
+            row.setData(PlayerProfile.GiftFromFriendsList[i]);
+            giftRows.Add(row);
+        }
+    }
+
+    /// <summary>A tap on a row: its request or friend becomes the one friendPanel's actions apply to.</summary>
+    public void selectFriend(int index)
+    {
+        selected = listedFriends()[index];
+        friendPanel.SetActive(true);
+    }
+
+    public void visitFriend()
+    {
+        PlayerProfile.SelectedFriend = selected;
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.GET_VISIT_FIRENDS_PROFILE);
+    }
+
+    public void approveRequest()
+    {
+        PlayerProfile.apporveFriendId = selected.UserID;
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.APPROVE_FRIEND);
+    }
+
+    /// <summary>Declines a request, or unfriends a friend.</summary>
+    public void unFriend()
+    {
+        PlayerProfile.SelectedFriend = selected;
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.UN_FRIEND);
+    }
+
+    /// <summary>A product button of the gift panel; a friend already gifted within the hold time is refused.</summary>
+    public void sendGift(int productId)
+    {
+        if (PlayerProfile.GiftSentUserList.Contains(selected.UserID))
+        {
+            ToastManager.Instance.addToast(TOST_TYPE.GIFT_ALREADY_SENT);
+            return;
+        }
+        PlayerProfile.SelectedFriend = selected;
+        GiftSelectedIndex = productId;
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SEND_GIFT_API);
     }
 
     /// <summary>Shows the player's photo for the photo avatars, else the chosen game avatar.</summary>

@@ -51,6 +51,8 @@ public class ToastManager : MonoBehaviour
         {
             case TOST_TYPE.INTERNET_CHECK:
                 return LocalizationManager.Localize("Connection_Error_msg_2");
+            case TOST_TYPE.GIFT_ALREADY_SENT:
+                return LocalizationManager.Localize("Gift_Already_Sent");
         }
         return string.Empty;
     }

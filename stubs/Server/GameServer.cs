@@ -283,8 +283,20 @@ namespace GameServerStandIn
                     return other?.Storage == null ? Error() : Ok(new JsonObject { ["Data"] = other.Storage.DeepClone() });
                 case "GET_VISIT_FIRENDS_PROFILE":
                 case "GET_DEFAULT_FIRENDS_PROFILE":
-                case "PURCHASE_SALE":
                     return other == null ? Error() : Ok(new JsonObject { ["Data"] = other.Profile.DeepClone() });
+                case "PURCHASE_SALE":
+                {
+                    // The buyer takes the seller's slot "slot": it is marked sold and its price moves between their coins.
+                    JsonArray slots = other?.Profile["Wallet"]?["slots"] as JsonArray;
+                    int index = (int)Num(b["slot"], -1);
+                    JsonNode slot = slots != null && index >= 0 && index < slots.Count ? slots[index] : null;
+                    double price = Num(slot?["prc"], 0);
+                    if (slot == null || Num(slot["pid"], -1) < 0 || Num(slot["sld"], 0) == 1 || me.Coins < price) return Error();
+                    slot["sld"] = 1;
+                    me.Coins -= price;
+                    other.Coins += price;
+                    return Ok(new JsonObject { ["Data"] = other.Profile.DeepClone() });
+                }
                 case "DELETE_PROFILE":
                     if (other != null && other != me)
                     {
@@ -296,9 +308,6 @@ namespace GameServerStandIn
                         }
                     }
                     return Ok();
-                case "FRIENDS_FETCH":
-                    // Sign-in friends are known to the sign-in service only; the stand-in has none.
-                    return Ok(new JsonObject { ["Data"] = new JsonArray() });
                 case "FETCH_ADVERTISEMENTS":
                     return Ok(new JsonObject { ["Data"] = Profiles(users.Values.Where(u => u != me && u.Profile["Wallet"] != null).Select(u => u.Id)) });
                 case "ADD_CUSTOM_FRIEND":
@@ -341,8 +350,9 @@ namespace GameServerStandIn
                     return Ok(new JsonObject { ["Stats"] = new JsonObject { ["count"] = (other ?? me).LikedBy.Count } });
                 case "LIKE_USER_STATUS":
                     if (other == null) return Error();
-                    if (Str(b["like"]) == "true") other.LikedBy.Add(me.Id);
-                    return other.LikedBy.Contains(me.Id) ? Ok(new JsonObject { ["Data"] = new JsonObject { [UserIdKey] = other.Id } }) : Ok();
+                    other.LikedBy.Add(me.Id);
+                    other.Profile["likes"] = other.LikedBy.Count;
+                    return Ok(new JsonObject { ["Data"] = new JsonObject { [UserIdKey] = other.Id } });
                 case "GET_LEADER_BOARD_GLOBAL":
                     return Board(me, u => u.Xp);
                 case "GET_LEADER_BOARD_RICHEST":

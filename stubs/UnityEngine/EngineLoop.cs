@@ -23,6 +23,8 @@ namespace UnityEngine
         /// <summary>Seconds Step waits at most for each tracked task (web requests) before the frame runs.</summary>
         public static int PendingTimeoutMs = 5000;
         public static bool InFrame { get; private set; }
+        /// <summary>The thread that runs the frames; the engine's object lookups refuse other threads.</summary>
+        internal static int MainThread = Environment.CurrentManagedThreadId;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Component> components = new List<Component>();
@@ -43,6 +45,7 @@ namespace UnityEngine
         /// <summary>Destroys every object (kept ones too), clears time, input, coroutines and invokes. Registered scenes and PlayerPrefs stay.</summary>
         public static void Reset()
         {
+            MainThread = Environment.CurrentManagedThreadId;
             foreach (var go in objects.ToArray()) if (!go.destroyed && go.tr.parentT == null) DestroyNow(go);
             objects.Clear(); components.Clear(); coroutines.Clear(); invokes.Clear(); operations.Clear(); destroyQueue.Clear();
             lock (pending) pending.Clear();
@@ -66,6 +69,7 @@ namespace UnityEngine
         /// <summary>One frame.</summary>
         public static void Step()
         {
+            MainThread = Environment.CurrentManagedThreadId;
             WaitPending();
             InFrame = true;
             try

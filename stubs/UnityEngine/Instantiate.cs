@@ -112,6 +112,8 @@ namespace UnityEngine
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
+            // A listener wired to a script inside the copied hierarchy calls the copy's script, as a scene-wired button does.
+            if (v is Delegate d && d.Target is Object to && map.TryGetValue(to, out var nt)) return Delegate.CreateDelegate(d.GetType(), nt, d.Method);
             var t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || v is Delegate || t.IsValueType) return v;
             if (map.TryGetValue(v, out var done)) return done;

@@ -39,7 +39,12 @@ namespace UnityEngine
         }
 
         public static T FindObjectOfType<T>() where T : Object => (T)FindObjectOfType(typeof(T));
-        public static Object FindObjectOfType(Type type) { foreach (var o in EngineLoop.FindLive(type)) return o; return null; }
+        public static Object FindObjectOfType(Type type)
+        {
+            if (Environment.CurrentManagedThreadId != EngineLoop.MainThread) throw new UnityException("FindObjectOfType can only be called from the main thread.");
+            foreach (var o in EngineLoop.FindLive(type)) return o;
+            return null;
+        }
         public static T[] FindObjectsOfType<T>() where T : Object { var l = new List<T>(); foreach (var o in EngineLoop.FindLive(typeof(T))) l.Add((T)o); return l.ToArray(); }
     }
 

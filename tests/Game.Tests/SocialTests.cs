@@ -1,15 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Text.Json.Nodes;
-using System.Threading;
 using Firebase.Messaging;
-using Firebase.Sample.Messaging;
 using GameServerStandIn;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 17 and 18: avatar choice, received gifts, push messages and the friend's market name.</summary>
+/// <summary>Jobs 17 and 18: avatar choice; friends, gifts, the friend's town and push messages, from the start.</summary>
 public class SocialTests : IDisposable
 {
     GameServer server;
@@ -83,104 +82,142 @@ public class SocialTests : IDisposable
         Assert.Empty(EngineLoop.Exceptions);
     }
 
-    static void Push(NOTIFICATION_TYPE type, string sentFor, string from = "1000", string name = "Anna")
+    /// <summary>Another player, made on the server as their device would: welcome, name, sale slots and coins.</summary>
+    string Player(string device, string name, string wallet = "{\"slots\":[]}")
     {
-        string data = "{\"NotificationType\":" + (int)type + ",\"sentFor\":\"" + sentFor + "\",\"userId\":\"" + from
-            + "\",\"userName\":\"" + name + "\",\"xpLvl\":\"4\",\"AvtarId\":1,\"gameAvatar\":" + (int)Game_Avatar.PLAYER + "}";
+        string id = (string)Post("WELCOME_API", "{\"device\":\"" + device + "\"}")["Data"]["Profile"]["Data"]["userId"];
+        Post("UPDATE_PROFILE", "{\"uid\":\"" + id + "\",\"coins\":500,\"profile\":{\"userName\":\"" + name + "\",\"Wallet\":" + wallet + "}}");
+        return id;
+    }
+
+    /// <summary>The player's push message about another player, as the server sends it on their request.</summary>
+    static void Push(NOTIFICATION_TYPE type, string from, string name)
+    {
+        string data = "{\"NotificationType\":" + (int)type + ",\"sentFor\":\"" + PlayerProfile.getInstance().UserID + "\",\"userId\":\"" + from
+            + "\",\"userName\":\"" + name + "\",\"xpLvl\":\"4\",\"AvtarId\":1}";
         FirebaseMessaging.TestRaiseMessage(new Dictionary<string, string> { { "additionalData", data } });
     }
 
-    static void StartMessaging()
+    /// <summary>Another player sends the player a friend request; its push arrives.</summary>
+    void Request(string from, string name)
     {
-        World.Make<LocalNotificationManager>();
-        World.Make<FCMHandler>();
+        Post("ADD_CUSTOM_FRIEND", "{\"uid\":\"" + from + "\",\"target\":\"" + PlayerProfile.getInstance().UserID + "\"}");
+        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, from, name);
+    }
+
+    static void Click(Transform parent, string name) => parent.Find(name).GetComponent<Button>().onClick.Invoke();
+
+    /// <summary>The map's social button opens the social page; its rows list the requests, then the friends.</summary>
+    static SocialManager OpenSocialPage()
+    {
+        MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();
         EngineLoop.Step();
-        Assert.True(SpinWait.SpinUntil(() => FirebaseMessaging.TestHasMessageHandler && FirebaseMessaging.TestIsSubscribed("TestTopic"), 5000));
+        Assert.Equal(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
+        return SocialManager.Instance;
     }
 
-    [Fact]
-    public void PushedGiftIsFetchedAndAcceptingItAddsItsProductAndGemsAndConsumesIt()
-    {
-        SignIn();
-        string friend = (string)Post("WELCOME_API", "{\"device\":\"friend-phone\"}")["Data"]["Profile"]["Data"]["userId"];
-        Post("UPDATE_PROFILE", "{\"uid\":\"" + friend + "\",\"profile\":{\"userName\":\"Anna\"}}");
-        Post("SEND_GIFT_API", "{\"uid\":\"" + friend + "\",\"target\":\"1\",\"gift\":{\"productId\":" + (int)PRODUCT_IDS.MILK + ",\"gems\":2}}");
-        XP.Gems = 10;
-        PlayerProfile.GiftFromFriendsList.Clear();
-        PlayerProfile.RemoveGiftAutoId = null;
-        Hud.Make();
-        ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
-        int before = milk.OrganicCount;
-        StartMessaging();
-
-        Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, "1");
-        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
-
-        GiftRecieved row = World.Fill(World.Make<GiftRecieved>());
-        row.setData(PlayerProfile.GiftFromFriendsList[0]);
-        Assert.Equal("Anna", row.userName.text);
-        Assert.Equal(SupermallConstants.NotificationGift_tittle, row.title.text);
-        Assert.Equal("milk_o", row.giftIcon.sprite.name);
-        World.Make<UIManager>().RegisterPage(UI_PAGES_ID.SocialUi, new GameObject("SocialPage"));
-        UIManager.ShowPage(UI_PAGES_ID.SocialUi);
-
-        row.approveFriend();
-
-        Assert.Equal(before + 1, milk.OrganicCount);
-        Assert.Equal(12, XP.Gems);
-        Assert.Empty(PlayerProfile.GiftFromFriendsList);
-        EngineLoop.Run(10);
-        Assert.NotEqual(UI_PAGES_ID.SocialUi, UIManager.CurrentPage);
-        Assert.True(EngineLoop.RunUntil(() => Post("RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray().Count == 0, 300));
-        Assert.Empty(EngineLoop.Exceptions);
-    }
+    static Button[] Rows(SocialManager page) => page.friendsContent.GetComponentsInChildren<Button>();
 
     [Fact]
-    public void FriendRequestPushShowsAnInGameNoticeAndTheAcceptedOneMakesAFriend()
+    public void RequestsArriveByPushAndAreAnsweredAndFriendsGetOneGiftEachFromTheSocialPage()
     {
-        SignIn(false);
-        GameEngine.activeScenename = SupermallConstants.GAMEPLAY_SCENE_NAME;
-        PlayerProfile.Friends.Clear();
-        PlayerProfile.UnApporvedFriends.Clear();
-        Hud.Assets();
-        InGamePushNotifierHandler notices = World.Fill(World.Make<InGamePushNotifierHandler>());
-        StartMessaging();
+        server = World.StartToMap();
+        string me = PlayerProfile.getInstance().UserID;
+        string ann = Player("ann-phone", "Ann"), ben = Player("ben-phone", "Ben");
+        Request(ann, "Ann");
+        Assert.Equal("Ann", UnityEngine.Object.FindObjectOfType<InGamePushNotifierHandler>().nameText.text);
+        Request(ben, "Ben");
+        SocialManager page = OpenSocialPage();
+        EngineLoop.Step();
+        Assert.Equal("Ann sent you a friend request", Rows(page)[0].GetComponentInChildren<Text>().text);
+        Assert.Equal("Ben sent you a friend request", Rows(page)[1].GetComponentInChildren<Text>().text);
 
-        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "77");
-        Assert.False(notices.banner.activeSelf);
-        Assert.Empty(PlayerProfile.UnApporvedFriends);
+        Rows(page)[0].onClick.Invoke();
+        Click(page.friendPanel.transform, "Approve");
+        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.getFriendForUserID(ann) != null, 300));
+        Rows(page)[0].onClick.Invoke();
+        Click(page.friendPanel.transform, "Remove");
+        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.UnApporvedFriends.Count == 0, 300));
+        EngineLoop.Step();
+        JsonNode mine = Post("GET_CUSTOM_FRIENDS", "{\"uid\":\"" + me + "\"}");
+        Assert.Equal(ann, (string)Assert.Single(mine["approved"].AsArray())["userId"]);
+        Assert.Empty(mine["unapproved"].AsArray());
 
-        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "1");
-        Assert.True(notices.banner.activeSelf);
-        Assert.Equal("Anna", notices.nameText.text);
-        Assert.Equal(SupermallConstants.Friend_request_Recieved, notices.messegeText.text);
-        Assert.Same(LoadAllAssets.getAvatarImage(Game_Avatar.PLAYER, AVTAR_ID.GIRL), notices.userImage.sprite);
-        Assert.Equal("1000", Assert.Single(PlayerProfile.UnApporvedFriends).UserID);
-
-        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST_ACCEPTED, "1");
-        Assert.Empty(PlayerProfile.UnApporvedFriends);
-        Assert.Equal("Anna", Assert.Single(PlayerProfile.Friends).UserName);
-
-        GameEngine.activeScenename = SupermallConstants.StoryBoard_SCENE_NAME;
-        Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, "1", "1001", "Ben");
-        Assert.Empty(PlayerProfile.UnApporvedFriends);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void FriendsMarketShowsTheFriendsNameAndPicture()
-    {
-        World.Fresh();
-        Hud.Assets();
-        PlayerProfile.SelectedFriend = new FriendsProfile { UserID = "5", UserName = "Anna", AvtarId = AVTAR_ID.GIRL };
-        FriendsNameUIHandler title = null;
-        EngineLoop.Build(() =>
+        Button[] rows = Rows(page);
+        Assert.Equal(new[] { "Mike", "Ann" }, Array.ConvertAll(rows, r => r.GetComponentInChildren<Text>().text));
+        foreach (int row in new[] { 1, 0, 1 })
         {
-            title = World.Fill(World.Make<FriendsNameUIHandler>());
-        });
-        EngineLoop.Step();
+            rows[row].onClick.Invoke();
+            Click(page.friendPanel.transform, "Gift");
+            Click(page.giftPanel.transform, "MILK");
+            EngineLoop.RunUntil(() => SocialManager.GiftSelectedIndex == -1, 300);
+        }
+        EngineLoop.Run(20);
+        Assert.Equal("You have already sent this friend a gift today.", UnityEngine.Object.FindObjectOfType<ToastManager>().toastText.text);
+        Assert.Equal((int)PRODUCT_IDS.MILK, (int)Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"" + ann + "\"}")["gifts"].AsArray())["productId"]);
+        Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray());
+        Assert.Empty(EngineLoop.Exceptions);
+    }
 
-        Assert.Equal("Anna's Market", title.text.text);
-        Assert.Same(LoadAllAssets.DefaultProfileImageGirl, title.uiImage.sprite);
+    [Fact]
+    public void AGiftPushFetchesTheGiftWhoseRowGivesItsProductAndGemsOnce()
+    {
+        server = World.StartToMap();
+        string ann = Player("ann-phone", "Ann");
+        Post("SEND_GIFT_API", "{\"uid\":\"" + ann + "\",\"target\":\"" + PlayerProfile.getInstance().UserID + "\",\"gift\":{\"productId\":" + (int)PRODUCT_IDS.MILK + ",\"gems\":2}}");
+        Hud.Assets();
+        // The map's HUD effect template has no icon and amount children yet: the test gives them.
+        new GameObject("Icon").AddComponent<Image>().transform.SetParent(HudEffect.Insatnce.HudEffectObj, false);
+        new GameObject("Amount").AddComponent<Text>().transform.SetParent(HudEffect.Insatnce.HudEffectObj, false);
+        ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
+        int milkBefore = milk.OrganicCount, gems = XP.Gems;
+
+        Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, ann, "Ann");
+        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
+        GiftRecieved row = OpenSocialPage().giftsContent.GetComponentInChildren<GiftRecieved>();
+        Assert.Equal("Ann", row.userName.text);
+        Assert.Equal("milk_o", row.giftIcon.sprite.name);
+        Click(row.transform, "Accept");
+
+        Assert.Equal(milkBefore + 1, milk.OrganicCount);
+        Assert.Equal(gems + 2, XP.Gems);
+        Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage != UI_PAGES_ID.SocialUi, 30));
+        Assert.True(EngineLoop.RunUntil(() => Post("RECEIVE_GIFT_API", "{\"uid\":\"" + PlayerProfile.getInstance().UserID + "\"}")["gifts"].AsArray().Count == 0, 300));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void AVisitedFriendsTownIsLikedAndItsShopSellsASlotForCoins()
+    {
+        server = World.StartToMap();
+        string me = PlayerProfile.getInstance().UserID;
+        string ann = Player("ann-phone", "Ann", "{\"slots\":[{\"pid\":" + (int)PRODUCT_IDS.MILK + ",\"qty\":2,\"prc\":30,\"sld\":0}]}");
+        Assert.True(EngineLoop.RunUntil(() => Post("GET_STORAGE_DATA", "{\"uid\":\"" + me + "\"}")["Data"] != null, 300));
+        Post("SAVE_STORAGE_DATA", "{\"uid\":\"" + ann + "\",\"coins\":500,\"storage\":" + Post("GET_STORAGE_DATA", "{\"uid\":\"" + me + "\"}")["Data"].ToJsonString() + "}");
+        Request(ann, "Ann");
+        SocialManager page = OpenSocialPage();
+        EngineLoop.Step();
+        Rows(page)[0].onClick.Invoke();
+        Click(page.friendPanel.transform, "Visit");
+        Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == SupermallConstants.FRIENDS_SCENE_NAME, 300));
+        EngineLoop.Run(5);
+        Assert.Equal("Ann's Market", FriendsNameUIHandler.Instance.text.text);
+
+        FriendsUIhandler town = UnityEngine.Object.FindObjectOfType<FriendsUIhandler>();
+        town.likeButton.onClick.Invoke();
+        Assert.True(EngineLoop.RunUntil(() => town.likedMark.activeSelf, 300));
+        Assert.False(town.likeButton.interactable);
+        Assert.Equal(1, (int)Post("GET_LIKES", "{\"uid\":\"" + ann + "\"}")["Stats"]["count"]);
+
+        float coins = XP.Coins;
+        int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount;
+        GameObject.Find("ShopButton").GetComponent<Button>().onClick.Invoke();
+        Assert.EndsWith("x2  30", town.shopUI.slotTexts[0].text);
+        town.shopUI.slotTexts[0].transform.parent.GetComponent<Button>().onClick.Invoke();
+        Assert.True(EngineLoop.RunUntil(() => town.shopUI.soldMarks[0].activeSelf, 300));
+        Assert.Equal(coins - 30, XP.Coins);
+        Assert.Equal(milk + 2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
+        Assert.Equal(530, (double)Post("GET_LEADER_BOARD_RICHEST", "{\"uid\":\"" + ann + "\"}")["mine"]["coins"]);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 }

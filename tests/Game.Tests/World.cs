@@ -72,6 +72,10 @@ public static class World
         MapInfo.setInstanceToNull();
         Game.GameData.setInstance(null);
         PlayerProfile.setNull();
+        PlayerProfile.Friends.Clear();
+        PlayerProfile.UnApporvedFriends.Clear();
+        PlayerProfile.GiftFromFriendsList.Clear();
+        PlayerProfile.SelectedFriend = null;
         SellerManagement.setNull();
         ProductsCountMaintainer.setNull();
         DemandGenerationDetails.setNull();
