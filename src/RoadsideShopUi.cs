@@ -19,40 +19,6 @@ public class RoadsideShopUi : MonoBehaviour
         updateUi();
     }
 
-    private List<SaleSlot> Slots
-    {
-        get
-        {
-            if (friendsShop)
-            {
-                return PlayerProfile.SelectedFriend == null ? new List<SaleSlot>() : PlayerProfile.SelectedFriend.SaleSlots;
-            }
-            return PlayerProfile.getInstance().SaleSlots;
-        }
-    }
-
-    public void updateUi()
-    {
-        List<SaleSlot> slots = Slots;
-        for (int i = 0; slotTexts != null && i < slotTexts.Length; i++)
-        {
-            if (slotTexts[i] == null)
-            {
-                continue;
-            }
-            SaleSlot slot = i < slots.Count ? slots[i] : null;
-            slotTexts[i].text = slot == null || slot.IsEmpty ? string.Empty
-                : Util.AppendString(new string[] { Inventory.getProductNameLocalised(slot.ItemToBeSold), " x", slot.Qty.ToString(), "  ", slot.Price.ToString() });
-        }
-        for (int i = 0; soldMarks != null && i < soldMarks.Length; i++)
-        {
-            if (soldMarks[i] != null)
-            {
-                soldMarks[i].SetActive(i < slots.Count && slots[i].IsSold);
-            }
-        }
-    }
-
     /// <summary>A slot button of the friend's shop: the server sells the slot; its answer gives the goods for the coins.</summary>
     public void buySlot(int index)
     {
@@ -84,6 +50,40 @@ public class RoadsideShopUi : MonoBehaviour
             XP.Coins -= slot.Price;
             Inventory.GetProduct((PRODUCT_IDS)slot.ItemToBeSold).AddCount(slot.Qty, true, false);
             page.updateUi();
+        }
+    }
+
+    private List<SaleSlot> Slots
+    {
+        get
+        {
+            if (friendsShop)
+            {
+                return PlayerProfile.SelectedFriend == null ? new List<SaleSlot>() : PlayerProfile.SelectedFriend.SaleSlots;
+            }
+            return PlayerProfile.getInstance().SaleSlots;
+        }
+    }
+
+    public void updateUi()
+    {
+        List<SaleSlot> slots = Slots;
+        for (int i = 0; slotTexts != null && i < slotTexts.Length; i++)
+        {
+            if (slotTexts[i] == null)
+            {
+                continue;
+            }
+            SaleSlot slot = i < slots.Count ? slots[i] : null;
+            slotTexts[i].text = slot == null || slot.IsEmpty ? string.Empty
+                : Util.AppendString(new string[] { Inventory.getProductNameLocalised(slot.ItemToBeSold), " x", slot.Qty.ToString(), "  ", slot.Price.ToString() });
+        }
+        for (int i = 0; soldMarks != null && i < soldMarks.Length; i++)
+        {
+            if (soldMarks[i] != null)
+            {
+                soldMarks[i].SetActive(i < slots.Count && slots[i].IsSold);
+            }
         }
     }
 }
