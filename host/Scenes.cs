@@ -226,6 +226,7 @@ public static class Scenes
         engine.socialButtonObject = AnimatedButton("SocialButton", canvas);
         engine.FactoryIcon = AnimatedButton("FactoryIcon", canvas);
         engine.UIManagerObject = ui.gameObject;
+        engine.luckyWheelObject = LuckyWheel(canvas, engine.transform);
         Fill(engine);
 
         CameraController cc = MainCamera().gameObject.AddComponent<CameraController>();
@@ -252,10 +253,11 @@ public static class Scenes
         Make<CharactorHelpUIHandler>(canvas, true);
         Pages(ui, UI_PAGES_ID.SellerHelp, UI_PAGES_ID.MIKE_POPUP);
         Page<ConnectionErrorPopup>(ui, UI_PAGES_ID.ConnectionErrorPopup);
-        Page<DayRewardsUiHandler>(ui, UI_PAGES_ID.DailyRewards, d => d.dayRewards = new System.Collections.Generic.List<DayRewardItemUI>());
+        DailyRewards(ui);
         Page<AdvertisementManager>(ui, UI_PAGES_ID.Advertisements);
-        Page<WatchVideoSocialUI>(ui, UI_PAGES_ID.RewardedAdPopUP);
+        RewardedAdPopUp(ui);
         Page<SocialManager>(ui, UI_PAGES_ID.SocialUi);
+        SocialPageParts(ui, engine);
         Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, st => st.loadingRotater = Make<LoadingRotator>(st.transform, true));
         RoadsideShop(ui, false);
         Page<PlantFactoryUI>(ui, UI_PAGES_ID.PLANT_FACTORY);
@@ -266,6 +268,85 @@ public static class Scenes
             f.CurrentWorkingQueueItem = Make<FactoryProductQueueViewUI>(f.transform, true);
         });
         Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
+    }
+
+    /// <summary>
+    /// The daily rewards page: a row per day of the game's ten-day round (after the tenth day it starts again),
+    /// each with its claim button and turning rays; a close button; the title outlined, the message bevelled.
+    /// </summary>
+    static void DailyRewards(UIManager ui)
+    {
+        Page<DayRewardsUiHandler>(ui, UI_PAGES_ID.DailyRewards, d =>
+        {
+            d.title = Ui("title", d.transform).AddComponent<Text>();
+            d.title.gameObject.AddComponent<BestFitOutline>();
+            d.messege = Ui("messege", d.transform).AddComponent<Text>();
+            d.messege.gameObject.AddComponent<Bevel>();
+            ButtonTo("Close", d.transform, d.close);
+            d.dayRewards = new System.Collections.Generic.List<DayRewardItemUI>();
+            for (int i = 0; i < 10; i++)
+            {
+                d.dayRewards.Add(Make<DayRewardItemUI>(d.transform, true, r =>
+                {
+                    r.claimObject = ButtonTo("Claim", r.transform, r.Claim).gameObject;
+                    r.rayRotatorObj = Make<RewardRotater>(r.transform, true).gameObject;
+                }));
+            }
+        });
+    }
+
+    /// <summary>The lucky wheel on the map (tapped, it opens its page) and its page: the wheel, spin and close buttons.</summary>
+    static GameObject LuckyWheel(Transform canvas, Transform map)
+    {
+        MapItemView wheel = View(FACTORY_TYPE.DECORATIVE, map);
+        wheel.name = "LuckyWheel";
+        wheel.gameObject.AddComponent<SpinWheelDummy>();
+        Make<SpinWheelUIHandler>(canvas, true, s =>
+        {
+            s.wheel = Make<SpinWheelHandler>(s.transform, true);
+            s.spinButton = ButtonTo("Spin", s.transform, s.Spin);
+            ButtonTo("Close", s.transform, () => s.gameObject.SetActive(false));
+        });
+        return wheel.gameObject;
+    }
+
+    /// <summary>The rewarded video page: a watch button per reward (coins, gems) and a close button.</summary>
+    static void RewardedAdPopUp(UIManager ui)
+    {
+        Page<RewardedVideoAdsUnit>(ui, UI_PAGES_ID.RewardedAdPopUP, r =>
+        {
+            ButtonTo("WatchCoins", r.transform, () => r.watchVideo((int)ADS_REWARD.Coins));
+            ButtonTo("WatchGems", r.transform, () => r.watchVideo((int)ADS_REWARD.GEM));
+            ButtonTo("Close", r.transform, r.close);
+        });
+    }
+
+    /// <summary>
+    /// What the social page holds besides its own fields, and the map's social button that opens it: the rewarded
+    /// video offer, the achievements list, and the avatar picker (a row per avatar, the chosen one, use and close)
+    /// with the button that opens it.
+    /// </summary>
+    static void SocialPageParts(UIManager ui, MapEngine engine)
+    {
+        Transform page = ui.pages.Find(p => p.id == UI_PAGES_ID.SocialUi).page.transform;
+        engine.socialButtonObject.AddComponent<Button>().onClick.AddListener(() => UIManager.ShowPage(UI_PAGES_ID.SocialUi));
+        WatchVideoSocialUI offer = Make<WatchVideoSocialUI>(page, true);
+        ButtonTo("Watch", offer.transform, offer.watchVideo);
+        Make<AchivementsUiHandler>(page, true);
+        GameAvatarSelectionManager picker = Make<GameAvatarSelectionManager>(page, true, m =>
+        {
+            m.avatarItems = new System.Collections.Generic.List<GameAvatarItem>();
+            foreach (Game_Avatar avatar in Enum.GetValues(typeof(Game_Avatar)))
+            {
+                m.avatarItems.Add(Make<GameAvatarItem>(m.transform, true, g => g.avatar = avatar));
+                ButtonTo("Select" + avatar, m.avatarItems[m.avatarItems.Count - 1].transform, () => m.selectAvatarItem((int)avatar));
+            }
+            m.finalAvatrSelected = Make<GameAvatarItem>(m.transform, true, g => g.finalSelected = true);
+            ButtonTo("Use", m.transform, m.Use);
+            ButtonTo("Close", m.transform, m.close);
+        });
+        picker.gameObject.SetActive(false);
+        ButtonTo("Avatar", page, () => picker.gameObject.SetActive(true));
     }
 
     /// <summary>The roadside shop page (the player's own, or the visited friend's): a row per sale slot, each a button with its text and sold mark.</summary>

@@ -76,14 +76,16 @@ public class SpinWheelHandler : MonoBehaviour
         get { return !IsFreeSpinReady && (!ConsiderHalf || RemainingHoldTime * 2 <= HoldTime); }
     }
 
-    /// <summary>Draws a segment and grants it; null when there are no segments.</summary>
+    /// <summary>Draws a segment, turns the wheel to it and grants it; null when there are no segments.</summary>
     public Segment Spin()
     {
         if (segments.Length == 0)
         {
             return null;
         }
-        Segment drawn = segments[UnityEngine.Random.Range(0, segments.Length)];
+        int index = UnityEngine.Random.Range(0, segments.Length);
+        Segment drawn = segments[index];
+        transform.eulerAngles = new Vector3(0f, 0f, -360f * index / segments.Length);
         grant(drawn);
         return drawn;
     }

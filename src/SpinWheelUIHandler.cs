@@ -18,6 +18,15 @@ public class SpinWheelUIHandler : Singleton<SpinWheelUIHandler>
         return SpinWheelHandler.IsFreeSpinReady;
     }
 
+    /// <summary>The page starts hidden; Instance, taken while it is still shown, keeps it for the map's wheel and the ads reward.</summary>
+    void Awake()
+    {
+        if (Instance == this)
+        {
+            gameObject.SetActive(false);
+        }
+    }
+
     void OnEnable()
     {
         if (rewardText != null)

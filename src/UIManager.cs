@@ -57,6 +57,23 @@ public class UIManager : MonoBehaviour
     }
 
 
+    /// <summary>The back key closes the open pages; with none open on the map it offers to exit the game.</summary>
+    void Update()
+    {
+        if (!Input.GetKeyDown(KeyCode.Escape))
+        {
+            return;
+        }
+        if (openPages.Count > 0)
+        {
+            customOnBackPressed();
+        }
+        else if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME))
+        {
+            NativePopUpHandler.openExitDialogue();
+        }
+    }
+
     /// <summary>Registers (or replaces) the page object shown for id; it starts hidden.</summary>
     public void RegisterPage(UI_PAGES_ID id, GameObject page)
     {
@@ -119,7 +136,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    /// <summary>Closes every open page, as the back key does before the game restarts.</summary>
+    /// <summary>Closes every open page, as the back key does (and as a restart does first).</summary>
     public void customOnBackPressed()
     {
         while (openPages.Count > 0)

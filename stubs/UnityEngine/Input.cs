@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+    /// <summary>The keys the game reads: Escape is the device's back key.</summary>
+    public enum KeyCode { None = 0, Escape = 27 }
+
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
@@ -22,6 +25,7 @@ namespace UnityEngine
         static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
         static readonly List<Touch> touchList = new List<Touch>();
         static Vector3 mouse;
+        static readonly HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 
         public static Vector3 mousePosition { get => mouse; set => mouse = value; }
         public static Vector2 mouseScrollDelta { get; set; }
@@ -38,6 +42,10 @@ namespace UnityEngine
             if (!pressed && held[button]) up[button] = true;
             held[button] = pressed;
         }
+
+        public static bool GetKeyDown(KeyCode key) => keysDown.Contains(key);
+        /// <summary>Presses key: GetKeyDown is true for the next frame only.</summary>
+        public static void PressKey(KeyCode key) => keysDown.Add(key);
 
         public static int touchCount => touchList.Count;
         public static Touch GetTouch(int index)
@@ -56,6 +64,7 @@ namespace UnityEngine
         internal static void EndFrame()
         {
             Array.Clear(down, 0, 3); Array.Clear(up, 0, 3);
+            keysDown.Clear();
             mouseScrollDelta = Vector2.zero;
             touchList.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
             for (int i = 0; i < touchList.Count; i++) { var t = touchList[i]; t.phase = TouchPhase.Stationary; t.deltaPosition = Vector2.zero; touchList[i] = t; }

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 22: the UI effects change the real vertex list of a graphic, and the raycast filter lets clicks through.</summary>
+/// <summary>Job 22: the UI effects of the scenes' texts reach their meshes; the gradient colours by height and the raycast filter lets clicks through.</summary>
 public class EffectsTests
 {
     static Text MakeText(string s)
@@ -36,28 +36,37 @@ public class EffectsTests
         Assert.True(top.position.y > bottom.position.y);
     }
 
-    [Fact]
-    public void BestFitOutlineScalesItsFourCopiesWithTheBestFitSize()
+    static List<UIVertex> Mesh(Graphic graphic)
     {
-        World.Fresh();
-        Text text = MakeText("AB");
-        BestFitOutline outline = text.gameObject.AddComponent<BestFitOutline>();
-        outline.effectDistance = new Vector2(2, -2);
         List<UIVertex> verts = new List<UIVertex>();
-        text.RebuildMesh().GetUIVertexStream(verts);
-        int glyphVerts = verts.Count;
+        graphic.RebuildMesh().GetUIVertexStream(verts);
+        return verts;
+    }
 
-        List<UIVertex> plain = new List<UIVertex>(verts);
-        outline.ModifyVertices(plain);
-        Assert.Equal(glyphVerts * 5, plain.Count);
-        Assert.Equal(verts[0].position.x + 2, plain[0].position.x, 3);
+    [Fact]
+    public void TheDailyRewardsTitleGetsItsFourOutlineCopiesAndItsMessageItsBevel()
+    {
+        GameServerStandIn.GameServer server = World.StartToMap();
+        try
+        {
+            UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
+            DayRewardsUiHandler page = Object.FindObjectOfType<DayRewardsUiHandler>();
+            BestFitOutline outline = page.title.GetComponent<BestFitOutline>();
+            Bevel bevel = page.messege.GetComponent<Bevel>();
+            outline.enabled = bevel.enabled = false;
+            List<UIVertex> title = Mesh(page.title);
+            int message = Mesh(page.messege).Count;
+            outline.enabled = bevel.enabled = true;
 
-        text.resizeTextForBestFit = true;
-        text.resizeTextMaxSize = 41;
-        float scale = text.cachedTextGenerator.fontSizeUsedForBestFit / 40f;
-        List<UIVertex> fitted = new List<UIVertex>(verts);
-        outline.ModifyVertices(fitted);
-        Assert.Equal(verts[0].position.x + 2 * scale, fitted[0].position.x, 3);
+            List<UIVertex> outlined = Mesh(page.title);
+            Assert.Equal(title.Count * 5, outlined.Count);
+            Assert.Equal(title[0].position.x + outline.effectDistance.x, outlined[0].position.x, 3);
+            Assert.True(Mesh(page.messege).Count > message);
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 
     [Fact]

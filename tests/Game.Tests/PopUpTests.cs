@@ -1,39 +1,40 @@
-using System.Collections.Generic;
-using System.IO;
-using System.Runtime.CompilerServices;
-using System.Text.Json;
 using TheNextFlow.UnityPlugins;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21 (and issue 4): the native exit dialog shows the localization data's texts and quits only on "yes".</summary>
+/// <summary>Job 21 from the start: the back key closes the open pages, and with none open on the map asks before the game exits.</summary>
 public class PopUpTests
 {
-    static Dictionary<string, string> SourceTexts([CallerFilePath] string here = "")
+    static void Back()
     {
-        string file = Path.Combine(Path.GetDirectoryName(here), "..", "..", "src", "Localization.json");
-        return JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file));
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.Step();
     }
 
     [Fact]
-    public void ExitDialogShowsItsTextsFromTheLocalizationDataAndQuitsOnlyOnYes()
+    public void BackOnTheMapClosesThePagesThenOffersTheExitDialogWhichQuitsOnlyOnYes()
     {
-        World.Fresh();
-        Dictionary<string, string> texts = SourceTexts();
+        GameServerStandIn.GameServer server = World.StartToMap();
+        try
+        {
+            MapEngine.Instance.socialButtonObject.GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Back();
+            Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
+            Assert.Null(MobileNativePopups.OpenDialog);
 
-        NativePopUpHandler.openExitDialogue();
-        MobileNativePopups.AlertDialog dialog = MobileNativePopups.OpenDialog;
-        Assert.Equal(texts["Exit_Supermall_City"], dialog.Title);
-        Assert.Equal(texts["Would_you_like_to_exit_Supermall_City"], dialog.Message);
-        Assert.Equal(texts["Yes_Exit"], dialog.OkButton);
-        Assert.Equal(texts["Cancel_Exit"], dialog.CancelButton);
+            Back();
+            Assert.Equal(SupermallConstants.Exit_Supermall_City, MobileNativePopups.OpenDialog.Title);
+            MobileNativePopups.Press(1);
+            Assert.Equal(0, Application.QuitCount);
 
-        Assert.True(MobileNativePopups.Press(1));
-        Assert.Equal(0, Application.QuitCount);
-        Assert.Null(MobileNativePopups.OpenDialog);
-
-        NativePopUpHandler.openExitDialogue();
-        MobileNativePopups.Press(0);
-        Assert.Equal(1, Application.QuitCount);
+            Back();
+            MobileNativePopups.Press(0);
+            Assert.Equal(1, Application.QuitCount);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 }

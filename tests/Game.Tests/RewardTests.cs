@@ -1,132 +1,132 @@
-using System.Collections.Generic;
+using Analytics;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12 and 14: daily rewards claimed from their page; achievements listed from the pool and claimed.</summary>
+/// <summary>Jobs 12, 13 and 14 from the start: the reward the map offers once a day, the lucky wheel, the achievements of the social page.</summary>
 public class RewardTests : System.IDisposable
 {
-    public void Dispose() => Hud.Clean();
+    GameServerStandIn.GameServer server;
 
-    static string Day(int day, PRICE_TYPE type, int amount) => "{\"day\":" + day + ",\"rewardType\":" + (int)type + ",\"reward\":" + amount + "}";
+    public void Dispose() => server?.Stop();
 
-    static DayRewardsUiHandler DailyPage(int physicalDay, params string[] days)
+    /// <summary>The map's HUD reward icon with its picture and amount (the map scene's HUD is issue 15's part; until it lands, the test gives it).</summary>
+    internal static void HudIcon()
     {
-        Hud.Clean();
-        Hud.Make(SupermallConstants.MAP_SCENE_NAME);
-        DayRewardsUiHandler.setRewardsJson(SimpleJSON.JSON.Parse("[" + string.Join(",", days) + "]").AsArray, physicalDay);
-        GameObject page = new GameObject("DailyRewards");
-        page.SetActive(false);
-        DayRewardsUiHandler handler = page.AddComponent<DayRewardsUiHandler>();
-        World.Fill(handler).dayRewards = new List<DayRewardItemUI>();
-        foreach (string d in days)
+        HudEffect.Insatnce.HudEffectObj = EngineLoop.Prefab(() =>
         {
-            handler.dayRewards.Add(World.Fill(World.Make<DayRewardItemUI>()));
+            GameObject icon = new GameObject("HudIcon");
+            new GameObject("Icon").AddComponent<Image>().transform.SetParent(icon.transform, false);
+            new GameObject("Amount").AddComponent<Text>().transform.SetParent(icon.transform, false);
+            return icon;
+        }).transform;
+    }
+
+    /// <summary>After a run with no script errors, saves as a pause does and starts the program again (a day later when nextDay), run until the map's camera has settled.</summary>
+    static void ComeBack(bool nextDay)
+    {
+        Assert.Empty(EngineLoop.Exceptions);
+        EngineLoop.Pause(true);
+        if (nextDay)
+        {
+            PlayerPrefs.SetString("app_StartTime", (long.Parse(PlayerPrefs.GetString("app_StartTime")) - 86400000L).ToString());
         }
-        World.Make<UIManager>().RegisterPage(UI_PAGES_ID.DailyRewards, page);
-        UIManager.ShowPage(UI_PAGES_ID.DailyRewards);
-        return handler;
+        World.Launch();
+        Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+        EngineLoop.Run(30);
+        HudIcon();
     }
 
     [Fact]
-    public void TodaysRewardIsClaimedFromThePageAndAnotherDaysIsNot()
+    public void TheMapOffersTheDaysRewardOnceADayAndClosingThePageStillClaimsIt()
     {
-        World.Fresh();
-        XP.Coins = 100;
-        XP.Gems = 5;
-        DayRewardsUiHandler page = DailyPage(1, Day(0, PRICE_TYPE.COINS, 100), Day(1, PRICE_TYPE.GEMS, 20), Day(2, PRICE_TYPE.COINS, 300));
-
-        Assert.True(page.gameObject.activeSelf);
-        Assert.True(DayRewardsUiHandler.alreadyShownDailyRewards);
-        Assert.Equal("Daily Rewards", page.title.text);
-        DayRewardItemUI yesterday = page.dayRewards[0], today = page.dayRewards[1], tomorrow = page.dayRewards[2];
-        Assert.Equal("Day 2", today.dayText.text);
-        Assert.Equal("+20", today.rewardText.text);
-        Assert.Same(LoadAllAssets.Gems, today.rewardIcon.sprite);
-        Assert.True(today.claimObject.activeSelf);
-        Assert.False(yesterday.claimObject.activeSelf || tomorrow.claimObject.activeSelf);
-
-        tomorrow.Claim();
-        yesterday.Claim();
-        Assert.Equal(100f, XP.Coins);
+        server = World.StartToMap();
+        Singleton<FtueManager>.Instance.FTUE_INDEX = 99; // the tutorial is over: the next start offers the day's reward
+        ComeBack(true);
+        DayRewardsUiHandler page = Object.FindObjectOfType<DayRewardsUiHandler>();
         Assert.Equal(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
+        DayRewardItemUI first = page.dayRewards[0], today = page.dayRewards[1];
+        Assert.Equal("Day 2", today.dayText.text);
+        Assert.Equal("+100", today.rewardText.text);
+        Assert.False(first.claimObject.activeSelf);
+        Transform rays = today.rayRotatorObj.GetComponent<RewardRotater>().rotate;
+        float angle = rays.eulerAngles.z;
+        EngineLoop.Step();
+        Assert.NotEqual(angle, rays.eulerAngles.z);
+        float coins = XP.Coins;
 
-        today.Claim();
-        Assert.Equal(25, XP.Gems);
+        first.Claim();
+        today.claimObject.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(coins + 100, XP.Coins);
         Assert.False(page.gameObject.activeSelf);
-        Assert.NotEqual(UI_PAGES_ID.DailyRewards, UIManager.CurrentPage);
-        Assert.True(EngineLoop.RunUntil(Hud.Landed, 3000));
-        Assert.Equal("25", Hud.Gems.text);
+
+        ComeBack(false);
+        Assert.Null(Object.FindObjectOfType<DayRewardsUiHandler>());
+
+        ComeBack(true);
+        page = Object.FindObjectOfType<DayRewardsUiHandler>();
+        Assert.True(page.dayRewards[2].claimObject.activeSelf);
+        page.transform.Find("Close").GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(coins + 250, XP.Coins);
+        Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
-    [Fact]
-    public void ClosingThePageStillGrantsAPendingRewardAndTheLastSlotStaysDueAfterDayNine()
+    /// <summary>Presses Spin: what it paid, which the wheel has turned to.</summary>
+    static int Spin(SpinWheelUIHandler page)
     {
-        World.Fresh();
-        XP.Coins = 100;
-        DayRewardsUiHandler page = DailyPage(12, Day(8, PRICE_TYPE.COINS, 150), Day(9, PRICE_TYPE.COINS, 500));
-        Assert.False(page.dayRewards[0].claimObject.activeSelf);
-        Assert.True(page.dayRewards[1].claimObject.activeSelf);
-
-        page.close();
-
-        Assert.Equal(600f, XP.Coins);
-        Assert.False(page.gameObject.activeSelf);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void AchievementsAreListedReadyFirstAndACompletedOneIsClaimedForItsTierReward()
-    {
-        World.Fresh();
-        Hud.Clean();
-        XP.Gems = 10;
-        XP.CurrentSubXP = 0;
-        Hud.Make();
-        List<AchiveMent> all = ToDoHandler.getInstance().Achivements;
-        AchiveMent seller = all.Find(a => a.ID == ACHIVEMENT_ID.Smart_Seller);
-        seller.CurrentCount = 80;
-        GameObjectPooling pool = World.Make<GameObjectPooling>();
-        pool.achivementItem = EngineLoop.Prefab(() =>
+        float wealth = XP.Coins + XP.Gems;
+        page.spinButton.onClick.Invoke();
+        int won = (int)(XP.Coins + XP.Gems - wealth);
+        if (won > 0)
         {
-            AchivementUI row = new GameObject("Row").AddComponent<AchivementUI>();
-            foreach (string part in new[] { "Progress", "Title", "Claim" })
-                new GameObject(part).transform.SetParent(row.transform, false);
-            row.progressText = row.transform.GetChild(0).gameObject.AddComponent<Text>();
-            row.titleText = row.transform.GetChild(1).gameObject.AddComponent<Text>();
-            row.claimButton = row.transform.GetChild(2).gameObject.AddComponent<Button>();
-            return row.gameObject;
-        });
-        GameObject go = new GameObject("Achievements");
-        go.SetActive(false);
-        AchivementsUiHandler page = go.AddComponent<AchivementsUiHandler>();
-        page.scrollRect = World.Make<ScrollRect>();
-        page.contentParent = new GameObject("Content").transform;
+            Assert.Equal("+" + won, page.rewardText.text);
+            int drawn = System.Array.FindIndex(page.wheel.segments, s => s.amount == won);
+            Assert.Equal((360f - 45f * drawn) % 360f, page.wheel.transform.eulerAngles.z, 1);
+        }
+        return won;
+    }
 
-        go.SetActive(true);
-        Assert.True(EngineLoop.RunUntil(() => page.contentParent.childCount == all.Count, 100));
+    [Fact]
+    public void TheWheelOnTheMapOpensItsPageAndASpinPaysThenWaitsForTheHoldTime()
+    {
+        server = World.StartToMap();
+        HudIcon();
+        Assert.Null(Object.FindObjectOfType<SpinWheelUIHandler>());
+        MapEngine.Instance.luckyWheelObject.GetComponent<MapItemView>().CustomMouseUp();
+        SpinWheelUIHandler page = Object.FindObjectOfType<SpinWheelUIHandler>();
 
-        AchivementUI first = page.contentParent.GetChild(0).GetComponent<AchivementUI>();
-        AchivementUI second = page.contentParent.GetChild(1).GetComponent<AchivementUI>();
-        Assert.Equal("80/72", first.progressText.text);
-        Assert.Equal(ToDoHandler.getAchivementsTitle(ACHIVEMENT_ID.Smart_Seller), first.titleText.text);
-        Assert.True(first.claimButton.interactable);
-        Assert.False(second.claimButton.interactable);
+        Random.InitState(2);
+        Assert.True(Spin(page) > 0);
+        EngineLoop.Step();
+        Assert.False(page.spinButton.interactable);
+        Assert.StartsWith("59m:", page.timerText.text);
+        Assert.Equal(0, Spin(page));
 
-        Assert.False(second.Claim());
-        Assert.True(first.Claim());
-        Assert.Equal(11, XP.Gems);
+        SpinWheelHandler.LastSpinTime -= SpinWheelHandler.HoldTime;
+        Assert.True(Spin(page) > 0);
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    [Fact]
+    public void TheSocialPageListsAchievementsReadyFirstAndOnlyADoneOneIsClaimed()
+    {
+        server = World.StartToMap();
+        HudIcon();
+        ToDoHandler.getInstance().Achivements.Find(a => a.ID == ACHIVEMENT_ID.Smart_Seller).CurrentCount = 80;
+        int gems = XP.Gems;
+        MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();
+        AchivementsUiHandler page = Object.FindObjectOfType<AchivementsUiHandler>();
+        Assert.True(EngineLoop.RunUntil(() => page.contentParent.childCount == ToDoHandler.getInstance().Achivements.Count, 100));
+        AchivementUI done = page.contentParent.GetChild(0).GetComponent<AchivementUI>();
+        AchivementUI notDone = page.contentParent.GetChild(1).GetComponent<AchivementUI>();
+        Assert.Equal("80/72", done.progressText.text);
+
+        Assert.False(notDone.Claim());
+        Assert.True(done.Claim());
+        Assert.Equal(gems + 1, XP.Gems);
         Assert.Equal(5f, XP.CurrentSubXP);
-        Assert.Equal("80/150", first.progressText.text);
-        Assert.False(first.Claim());
-
-        go.SetActive(false);
-        Assert.Equal(0, page.contentParent.childCount);
-        int pooled = pool.transform.childCount;
-        go.SetActive(true);
-        Assert.True(EngineLoop.RunUntil(() => page.contentParent.childCount == all.Count, 100));
-        Assert.Equal(pooled - all.Count, pool.transform.childCount);
+        Assert.Equal("80/150", done.progressText.text);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

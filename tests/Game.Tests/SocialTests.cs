@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 17 and 18: avatar choice, received gifts, push messages and the friend's market name.</summary>
+/// <summary>Job 18: received gifts, push messages and the friend's market name.</summary>
 public class SocialTests : IDisposable
 {
     GameServer server;
@@ -34,54 +34,6 @@ public class SocialTests : IDisposable
     }
 
     JsonNode Post(string state, string body) => World.Post(server, state, body);
-
-    static GameAvatarItem AvatarItem(Game_Avatar avatar, bool final = false)
-    {
-        GameObject go = new GameObject("Avatar");
-        go.SetActive(false);
-        GameAvatarItem item = go.AddComponent<GameAvatarItem>();
-        item.avatar = avatar;
-        item.finalSelected = final;
-        World.Fill(item);
-        go.SetActive(true);
-        return item;
-    }
-
-    [Fact]
-    public void ChosenAvatarIsStoredOnUseAndSentToTheServerWhileClosingDropsIt()
-    {
-        SignIn();
-        Game.GameData.AvtarID = AVTAR_ID.BOY;
-        Hud.Assets();
-        Image profilePicture = World.Make<Image>();
-        World.Make<SocialManager>().profileImage = profilePicture;
-        GameObject go = new GameObject("AvatarPage");
-        go.SetActive(false);
-        GameAvatarSelectionManager page = go.AddComponent<GameAvatarSelectionManager>();
-        World.Fill(page);
-        page.avatarItems = new List<GameAvatarItem> { AvatarItem(Game_Avatar.NONE), AvatarItem(Game_Avatar.PLAYER) };
-        page.finalAvatrSelected = AvatarItem(Game_Avatar.NONE, true);
-        go.SetActive(true);
-        Assert.True(page.avatarItems[0].selecttionImage.enabled);
-
-        page.selectAvatarItem((int)Game_Avatar.PLAYER);
-        page.close();
-        Assert.Equal(Game_Avatar.NONE, PlayerProfile.getInstance().GameAvatar);
-        go.SetActive(true);
-        Assert.True(page.avatarItems[0].selecttionImage.enabled);
-
-        page.selectAvatarItem((int)Game_Avatar.PLAYER);
-        Assert.False(page.avatarItems[0].selecttionImage.enabled);
-        Assert.True(page.avatarItems[1].selecttionImage.enabled);
-        Assert.Same(LoadAllAssets.DefaultProfileImageBoy, page.finalAvatrSelected.icon.sprite);
-        page.Use();
-
-        Assert.False(go.activeSelf);
-        Assert.Equal(Game_Avatar.PLAYER, PlayerProfile.getInstance().GameAvatar);
-        Assert.Same(LoadAllAssets.DefaultProfileImageBoy, profilePicture.sprite);
-        Assert.True(EngineLoop.RunUntil(() => (int)Post("GET_VISIT_FIRENDS_PROFILE", "{\"uid\":\"1\",\"target\":\"1\"}")["Data"]["gameAvatar"] == (int)Game_Avatar.PLAYER, 300));
-        Assert.Empty(EngineLoop.Exceptions);
-    }
 
     static void Push(NOTIFICATION_TYPE type, string sentFor, string from = "1000", string name = "Anna")
     {

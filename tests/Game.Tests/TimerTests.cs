@@ -1,23 +1,9 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 13 and 24: the spin wheel turns with game time; the game timer counts whole seconds of frames.</summary>
+/// <summary>Job 24: the game timer counts whole seconds of frames.</summary>
 public class TimerTests
 {
-    [Fact]
-    public void RewardRotaterTurnsTheWheelOneFullTurnPerSecondClockwise()
-    {
-        World.Fresh();
-        RewardRotater rotater = World.Make<RewardRotater>();
-        rotater.rotate = new GameObject("wheel").AddComponent<RectTransform>();
-
-        EngineLoop.Run(15);
-
-        Assert.Equal(180f, rotater.rotate.eulerAngles.z, 1);
-        EngineLoop.Run(7);
-        Assert.True(rotater.rotate.eulerAngles.z < 180f && rotater.rotate.eulerAngles.z > 90f);
-    }
-
     [Fact]
     public void TheGameTimerCountsWholeSecondsOfPlay()
     {

@@ -77,6 +77,10 @@ public static class World
         DemandGenerationDetails.setNull();
         TreeSetDataController.setNull();
         LoadingGame.loadingComplete = false;
+        FtueManager.isLoadingForTheFirstTime = true;
+        DayRewardsUiHandler.alreadyShownDailyRewards = false;
+        GoogleMobileAds.Api.RewardBasedVideoAd.TestReset();
+        ((IList)typeof(UIManager).GetField("openPages", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(MapEngine).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())

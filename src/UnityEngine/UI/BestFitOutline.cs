@@ -9,14 +9,13 @@ namespace UnityEngine.UI
 		protected BestFitOutline()
 		{
 		}
-		public override void ModifyMesh(Mesh mesh)
+		public override void ModifyMesh(VertexHelper vertexHelper)
 		{
 			List<UIVertex> verts = new List<UIVertex>();
-			using (VertexHelper vertexHelper = new VertexHelper(mesh))
-			{
-				vertexHelper.GetUIVertexStream(verts);
-			}
+			vertexHelper.GetUIVertexStream(verts);
 			ModifyVertices(verts);
+			vertexHelper.Clear();
+			vertexHelper.AddUIVertexTriangleStream(verts);
 		}
 		public void ModifyVertices(List<UIVertex> verts)
 		{

@@ -16,19 +16,18 @@ namespace UnityEngine.UI
         }
     #endif
 
-        public override void ModifyMesh(Mesh mesh)
+        public override void ModifyMesh(VertexHelper helper)
         {
             if (!IsActive())
                 return;
 
             var verts = new List<UIVertex>();
 
-            using (var helper = new VertexHelper(mesh))
-            {
-                helper.GetUIVertexStream(verts);
-            }
+            helper.GetUIVertexStream(verts);
 
             ModifyVertices(verts);
+            helper.Clear();
+            helper.AddUIVertexTriangleStream(verts);
         }
 
         public void ModifyVertices(List<UIVertex> verts)

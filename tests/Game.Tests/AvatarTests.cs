@@ -1,0 +1,58 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Job 17 from the start: the avatar picker of the social page saves the avatar chosen with Use and sends it to the server; closing drops the choice.</summary>
+public class AvatarTests : System.IDisposable
+{
+    GameServerStandIn.GameServer server;
+
+    public void Dispose()
+    {
+        server?.Stop();
+        Hud.Clean();
+    }
+
+    /// <summary>Clicks the button named button among on's children.</summary>
+    internal static void Press(Component on, string button) => on.transform.Find(button).GetComponent<Button>().onClick.Invoke();
+
+    int ServersAvatar()
+    {
+        string me = PlayerProfile.getInstance().UserID;
+        EngineLoop.Run(5);
+        return (int)World.Post(server, "GET_VISIT_FIRENDS_PROFILE", "{\"uid\":\"" + me + "\",\"target\":\"" + me + "\"}")["Data"]["gameAvatar"];
+    }
+
+    [Fact]
+    public void TheAvatarChosenOnTheSocialPageIsSavedAndSentToTheServer()
+    {
+        server = World.StartToMap();
+        Hud.Assets();
+        MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();
+        SocialManager social = Object.FindObjectOfType<SocialManager>();
+        Press(social, "Avatar");
+        GameAvatarSelectionManager picker = Object.FindObjectOfType<GameAvatarSelectionManager>();
+        Assert.True(picker.avatarItems[(int)Game_Avatar.NONE].selecttionImage.enabled);
+
+        Press(picker.avatarItems[(int)Game_Avatar.FACEBOOK], "SelectFACEBOOK");
+        Press(picker, "Use");
+        Assert.False(picker.gameObject.activeSelf);
+        Assert.Equal((int)Game_Avatar.FACEBOOK, ServersAvatar());
+
+        Press(social, "Avatar");
+        Press(picker.avatarItems[(int)Game_Avatar.PLAYER], "SelectPLAYER");
+        Assert.False(picker.avatarItems[(int)Game_Avatar.FACEBOOK].selecttionImage.enabled);
+        Assert.Same(LoadAllAssets.getAvatarImage(Game_Avatar.PLAYER), picker.finalAvatrSelected.icon.sprite);
+        Press(picker, "Use");
+        Assert.Same(LoadAllAssets.getAvatarImage(Game_Avatar.PLAYER, PlayerProfile.getInstance().AvtarId), social.profileImage.sprite);
+        Assert.Equal((int)Game_Avatar.PLAYER, ServersAvatar());
+        Press(social, "Avatar");
+        Press(picker.avatarItems[(int)Game_Avatar.NONE], "SelectNONE");
+        Press(picker, "Close");
+        Assert.Empty(EngineLoop.Exceptions);
+
+        EngineLoop.Pause(true);
+        World.Launch();
+        Assert.Equal(Game_Avatar.PLAYER, PlayerProfile.getInstance().GameAvatar);
+    }
+}
