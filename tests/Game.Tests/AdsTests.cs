@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 20 from the start: the rewarded video offered on the social page pays when an ad fills and is watched, within the day's quota.</summary>
+/// <summary>Job 20 from the start: the rewarded video offered on the social page pays when an ad fills and is watched, within the day's quota, which comes back a day after the last one.</summary>
 public class AdsTests : System.IDisposable
 {
     GameServerStandIn.GameServer server;
@@ -25,7 +25,7 @@ public class AdsTests : System.IDisposable
     }
 
     [Fact]
-    public void TwoFilledVideosPayTheirCoinsWhileOneWithNoFillAndAThirdAreRefused()
+    public void TwoFilledVideosADayPayTheirCoinsWhileOneWithNoFillAndAThirdAreRefused()
     {
         server = World.StartToMap();
         float coins = XP.Coins;
@@ -53,6 +53,10 @@ public class AdsTests : System.IDisposable
         Assert.Equal(coins + 200, XP.Coins);
         Assert.Equal(gems, XP.Gems);
         Assert.True(page.gameObject.activeSelf);
+
+        PlayerPrefs.SetString("LastVideoAdsShownTimeCoins", (Util.getCurrentMillis(true) - 86400000L).ToString());
+        WatchForCoins();
+        Assert.Equal(coins + 300, XP.Coins);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }
