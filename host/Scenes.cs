@@ -66,13 +66,14 @@ public static class Scenes
 
     /// <summary>
     /// Gives every null public field of c that is an engine leaf (GameObject, Text, Image, Button, Animator,
-    /// Transform, ...) a child object named after the field, and every null Sprite a placeholder.
+    /// Transform, ...) a child object named after the field, every null Sprite a placeholder and every null
+    /// array of them an empty array.
     /// </summary>
     public static T Fill<T>(T c) where T : Component
     {
         foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
-            if (f.GetValue(c) is UnityEngine.Object o && o != null) continue;
+            if (f.GetValue(c) is UnityEngine.Object o && o != null || f.GetValue(c) is Array) continue;
             Type t = f.FieldType;
             if (t == typeof(Sprite)) f.SetValue(c, Sprite.Placeholder(f.Name));
             else if (t == typeof(GameObject)) f.SetValue(c, Ui(f.Name, c.transform));
@@ -124,7 +125,7 @@ public static class Scenes
         Add<HttpRequestHandler>(keep);
         Add<AdsManager>(keep);
         Add<CustomAnalytics>(keep, a => a.httpreQuest = Prefab<AnalyticsRequest>(null, false));
-        Make<LoadAllAssets>(keep.transform);
+        Icons(Make<LoadAllAssets>(keep.transform));
         Make<ProductColor>(keep.transform);
         Make<GameObjectPooling>(keep.transform, false, p =>
         {
@@ -144,8 +145,51 @@ public static class Scenes
         Make<FPS>(keep.transform, true);
     }
 
+    /// <summary>The scene's canvas, with the EventSystem that raycasts the UI under the pointer.</summary>
+    /// <summary>
+    /// The asset table's icon lists, under the names the game looks them up by: each product by its name, its
+    /// seller's variant (name_sam) and its own goods' icon (name_o, and id_o where the id's name differs); each factory, decorative,
+    /// avatar, power-up and store decorative by its type; a shelf pair per product category.
+    /// </summary>
+    static void Icons(LoadAllAssets assets)
+    {
+        var icons = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.List<Sprite>> { ["ProductIcons"] = new(), ["ProductIconsSam"] = new(), ["ProductIconsO"] = new() };
+        int categories = 0;
+        foreach (ProductInfo p in Inventory.Instance.ProductInfo)
+        {
+            icons["ProductIcons"].Add(Sprite.Placeholder(p.Name));
+            icons["ProductIconsSam"].Add(Sprite.Placeholder(p.Name + "_sam"));
+            icons["ProductIconsO"].Add(Sprite.Placeholder(p.OrganincProductIconName));
+            string byId = ((PRODUCT_IDS)p.Id).ToString().ToLower() + "_o";
+            if (byId != p.OrganincProductIconName) icons["ProductIconsO"].Add(Sprite.Placeholder(byId));
+            categories = Math.Max(categories, p.Category + 1);
+        }
+        foreach (FieldInfo f in typeof(LoadAllAssets).GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+        {
+            IList list = icons.TryGetValue(f.Name, out var sprites) ? sprites : (IList)Activator.CreateInstance(f.FieldType);
+            Type item = f.FieldType.GetGenericArguments()[0];
+            FieldInfo type = item.GetField("type");
+            foreach (object t in type == null ? new object[0] : Enum.GetValues(type.FieldType))
+            {
+                object data = Activator.CreateInstance(item);
+                type.SetValue(data, t);
+                item.GetField("sp").SetValue(data, Sprite.Placeholder(t.ToString()));
+                list.Add(data);
+            }
+            for (int c = 0; item.GetField("Upper") != null && c < categories; c++)
+            {
+                object shelf = Activator.CreateInstance(item);
+                item.GetField("Upper").SetValue(shelf, Sprite.Placeholder("shelf" + c + "_upper"));
+                item.GetField("Bottom").SetValue(shelf, Sprite.Placeholder("shelf" + c + "_bottom"));
+                list.Add(shelf);
+            }
+            f.SetValue(assets, list);
+        }
+    }
+
     static Transform Canvas(string name = "Canvas")
     {
+        Go("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
         return Add<Canvas>(Ui(name)).transform;
     }
 
@@ -176,15 +220,51 @@ public static class Scenes
         story.retryText.transform.SetParent(story.connectionErrorPopUp.transform, false);
     }
 
-    /// <summary>A town map item: an iso object carrying the view, tagged as the tutorial finds it.</summary>
+    /// <summary>A town map item on its cell: an iso object carrying the view, tagged as the tutorial finds it.</summary>
     static MapItemView View(FACTORY_TYPE type, Transform parent, int row = -1, int col = -1)
     {
-        MapItemView v = Make<MapItemView>(parent);
+        MapItemView v = Unflipped(Make<MapItemView>(parent, false, Footprint));
         v.name = type.ToString();
         v.FactoryType = type;
         if (row >= 0) v.Item = new global::MapItem((int)type, 0, false) { MapItemPositionRow = row, MapItemPositionCol = col };
+        v.Set();
         v.tag = type == FACTORY_TYPE.FARM ? SupermallConstants.TAG_Farm : type == FACTORY_TYPE.MARKET ? SupermallConstants.TAG_Market : "Untagged";
-        v.gameObject.AddComponent<BoxCollider2D>();
+        return v;
+    }
+
+    /// <summary>A map item prefab that MapEngine copies for a saved or bought item.</summary>
+    static MapItemView ItemPrefab(FACTORY_TYPE type, Decorative_type decorative)
+    {
+        return Unflipped(Prefab<MapItemView>(v =>
+        {
+            v.FactoryType = type;
+            v.decorative_type = decorative;
+            v.name = type == FACTORY_TYPE.DECORATIVE ? decorative.ToString() : type.ToString();
+            Footprint(v);
+        }, false));
+    }
+
+    /// <summary>
+    /// A map item's drawn layer, its tile per footprint cell (named by row and column, coloured while it is
+    /// placed) and its tap collider over those cells.
+    /// </summary>
+    static void Footprint(MapItemView v)
+    {
+        v.Layer = Go("Layer", v.transform).AddComponent<MapItemLayer>();
+        v.BaseTiles = Go("BaseTiles", v.transform).transform;
+        for (int r = 0; r < v.size.x; r++)
+        {
+            for (int c = 0; c < v.size.y; c++) Go(r + "" + c, v.BaseTiles).AddComponent<SpriteRenderer>().sprite = Sprite.Placeholder("tile");
+        }
+        IsoTools.IsoWorld iso = IsoTools.IsoWorld.Instance;
+        v.gameObject.AddComponent<PolygonCollider2D>().points = new[] { Vector2.zero, iso.IsoToScreen(new Vector3(v.size.x, 0)),
+            iso.IsoToScreen(new Vector3(v.size.x, v.size.y)), iso.IsoToScreen(new Vector3(0, v.size.y)) };
+    }
+
+    /// <summary>No map item has a flip animation: a flip mirrors the item's layer and counts in its FlipID.</summary>
+    static MapItemView Unflipped(MapItemView v)
+    {
+        v.flipAnimation = null;
         return v;
     }
 
@@ -207,15 +287,15 @@ public static class Scenes
         UIManager ui = Make<UIManager>(canvas, true);
         MapEngine engine = Go("Map").AddComponent<MapEngine>();
         MapItemView market = View(FACTORY_TYPE.MARKET, engine.transform, 44, 44);
-        engine.DefaultFactory = new[] { market, View(FACTORY_TYPE.FARM, engine.transform, 40, 48) };
+        engine.DefaultFactory = new[] { market, View(FACTORY_TYPE.FARM, engine.transform, 40, 48), View(FACTORY_TYPE.SALE_FACTORY, engine.transform, 44, 40) };
         var factories = new System.Collections.Generic.List<MapEngine.FactoryObj>();
         foreach (FACTORY_TYPE t in Enum.GetValues(typeof(FACTORY_TYPE)))
         {
-            if (t != FACTORY_TYPE.DECORATIVE) factories.Add(new MapEngine.FactoryObj { type = t, gameObject = Prefab<MapItemView>(v => { v.FactoryType = t; v.name = t.ToString(); }, false) });
+            if (t != FACTORY_TYPE.DECORATIVE) factories.Add(new MapEngine.FactoryObj { type = t, gameObject = ItemPrefab(t, Decorative_type.NONE) });
         }
         foreach (Decorative_type d in Enum.GetValues(typeof(Decorative_type)))
         {
-            if (d != Decorative_type.NONE) factories.Add(new MapEngine.FactoryObj { type = FACTORY_TYPE.DECORATIVE, decorativeType = d, gameObject = Prefab<MapItemView>(v => { v.FactoryType = FACTORY_TYPE.DECORATIVE; v.decorative_type = d; }, false) });
+            if (d != Decorative_type.NONE) factories.Add(new MapEngine.FactoryObj { type = FACTORY_TYPE.DECORATIVE, decorativeType = d, gameObject = ItemPrefab(FACTORY_TYPE.DECORATIVE, d) });
         }
         engine.Factories = factories.ToArray();
         engine.DefaultFactoryMap = new DefaultItemOnMap[0];
@@ -226,19 +306,21 @@ public static class Scenes
         engine.socialButtonObject = AnimatedButton("SocialButton", canvas);
         engine.FactoryIcon = AnimatedButton("FactoryIcon", canvas);
         engine.UIManagerObject = ui.gameObject;
+        (engine.AvailableCellColor, engine.NotAvailableCellColor) = (new Color(0, 1, 0, 1), Color.red);
         Fill(engine);
 
         CameraController cc = MainCamera().gameObject.AddComponent<CameraController>();
         cc.loadingGame = loading.gameObject;
         cc.superMarkert = market.gameObject;
-        cc.map = engine.transform;
+        cc.map = cc.transform;
         cc.glassSupermall = View(FACTORY_TYPE.GLASS_SUPERMALL, engine.transform).gameObject;
         cc.waterObject = Go("Water");
         cc.waterAudioSrc = cc.waterObject.AddComponent<AudioSource>();
         Fill(cc);
 
         Make<MapAssets>().Crops = new Crops[0];
-        Make<FtueManager>(canvas, true);
+        Make<FtueManager>(canvas, true, m => m.Hand = Ui("Hand", m.transform, false));
+        Make<HelpArrow>(canvas, true, a => a.canvas = canvas.GetComponent<Canvas>());
         Hud(canvas);
         Make<BirdsGenerator>().birdPrefab = Prefab<Transform>(null, false).gameObject;
         Make<ShowTimeUI>(canvas, true);
@@ -256,16 +338,48 @@ public static class Scenes
         Page<AdvertisementManager>(ui, UI_PAGES_ID.Advertisements);
         Page<WatchVideoSocialUI>(ui, UI_PAGES_ID.RewardedAdPopUP);
         Page<SocialManager>(ui, UI_PAGES_ID.SocialUi);
-        Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, st => st.loadingRotater = Make<LoadingRotator>(st.transform, true));
-        RoadsideShop(ui, false);
+        Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, Storage);
+        OwnShop(RoadsideShop(ui, false));
         Page<PlantFactoryUI>(ui, UI_PAGES_ID.PLANT_FACTORY);
         Page<FactoryProductionViewScreen>(ui, UI_PAGES_ID.ITEM_PRODUCTION, f =>
         {
             f.FactoryProduct = Prefab<FactoryProductViewUI>();
             f.QueueItem = Prefab<FactoryProductQueueViewUI>();
             f.CurrentWorkingQueueItem = Make<FactoryProductQueueViewUI>(f.transform, true);
+            FactoryShelves(f);
         });
         Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
+    }
+
+    /// <summary>The factory screen's panel of the run in progress, and its shelves of finished goods, each collected by its button.</summary>
+    static void FactoryShelves(FactoryProductionViewScreen f)
+    {
+        Make<FactoryCurrentProductionItemUI>(f.transform, true);
+        f.Shelves = new Transform[MapItem.DEFAULT_QUEUE_COUNT];
+        for (int i = 0; i < f.Shelves.Length; i++)
+        {
+            FactoryShelfUI shelf = Make<FactoryShelfUI>(f.transform, true);
+            shelf.gameObject.AddComponent<Button>().onClick.AddListener(shelf.OnClick);
+            f.Shelves[i] = shelf.transform;
+        }
+    }
+
+    /// <summary>The storage page: a row per stored product, or the row saying none is stored.</summary>
+    static void Storage(StroageUI st)
+    {
+        st.loadingRotater = Make<LoadingRotator>(st.transform, true);
+        st.ShopProdcutPrefeb = Prefab<ShopProductUi>().gameObject;
+        st.ShopProdcutNotAvaiable = EngineLoop.Prefab(() => Ui("Text", Ui("NoProducts").transform).AddComponent<Text>().transform.parent.gameObject);
+    }
+
+    /// <summary>The player's own roadside shop: each slot's button opens the storage page for that slot.</summary>
+    static void OwnShop(RoadsideShopUi shop)
+    {
+        for (int i = 0; i < shop.slotTexts.Length; i++)
+        {
+            int slot = i;
+            shop.slotTexts[i].transform.parent.GetComponent<Button>().onClick.AddListener(() => shop.openSlot(slot));
+        }
     }
 
     /// <summary>The roadside shop page (the player's own, or the visited friend's): a row per sale slot, each a button with its text and sold mark.</summary>
@@ -286,14 +400,36 @@ public static class Scenes
         });
     }
 
-    /// <summary>The HUD counters both the map and the store show.</summary>
+    /// <summary>
+    /// The HUD counters both the map and the store show, along the top of the screen and the barn at the bottom,
+    /// each with the animator it pulses with, and the effect flying rewards to them: an icon and an amount per
+    /// reward, which has arrived within destroyDis of its counter.
+    /// </summary>
     static void Hud(Transform canvas)
     {
-        Make<HudEffect>(canvas, true);
-        Make<UpdateCoins>(canvas, true);
-        Make<UpdateGems>(canvas, true);
-        Make<UpdateXP>(canvas, true);
-        Make<UpdateBarn>(canvas, true);
+        Component coins = Counter<UpdateCoins>(canvas, 640), gems = Counter<UpdateGems>(canvas, 900), xp = Counter<UpdateXP>(canvas, 300), barn = Counter<UpdateBarn>(canvas, 1100, 80);
+        Make<HudEffect>(canvas, true, h =>
+        {
+            h.HudEffectObj = EngineLoop.Prefab(() =>
+            {
+                GameObject icon = Ui("HudIcon");
+                Ui("Icon", icon.transform).AddComponent<Image>();
+                Ui("Amount", icon.transform).AddComponent<Text>();
+                return icon;
+            }).transform;
+            h.destroyDis = 50;
+            (h.CoinsDestination, h.AnimCoin) = (coins.transform, coins.GetComponent<Animator>());
+            (h.GemsDestination, h.AnimGems) = (gems.transform, gems.GetComponent<Animator>());
+            (h.XpDestination, h.AnimXp) = (xp.transform, xp.GetComponent<Animator>());
+            (h.BarnDestination, h.AnimBarn) = (barn.transform, barn.GetComponent<Animator>());
+        });
+    }
+
+    static T Counter<T>(Transform canvas, float x, float y = 680) where T : Component
+    {
+        T counter = Make<T>(canvas, true, c => c.gameObject.AddComponent<Animator>());
+        counter.transform.position = new Vector3(x, y, 0);
+        return counter;
     }
 
     static Camera MainCamera()

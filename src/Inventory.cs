@@ -67,7 +67,10 @@ public class Inventory
         return GetProduct((int)id);
     }
 
-    /// <summary>Collecting one finished production run: adds the product's production unit as organic goods.</summary>
+    /// <summary>
+    /// Collecting one finished production run: adds the product's production unit as organic goods, and counts
+    /// it for the collect task and achievements; crops of the farm count as harvested too.
+    /// </summary>
     public static void AddProductUnitQty(PRODUCT_IDS id)
     {
         ProductInfo info = GetProduct(id);
@@ -75,6 +78,15 @@ public class Inventory
         {
             info.AddCount(info.ProductionUnit, true, true);
             info.Locked = false;
+            ToDoHandler todo = ToDoHandler.getInstance();
+            todo.updateTask((int)id, TaskType.Collect_Product, 1);
+            todo.updateAchivement((int)id, TaskType.Collect_Product, info.ProductionUnit);
+            FactoryDetails factory = Factory.GetFactoryThatProduces((int)id);
+            if (factory != null && factory.TYPE == FACTORY_TYPE.FARM)
+            {
+                todo.updateAchivement((int)id, TaskType.HARVEST_PRODUCTS, info.ProductionUnit);
+                todo.updateAchivement(-1, TaskType.HARVEST_PRODUCTS, info.ProductionUnit);
+            }
         }
     }
 

@@ -107,11 +107,16 @@ public class MapItem
         }
     }
 
-    /// <summary>Called when the head of the queue is done: its goods wait on the shelves and the next run starts.</summary>
+    /// <summary>
+    /// Called when the head of the queue is done: the product is made (counted for its task and achievements),
+    /// its goods wait on the shelves and the next run starts.
+    /// </summary>
     public void OnProductionFinished(ProductionItem item)
     {
         QueueForProduction.Remove(item);
         ProductToCollect.Add(item.ItemID);
+        ToDoHandler.getInstance().updateTask((int)item.ItemID, TaskType.Create_Product, 1);
+        ToDoHandler.getInstance().updateAchivement((int)item.ItemID, TaskType.Create_Product, item.ProductInfo.ProductionUnit);
         if (QueueForProduction.Count > 0)
         {
             if (QueueForProduction[0].Job == null)

@@ -8,7 +8,8 @@ using Analytics;
 /// The view of one item on the town map (factory, house, market, decorative): it holds the MapItem,
 /// stands on the iso grid (iso x is the item's row, iso y its column, size its rows and columns),
 /// shows the item's state (being built, goods waiting), and takes part in editing, selection and the
-/// tutorial hand. MapEngine places, moves and confirms it; CameraController opens it after a glide.
+/// tutorial hand. MapEngine places, moves and confirms it; a tap takes the camera to it, which opens it
+/// after the glide.
 /// </summary>
 public class MapItemView : IsoObject
 {
@@ -188,6 +189,21 @@ public class MapItemView : IsoObject
     }
 
     /// <summary>
+    /// The engine's tap on the item's collider: on the map at rest, not through the UI, the camera glides to the
+    /// item, which opens on arrival (CustomMouseUp).
+    /// </summary>
+    void OnMouseUpAsButton()
+    {
+        MapEngine engine = MapEngine.Instance;
+        if (engine == null || engine.MapMode != MapEngine.MAP_MODE.STATE_NORMAL || CameraController.isMoving || engine.IsPointerOverUIObject())
+        {
+            return;
+        }
+        CameraController.clickedItemView = this;
+        CameraController.moveCameraToDest(gameObject);
+    }
+
+    /// <summary>
     /// The tap on the item, once the camera has reached it: a factory being built shows its time
     /// left, one with goods waiting gives them to the barn, an idle one opens its input choices;
     /// the roadside shop, the market and the lucky wheel open their pages.
@@ -250,7 +266,6 @@ public class MapItemView : IsoObject
         foreach (PRODUCT_IDS id in item.ProductToCollect)
         {
             Inventory.AddProductUnitQty(id);
-            ToDoHandler.getInstance().updateTask((int)id, TaskType.Collect_Product, 1);
             if (HudEffect.Insatnce != null)
             {
                 HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.BARN, "+1", productIcon(id));

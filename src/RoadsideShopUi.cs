@@ -30,6 +30,14 @@ public class RoadsideShopUi : MonoBehaviour
         }
     }
 
+    /// <summary>A slot of the player's own shop is tapped: the storage page opens to put goods on sale in it.</summary>
+    public void openSlot(int index)
+    {
+        UIManager.HidePage(UI_PAGES_ID.RoadsideShopUI);
+        UIManager.ShowPage(UI_PAGES_ID.StorageUI);
+        Singleton<StroageUI>.Instance.setData(Slots[index]);
+    }
+
     public void updateUi()
     {
         List<SaleSlot> slots = Slots;

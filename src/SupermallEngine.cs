@@ -263,7 +263,8 @@ public class SupermallEngine : Singleton<SupermallEngine>
 
     /// <summary>
     /// Takes up to want units of the shelf's product for a customer: the shelf loses them (organic
-    /// ones first), their price goes on the customer's bill and they count as sold today.
+    /// ones first), their price goes on the customer's bill and they count as sold today and for the sell
+    /// achievement.
     /// </summary>
     public int SellFromShelf(ShelfView view, int want, Customer customer)
     {
@@ -292,6 +293,7 @@ public class SupermallEngine : Singleton<SupermallEngine>
             AddServed(ObjectiveHandler.getInstance().OrganicItemsServedDetails, id, organic);
         }
         ProductsCountMaintainer.getInstance().addSoldProductsCount(count, id);
+        ToDoHandler.getInstance().updateAchivement(-1, TaskType.SELL_PRODUCTS, count);
         view.SetShelfProduct();
         view.AddSold(count);
         return count;

@@ -1,57 +1,46 @@
-using System.Collections.Generic;
-using System.Reflection;
-using UnityEngine;
 using Xunit;
 
-/// <summary>Job 23: icons are looked up by id and name in the lists a scene fills in.</summary>
+/// <summary>Job 23: the started game's asset table finds each icon by the id or name the game asks with.</summary>
 public class AssetsTests
 {
-    static readonly Sprite Milk = Sprite.Placeholder("Milk"), MilkSam = Sprite.Placeholder("Milk_sam"),
-        MilkO = Sprite.Placeholder("Milk_o"), Apple = Sprite.Placeholder("Apple"), Farm = Sprite.Placeholder("farm"),
-        Bakery = Sprite.Placeholder("bakery");
-
-    static void Set(LoadAllAssets assets, string field, object value)
-    {
-        typeof(LoadAllAssets).GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(assets, value);
-    }
-
-    static void Scene()
-    {
-        World.Fresh();
-        LoadAllAssets.Instance = null;
-        EngineLoop.Build(() =>
-        {
-            LoadAllAssets assets = World.Make<LoadAllAssets>();
-            Set(assets, "ProductIcons", new List<Sprite> { Apple, Milk });
-            Set(assets, "ProductIconsSam", new List<Sprite> { MilkSam });
-            Set(assets, "ProductIconsO", new List<Sprite> { Apple, MilkO });
-            Set(assets, "factoryIcons", new List<FactoryIconData>
-            {
-                new FactoryIconData { type = FACTORY_TYPE.FARM, sp = Farm },
-                new FactoryIconData { type = FACTORY_TYPE.BAKERY, sp = Bakery }
-            });
-        });
-    }
-
     [Fact]
-    public void IconsAreFoundByTheirIds()
+    public void EveryKindOfIconIsFoundByItsIdOrName()
     {
-        Scene();
-
-        Assert.Same(Bakery, LoadAllAssets.GetFactoryIcon(FACTORY_TYPE.BAKERY));
-        Assert.Null(LoadAllAssets.GetFactoryIcon(FACTORY_TYPE.COWSHED));
-        Assert.Same(MilkO, LoadAllAssets.GetProductIcon(PRODUCT_IDS.MILK));
+        GameServerStandIn.GameServer server = World.StartToMap();
+        try
+        {
+            Assert.Equal("milk_o", LoadAllAssets.GetProductIcon(PRODUCT_IDS.MILK).name);
+            Assert.Equal("frozen_yogurt_o", LoadAllAssets.GetProductIcon(PRODUCT_IDS.FROZEN_YOGURT).name);
+            Assert.Equal("frozon_yogurt_o", LoadAllAssets.GetProductIconO(Inventory.GetProduct(PRODUCT_IDS.FROZEN_YOGURT).OrganincProductIconName).name);
+            Assert.Equal("1_o", LoadAllAssets.GetProductIcon((PRODUCT_IDS)1).name);
+            Assert.Equal("BAKERY", LoadAllAssets.GetFactoryIcon(FACTORY_TYPE.BAKERY).name);
+            Assert.Equal("FENCE_3", LoadAllAssets.GetDecorativeIcon(Decorative_type.FENCE_3).name);
+            Assert.Equal("TYPE_SKATE", LoadAllAssets.getPowerIcon(POWERUP_TYPE.TYPE_SKATE).name);
+            Assert.Equal("FACEBOOK", LoadAllAssets.getAvatarImage(Game_Avatar.FACEBOOK).name);
+            Assert.NotNull(LoadAllAssets.GetIngameDecorativeIcon(INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET));
+            Assert.Equal(2, LoadAllAssets.GetShelfByType(0).Length);
+            Assert.NotNull(LoadAllAssets.GetShelfByType(0)[1]);
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 
     [Fact]
     public void TheSellersIconWinsUnlessTheStoresOwnIsAskedFirst()
     {
-        Scene();
-
-        Assert.Same(MilkSam, LoadAllAssets.GetProductIcon("Milk"));
-        Assert.Same(Milk, LoadAllAssets.GetProductIcon("Milk", true, false));
-        Assert.Same(Milk, LoadAllAssets.GetProductIcon("Milk", false));
-        Assert.Same(Apple, LoadAllAssets.GetProductIcon("Apple"));
-        Assert.Null(LoadAllAssets.GetProductIcon("milk"));
+        GameServerStandIn.GameServer server = World.StartToMap();
+        try
+        {
+            Assert.Equal("Milk_sam", LoadAllAssets.GetProductIcon("Milk").name);
+            Assert.Equal("Milk", LoadAllAssets.GetProductIcon("Milk", true, false).name);
+            Assert.Equal("Milk", LoadAllAssets.GetProductIcon("Milk", false).name);
+            Assert.Null(LoadAllAssets.GetProductIcon("milk"));
+        }
+        finally
+        {
+            server.Stop();
+        }
     }
 }

@@ -2,86 +2,82 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 5: a factory's production screen lists its products, queues runs, and its shelves hand finished goods to the barn.</summary>
+/// <summary>Job 5: a factory's production screen queues its products, and its shelves hand the finished goods to the barn.</summary>
 public class FactoryTests
 {
-    static FactoryProductionViewScreen Screen()
+    static AchiveMent Achievement(ACHIVEMENT_ID id) => ToDoHandler.getInstance().Achivements.Find(a => a.ID == id);
+
+    [Fact]
+    public void ABuiltBakeryMakesTheBreadItsScreenQueuesAndItsShelvesGiveItToTheBarn()
     {
-        World.Fresh();
-        MapInfo.setInstanceToNull();
-        Inventory.SetInstanceToNull();
-        XP.CurrentXP = 50;
-        World.NoArt();
-        FactoryProductionViewScreen s = null;
-        EngineLoop.Build(() =>
+        GameServerStandIn.GameServer server = TownMap.Start();
+        try
         {
-            s = World.Fill(new GameObject("Production").AddComponent<FactoryProductionViewScreen>());
-            s.Transparent = Sprite.Placeholder("Transparent", 8, 8);
-            s.FactoryProduct = EngineLoop.Prefab(() => World.Fill(new GameObject("Product").AddComponent<FactoryProductViewUI>()).gameObject).GetComponent<FactoryProductViewUI>();
-            s.QueueItem = EngineLoop.Prefab(() => World.Fill(new GameObject("Queued").AddComponent<FactoryProductQueueViewUI>()).gameObject).GetComponent<FactoryProductQueueViewUI>();
-            s.Shelves = new Transform[3];
-            for (int i = 0; i < 3; i++)
+            MapItemView bakery = TownMap.Place(FACTORY_TYPE.BAKERY);
+            TownMap.Later();
+            Assert.Equal(MapItem.STATE_IDLE, bakery.Item.State);
+            TownMap.Tap(bakery);
+            Assert.True(ShowInputUI.Instance.isActive());
+
+            ShowInputUI.Instance.OpenProduction();
+            FactoryProductionViewScreen screen = FactoryProductionViewScreen.Instance;
+            Assert.Equal(UI_PAGES_ID.ITEM_PRODUCTION, UIManager.CurrentPage);
+            Assert.Equal(5, screen.FactoryProductParent.childCount);
+            for (int i = 0; i < 2; i++)
             {
-                FactoryShelfUI shelf = new GameObject("Shelf" + i).AddComponent<FactoryShelfUI>();
-                shelf.icon = new GameObject("Icon").AddComponent<Image>();
-                shelf.icon.transform.SetParent(shelf.transform);
-                s.Shelves[i] = shelf.transform;
+                Assert.True(screen.FactoryProductParent.GetChild(0).GetComponent<FactoryProductViewUI>().OnClick());
+                EngineLoop.Step();
             }
-            World.Fill(new GameObject("Current").AddComponent<FactoryCurrentProductionItemUI>());
-        });
-        return s;
+            Assert.Equal(2, screen.QueueItemParent.childCount);
+            Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
+
+            TownMap.Later();
+            TownMap.Later();
+            Assert.True(screen.FactoryProductParent.GetChild(1).GetComponent<FactoryProductViewUI>().OnClick());
+            int bread = Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount;
+            foreach (Transform shelf in screen.Shelves)
+            {
+                shelf.GetComponent<Button>().onClick.Invoke();
+            }
+            Assert.Equal(bread + 2, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
+            Assert.Equal(2, Achievement(ACHIVEMENT_ID.Tasty_Bite).CurrentCount);
+            Assert.Equal(new[] { PRODUCT_IDS.NONE, PRODUCT_IDS.NONE }, new[] { screen.Shelves[0].GetComponent<FactoryShelfUI>().Id, screen.Shelves[1].GetComponent<FactoryShelfUI>().Id });
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 
     [Fact]
-    public void OpeningAFactoryListsItsProductsAndAClickedProductJoinsTheQueue()
+    public void ATapOnTheFarmWithCropsWaitingHarvestsThemAndTheBarnShowsUntilTheLastHasLanded()
     {
-        FactoryProductionViewScreen s = Screen();
-        MapItemView bakery = MapScene.View(FACTORY_TYPE.BAKERY, 2);
+        GameServerStandIn.GameServer server = TownMap.Start();
+        try
+        {
+            MapItemView farm = TownMap.Item(FACTORY_TYPE.FARM);
+            TownMap.Tap(farm);
+            Assert.True(ShowInputUI.Instance.SelectProduct(0));
+            Assert.True(ShowInputUI.Instance.SelectProduct(1));
+            TownMap.Later();
+            TownMap.Later();
+            Assert.Equal(2, farm.Item.ProductToCollect.Count);
 
-        s.SetData(bakery);
-        Assert.Equal("Bakery", s.FactoryName.text);
-        Assert.Equal(Factory.GetFactory(FACTORY_TYPE.BAKERY).FactoryItems.Length, s.FactoryProductParent.childCount);
-        FactoryProductViewUI bread = s.FactoryProductParent.GetChild(0).GetComponent<FactoryProductViewUI>();
-        Assert.Equal(Inventory.getProductNameLocalised((int)PRODUCT_IDS.BREAD), bread.nameText.text);
-
-        Assert.True(bread.OnClick());
-        EngineLoop.Step();
-
-        Assert.Equal(1, s.QueueItemParent.childCount);
-        Assert.Equal(5, s.FactoryProductParent.childCount);
-        Assert.Equal(MapItem.STATE_PRODUCING, bakery.Item.State);
-        Assert.NotNull(bakery.Item.QueueForProduction[0].Job);
-        Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
-        Assert.Equal("x" + Inventory.GetProduct(PRODUCT_IDS.BREAD).ProductionUnit, FactoryCurrentProductionItemUI.Insatance.unitText.text);
-        FactoryProductViewUI again = s.FactoryProductParent.GetChild(0).GetComponent<FactoryProductViewUI>();
-        Assert.True(again.OnClick());
-        Assert.True(again.OnClick());
-        Assert.False(again.OnClick());
-        Assert.Equal(MapItem.DEFAULT_QUEUE_COUNT, bakery.Item.QueueForProduction.Count);
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void AShelfHoldsAFinishedProductUntilItsClickMovesItToTheBarn()
-    {
-        FactoryProductionViewScreen s = Screen();
-        MapItemView bakery = MapScene.View(FACTORY_TYPE.BAKERY, 2);
-        bakery.Item.ProductToCollect.Add(PRODUCT_IDS.BREAD);
-        int stored = Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount;
-
-        s.SetData(bakery);
-        FactoryShelfUI shelf = s.Shelves[0].GetComponent<FactoryShelfUI>();
-        Assert.Equal(PRODUCT_IDS.BREAD, shelf.Id);
-        Assert.Equal(PRODUCT_IDS.NONE, s.Shelves[1].GetComponent<FactoryShelfUI>().Id);
-
-        shelf.OnClick();
-        shelf.OnClick();
-
-        Assert.Equal(stored + Inventory.GetProduct(PRODUCT_IDS.BREAD).ProductionUnit, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
-        Assert.Empty(bakery.Item.ProductToCollect);
-        Assert.Equal(MapItem.STATE_IDLE, bakery.Item.State);
-        Assert.Same(s.Transparent, shelf.icon.sprite);
-        Assert.Equal(PRODUCT_IDS.NONE, shelf.Id);
-        Assert.Empty(EngineLoop.Exceptions);
+            TownMap.Tap(farm);
+            Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.STRAWBERRY).OrganicCount);
+            Assert.Equal(2, Achievement(ACHIVEMENT_ID.Strawbery_Farmer).CurrentCount);
+            Assert.Equal(4, Achievement(ACHIVEMENT_ID.Ultimate_Harvester).CurrentCount);
+            Assert.Equal(MapItem.STATE_IDLE, farm.Item.State);
+            Assert.Equal(2, ShowInputUI.cropsCount);
+            Assert.Equal(1, ShowInputUI.Instance.BarnEffect.GetInteger(SupermallConstants.State));
+            Assert.True(EngineLoop.RunUntil(() => ShowInputUI.cropsCount == 0, 600));
+            Assert.Equal(0, ShowInputUI.Instance.BarnEffect.GetInteger(SupermallConstants.State));
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 }

@@ -84,100 +84,63 @@ public static class Hud
     }
 }
 
-/// <summary>Job 10: reward icons fly to the HUD counters and refresh them on arrival; XP pop-ups come from a pool.</summary>
-public class HudTests : System.IDisposable
+/// <summary>Job 10: the HUD counters show a spend at once, and coins and XP earned when their icon has flown to the counter.</summary>
+public class HudTests
 {
-    public void Dispose() => Hud.Clean();
+    static Text Counter<T>() where T : Component => Object.FindObjectOfType<T>().GetComponentInChildren<Text>();
 
     [Fact]
-    public void CoinsAndGemsFlyToTheirCountersAndShowTheNewAmountsOnArrival()
+    public void SpentCoinsShowAtOnceAndEarnedCoinsAndXpWhenTheirIconLands()
     {
-        World.Fresh();
-        XP.Coins = 100;
-        XP.Gems = 4;
-        HudEffect hud = Hud.Make();
-        Assert.Equal("100", Hud.Coins.text);
-
-        XP.Coins += 50;
-        XP.Gems += 3;
-        hud.Effect(new Vector3(100, 100, 0), EFFECT_TYPE.COINS, "50");
-        hud.Effect(new Vector3(120, 100, 0), EFFECT_TYPE.GEMS, "3");
-        EngineLoop.Run(3);
-
-        Transform coin = hud.transform.GetChild(0);
-        Assert.Equal("+50", coin.GetChild(1).GetComponent<Text>().text);
-        Assert.Same(LoadAllAssets.Coins, coin.GetChild(0).GetComponent<Image>().sprite);
-        Assert.True(coin.position.x > 100 && coin.position.x < 600);
-        Assert.Equal("100", Hud.Coins.text);
-        Assert.Equal("4", Hud.Gems.text);
-
-        Assert.True(EngineLoop.RunUntil(Hud.Landed, 3000));
-        Assert.Equal("150", Hud.Coins.text);
-        Assert.Equal("7", Hud.Gems.text);
-        Assert.True(hud.AnimCoin.IsTriggerSet(SupermallConstants.Zoom));
-        Assert.True(hud.AnimGems.IsTriggerSet(SupermallConstants.Zoom));
-        Assert.False(hud.AnimXp.IsTriggerSet(SupermallConstants.Zoom));
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void XpPopupAddsItsPointsFliesToTheLevelBarAndGoesBackToThePoolForReuse()
-    {
-        World.Fresh();
-        XP.CurrentXP = 1;
-        XP.CurrentSubXP = 0;
-        HudEffect hud = Hud.Make();
-        GameObjectPooling pool = World.Make<GameObjectPooling>();
-        pool.effect = EngineLoop.Prefab(() =>
+        GameServerStandIn.GameServer server = TownMap.Start(4, 300, () => XP.CurrentSubXP = 69);
+        try
         {
-            Text label = new GameObject("Label").AddComponent<Text>();
-            label.transform.SetParent(new GameObject("XpPopup").transform, false);
-            label.transform.parent.gameObject.AddComponent<XPEffect>().text = label;
-            return label.transform.parent.gameObject;
-        }).GetComponent<XPEffect>();
+            Assert.Equal("300", Counter<UpdateCoins>().text);
+            TownMap.Place(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE);
+            EngineLoop.Step();
+            Assert.Equal("290", Counter<UpdateCoins>().text);
 
-        hud.addXpEffect(new Vector3(50, 50, 0), 4);
-        EngineLoop.Step();
-        XPEffect first = pool.GetComponentInChildren<XPEffect>(true);
-        Assert.True(first.gameObject.activeSelf);
-        Assert.Equal("4" + SupermallConstants.XP, first.text.text);
-        Assert.Equal(4f, XP.CurrentSubXP);
-
-        first.DestroyEffect();
-        first.DestroyEffect();
-        EngineLoop.Run(55);
-        Assert.True(first.gameObject.activeSelf);
-        EngineLoop.Run(10);
-        Assert.False(first.gameObject.activeSelf);
-        Assert.Equal("+4", hud.transform.GetChild(0).GetChild(1).GetComponent<Text>().text);
-        Assert.Equal(1, hud.transform.childCount);
-        Assert.True(EngineLoop.RunUntil(Hud.Landed, 3000));
-        Assert.Equal(0.4f, Hud.Level.GetComponent<UpdateXP>().progressBar.fillAmount, 3);
-
-        hud.addXpEffect(Vector3.zero, 2);
-        EngineLoop.Step();
-        Assert.Single(pool.GetComponentsInChildren<XPEffect>(true));
-        Assert.True(first.gameObject.activeSelf);
-        Assert.Empty(EngineLoop.Exceptions);
+            XP.Coins += 50;
+            HudEffect.Insatnce.Effect(new Vector3(100, 100, 0), EFFECT_TYPE.COINS, "50");
+            EngineLoop.Run(3);
+            Assert.Equal("290", Counter<UpdateCoins>().text);
+            Assert.True(EngineLoop.RunUntil(() => Counter<UpdateCoins>().text == "340", 600));
+            Assert.True(Object.FindObjectOfType<UpdateCoins>().GetComponent<Animator>().IsTriggerSet(SupermallConstants.Zoom));
+            Assert.True(EngineLoop.RunUntil(() => XP.CurrentXP == 5, 600));
+            Assert.Equal("5", Counter<UpdateXP>().text);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 
     [Fact]
-    public void BarnAnimationRunsUntilTheLastCropInFlightHasLanded()
+    public void AnXpPopupAddsItsPointsAndGoesBackToThePoolForTheNextOne()
     {
-        World.Fresh();
-        HudEffect hud = Hud.Make();
-        hud.Effect(new Vector3(100, 100, 0), EFFECT_TYPE.BARN, "1", null);
-        Assert.Equal(1, hud.AnimBarn.GetInteger(SupermallConstants.State));
-        EngineLoop.Run(15);
-        Assert.Equal(new Vector3(100, 100, 0), hud.transform.GetChild(0).position);
-        hud.Effect(new Vector3(100, 400, 0), EFFECT_TYPE.BARN, "1", null);
-        Assert.Equal(2, ShowInputUI.cropsCount);
+        GameServerStandIn.GameServer server = TownMap.Start();
+        try
+        {
+            HudEffect.Insatnce.addXpEffect(new Vector3(50, 50, 0), 4);
+            EngineLoop.Step();
+            XPEffect popup = null;
+            foreach (XPEffect e in GameObjectPooling.Instance.GetComponentsInChildren<XPEffect>(true)) if (e.gameObject.activeSelf) popup = e;
+            Assert.Equal("4" + SupermallConstants.XP, popup.text.text);
+            Assert.Equal(4f, XP.CurrentSubXP);
 
-        Assert.True(EngineLoop.RunUntil(() => hud.transform.childCount == 1, 3000));
-        Assert.Equal(1, hud.AnimBarn.GetInteger(SupermallConstants.State));
-        Assert.True(EngineLoop.RunUntil(Hud.Landed, 3000));
-        Assert.Equal(0, ShowInputUI.cropsCount);
-        Assert.Equal(0, hud.AnimBarn.GetInteger(SupermallConstants.State));
-        Assert.Empty(EngineLoop.Exceptions);
+            popup.DestroyEffect();
+            popup.DestroyEffect();
+            EngineLoop.Run(55);
+            Assert.True(popup.gameObject.activeSelf);
+            EngineLoop.Run(10);
+            Assert.False(popup.gameObject.activeSelf);
+            Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<UpdateXP>().progressBar.fillAmount > 0, 600));
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 }

@@ -1,187 +1,167 @@
 using Analytics;
+using IsoTools;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The least of a town map scene the map tests need: the engine with its HUD leaves, a camera, the tutorial done.</summary>
-static class MapScene
+/// <summary>The town map as a player past the tutorial finds it after a start, and what that player does on it.</summary>
+static class TownMap
 {
-    public static Camera MainCamera(Vector3 at, float size)
+    /// <summary>A fresh game started as the program starts it, saved with the tutorial done at this level and these coins (and what more is given), and started again.</summary>
+    public static GameServerStandIn.GameServer Start(int level = 4, float coins = 300, System.Action more = null)
     {
-        Camera camera = new GameObject("Main Camera").AddComponent<Camera>();
-        camera.tag = "MainCamera";
-        camera.orthographicSize = size;
-        camera.transform.position = at;
-        CameraController.mainCamera = camera;
-        return camera;
+        GameServerStandIn.GameServer server = World.StartToMap();
+        FtueManager ftue = Singleton<FtueManager>.Instance;
+        ftue.FTUE_INDEX = ftue.helps.Length;
+        XP.CurrentXP = level;
+        XP.Coins = coins;
+        more?.Invoke();
+        Restart();
+        return server;
     }
 
-    /// <summary>A map item view of the given footprint, with its click collider, flip layer, edit tile and mode animator.</summary>
-    public static MapItemView View(FACTORY_TYPE type, int rows, bool isNew = false)
+    /// <summary>The game is paused (it saves) and started again on its data: run until the opening glide has ended, and close the page it opened.</summary>
+    public static void Restart()
     {
-        MapItemView v = new GameObject(type.ToString()).AddComponent<MapItemView>();
-        v.FactoryType = type;
-        v.size = new Vector3(rows, rows, 1);
-        v.gameObject.AddComponent<PolygonCollider2D>();
-        v.FactoryModeAnim = v.gameObject.AddComponent<Animator>();
-        v.Layer = new GameObject("Layer").AddComponent<MapItemLayer>();
-        v.Layer.transform.SetParent(v.transform, false);
-        v.EditModeTile = new GameObject("EditTile");
-        v.Item = new MapItem((int)type, 0, isNew);
-        v.Item.getTotalRows = v.Item.getTotalCols = rows;
-        return v;
+        EngineLoop.Pause(true);
+        World.Launch();
+        Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+        EngineLoop.Run(30);
+        Assert.True(EngineLoop.RunUntil(() => !CameraController.moveCamera, 600));
+        UIManager.HidePage(UIManager.CurrentPage);
     }
 
-    /// <summary>Places view on the map at (row, col) as a loaded map has it: item listed, cells covered, view registered.</summary>
-    public static void Put(MapEngine e, MapItemView v, int row, int col)
+    public static void Stop(GameServerStandIn.GameServer server)
     {
-        v.Item.MapItemPositionRow = row;
-        v.Item.MapItemPositionCol = col;
-        v.Set();
-        MapInfo.Instance.addItemOnMap(v.Item);
-        Util.writeCollisionCell(row, col, v.Item, false);
-        if (!e.MapItemsOnMap.ContainsKey(v.Item.ItemId))
-        {
-            e.MapItemsOnMap.Add(v.Item.ItemId, new System.Collections.Generic.Dictionary<string, MapItemView>());
-        }
-        e.MapItemsOnMap[v.Item.ItemId].Add(v.Item.UniqueId, v);
+        AdsManager.timeIncrementer = 0;
+        server.Stop();
     }
 
-    /// <summary>Saves items of one type at the given (row, col) pairs, then lets the map load them from a prefab view.</summary>
-    public static void Load(MapEngine e, FACTORY_TYPE type, params int[] rowCols)
+    /// <summary>An hour passes on the game's clock.</summary>
+    public static void Later()
     {
-        MapItemView prefab = null;
-        EngineLoop.Prefab(() => (prefab = View(type, 2)).gameObject);
-        e.Factories = new[] { new MapEngine.FactoryObj { type = type, gameObject = prefab } };
-        for (int i = 0; i < rowCols.Length; i += 2)
-        {
-            MapItem item = new MapItem((int)type, 0, false) { MapItemPositionRow = rowCols[i], MapItemPositionCol = rowCols[i + 1], getTotalRows = 2, getTotalCols = 2 };
-            MapInfo.Instance.addItemOnMap(item);
-            Util.writeCollisionCell(item.MapItemPositionRow, item.MapItemPositionCol, item, false);
-        }
-        Game.GameData.isLoaded = true;
-        Assert.True(EngineLoop.RunUntil(() => LoadingGame.loadingComplete, 60));
+        AdsManager.timeIncrementer++;
+        EngineLoop.Run(3);
     }
 
-    public static MapEngine Engine(int xp = 3)
+    /// <summary>The build page's buy of the item, placed where the map offers it and confirmed.</summary>
+    public static MapItemView Place(FACTORY_TYPE type, Decorative_type decorative = Decorative_type.NONE)
     {
-        World.Fresh();
-        GameEngine.activeScenename = SupermallConstants.MAP_SCENE_NAME;
-        MapInfo.setInstanceToNull();
-        Game.GameData.isLoaded = false;
-        FtueManager.isLoadingForTheFirstTime = false;
-        UIManager.isUIActive = false;
-        CameraController.Scrolling = CameraController.Zoom = false;
-        CameraController.additionalZoom = 0;
-        XP.CurrentXP = xp;
-        XP.CurrentDAY = 1;
-        Singleton<FtueManager>.Instance.FTUE_INDEX = 99;
-        new GameObject("IsoWorld").AddComponent<IsoTools.IsoWorld>();
-        new GameObject("Events").AddComponent<UnityEngine.EventSystems.EventSystem>();
-        MainCamera(Vector3.zero, 5);
-        MapEngine e = null;
-        EngineLoop.Build(() =>
-        {
-            World.Analytics();
-            e = new GameObject("Map").AddComponent<MapEngine>();
-            foreach (string button in new[] { "socialButtonObject", "FactoryIcon" })
-            {
-                GameObject holder = new GameObject(button + "Holder", typeof(Animator));
-                GameObject b = new GameObject(button, typeof(Animator));
-                b.transform.SetParent(holder.transform);
-                typeof(MapEngine).GetField(button).SetValue(e, b);
-            }
-            World.Fill(e);
-            e.puffEffect = e.effect = EngineLoop.Prefab(() => new GameObject("Puff", typeof(EffectHandler))).GetComponent<EffectHandler>();
-            e.Factories = new MapEngine.FactoryObj[0];
-            e.DefaultFactory = new MapItemView[0];
-            World.Fill(new GameObject("ShowTimeUI").AddComponent<ShowTimeUI>());
-            World.Fill(new GameObject("ShowInputUI").AddComponent<ShowInputUI>());
-            World.Fill(new GameObject("Loading").AddComponent<LoadingGame>());
-            new GameObject("Birds").AddComponent<BirdsGenerator>();
-        });
-        return e;
+        Assert.True(Singleton<PlantFactoryUI>.Instance.BuyItem(type, decorative));
+        MapItemView view = MapEngine.Instance.menuItem;
+        MapEngine.Instance.EditConfirm();
+        return view;
+    }
+
+    public static MapItemView Item(FACTORY_TYPE type)
+    {
+        foreach (MapItemView v in MapEngine.Instance.getItemsOfType((int)type).Values) return v;
+        return null;
+    }
+
+    /// <summary>Where the middle of the cells from (row, col) over size shows on the screen.</summary>
+    public static Vector3 Screen(Vector3 cell, Vector3 size)
+    {
+        return Camera.main.WorldToScreenPoint(IsoWorld.Instance.IsoToScreen(new Vector3(cell.x + size.x / 2, cell.y + size.y / 2, 0)));
+    }
+
+    public static Vector3 Screen(MapItemView item) => Screen(item.position, item.size);
+
+    /// <summary>A tap on the item; the camera glides to it, and it opens on arrival.</summary>
+    public static void Tap(MapItemView item)
+    {
+        Input.SetMouse(Screen(item), true);
+        EngineLoop.Step();
+        Input.SetMouse(Screen(item), false);
+        EngineLoop.Run(2);
+        Assert.True(EngineLoop.RunUntil(() => !CameraController.moveCamera, 300));
+    }
+
+    /// <summary>A finger pressed at from, moved to to and lifted.</summary>
+    public static void Drag(Vector3 from, Vector3 to)
+    {
+        Input.SetMouse(from, true);
+        EngineLoop.Step();
+        Input.SetMouse(to, true);
+        Input.SetTouch(0, to, TouchPhase.Moved, to - from);
+        EngineLoop.Step();
+        Input.SetMouse(to, false);
+        Input.SetTouches();
+        EngineLoop.Step();
     }
 }
 
-/// <summary>Job 3: the town map loads its items into views, buys, places, moves and flips them on free cells only.</summary>
+/// <summary>Job 3: the town map's items are bought from the build page, placed on free cells, moved and flipped, and kept.</summary>
 public class MapTests
 {
     [Fact]
-    public void BuyingAFactoryPlacesItOnFreeCellsSpendsItsPriceAndRefusesCoveredCells()
+    public void BoughtItemsArePaidPlacedMovedFlippedAndThereAfterARestart()
     {
-        MapEngine e = MapScene.Engine();
-        XP.Coins = 1000;
-        MapItemView first = MapScene.View(FACTORY_TYPE.HENCOOP, 2, true);
-        first.position = new Vector3(10, 10, 0);
-        e.MapMode = MapEngine.MAP_MODE.STATE_BUY;
-        e.menuItem = first;
+        GameServerStandIn.GameServer server = TownMap.Start();
+        try
+        {
+            MapEngine map = MapEngine.Instance;
+            MapItemView fence = TownMap.Place(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE);
+            MapItemView coop = TownMap.Place(FACTORY_TYPE.HENCOOP);
+            Assert.Equal(300 - 10 - 150, XP.Coins);
+            Assert.Equal(MapItem.STATE_BUILD, coop.Item.State);
 
-        e.EditConfirm();
+            Assert.True(EngineLoop.RunUntil(() => !CameraController.moveCamera, 300));
+            Input.SetMouse(TownMap.Screen(coop), true);
+            EngineLoop.Run(10);
+            Assert.Equal(MapEngine.MAP_MODE.STATE_EDIT, map.MapMode);
+            Vector3 cell = coop.position + new Vector3(2, 3, 0);
+            TownMap.Drag(TownMap.Screen(coop), TownMap.Screen(cell, coop.size));
+            Assert.Equal(cell, coop.position);
+            map.EditFlip();
+            map.EditConfirm();
+            Assert.Equal(MapEngine.MAP_MODE.STATE_NORMAL, map.MapMode);
+            Assert.False(MapInfo.Instance.getTilesInfo[(int)cell.x, (int)cell.y]);
 
-        Assert.Equal(850, XP.Coins);
-        Assert.Equal(MapEngine.MAP_MODE.STATE_NORMAL, e.MapMode);
-        Assert.Null(e.menuItem);
-        Assert.Single(MapInfo.Instance.ItemsOnMap);
-        Assert.Same(first, e.getItemViewWithUniqueId((int)FACTORY_TYPE.HENCOOP, "10_10"));
-        Assert.False(MapInfo.Instance.getTilesInfo[11, 11]);
-        Assert.True(MapInfo.Instance.getTilesInfo[12, 12]);
-        Assert.Equal(MapItem.STATE_BUILD, first.Item.State);
-
-        MapItemView second = MapScene.View(FACTORY_TYPE.HENCOOP, 2, true);
-        second.position = new Vector3(11, 11, 0);
-        e.MapMode = MapEngine.MAP_MODE.STATE_BUY;
-        e.menuItem = second;
-        Assert.False(Util.isItemOnValidPosition(89, 0, second));
-
-        e.EditConfirm();
-
-        Assert.Equal(850, XP.Coins);
-        Assert.Equal(MapEngine.MAP_MODE.STATE_BUY, e.MapMode);
-        Assert.Same(second, e.menuItem);
-        Assert.Single(MapInfo.Instance.ItemsOnMap);
-        Assert.Empty(EngineLoop.Exceptions);
+            TownMap.Restart();
+            Assert.Equal(140f, XP.Coins);
+            MapItemView coopAgain = MapEngine.Instance.getItemViewWithUniqueId((int)FACTORY_TYPE.HENCOOP, cell.x + "_" + cell.y);
+            Assert.Equal(cell, coopAgain.position);
+            Assert.Equal(1, coopAgain.Item.FlipID);
+            Assert.True(coopAgain.Layer.transform.localScale.x < 0);
+            Assert.NotNull(MapEngine.Instance.getItemViewWithUniqueId((int)FACTORY_TYPE.DECORATIVE, fence.Item.UniqueId));
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 
     [Fact]
-    public void MovingAndFlippingAnItemFreesItsOldCellsCoversTheNewOnesAndKeepsItsCollider()
+    public void APlaceOnCoveredCellsAndAnItemBeyondTheCoinsAreRefused()
     {
-        MapEngine e = MapScene.Engine();
-        MapItemView view = MapScene.View(FACTORY_TYPE.HENCOOP, 2);
-        MapScene.Put(e, view, 20, 20);
-        Vector2[] path = view.GetComponent<PolygonCollider2D>().GetPath(0);
+        GameServerStandIn.GameServer server = TownMap.Start(4, 170);
+        try
+        {
+            MapEngine map = MapEngine.Instance;
+            PlantFactoryUI build = Singleton<PlantFactoryUI>.Instance;
+            MapItemView coop = TownMap.Place(FACTORY_TYPE.HENCOOP);
+            Assert.False(build.BuyItem(FACTORY_TYPE.HENCOOP, Decorative_type.NONE));
 
-        e.goForEditForThisItem(view);
-        Assert.Equal(MapEngine.MAP_MODE.STATE_EDIT, e.MapMode);
-        Assert.True(MapInfo.Instance.getTilesInfo[20, 20]);
-        Assert.Equal(path[0] * 2, view.GetComponent<PolygonCollider2D>().GetPath(0)[0]);
-        view.position = new Vector3(30, 25, 0);
-        e.EditFlip();
-        e.EditConfirm();
+            Assert.True(build.BuyItem(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE));
+            MapItemView fence = map.menuItem;
+            EngineLoop.Run(30);
+            TownMap.Drag(TownMap.Screen(fence), TownMap.Screen(coop));
+            Assert.Equal(coop.position, fence.position);
+            Assert.Equal(map.NotAvailableCellColor, fence.BaseTiles.Find("00").GetComponent<SpriteRenderer>().color);
+            map.EditConfirm();
+            Assert.Equal(MapEngine.MAP_MODE.STATE_BUY, map.MapMode);
+            map.EditCancel();
+            EngineLoop.Step();
 
-        Assert.Equal(MapEngine.MAP_MODE.STATE_NORMAL, e.MapMode);
-        Assert.True(MapInfo.Instance.getTilesInfo[21, 21]);
-        Assert.False(MapInfo.Instance.getTilesInfo[31, 26]);
-        Assert.Equal("30_25", view.Item.UniqueId);
-        Assert.Same(view, e.getItemViewWithUniqueId((int)FACTORY_TYPE.HENCOOP, "30_25"));
-        Assert.Null(e.getItemViewWithUniqueId((int)FACTORY_TYPE.HENCOOP, "20_20"));
-        Assert.Equal(1, view.Item.FlipID);
-        Assert.True(view.Layer.transform.localScale.x < 0);
-        Assert.Equal(path, view.GetComponent<PolygonCollider2D>().GetPath(0));
-        Assert.Empty(EngineLoop.Exceptions);
-    }
-
-    [Fact]
-    public void LoadingTheMapMakesAViewOfEachSavedItemOnItsCell()
-    {
-        MapEngine e = MapScene.Engine(1);
-        MapScene.Load(e, FACTORY_TYPE.BAKERY, 5, 7, 40, 7);
-
-        Assert.Equal(100, LoadingGame.Instance.Percent);
-        Assert.Equal(2, e.getItemsOfType((int)FACTORY_TYPE.BAKERY).Count);
-        MapItemView view = e.getItemViewWithUniqueId((int)FACTORY_TYPE.BAKERY, "40_7");
-        Assert.Same(MapInfo.Instance.ItemsOnMap[1], view.Item);
-        Assert.Equal(new Vector3(40, 7, 0), view.position);
-        Assert.Equal(2, view.Item.getTotalRows);
-        Assert.Empty(EngineLoop.Exceptions);
+            Assert.Equal(20f, XP.Coins);
+            Assert.Single(MapInfo.Instance.ItemsOnMap);
+            Assert.True(fence == null);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 }

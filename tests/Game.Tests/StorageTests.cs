@@ -1,86 +1,81 @@
 using System;
+using Analytics;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 6: the storage screen lists the barn's goods and puts a chosen quantity on a sale slot, saved through the server.</summary>
+/// <summary>Job 6: a slot of the roadside shop opens the storage page, which puts up to the stored quantity of a product on sale, saved through the server.</summary>
 public class StorageTests
 {
-    static StroageUI Storage(SaleSlot slot)
+    static GameServerStandIn.GameServer Start()
     {
-        World.Fresh();
-        MapInfo.setInstanceToNull();
-        Inventory.SetInstanceToNull();
-        World.NoArt();
-        GameEngine.xpDetails = new XPSystemDetail(5, 0);
-        Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount = 7;
-        Inventory.GetProduct(27).OrganicCount = 3;
-        StroageUI s = null;
-        EngineLoop.Build(() =>
+        GameServerStandIn.GameServer server = TownMap.Start(4, 300, () =>
         {
-            World.Analytics();
-            UIManager ui = new GameObject("UI").AddComponent<UIManager>();
-            s = World.Fill(new GameObject("Storage").AddComponent<StroageUI>());
-            s.loadingRotater = new GameObject("Rotator").AddComponent<LoadingRotator>();
-            s.scrollrect = s.gameObject.AddComponent<ScrollRect>();
-            s.layout = s.gameObject.AddComponent<GridLayoutGroup>();
-            s.ShopProdcutPrefeb = EngineLoop.Prefab(() => new GameObject("Product", typeof(ShopProductUi)));
-            ui.RegisterPage(UI_PAGES_ID.StorageUI, s.gameObject);
-            ui.RegisterPage(UI_PAGES_ID.RoadsideShopUI, new GameObject("Roadside"));
+            Inventory.GetProduct(PRODUCT_IDS.STRAWBERRY).AddCount(2, true, false);
+            Inventory.GetProduct(PRODUCT_IDS.MILK).AddCount(3, true, false);
         });
-        UIManager.ShowPage(UI_PAGES_ID.StorageUI);
-        s.setData(slot);
-        return s;
+        TownMap.Tap(TownMap.Item(FACTORY_TYPE.SALE_FACTORY));
+        Assert.Equal(UI_PAGES_ID.RoadsideShopUI, UIManager.CurrentPage);
+        return server;
+    }
+
+    static StroageUI OpenSlot(int slot)
+    {
+        UnityEngine.Object.FindObjectOfType<RoadsideShopUi>().slotTexts[slot].transform.parent.GetComponent<Button>().onClick.Invoke();
+        Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
+        return Singleton<StroageUI>.Instance;
     }
 
     [Fact]
-    public void PuttingTheMostStockedProductOnSaleTakesItFromTheBarnAndSavesTheSlot()
+    public void EachSlotPutsAChosenProductOnSaleUpToTheStoredQuantity()
     {
-        GameServerStandIn.GameServer server = World.Server();
+        GameServerStandIn.GameServer server = Start();
         try
         {
-            SaleSlot slot = new SaleSlot();
-            StroageUI s = Storage(slot);
-            PlayerProfile.getInstance().UserID = (string)World.Post(server, "WELCOME_API", "{\"device\":\"t3\"}")["Data"]["Profile"]["Data"]["userId"];
-            Assert.Equal(2, s.conteintParent.childCount);
-            Assert.Equal((int)PRODUCT_IDS.BREAD, s.SelectedProdcut.Id);
-            Assert.Equal("3x", s.sellingCount.text);
-            Assert.Equal("18", s.sellingPrice.text);
-
-            s.plusQty();
-            s.rigtDirectBtn();
-            Assert.Equal(4 * 6 * 250 / 100, slot.Price);
-            Assert.False(s.plusPriceBtn.interactable);
-            s.PutOnSale();
-
-            Assert.Equal(4, slot.Qty);
-            Assert.Equal(3, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
+            StroageUI storage = OpenSlot(0);
+            EngineLoop.Step();
+            Assert.Equal(2, storage.conteintParent.childCount);
+            Assert.Equal((int)PRODUCT_IDS.MILK, storage.SelectedProdcut.Id);
+            storage.conteintParent.GetChild(1).GetComponent<ShopProductUi>().OnClick();
+            Assert.Equal((int)PRODUCT_IDS.STRAWBERRY, storage.SelectedProdcut.Id);
+            storage.plusQty();
+            storage.plusQty();
+            Assert.Equal("2x", storage.sellingCount.text);
+            Assert.False(storage.plusQtyBtn.interactable);
+            storage.PutOnSale();
             Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 100));
-            Assert.Equal(3, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
-            Assert.False(s.gameObject.activeSelf);
+
+            OpenSlot(1).PutOnSale();
+            Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 100));
+            RoadsideShopUi shop = UnityEngine.Object.FindObjectOfType<RoadsideShopUi>();
+            Assert.StartsWith("Strawberry x2", shop.slotTexts[0].text);
+            Assert.StartsWith("Milk x1", shop.slotTexts[1].text);
+            Assert.Equal(0, Inventory.GetProduct(PRODUCT_IDS.STRAWBERRY).OrganicCount);
+            Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
         {
-            Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-            server.Stop();
+            TownMap.Stop(server);
         }
     }
 
     [Fact]
     public void AFailedSaveGivesTheGoodsBackToTheBarn()
     {
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", World.ClosedUrl());
-        SaleSlot slot = new SaleSlot();
-        StroageUI s = Storage(slot);
-        new GameObject("Toasts").AddComponent<ToastManager>();
-
-        s.PutOnSale();
-        Assert.Equal(4, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
-        EngineLoop.RunUntil(() => Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount == 7, 100);
-
-        Environment.SetEnvironmentVariable("GAME_SERVER_URL", null);
-        Assert.Equal(7, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
-        Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
+        GameServerStandIn.GameServer server = Start();
+        try
+        {
+            StroageUI storage = OpenSlot(0);
+            Environment.SetEnvironmentVariable("GAME_SERVER_URL", World.ClosedUrl());
+            storage.PutOnSale();
+            Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
+            Assert.True(EngineLoop.RunUntil(() => Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount == 3, 100));
+            Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 }

@@ -1,59 +1,59 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: to-do tasks come from level-up unlocks and finished factories, and go when the player does what they ask.</summary>
+/// <summary>Job 15: to-do tasks come from a level-up's unlocks and from factories at work, and go when the player does what they ask.</summary>
 public class ToDoTests
 {
     [Fact]
-    public void AnUnlockedFactoryBecomesAPlaceTaskThatPlacingItCompletes()
+    public void ALevelUpGivesPlaceTasksAndPlacingTheFactoryCompletesItsTask()
     {
-        MapEngine e = MapScene.Engine();
-        ToDoHandler todo = ToDoHandler.getInstance();
-        XP.Coins = 1000;
-
-        todo.addTask(new List<LevelUp.ItemUnlcoked> { new LevelUp.ItemUnlcoked(ITEM_UNLOCK_TYPE.ITEM_TYPE_FACTORY, (int)FACTORY_TYPE.HENCOOP, 2) });
-        TodoTask task = todo.getTask((int)FACTORY_TYPE.HENCOOP, TaskType.Create_Factory);
-        Assert.Equal(2, task.Target);
-        Assert.True(todo.IsAnyTaskAvailable());
-
-        for (int i = 0; i < 2; i++)
+        GameServerStandIn.GameServer server = TownMap.Start(4, 300, () => XP.CurrentSubXP = 69);
+        try
         {
-            MapItemView hencoop = MapScene.View(FACTORY_TYPE.HENCOOP, 2, true);
-            hencoop.position = new Vector3(10 + 3 * i, 10, 0);
-            e.MapMode = MapEngine.MAP_MODE.STATE_BUY;
-            e.menuItem = hencoop;
-            e.EditConfirm();
-            Assert.Equal(1 - i, task.Target);
-        }
+            ToDoHandler todo = ToDoHandler.getInstance();
+            TownMap.Place(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE);
+            Assert.Null(todo.getTask((int)FACTORY_TYPE.APPLE_TREE, TaskType.Create_Factory));
+            Assert.True(EngineLoop.RunUntil(() => XP.CurrentXP == 5, 600));
+            Assert.Equal(1, todo.getTask((int)FACTORY_TYPE.APPLE_TREE, TaskType.Create_Factory).Target);
 
-        Assert.Null(todo.getTask((int)FACTORY_TYPE.HENCOOP, TaskType.Create_Factory));
-        Assert.Empty(EngineLoop.Exceptions);
+            EngineLoop.Run(30);
+            TownMap.Place(FACTORY_TYPE.APPLE_TREE);
+            Assert.Null(todo.getTask((int)FACTORY_TYPE.APPLE_TREE, TaskType.Create_Factory));
+            Assert.True(todo.IsAnyTaskAvailable());
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 
     [Fact]
     public void ACollectTaskNeedsABuiltFactoryAndCollectingTheProductCompletesIt()
     {
-        MapEngine e = MapScene.Engine();
-        Inventory.SetInstanceToNull();
-        World.NoArt();
-        ToDoHandler todo = ToDoHandler.getInstance();
-        MapItemView bakery = MapScene.View(FACTORY_TYPE.BAKERY, 2, true);
+        GameServerStandIn.GameServer server = TownMap.Start();
+        try
+        {
+            ToDoHandler todo = ToDoHandler.getInstance();
+            TownMap.Place(FACTORY_TYPE.BAKERY);
+            todo.addTaskToClollectProduct((int)PRODUCT_IDS.BREAD);
+            Assert.Null(todo.getTask((int)PRODUCT_IDS.BREAD, TaskType.Collect_Product));
 
-        todo.addTaskToClollectProduct((int)PRODUCT_IDS.BREAD);
-        Assert.Empty(todo.Tasks);
-        MapScene.Put(e, bakery, 10, 10);
-        todo.addTaskToClollectProduct((int)PRODUCT_IDS.BREAD);
-        Assert.Empty(todo.Tasks);
+            todo.addTaskToClollectProduct((int)PRODUCT_IDS.STRAWBERRY);
+            todo.addTaskToClollectProduct((int)PRODUCT_IDS.STRAWBERRY);
+            Assert.Single(todo.Tasks);
+            MapItemView farm = TownMap.Item(FACTORY_TYPE.FARM);
+            TownMap.Tap(farm);
+            Assert.True(ShowInputUI.Instance.SelectProduct(1));
+            TownMap.Later();
+            TownMap.Tap(farm);
 
-        bakery.Item.State = MapItem.STATE_READY;
-        todo.addTaskToClollectProduct((int)PRODUCT_IDS.BREAD);
-        todo.addTaskToClollectProduct((int)PRODUCT_IDS.BREAD);
-        Assert.Single(todo.Tasks);
-        bakery.Item.ProductToCollect.Add(PRODUCT_IDS.BREAD);
-        bakery.CollectProducts();
-
-        Assert.Empty(todo.Tasks);
-        Assert.Empty(EngineLoop.Exceptions);
+            Assert.Empty(todo.Tasks);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
     }
 }

@@ -77,6 +77,7 @@ public static class World
         DemandGenerationDetails.setNull();
         TreeSetDataController.setNull();
         LoadingGame.loadingComplete = false;
+        ShowInputUI.cropsCount = 0;
         typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(MapEngine).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
