@@ -145,11 +145,11 @@ public static class Scenes
         Make<FPS>(keep.transform, true);
     }
 
-    /// <summary>The scene's canvas, with the EventSystem that raycasts the UI under the pointer.</summary>
     /// <summary>
     /// The asset table's icon lists, under the names the game looks them up by: each product by its name, its
-    /// seller's variant (name_sam) and its own goods' icon (name_o, and id_o where the id's name differs); each factory, decorative,
-    /// avatar, power-up and store decorative by its type; a shelf pair per product category.
+    /// seller's variant (name_sam) and its own goods' icon (name_o, and id_o where the id is named otherwise);
+    /// each factory, decorative, avatar, power-up and store decorative by its type; a shelf pair per product
+    /// category.
     /// </summary>
     static void Icons(LoadAllAssets assets)
     {
@@ -187,6 +187,7 @@ public static class Scenes
         }
     }
 
+    /// <summary>The scene's canvas, with the EventSystem that raycasts the UI under the pointer.</summary>
     static Transform Canvas(string name = "Canvas")
     {
         Go("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
@@ -369,7 +370,12 @@ public static class Scenes
     {
         st.loadingRotater = Make<LoadingRotator>(st.transform, true);
         st.ShopProdcutPrefeb = Prefab<ShopProductUi>().gameObject;
-        st.ShopProdcutNotAvaiable = EngineLoop.Prefab(() => Ui("Text", Ui("NoProducts").transform).AddComponent<Text>().transform.parent.gameObject);
+        st.ShopProdcutNotAvaiable = EngineLoop.Prefab(() =>
+        {
+            GameObject none = Ui("NoProducts");
+            Ui("Text", none.transform).AddComponent<Text>();
+            return none;
+        });
     }
 
     /// <summary>The player's own roadside shop: each slot's button opens the storage page for that slot.</summary>
@@ -425,6 +431,7 @@ public static class Scenes
         });
     }
 
+    /// <summary>A HUD counter at (x, y) on the screen, with the animator it pulses with.</summary>
     static T Counter<T>(Transform canvas, float x, float y = 680) where T : Component
     {
         T counter = Make<T>(canvas, true, c => c.gameObject.AddComponent<Animator>());

@@ -42,6 +42,9 @@ public class StorageTests
             storage.plusQty();
             Assert.Equal("2x", storage.sellingCount.text);
             Assert.False(storage.plusQtyBtn.interactable);
+            storage.rigtDirectBtn();
+            Assert.Equal(2 * 2 * StroageUI.maxPercentForProfit / 100, PlayerProfile.getInstance().SaleSlots[0].Price);
+            Assert.False(storage.plusPriceBtn.interactable);
             storage.PutOnSale();
             Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 100));
 
