@@ -85,6 +85,7 @@ public static class World
         DayRewardsUiHandler.alreadyShownDailyRewards = false;
         GoogleMobileAds.Api.RewardBasedVideoAd.TestReset();
         ((IList)typeof(UIManager).GetField("openPages", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
+        ShowInputUI.cropsCount = 0;
         typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(MapEngine).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
