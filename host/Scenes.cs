@@ -308,13 +308,15 @@ public static class Scenes
     static void Store()
     {
         Persistent();
-        MainCamera().gameObject.AddComponent<IngGameCameraController>();
+        Camera camera = MainCamera();
+        camera.transform.position = new Vector3(5.5f, 3.5f, -10);
+        camera.gameObject.AddComponent<IngGameCameraController>();
         Transform canvas = Canvas();
         UIManager ui = Make<UIManager>(canvas, true);
-        Pages(ui, UI_PAGES_ID.InGameDecoratives);
-        Page<PauseMenuHandler>(ui, UI_PAGES_ID.Pause);
-        Page<GameOverScreen>(ui, UI_PAGES_ID.GAME_FINISH);
+        Pages(ui);
         Hud(canvas);
+        UiTest hud = StoreHud(canvas);
+        StorePages(ui, hud);
         Transform floor = Go("Floor").transform;
         var shelves = new System.Collections.Generic.List<ShelfView>();
         for (int x = 0; x < 12; x++)
@@ -327,7 +329,8 @@ public static class Scenes
                 tile.transform.position = new Vector3(x, y, 0);
                 if (y == 5 && x % 2 == 1 && x < 11)
                 {
-                    ShelfView shelf = Make<ShelfView>(floor, false, v => { v.shelfID = shelves.Count; v.tile = tile; v.dirtPrefab = Prefab<DirtInfo>(null, false); });
+                    ShelfView shelf = Make<ShelfView>(floor, false, v => { v.shelfID = shelves.Count; v.tile = tile; v.dirtPrefab = Dirt(); v.soldPerDirt = 3; });
+                    shelf.gameObject.AddComponent<BoxCollider2D>();
                     shelf.transform.position = tile.transform.position;
                     shelf.standPoint.position = new Vector3(x, y - 1, 0);
                     shelves.Add(shelf);
@@ -343,25 +346,160 @@ public static class Scenes
             e.customerPrefab = Prefab<Customer>(null, false);
             e.uiEffect = Make<UIEffectHandler>(canvas, true);
         });
-        Make<UiTest>(canvas, true);
-        Make<LoadinShutter>(canvas, true);
-        Make<CustomerGenerationLogic>();
+        Shutter(canvas);
+        Make<CustomerGenerationLogic>(null, false, c => c.settings = new System.Collections.Generic.List<XP_GAME_SETTINGS> { new XP_GAME_SETTINGS
+        {
+            xp = 1, maxOrdersPerCustomer = 2, maxOrdersToDemand = 6, maxSellingCount = 20, gameSetings = new System.Collections.Generic.List<MODE_SETTINGS>
+            {
+                new MODE_SETTINGS { mode = GAME_MODE.EASY, categorySettings = new[] { 1, 1, 1, 0 } },
+                new MODE_SETTINGS { mode = GAME_MODE.MEDIUM, categorySettings = new[] { 1, 1, 1, 1 } },
+                new MODE_SETTINGS { mode = GAME_MODE.HARD, categorySettings = new[] { 2, 1, 1, 1 } },
+            }
+        } });
         GameObject paths = Go("PathRequestManager");
         paths.AddComponent<PathFinding>();
         paths.AddComponent<PathRequestManager>();
-        Make<HeroController>(canvas, true);
+        Make<HeroController>(floor).transform.position = new Vector3(1, 2, 0);
+        Make<HoleInImage>(canvas, true, h => { h.holeAt = HOLE_AT.NONE; h.image = Ui("Hole", h.transform).AddComponent<RawImage>(); h.image.texture = new Texture2D(8, 8); });
         Make<BillingCounter>();
         Make<CashierHandler>();
-        Make<PowerUpHandler>(canvas, true);
+        PowerUps(canvas);
         Make<StoreCapacityBarControl>(canvas, true);
         Make<InBucketStandController>();
-        Make<AutoFiller>(null, false, a => a.fillPrefab = Prefab<ParabolicFill>(null, false));
+        Make<AutoFiller>(null, false, a => a.fillPrefab = Prefab<ParabolicFill>(f => f.product = Go("Unit", f.transform).AddComponent<SpriteRenderer>().transform, false));
         Make<TickManager>(null, false, t => t.tickPrefab = Prefab<Transform>(null, false).gameObject);
         Make<InvetoryView>(canvas, true);
-        Make<ShelfViewUI>(canvas, true);
+        ShelfChoice(canvas);
         Make<InGameDecorationsHandler>();
         Make<ItemsAddeerCollectItem>();
         Make<ToastManager>(canvas, true);
+    }
+
+    /// <summary>The store HUD: Play, pause, map, market and decorations buttons; the day, map and market counters each on its badge.</summary>
+    static UiTest StoreHud(Transform canvas)
+    {
+        Text Badge(string name, Transform parent) => Ui(name, Ui(name + "Badge", parent).AddComponent<Image>().transform).AddComponent<Text>();
+        return Make<UiTest>(canvas, true, u =>
+        {
+            u.StartButton = ButtonTo("StartButton", u.transform, u.Play).gameObject;
+            u.pauseButton = ButtonTo("PauseButton", u.transform, u.Pause).gameObject;
+            u.mainMenuMapButton = ButtonTo("MapButton", u.transform, u.Factory).gameObject;
+            u.ingameDecorationsButton = ButtonTo("DecorationsButton", u.transform, u.openInGameDecorations).gameObject;
+            u.CompleteThisLevelButton = ButtonTo("CompleteThisLevelButton", u.transform, u.completeThisLevel).gameObject;
+            ButtonTo("MarketButton", u.transform, u.openMarket);
+            u.dayCount = Badge("dayCount", u.transform);
+            u.mapCount = Badge("mapCount", u.transform);
+            u.marketCountUI = Badge("marketCountUI", u.transform);
+        });
+    }
+
+    /// <summary>The store's pages: decorations, pause (Resume; Main Menu resumes, then leaves for the map) and the end of the day with its perfection reward and a row per product sold.</summary>
+    static void StorePages(UIManager ui, UiTest hud)
+    {
+        InGameDecorativeshandler decoratives = Page<InGameDecorativeshandler>(ui, UI_PAGES_ID.InGameDecoratives);
+        decoratives.decoratives = new[] { Decorative(decoratives, INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET) };
+        Page<PauseMenuHandler>(ui, UI_PAGES_ID.Pause, p =>
+        {
+            ButtonTo("Resume", p.transform, hud.Resume);
+            p.mainMenuBtn = ButtonTo("MainMenu", p.transform, hud.Resume);
+            p.mainMenuBtn.onClick.AddListener(hud.Factory);
+        });
+        Page<GameOverScreen>(ui, UI_PAGES_ID.GAME_FINISH, g =>
+        {
+            ButtonTo("NextDay", g.transform, hud.RestartGame);
+            ButtonTo("Map", g.transform, hud.Factory);
+            g.productSoldRow = Prefab<ProductSold>();
+            g.perfectionReward = Make<PerfectionRewardPopup>(g.transform, true);
+            ButtonTo("Claim", g.perfectionReward.transform, g.perfectionReward.Claim);
+            g.perfectionReward.gameObject.SetActive(false);
+        });
+    }
+
+    /// <summary>A row of the decorations page: its buy button calls purchaseDecorative with the type.</summary>
+    static InGameDecorativeshandler.DecorativeObject Decorative(InGameDecorativeshandler page, INGAME_DECORATIVE_TYPE type)
+    {
+        Transform row = Ui(type.ToString(), page.transform).transform;
+        Transform price = Ui("Price", row).transform;
+        return new InGameDecorativeshandler.DecorativeObject
+        {
+            type = type,
+            btn = ButtonTo("Buy", row, () => page.purchaseDecorative((int)type)),
+            icon = Ui("Icon", row).AddComponent<Image>(),
+            limitText = Ui("Limit", row).AddComponent<Text>(),
+            coinsText = Ui("Coins", price).AddComponent<Text>(),
+            nameText = Ui("Name", row).AddComponent<Text>(),
+            purchaseIcon = Ui("PriceIcon", price).AddComponent<Image>(),
+            LockTint = Ui("Lock", row).AddComponent<Image>(),
+            Tick = Ui("Tick", row).AddComponent<Image>(),
+            xpText = Ui("Xp", row).AddComponent<Text>(),
+        };
+    }
+
+    /// <summary>The product choice of a shelf: a button (icon, count) per product offered, and the slots the chosen product flies into.</summary>
+    static void ShelfChoice(Transform canvas)
+    {
+        ShelfViewUI s = Make<ShelfViewUI>(canvas, true, v => v.panel = Ui("Panel", v.transform, false));
+        s.productButtons = new Button[6];
+        s.productIcons = new Image[6];
+        s.productCounts = new Text[6];
+        for (int i = 0; i < 6; i++)
+        {
+            s.productButtons[i] = Ui("Product" + i, s.panel.transform).AddComponent<Button>();
+            s.productIcons[i] = Ui("Icon", s.productButtons[i].transform).AddComponent<Image>();
+            s.productCounts[i] = Ui("Count", s.productButtons[i].transform).AddComponent<Text>();
+        }
+        s.slots = new[] { Ui("Slot0", s.panel.transform).AddComponent<Image>(), Ui("Slot1", s.panel.transform).AddComponent<Image>(), Ui("Slot2", s.panel.transform).AddComponent<Image>() };
+        Make<ParabolicAnimation>(null, false, a =>
+        {
+            a.AnimationItem = new System.Collections.Generic.List<Transform>();
+            a.product = Go("Unit", a.transform).AddComponent<SpriteRenderer>().transform;
+            a.targetPos = Go("Slots").transform;
+            a.targetPos.position = new Vector3(-4, 2, 0);
+        });
+    }
+
+    /// <summary>The dirt spot a shelf leaves: its sorting starts off and is switched on by DirtInfo.</summary>
+    static DirtInfo Dirt()
+    {
+        return Prefab<DirtInfo>(d =>
+        {
+            d.sortlayer = d.gameObject.AddComponent<SpriteSorting>();
+            d.sortlayer.Type = SpriteSorting.ObjectType.DIRT;
+            d.sortlayer.Root = d.transform;
+            Go("Spot", d.transform).AddComponent<SpriteRenderer>();
+            d.sortlayer.enabled = false;
+        }, false);
+    }
+
+    /// <summary>The shutter over the store: its clips call back when it has opened (open 1) and while it closes (open 2).</summary>
+    static void Shutter(Transform canvas)
+    {
+        Make<LoadinShutter>(canvas, true, s =>
+        {
+            s.loadingAnimator = s.gameObject.AddComponent<Animator>();
+            s.loadingAnimator.AddClipEvent(SupermallConstants.open, LoadinShutter.open, 0.5f, "shutterOPenCompleted");
+            s.loadingAnimator.AddClipEvent(SupermallConstants.open, LoadinShutter.closing, 0.2f, "closeTextEnable");
+            s.loadingAnimator.AddClipEvent(SupermallConstants.open, LoadinShutter.closing, 0.5f, "shutterClosed");
+        });
+    }
+
+    /// <summary>The power-up buttons; each bar sits on its own holder, which a running timed power-up shows.</summary>
+    static void PowerUps(Transform canvas)
+    {
+        Make<PowerUpHandler>(canvas, true, h =>
+        {
+            h.powerUpsPanel = Ui("PowerUps", h.transform);
+            powerUP PowerUp(POWERUP_TYPE type, float time, bool coolDown) => Add<powerUP>(Ui(type.ToString(), h.powerUpsPanel.transform), p =>
+            {
+                p.type = type;
+                p.time = time;
+                p.considerCoolDown = coolDown;
+                p.ProgressBar = Ui("ProgressBar", Ui("Bar", p.transform, false).transform).AddComponent<Image>();
+                p.helpUi = Ui("Help", p.transform, false);
+                p.gameObject.AddComponent<Button>().onClick.AddListener(() => p.startPowerUP(null));
+            });
+            h.powerUps = new[] { PowerUp(POWERUP_TYPE.TYPE_2XPORFIT, 10, false), PowerUp(POWERUP_TYPE.TYPE_AUTOFILL, 0, false), PowerUp(POWERUP_TYPE.TYPE_SKATE, 10, true) };
+        });
     }
 
     /// <summary>A friend's town: the camera, the friend's roadside shop and like/add-friend buttons, the HUD.</summary>

@@ -4,14 +4,20 @@ using UnityEngine;
 
 /// <summary>
 /// A* search over the store floor. The grid is the scene's Tile nodes, placed by the tiles' x and
-/// y; a node joins up to eight neighbours (diagonals only where both side nodes are walkable), with
-/// costs 10 straight and 14 diagonal. A search started here runs on the next frame and reports to
+/// y and made when the scene wakes, so that a day's shelves can block theirs; a node joins up to
+/// eight neighbours (diagonals only where both side nodes are walkable), with costs 10 straight and
+/// 14 diagonal. A search started here runs on the next frame and reports to
 /// the PathRequestManager on the same object, which must wake after this component.
 /// </summary>
 public class PathFinding : MonoBehaviour
 {
 	Dictionary<long, ANode> grid;
 	List<ANode> nodes;
+
+	void Awake()
+	{
+		BuildGrid();
+	}
 
 	public void StartFindPath(string name, Vector3 startPos, Vector3 targetPos)
 	{

@@ -41,6 +41,8 @@ public class SupermallEngine : Singleton<SupermallEngine>
     /// <summary>Unlocked products the inventory holds, the ones a shelf can be given.</summary>
     public List<ProductInfo> ProductItemAvailableInInvetory = new List<ProductInfo>();
     public List<Customer> Customers = new List<Customer>();
+    /// <summary>Coins the day's sales of each product brought.</summary>
+    public Dictionary<PRODUCT_IDS, int> EarningsByProduct = new Dictionary<PRODUCT_IDS, int>();
 
     ShelvesInfo info;
     bool generating;
@@ -121,9 +123,10 @@ public class SupermallEngine : Singleton<SupermallEngine>
         }
     }
 
+    /// <summary>Units the shelf holds at its capacity level; none while it has no product.</summary>
     public int GetShelfCapacity(Shelf shelf)
     {
-        return SupermallDesigner.getShelfCapacityPerUpgrade(shelf.UpgradeId);
+        return shelf.CurrentItemId < 0 ? 0 : SupermallDesigner.getShelfCapacityPerUpgrade(shelf.UpgradeId);
     }
 
     /// <summary>Products on the shelves that the inventory has none of; empty when every shelf can be stocked.</summary>
@@ -169,6 +172,7 @@ public class SupermallEngine : Singleton<SupermallEngine>
         }
         NumberOfCustomerGenerated = 0;
         NumberOfCustomerServed = 0;
+        EarningsByProduct.Clear();
         spawnTimer = 0;
         generating = true;
         dayRunning = true;
@@ -287,6 +291,7 @@ public class SupermallEngine : Singleton<SupermallEngine>
         itemsServed += count;
         PRODUCT_IDS id = (PRODUCT_IDS)product.Id;
         AddServed(ObjectiveHandler.getInstance().ItemsServedDetails, id, count);
+        AddServed(EarningsByProduct, id, coins);
         if (organic > 0)
         {
             AddServed(ObjectiveHandler.getInstance().OrganicItemsServedDetails, id, organic);

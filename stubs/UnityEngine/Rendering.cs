@@ -176,16 +176,32 @@ namespace UnityEngine
         public bool blocksRaycasts { get; set; } = true;
     }
 
-    /// <summary>Keeps the parameters and triggers; no animation is evaluated.</summary>
+    /// <summary>
+    /// Keeps the parameters and triggers; no animation is evaluated. The clip events the scene registers fire as the
+    /// engine fires a clip's events: when an integer parameter changes to the clip's value, each event's function is
+    /// called after its time (game time) on every script of this object that has it.
+    /// </summary>
     public class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        readonly List<(string parameter, int value, float time, string function)> clipEvents = new List<(string, int, float, string)>();
+
+        /// <summary>An event of the clip played when parameter becomes value: function is called time seconds into it.</summary>
+        public void AddClipEvent(string parameter, int value, float time, string function) => clipEvents.Add((parameter, value, time, function));
 
         public void SetTrigger(string name) => parameters[name] = true;
         /// <summary>True while the trigger is set and not yet reset.</summary>
         public bool IsTriggerSet(string name) => parameters.TryGetValue(name, out var v) && v is bool b && b;
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public void SetInteger(string name, int value) => parameters[name] = value;
+        public void SetInteger(string name, int value)
+        {
+            if (parameters.TryGetValue(name, out var old) && old is int o && o == value) return;
+            parameters[name] = value;
+            foreach (var e in clipEvents)
+                if (e.parameter == name && e.value == value)
+                    foreach (var mb in GetComponents<MonoBehaviour>())
+                        if (Lifecycle.Find(mb.GetType(), e.function, false) != null) mb.Invoke(e.function, e.time);
+        }
         public int GetInteger(string name) => parameters.TryGetValue(name, out var v) && v is int i ? i : 0;
     }
 

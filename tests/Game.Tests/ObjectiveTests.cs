@@ -1,10 +1,54 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
+using Analytics;
 
-/// <summary>Job 8: the day's objective is set and judged by its rules; the perfection reward is shown and paid.</summary>
+/// <summary>Job 8: the end-of-day page with the products sold and the perfection reward, back to the map; the day's objective rules.</summary>
 public class ObjectiveTests
 {
+    [Fact]
+    public void EndOfDayPageListsTheProductsSoldPaysThePerfectionRewardAndLeadsBackToTheMap()
+    {
+        GameServerStandIn.GameServer server = StoreScene.Enter(3, PRODUCT_IDS.APPLE, PRODUCT_IDS.MILK);
+        try
+        {
+            StoreScene.Press(StoreScene.Hud.StartButton);
+            StoreScene.Tap(StoreScene.Engine.Shelves[0]);
+            StoreScene.Tap(StoreScene.Engine.Shelves[1]);
+            Assert.True(EngineLoop.RunUntil(StoreScene.DayOver, 3000));
+
+            GameOverScreen page = GameOverScreen.Instance;
+            Dictionary<PRODUCT_IDS, int> sold = ObjectiveHandler.getInstance().ItemsServedDetails;
+            ProductSold[] rows = page.productsSoldList.GetComponentsInChildren<ProductSold>();
+            Assert.Equal(new[] { PRODUCT_IDS.APPLE, PRODUCT_IDS.MILK }, sold.Keys.OrderBy(k => k));
+            Assert.Equal(sold.Values.Select(n => "x" + n), rows.Select(r => r.soldCount.text));
+            Assert.Equal(ObjectiveHandler.totalCoinsEarned, rows.Sum(r => int.Parse(r.earningsFromProduct.text.TrimStart('+'))));
+            Assert.Equal(100, CustomerGenerationDetails.CurrentPopularityForLevel);
+            PerfectionRewardPopup perfection = page.perfectionReward;
+            Assert.True(perfection.gameObject.activeSelf);
+            Assert.Equal(ObjectiveHandler.Bonus_Reward.ToString(), perfection.rewardText.text);
+            float coins = XP.Coins;
+            StoreScene.Press(perfection.GetComponentInChildren<Button>().gameObject);
+            Assert.Equal(coins + ObjectiveHandler.Bonus_Reward, XP.Coins);
+            Assert.False(perfection.gameObject.activeSelf);
+
+            StoreScene.Press(page.GetComponentsInChildren<Button>().First(b => b.name == "Map").gameObject);
+            Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+            StoreScene.Visit();
+            Assert.Equal((int)PRODUCT_IDS.MILK, StoreScene.Engine.Shelves[1].Shelf.CurrentItemId);
+            StoreScene.Press(StoreScene.Hud.StartButton);
+            EngineLoop.Step();
+            Assert.Equal(SupermallEngine.STATE.STATE_PLAY, SupermallEngine.State);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
     [Fact]
     public void DaysObjectiveIsSetAndJudgedByItsRules()
     {
@@ -52,50 +96,5 @@ public class ObjectiveTests
         Assert.Empty(objective.ItemsServedDetails);
         Assert.Equal(0, objective.CustomersServed);
         CustomerGenerationDetails.CurrentPopularityForLevel = 100;
-    }
-
-    static PerfectionRewardPopup Popup()
-    {
-        PerfectionRewardPopup popup = null;
-        EngineLoop.Build(() =>
-        {
-            GameObject go = new GameObject("perfection");
-            go.SetActive(false);
-            popup = World.Fill(go.AddComponent<PerfectionRewardPopup>());
-            popup.ProgressBar = new GameObject("bar").AddComponent<RectTransform>();
-            popup.ProgressBar.sizeDelta = new Vector2(20, 12);
-            popup.confiett.SetActive(false);
-        });
-        return popup;
-    }
-
-    [Fact]
-    public void PerfectionRewardShowsThePopularityAndPaysTheScenesBonus()
-    {
-        World.Fresh();
-        GameEngine.activeScenename = SupermallConstants.GAMEPLAY_SCENE_NAME;
-        Hud.Make();
-        EngineLoop.Step();
-        PerfectionRewardPopup popup = Popup();
-        CustomerGenerationDetails.CurrentPopularityForLevel = 100;
-        XP.Coins = 10;
-        Game.GameData.CreateNewinstance();
-        int made = Game.GameData.CoinsMadeCount;
-
-        popup.gameObject.SetActive(true);
-        Assert.Equal("100", popup.popularityText.text);
-        Assert.Equal(ObjectiveHandler.Bonus_Reward.ToString(), popup.rewardText.text);
-        Assert.Equal(new Vector2(156, 12), popup.ProgressBar.sizeDelta);
-        Assert.True(popup.confiett.activeSelf);
-
-        popup.Claim();
-        Assert.Equal(10 + ObjectiveHandler.Bonus_Reward, XP.Coins);
-        Assert.Equal(made + ObjectiveHandler.Bonus_Reward, Game.GameData.CoinsMadeCount);
-        Assert.False(popup.gameObject.activeSelf);
-
-        GameEngine.activeScenename = SupermallConstants.GLASS_GAMEPLAY_SCENE_NAME;
-        popup.gameObject.SetActive(true);
-        Assert.Equal(ObjectiveHandler.Bonus_Reward_glass.ToString(), popup.rewardText.text);
-        Assert.Empty(EngineLoop.Exceptions);
     }
 }

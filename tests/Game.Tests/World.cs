@@ -77,8 +77,11 @@ public static class World
         DemandGenerationDetails.setNull();
         TreeSetDataController.setNull();
         LoadingGame.loadingComplete = false;
+        SupermallEngine.State = SupermallEngine.STATE.ASSIGN_SHELF;
+        FtueManager.isLoadingForTheFirstTime = true;
         typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(MapEngine).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(ObjectiveHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
         {
             for (Type b = t.BaseType; b != null; b = b.BaseType)
