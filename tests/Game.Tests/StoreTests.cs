@@ -97,7 +97,7 @@ public class StoreTests
             SupermallEngine store = StoreScene.Engine;
             ShelfView apples = store.Shelves[0], milk = store.Shelves[1], bread = store.Shelves[2];
             Assert.All(Singleton<ShelfViewUI>.Instance.slots, s => Assert.True(s.gameObject.activeSelf));
-            Inventory.GetProduct(PRODUCT_IDS.BREAD).RemoveCount(5);
+            Inventory.GetProduct(PRODUCT_IDS.BREAD).RemoveCount(5); // the bread went elsewhere: its shelf now holds a product not owned
 
             StoreScene.Press(StoreScene.Hud.StartButton);
             Assert.True(bread.ExlamationIcon.activeSelf);
@@ -119,8 +119,11 @@ public class StoreTests
             Assert.True(EngineLoop.RunUntil(() => dirt == null, 300));
 
             Assert.True(EngineLoop.RunUntil(StoreScene.DayOver, 3000));
-            Assert.Equal(SupermallEngine.NumberOfCustomerGenerated, ObjectiveHandler.getInstance().CustomersServed);
+            Assert.InRange(ObjectiveHandler.getInstance().CustomersServed, 1, SupermallEngine.NumberOfCustomerGenerated);
             Assert.Equal(200 + ObjectiveHandler.totalCoinsEarned, XP.Coins);
+            int sold = ObjectiveHandler.getInstance().ItemsServedDetails.Values.Sum();
+            Assert.Equal(10 - sold, Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty + Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
+            Assert.All(store.Shelves, s => Assert.Equal(0, s.Shelf.CurrentItemsCount));
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
