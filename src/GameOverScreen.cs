@@ -5,8 +5,8 @@ using UnityEngine.UI;
 /// <summary>
 /// The store's end-of-day page (UI_PAGES_ID.GAME_FINISH). When shown it lists the day's results
 /// and a row (ProductSold) per product sold, opens the perfection reward when the day ended with
-/// full popularity and the daily rewards panel if a reward is due, and on the first days points a hand at the
-/// one way on: after day 1 at the next day (NextDayHandObject), after day 2 at the map
+/// full popularity and the daily rewards panel if a reward is due, and on the first days points a
+/// hand at the one way on: after day 1 at the next day (NextDayHandObject), after day 2 at the map
 /// (mapHandObject). Other buttons check these hands before acting.
 /// </summary>
 public class GameOverScreen : MonoBehaviour
