@@ -86,8 +86,10 @@ public static class World
         GoogleMobileAds.Api.RewardBasedVideoAd.TestReset();
         ((IList)typeof(UIManager).GetField("openPages", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         ShowInputUI.cropsCount = 0;
+        SupermallEngine.State = SupermallEngine.STATE.ASSIGN_SHELF;
         typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(MapEngine).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
+        typeof(ObjectiveHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         foreach (Type t in typeof(Analytics.Singleton<>).Assembly.GetTypes())
         {
             for (Type b = t.BaseType; b != null; b = b.BaseType)
