@@ -137,6 +137,7 @@ public static class Scenes
             p.effect = Prefab<XPEffect>(e => e.gameObject.SetActive(false));
             p.saleProfileUI = Prefab<SaleProfileUI>();
         });
+        Make<FtueManager>(keep.transform, true, m => m.Hand = Ui("Hand", m.transform, false));
         Make<GiftManager>(keep.transform);
         Make<LocalNotificationManager>(keep.transform);
         Make<Firebase.Sample.Messaging.FCMHandler>(keep.transform);
@@ -324,7 +325,6 @@ public static class Scenes
         Fill(cc);
 
         Make<MapAssets>().Crops = new Crops[0];
-        Make<FtueManager>(canvas, true, m => m.Hand = Ui("Hand", m.transform, false));
         Make<HelpArrow>(canvas, true, a => a.canvas = canvas.GetComponent<Canvas>());
         Hud(canvas);
         Make<BirdsGenerator>().birdPrefab = Prefab<Transform>(null, false).gameObject;

@@ -40,7 +40,6 @@ public class AdsTests : System.IDisposable
         EngineLoop.Pause(true);
         World.Launch();
         Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
-        RewardTests.HudIcon();
         for (int i = 1; i <= 2; i++)
         {
             page = WatchForCoins();

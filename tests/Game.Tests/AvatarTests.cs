@@ -10,7 +10,6 @@ public class AvatarTests : System.IDisposable
     public void Dispose()
     {
         server?.Stop();
-        Hud.Clean();
     }
 
     /// <summary>Clicks the button named button among on's children.</summary>
@@ -27,7 +26,6 @@ public class AvatarTests : System.IDisposable
     public void TheAvatarChosenOnTheSocialPageIsSavedAndSentToTheServer()
     {
         server = World.StartToMap();
-        Hud.Assets();
         MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();
         SocialManager social = Object.FindObjectOfType<SocialManager>();
         Press(social, "Avatar");

@@ -10,18 +10,6 @@ public class RewardTests : System.IDisposable
 
     public void Dispose() => server?.Stop();
 
-    /// <summary>The map's HUD reward icon with its picture and amount (the map scene's HUD is issue 15's part; until it lands, the test gives it).</summary>
-    internal static void HudIcon()
-    {
-        HudEffect.Insatnce.HudEffectObj = EngineLoop.Prefab(() =>
-        {
-            GameObject icon = new GameObject("HudIcon");
-            new GameObject("Icon").AddComponent<Image>().transform.SetParent(icon.transform, false);
-            new GameObject("Amount").AddComponent<Text>().transform.SetParent(icon.transform, false);
-            return icon;
-        }).transform;
-    }
-
     /// <summary>After a run with no script errors, saves as a pause does and starts the program again (a day later when nextDay), run until the map's camera has settled.</summary>
     static void ComeBack(bool nextDay)
     {
@@ -34,7 +22,6 @@ public class RewardTests : System.IDisposable
         World.Launch();
         Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
         EngineLoop.Run(30);
-        HudIcon();
     }
 
     [Fact]
@@ -91,7 +78,6 @@ public class RewardTests : System.IDisposable
     public void TheWheelOnTheMapOpensItsPageAndASpinPaysThenWaitsForTheHoldTime()
     {
         server = World.StartToMap();
-        HudIcon();
         Assert.Null(Object.FindObjectOfType<SpinWheelUIHandler>());
         MapEngine.Instance.luckyWheelObject.GetComponent<MapItemView>().CustomMouseUp();
         SpinWheelUIHandler page = Object.FindObjectOfType<SpinWheelUIHandler>();
@@ -112,7 +98,6 @@ public class RewardTests : System.IDisposable
     public void TheSocialPageListsAchievementsReadyFirstAndOnlyADoneOneIsClaimed()
     {
         server = World.StartToMap();
-        HudIcon();
         ToDoHandler.getInstance().Achivements.Find(a => a.ID == ACHIVEMENT_ID.Smart_Seller).CurrentCount = 80;
         int gems = XP.Gems;
         MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();

@@ -16,7 +16,6 @@ public class SocialTests : IDisposable
     public void Dispose()
     {
         server?.Stop();
-        Hud.Clean();
     }
 
     JsonNode Post(string state, string body) => World.Post(server, state, body);
@@ -104,10 +103,6 @@ public class SocialTests : IDisposable
         server = World.StartToMap();
         string ann = Player("ann-phone", "Ann");
         Post("SEND_GIFT_API", "{\"uid\":\"" + ann + "\",\"target\":\"" + PlayerProfile.getInstance().UserID + "\",\"gift\":{\"productId\":" + (int)PRODUCT_IDS.MILK + ",\"gems\":2}}");
-        Hud.Assets();
-        // The map's HUD effect template has no icon and amount children yet: the test gives them.
-        new GameObject("Icon").AddComponent<Image>().transform.SetParent(HudEffect.Insatnce.HudEffectObj, false);
-        new GameObject("Amount").AddComponent<Text>().transform.SetParent(HudEffect.Insatnce.HudEffectObj, false);
         ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
         int milkBefore = milk.OrganicCount, gems = XP.Gems;
 

@@ -61,11 +61,12 @@ public class StartTests
     }
 
     [Fact]
-    public void EachVisitToTheStoreHasTheStoresOwnObjects()
+    public void EachVisitToTheStoreHasTheStoresOwnObjectsAndTheTutorialKeepsItsProgress()
     {
         GameServerStandIn.GameServer server = World.StartToMap();
         try
         {
+            Singleton<FtueManager>.Instance.FTUE_INDEX = 5;
             for (int visit = 0; visit < 2; visit++)
             {
                 Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.GAMEPLAY_SCENE_NAME);
@@ -75,6 +76,7 @@ public class StartTests
                 Assert.NotNull(Singleton<SupermallEngine>.Instance);
                 Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.MAP_SCENE_NAME);
                 Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+                Assert.Equal(5, Singleton<FtueManager>.Instance.FTUE_INDEX);
             }
         }
         finally

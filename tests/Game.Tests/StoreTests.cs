@@ -33,28 +33,6 @@ static class StoreScene
     {
         Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.GAMEPLAY_SCENE_NAME);
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == SupermallConstants.GAMEPLAY_SCENE_NAME && !Singleton<LoadinShutter>.Instance.isLoadingActive, 600));
-        Art();
-    }
-
-    /// <summary>
-    /// Until the map's issue gives the kept asset table its placeholder icon lists and HudEffect its icon's
-    /// image and amount text, the tests give them (empty lists: no icon is found).
-    /// </summary>
-    static void Art()
-    {
-        foreach (FieldInfo f in typeof(LoadAllAssets).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-        {
-            if (typeof(IList).IsAssignableFrom(f.FieldType) && f.GetValue(LoadAllAssets.Instance) == null)
-            {
-                f.SetValue(LoadAllAssets.Instance, Activator.CreateInstance(f.FieldType));
-            }
-        }
-        Transform icon = UnityEngine.Object.FindObjectOfType<HudEffect>().HudEffectObj;
-        if (icon.childCount == 0)
-        {
-            new GameObject("Icon").AddComponent<Image>().transform.SetParent(icon, false);
-            new GameObject("Amount").AddComponent<Text>().transform.SetParent(icon, false);
-        }
     }
 
     public static void Press(GameObject button)

@@ -27,6 +27,7 @@ public static class World
 
     public static void Fresh()
     {
+        GoogleMobileAds.Api.MobileAds.TestFill = false;
         EngineLoop.Reset();
         PlayerPrefs.DeleteAll();
         foreach (string f in Directory.GetFiles(Application.persistentDataPath))
@@ -86,6 +87,9 @@ public static class World
         GoogleMobileAds.Api.RewardBasedVideoAd.TestReset();
         ((IList)typeof(UIManager).GetField("openPages", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         ShowInputUI.cropsCount = 0;
+        LoadAllAssets.Instance = null;
+        GameEngine.activeScenename = SupermallConstants.StoryBoard_SCENE_NAME;
+        ((IList)typeof(DayRewardsUiHandler).GetField("rewards", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         SupermallEngine.State = SupermallEngine.STATE.ASSIGN_SHELF;
         typeof(ToDoHandler).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
         typeof(MapEngine).GetField("instance", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, null);
@@ -132,20 +136,6 @@ public static class World
         CustomAnalytics analytics = null;
         EngineLoop.Build(() => (analytics = Make<CustomAnalytics>()).httpreQuest = prefab);
         return analytics;
-    }
-
-    /// <summary>The asset table with empty icon lists (no art), as LoadAllAssets' static readers need.</summary>
-    public static LoadAllAssets NoArt()
-    {
-        LoadAllAssets assets = Make<LoadAllAssets>();
-        foreach (FieldInfo f in typeof(LoadAllAssets).GetFields(BindingFlags.NonPublic | BindingFlags.Instance))
-        {
-            if (typeof(IList).IsAssignableFrom(f.FieldType) && f.GetValue(assets) == null)
-            {
-                f.SetValue(assets, Activator.CreateInstance(f.FieldType));
-            }
-        }
-        return LoadAllAssets.Instance = assets;
     }
 
     /// <summary>The game-server stand-in, started, with the game pointed at it.</summary>
