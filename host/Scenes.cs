@@ -342,8 +342,7 @@ public static class Scenes
         DailyRewards(ui);
         Page<AdvertisementManager>(ui, UI_PAGES_ID.Advertisements);
         RewardedAdPopUp(ui);
-        Page<SocialManager>(ui, UI_PAGES_ID.SocialUi);
-        SocialPageParts(ui);
+        SocialPage(engine, Page<SocialManager>(ui, UI_PAGES_ID.SocialUi));
         Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, Storage);
         OwnShop(RoadsideShop(ui, false));
         Page<PlantFactoryUI>(ui, UI_PAGES_ID.PLANT_FACTORY);
@@ -355,10 +354,13 @@ public static class Scenes
             FactoryShelves(f);
         });
         Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
-        SocialPage(engine, ui.GetComponentInChildren<SocialManager>(true));
     }
 
-    /// <summary>The map's social button and the social page's rows: a friend row template, a gift row prefab whose buttons accept or decline, the selected friend's actions and the gift panel's products.</summary>
+    /// <summary>
+    /// The map's social button and the social page: a friend row template, a gift row prefab whose buttons accept or
+    /// decline, the selected friend's actions and the gift panel's products; the rewarded video offer, the achievements
+    /// list, and the avatar picker (a row per avatar, the chosen one, use and close) with the button that opens it.
+    /// </summary>
     static void SocialPage(MapEngine engine, SocialManager s)
     {
         engine.socialButtonObject.AddComponent<Button>().onClick.AddListener(() => UIManager.ShowPage(UI_PAGES_ID.SocialUi));
@@ -376,6 +378,23 @@ public static class Scenes
         {
             ButtonTo(p.ToString(), s.giftPanel.transform, () => s.sendGift((int)p));
         }
+        WatchVideoSocialUI offer = Make<WatchVideoSocialUI>(s.transform, true);
+        ButtonTo("Watch", offer.transform, offer.watchVideo);
+        Make<AchivementsUiHandler>(s.transform, true);
+        GameAvatarSelectionManager picker = Make<GameAvatarSelectionManager>(s.transform, true, m =>
+        {
+            m.avatarItems = new System.Collections.Generic.List<GameAvatarItem>();
+            foreach (Game_Avatar avatar in Enum.GetValues(typeof(Game_Avatar)))
+            {
+                m.avatarItems.Add(Make<GameAvatarItem>(m.transform, true, g => g.avatar = avatar));
+                ButtonTo("Select" + avatar, m.avatarItems[m.avatarItems.Count - 1].transform, () => m.selectAvatarItem((int)avatar));
+            }
+            m.finalAvatrSelected = Make<GameAvatarItem>(m.transform, true, g => g.finalSelected = true);
+            ButtonTo("Use", m.transform, m.Use);
+            ButtonTo("Close", m.transform, m.close);
+        });
+        picker.gameObject.SetActive(false);
+        ButtonTo("Avatar", s.transform, () => picker.gameObject.SetActive(true));
     }
 
     /// <summary>
@@ -427,32 +446,6 @@ public static class Scenes
             ButtonTo("WatchGems", r.transform, () => r.watchVideo((int)ADS_REWARD.GEM));
             ButtonTo("Close", r.transform, r.close);
         });
-    }
-
-    /// <summary>
-    /// What the social page holds besides its own fields and rows: the rewarded video offer, the achievements list,
-    /// and the avatar picker (a row per avatar, the chosen one, use and close) with the button that opens it.
-    /// </summary>
-    static void SocialPageParts(UIManager ui)
-    {
-        Transform page = ui.pages.Find(p => p.id == UI_PAGES_ID.SocialUi).page.transform;
-        WatchVideoSocialUI offer = Make<WatchVideoSocialUI>(page, true);
-        ButtonTo("Watch", offer.transform, offer.watchVideo);
-        Make<AchivementsUiHandler>(page, true);
-        GameAvatarSelectionManager picker = Make<GameAvatarSelectionManager>(page, true, m =>
-        {
-            m.avatarItems = new System.Collections.Generic.List<GameAvatarItem>();
-            foreach (Game_Avatar avatar in Enum.GetValues(typeof(Game_Avatar)))
-            {
-                m.avatarItems.Add(Make<GameAvatarItem>(m.transform, true, g => g.avatar = avatar));
-                ButtonTo("Select" + avatar, m.avatarItems[m.avatarItems.Count - 1].transform, () => m.selectAvatarItem((int)avatar));
-            }
-            m.finalAvatrSelected = Make<GameAvatarItem>(m.transform, true, g => g.finalSelected = true);
-            ButtonTo("Use", m.transform, m.Use);
-            ButtonTo("Close", m.transform, m.close);
-        });
-        picker.gameObject.SetActive(false);
-        ButtonTo("Avatar", page, () => picker.gameObject.SetActive(true));
     }
 
     /// <summary>The factory screen's panel of the run in progress, and its shelves of finished goods, each collected by its button.</summary>

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text.Json.Nodes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -110,23 +109,6 @@ public static class World
     public static T Make<T>(string name = null) where T : Component
     {
         return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
-    }
-
-    /// <summary>Gives every unset public GameObject, Transform, Graphic, Button or Animator field of c a child carrying it, as a scene wires them.</summary>
-    public static T Fill<T>(T c) where T : Component
-    {
-        foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
-        {
-            Type t = f.FieldType;
-            if (f.GetValue(c) is UnityEngine.Object o && o != null || !(t == typeof(GameObject) || t == typeof(Transform) || typeof(Graphic).IsAssignableFrom(t) || t == typeof(Button) || t == typeof(Animator)))
-            {
-                continue;
-            }
-            GameObject child = new GameObject(f.Name, typeof(RectTransform));
-            child.transform.SetParent(c.transform, false);
-            f.SetValue(c, t == typeof(GameObject) ? child : t == typeof(Transform) ? child.transform : (object)child.AddComponent(t));
-        }
-        return c;
     }
 
     /// <summary>The analytics object with its request prefab, which it pools as soon as it is enabled.</summary>
