@@ -109,7 +109,23 @@ public static class Scenes
         foreach (UI_PAGES_ID id in plain) ui.RegisterPage(id, Ui(id.ToString(), ui.transform));
         Page<PopUp>(ui, UI_PAGES_ID.POP_UP);
         Page<ShopScreen>(ui, UI_PAGES_ID.SHOP_SCREEN);
-        Page<SellerShopUI>(ui, UI_PAGES_ID.SELLER_SHOP);
+        Page<SellerShopUI>(ui, UI_PAGES_ID.SELLER_SHOP, SellerShop);
+    }
+
+    /// <summary>The seller's page: a buy button per package (icon, quantity, price), which the page wires to Buy, and a close button.</summary>
+    static void SellerShop(SellerShopUI s)
+    {
+        int packages = 0;
+        foreach (Seller seller in Market.Sellers) packages = Math.Max(packages, seller.Packages.Length);
+        (s.buyButtons, s.icons, s.qtyTexts, s.priceTexts) = (new Button[packages], new Image[packages], new Text[packages], new Text[packages]);
+        for (int i = 0; i < packages; i++)
+        {
+            s.buyButtons[i] = Ui("Package" + i, s.transform).AddComponent<Button>();
+            s.icons[i] = Ui("Icon", s.buyButtons[i].transform).AddComponent<Image>();
+            s.qtyTexts[i] = Ui("Qty", s.buyButtons[i].transform).AddComponent<Text>();
+            s.priceTexts[i] = Ui("Price", s.buyButtons[i].transform).AddComponent<Text>();
+        }
+        ButtonTo("Close", s.transform, s.Close);
     }
 
     // ---- objects that live through every scene ----
@@ -131,7 +147,7 @@ public static class Scenes
         Make<GameObjectPooling>(keep.transform, false, p =>
         {
             p.TodoTaskItemPrefeb = Prefab<TaskItemUI>().gameObject;
-            p.achivementItem = Prefab<AchivementUI>().gameObject;
+            p.achivementItem = Prefab<AchivementUI>(a => a.claimButton = ButtonTo("Claim", a.transform, () => a.Claim())).gameObject;
             p.ticker = Prefab<Ticker>();
             p.seed = Prefab<Seeds>();
             p.effect = Prefab<XPEffect>(e => e.gameObject.SetActive(false));
@@ -313,7 +329,11 @@ public static class Scenes
         engine.UIManagerObject = ui.gameObject;
         engine.luckyWheelObject = LuckyWheel(canvas, engine.transform);
         (engine.AvailableCellColor, engine.NotAvailableCellColor) = (new Color(0, 1, 0, 1), Color.red);
+        EditMenu(engine, canvas);
+        engine.advertisementsButton = ButtonTo("AdvertisementsButton", canvas, () => UIManager.ShowPage(UI_PAGES_ID.Advertisements)).gameObject;
         Fill(engine);
+        engine.FactoryIcon.transform.parent.gameObject.AddComponent<Button>().onClick.AddListener(() => UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY));
+        ui.playButton.AddComponent<Button>().onClick.AddListener(engine.SuperMarket);
 
         CameraController cc = MainCamera().gameObject.AddComponent<CameraController>();
         cc.loadingGame = loading.gameObject;
@@ -329,7 +349,7 @@ public static class Scenes
         Hud(canvas);
         Make<BirdsGenerator>().birdPrefab = Prefab<Transform>(null, false).gameObject;
         Make<ShowTimeUI>(canvas, true);
-        Make<ShowInputUI>(canvas, true);
+        InputPopup(Make<ShowInputUI>(canvas, true, s => s.panel = Ui("Panel", s.transform, false)));
         Make<ProductInputDetails>(canvas, true);
         Make<ToastManager>(canvas, true);
         Make<InGameConnectionErrorPopup>(canvas, true).connectionerrorCanvas.enabled = false;
@@ -345,15 +365,49 @@ public static class Scenes
         SocialPage(engine, Page<SocialManager>(ui, UI_PAGES_ID.SocialUi));
         Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, Storage);
         OwnShop(RoadsideShop(ui, false));
-        Page<PlantFactoryUI>(ui, UI_PAGES_ID.PLANT_FACTORY);
+        BuildPage(Page<PlantFactoryUI>(ui, UI_PAGES_ID.PLANT_FACTORY));
         Page<FactoryProductionViewScreen>(ui, UI_PAGES_ID.ITEM_PRODUCTION, f =>
         {
-            f.FactoryProduct = Prefab<FactoryProductViewUI>();
+            f.FactoryProduct = Prefab<FactoryProductViewUI>(r => r.button = ButtonTo("Button", r.transform, () => r.OnClick()));
+            ButtonTo("Close", f.transform, f.Close);
             f.QueueItem = Prefab<FactoryProductQueueViewUI>();
             f.CurrentWorkingQueueItem = Make<FactoryProductQueueViewUI>(f.transform, true);
             FactoryShelves(f);
         });
         Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
+    }
+
+    /// <summary>The edit bar shown while an item is placed or moved: OK, flip and cancel.</summary>
+    static void EditMenu(MapEngine engine, Transform canvas)
+    {
+        engine.editMenuAnimator = Ui("EditMenu", canvas).AddComponent<Animator>();
+        ButtonTo("OK", engine.editMenuAnimator.transform, engine.EditConfirm);
+        engine.flipButton = ButtonTo("Flip", engine.editMenuAnimator.transform, engine.EditFlip);
+        engine.editCancelButton = ButtonTo("Cancel", engine.editMenuAnimator.transform, engine.EditCancel);
+    }
+
+    /// <summary>The popup over a tapped factory: a button per product it makes (as many as the factory making the most), production and edit.</summary>
+    static void InputPopup(ShowInputUI input)
+    {
+        int products = 0;
+        foreach (FactoryDetails f in Factory.Instance.Factories) products = Math.Max(products, f.FactoryItems.Length);
+        for (int i = 0; i < products; i++)
+        {
+            int index = i;
+            ButtonTo("Product" + i, input.panel.transform, () => input.SelectProduct(index));
+        }
+        ButtonTo("Production", input.panel.transform, input.OpenProduction);
+        input.EditButton.transform.SetParent(input.panel.transform, false);
+        input.EditButton.AddComponent<Button>().onClick.AddListener(input.Edit);
+    }
+
+    /// <summary>The build page: a button per tab, and on each tab a button per factory or decorative, which buys it.</summary>
+    static void BuildPage(PlantFactoryUI build)
+    {
+        ButtonTo("FactoriesTab", build.transform, () => build.ShowTab(TAB_SELECTED.FACTORIES));
+        ButtonTo("DecorativesTab", build.transform, () => build.ShowTab(TAB_SELECTED.DECORATIVES));
+        foreach (FactoryDetails f in Factory.Instance.Factories) ButtonTo(f.TYPE.ToString(), build.factoriesTab.transform, () => build.BuyItem(f.TYPE, Decorative_type.NONE));
+        foreach (DecorativeDetails d in Decoratives.Instance.All) ButtonTo(d.TYPE.ToString(), build.decorativesTab.transform, () => build.BuyItem(FACTORY_TYPE.DECORATIVE, d.TYPE));
     }
 
     /// <summary>
@@ -374,6 +428,13 @@ public static class Scenes
         ButtonTo("Approve", s.friendPanel.transform, s.approveRequest);
         ButtonTo("Remove", s.friendPanel.transform, s.unFriend);
         ButtonTo("Gift", s.friendPanel.transform, () => s.giftPanel.SetActive(true));
+        string[] tabs = { "Global", "Richest", "MostLiked" };
+        for (int i = 0; i < tabs.Length; i++)
+        {
+            int tab = i;
+            ButtonTo(tabs[i], s.transform, () => s.selectTab(tab));
+        }
+        ButtonTo("Close", s.transform, () => UIManager.HidePage(UI_PAGES_ID.SocialUi));
         foreach (PRODUCT_IDS p in new[] { PRODUCT_IDS.APPLE, PRODUCT_IDS.STRAWBERRY, PRODUCT_IDS.MILK })
         {
             ButtonTo(p.ToString(), s.giftPanel.transform, () => s.sendGift((int)p));
@@ -425,8 +486,9 @@ public static class Scenes
     /// <summary>The lucky wheel on the map (tapped, it opens its page) and its page: the wheel, spin and close buttons.</summary>
     static GameObject LuckyWheel(Transform canvas, Transform map)
     {
-        MapItemView wheel = View(FACTORY_TYPE.DECORATIVE, map);
+        MapItemView wheel = View(FACTORY_TYPE.DECORATIVE, map, 42, 47);
         wheel.name = "LuckyWheel";
+        wheel.Editable = false;
         wheel.gameObject.AddComponent<SpinWheelDummy>();
         Make<SpinWheelUIHandler>(canvas, true, s =>
         {
@@ -465,7 +527,15 @@ public static class Scenes
     static void Storage(StroageUI st)
     {
         st.loadingRotater = Make<LoadingRotator>(st.transform, true);
-        st.ShopProdcutPrefeb = Prefab<ShopProductUi>().gameObject;
+        st.ShopProdcutPrefeb = Prefab<ShopProductUi>(p => p.gameObject.AddComponent<Button>().onClick.AddListener(p.OnClick)).gameObject;
+        st.putOnSale = ButtonTo("PutOnSale", st.transform, st.PutOnSale);
+        st.plusQtyBtn = ButtonTo("PlusQty", st.transform, st.plusQty);
+        st.minusQtyBtn = ButtonTo("MinusQty", st.transform, st.minusQty);
+        st.plusPriceBtn = ButtonTo("PlusPrice", st.transform, st.plusPrice);
+        st.minusPriceBtn = ButtonTo("MinusPrice", st.transform, st.minusPrice);
+        st.leftDirectSettingBtn = ButtonTo("LowestPrice", st.transform, st.leftDirectBtn);
+        st.rightDirectSettingBtn = ButtonTo("HighestPrice", st.transform, st.rigtDirectBtn);
+        ButtonTo("Close", st.transform, () => st.close());
         st.ShopProdcutNotAvaiable = EngineLoop.Prefab(() =>
         {
             GameObject none = Ui("NoProducts");
@@ -509,7 +579,7 @@ public static class Scenes
     /// </summary>
     static void Hud(Transform canvas)
     {
-        Component coins = Counter<UpdateCoins>(canvas, 640), gems = Counter<UpdateGems>(canvas, 900), xp = Counter<UpdateXP>(canvas, 300), barn = Counter<UpdateBarn>(canvas, 1100, 80);
+        Component coins = Counter<UpdateCoins>(canvas, 450), gems = Counter<UpdateGems>(canvas, 850), xp = Counter<UpdateXP>(canvas, 150), barn = Counter<UpdateBarn>(canvas, 1100, 80);
         Make<HudEffect>(canvas, true, h =>
         {
             h.HudEffectObj = EngineLoop.Prefab(() =>
@@ -604,7 +674,11 @@ public static class Scenes
         Make<CashierHandler>();
         PowerUps(canvas);
         Make<StoreCapacityBarControl>(canvas, true);
-        Make<InBucketStandController>();
+        Make<InBucketStandController>(null, false, b =>
+        {
+            b.baskets = new GameObject[2 * b.defaultAvailableBaskets];
+            for (int i = 0; i < b.baskets.Length; i++) b.baskets[i] = Go("Basket" + i, b.transform);
+        });
         Make<AutoFiller>(null, false, a => a.fillPrefab = Prefab<ParabolicFill>(f => f.product = Go("Unit", f.transform).AddComponent<SpriteRenderer>().transform, false));
         Make<TickManager>(null, false, t => t.tickPrefab = Prefab<Transform>(null, false).gameObject);
         Make<InvetoryView>(canvas, true);
@@ -763,6 +837,7 @@ public static class Scenes
         f.likeButton.onClick.AddListener(f.like);
         f.addFriendButton.AddComponent<Button>().onClick.AddListener(f.addFriend);
         ButtonTo("ShopButton", canvas, () => UIManager.ShowPage(UI_PAGES_ID.RoadsideShopUI));
+        ButtonTo("HomeButton", canvas, () => Analytics.Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.MAP_SCENE_NAME));
         for (int i = 0; i < f.shopUI.slotTexts.Length; i++)
         {
             int index = i;

@@ -108,12 +108,30 @@ namespace UnityEngine
             foreach (var f in GetFields(src.GetType())) f.SetValue(dst, CopyValue(f.GetValue(src), map, 0));
         }
 
+        static bool IsClosure(object target) => target != null && !(target is Object) && target.GetType().IsDefined(typeof(System.Runtime.CompilerServices.CompilerGeneratedAttribute), false);
+
+        /// <summary>A lambda's captured variables, with the objects of the copied hierarchy (and the enclosing lambdas' variables) copied.</summary>
+        static object CopyClosure(object c, Dictionary<object, object> map)
+        {
+            if (map.TryGetValue(c, out var done)) return done;
+            var n = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(c.GetType());
+            map[c] = n;
+            foreach (var f in c.GetType().GetFields(Fields))
+            {
+                var x = f.GetValue(c);
+                f.SetValue(n, x is Object ? CopyValue(x, map, 0) : IsClosure(x) ? CopyClosure(x, map) : x);
+            }
+            return n;
+        }
+
         static object CopyValue(object v, Dictionary<object, object> map, int depth)
         {
             if (v == null) return null;
             if (v is Object o) return map.TryGetValue(o, out var m) ? m : o;
             // A listener wired to a script inside the copied hierarchy calls the copy's script, as a scene-wired button does.
             if (v is Delegate d && d.Target is Object to && map.TryGetValue(to, out var nt)) return Delegate.CreateDelegate(d.GetType(), nt, d.Method);
+            // So does one that calls it through a lambda (passing an argument, or dropping a result).
+            if (v is Delegate l && IsClosure(l.Target)) return Delegate.CreateDelegate(l.GetType(), CopyClosure(l.Target, map), l.Method);
             var t = v.GetType();
             if (t.IsPrimitive || t.IsEnum || v is string || v is Delegate || t.IsValueType) return v;
             if (map.TryGetValue(v, out var done)) return done;

@@ -45,7 +45,7 @@ public class AdsTests : System.IDisposable
             page = WatchForCoins();
             Assert.Equal(coins + 100 * i, XP.Coins);
             Assert.False(page.gameObject.activeSelf);
-            EngineLoop.Run(10);
+            Assert.True(EngineLoop.RunUntil(() => Object.FindObjectOfType<UpdateCoins>().GetComponentInChildren<Text>().text == XP.Coins.ToString(), 600));
         }
 
         page = WatchForCoins();

@@ -24,6 +24,7 @@ public class DecorativeTests
             StoreScene.Press(basket.btn.gameObject);
             Assert.Equal(10, XP.Coins);
             Assert.Equal(SupermallDesigner.MAX_BUCKET + 1, InBucketStandController.Instance.BucketsAvailable);
+            Assert.Equal(SupermallDesigner.MAX_BUCKET + 1, System.Array.FindAll(InBucketStandController.Instance.baskets, b => b.activeSelf).Length);
             StoreScene.Press(basket.btn.gameObject);
             Assert.Equal(10, XP.Coins);
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);

@@ -19,21 +19,18 @@ public class FactoryTests
             TownMap.Tap(bakery);
             Assert.True(ShowInputUI.Instance.isActive());
 
-            ShowInputUI.Instance.OpenProduction();
+            World.Press("Production");
             FactoryProductionViewScreen screen = FactoryProductionViewScreen.Instance;
             Assert.Equal(UI_PAGES_ID.ITEM_PRODUCTION, UIManager.CurrentPage);
             Assert.Equal(5, screen.FactoryProductParent.childCount);
-            for (int i = 0; i < 2; i++)
-            {
-                Assert.True(screen.FactoryProductParent.GetChild(0).GetComponent<FactoryProductViewUI>().OnClick());
-                EngineLoop.Step();
-            }
+            World.Press("Button", screen.FactoryProductParent.GetChild(0));
+            World.Press("Button", screen.FactoryProductParent.GetChild(0));
             Assert.Equal(2, screen.QueueItemParent.childCount);
             Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
 
             TownMap.Later();
             TownMap.Later();
-            Assert.True(screen.FactoryProductParent.GetChild(1).GetComponent<FactoryProductViewUI>().OnClick());
+            World.Press("Button", screen.FactoryProductParent.GetChild(1));
             int bread = Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount;
             foreach (Transform shelf in screen.Shelves)
             {
@@ -42,6 +39,8 @@ public class FactoryTests
             Assert.Equal(bread + 2, Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount);
             Assert.Equal(2, Achievement(ACHIVEMENT_ID.Tasty_Bite).CurrentCount);
             Assert.Equal(new[] { PRODUCT_IDS.NONE, PRODUCT_IDS.NONE }, new[] { screen.Shelves[0].GetComponent<FactoryShelfUI>().Id, screen.Shelves[1].GetComponent<FactoryShelfUI>().Id });
+            World.Press("Close", screen);
+            Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
@@ -58,8 +57,8 @@ public class FactoryTests
         {
             MapItemView farm = TownMap.Item(FACTORY_TYPE.FARM);
             TownMap.Tap(farm);
-            Assert.True(ShowInputUI.Instance.SelectProduct(0));
-            Assert.True(ShowInputUI.Instance.SelectProduct(1));
+            World.Press("Product0");
+            World.Press("Product1");
             TownMap.Later();
             TownMap.Later();
             Assert.Equal(2, farm.Item.ProductToCollect.Count);

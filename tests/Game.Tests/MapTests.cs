@@ -43,12 +43,25 @@ static class TownMap
         EngineLoop.Run(3);
     }
 
-    /// <summary>The build page's buy of the item, placed where the map offers it and confirmed.</summary>
+    /// <summary>The build button, the item's tab and the item's button on the build page: whether the map now places the item.</summary>
+    public static bool Buy(FACTORY_TYPE type, Decorative_type decorative = Decorative_type.NONE)
+    {
+        bool isDecorative = type == FACTORY_TYPE.DECORATIVE;
+        World.Press("FactoryIconHolder");
+        World.Press(isDecorative ? "DecorativesTab" : "FactoriesTab");
+        World.Press(isDecorative ? decorative.ToString() : type.ToString(), Object.FindObjectOfType<PlantFactoryUI>());
+        return MapEngine.Instance.MapMode == MapEngine.MAP_MODE.STATE_BUY;
+    }
+
+    /// <summary>A button of the edit bar (OK, Flip, Cancel).</summary>
+    public static void Edit(string button) => World.Press(button, MapEngine.Instance.editMenuAnimator);
+
+    /// <summary>The item bought from the build page, placed where the map offers it and confirmed by OK.</summary>
     public static MapItemView Place(FACTORY_TYPE type, Decorative_type decorative = Decorative_type.NONE)
     {
-        Assert.True(Singleton<PlantFactoryUI>.Instance.BuyItem(type, decorative));
+        Assert.True(Buy(type, decorative));
         MapItemView view = MapEngine.Instance.menuItem;
-        MapEngine.Instance.EditConfirm();
+        Edit("OK");
         return view;
     }
 
@@ -112,8 +125,8 @@ public class MapTests
             Vector3 cell = coop.position + new Vector3(2, 3, 0);
             TownMap.Drag(TownMap.Screen(coop), TownMap.Screen(cell, coop.size));
             Assert.Equal(cell, coop.position);
-            map.EditFlip();
-            map.EditConfirm();
+            TownMap.Edit("Flip");
+            TownMap.Edit("OK");
             Assert.Equal(MapEngine.MAP_MODE.STATE_NORMAL, map.MapMode);
             Assert.False(MapInfo.Instance.getTilesInfo[(int)cell.x, (int)cell.y]);
 
@@ -139,20 +152,18 @@ public class MapTests
         try
         {
             MapEngine map = MapEngine.Instance;
-            PlantFactoryUI build = Singleton<PlantFactoryUI>.Instance;
             MapItemView coop = TownMap.Place(FACTORY_TYPE.HENCOOP);
-            Assert.False(build.BuyItem(FACTORY_TYPE.HENCOOP, Decorative_type.NONE));
+            Assert.False(TownMap.Buy(FACTORY_TYPE.HENCOOP));
 
-            Assert.True(build.BuyItem(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE));
+            Assert.True(TownMap.Buy(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE));
             MapItemView fence = map.menuItem;
             EngineLoop.Run(30);
             TownMap.Drag(TownMap.Screen(fence), TownMap.Screen(coop));
             Assert.Equal(coop.position, fence.position);
             Assert.Equal(map.NotAvailableCellColor, fence.BaseTiles.Find("00").GetComponent<SpriteRenderer>().color);
-            map.EditConfirm();
+            TownMap.Edit("OK");
             Assert.Equal(MapEngine.MAP_MODE.STATE_BUY, map.MapMode);
-            map.EditCancel();
-            EngineLoop.Step();
+            TownMap.Edit("Cancel");
 
             Assert.Equal(20f, XP.Coins);
             Assert.Single(MapInfo.Instance.ItemsOnMap);

@@ -79,7 +79,7 @@ public class RewardTests : System.IDisposable
     {
         server = World.StartToMap();
         Assert.Null(Object.FindObjectOfType<SpinWheelUIHandler>());
-        MapEngine.Instance.luckyWheelObject.GetComponent<MapItemView>().CustomMouseUp();
+        TownMap.Tap(MapEngine.Instance.luckyWheelObject.GetComponent<MapItemView>());
         SpinWheelUIHandler page = Object.FindObjectOfType<SpinWheelUIHandler>();
 
         Random.InitState(2);
@@ -107,8 +107,9 @@ public class RewardTests : System.IDisposable
         AchivementUI notDone = page.contentParent.GetChild(1).GetComponent<AchivementUI>();
         Assert.Equal("80/72", done.progressText.text);
 
-        Assert.False(notDone.Claim());
-        Assert.True(done.Claim());
+        World.Press("Claim", notDone);
+        Assert.Equal(gems, XP.Gems);
+        World.Press("Claim", done);
         Assert.Equal(gems + 1, XP.Gems);
         Assert.Equal(5f, XP.CurrentSubXP);
         Assert.Equal("80/150", done.progressText.text);

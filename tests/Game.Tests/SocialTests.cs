@@ -66,7 +66,9 @@ public class SocialTests : IDisposable
         Assert.Equal("Ann", UnityEngine.Object.FindObjectOfType<InGamePushNotifierHandler>().nameText.text);
         Request(ben, "Ben");
         SocialManager page = OpenSocialPage();
-        EngineLoop.Step();
+        World.Press("Richest", page);
+        Assert.True(EngineLoop.RunUntil(() => page.listContent.childCount == 4, 300));
+        Assert.Equal(new[] { "1. Mike  5200", "2. Ann  500", "3. Ben  500" }, Array.ConvertAll(page.listContent.GetComponentsInChildren<Text>()[..3], t => t.text));
         Assert.Equal("Ann sent you a friend request", Rows(page)[0].GetComponentInChildren<Text>().text);
         Assert.Equal("Ben sent you a friend request", Rows(page)[1].GetComponentInChildren<Text>().text);
 
@@ -94,6 +96,8 @@ public class SocialTests : IDisposable
         Assert.Equal("You have already sent this friend a gift today.", UnityEngine.Object.FindObjectOfType<ToastManager>().toastText.text);
         Assert.Equal((int)PRODUCT_IDS.MILK, (int)Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"" + ann + "\"}")["gifts"].AsArray())["productId"]);
         Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray());
+        World.Press("Close", page);
+        Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
         Assert.Empty(EngineLoop.Exceptions);
     }
 
@@ -152,6 +156,9 @@ public class SocialTests : IDisposable
         Assert.Equal(coins - 30, XP.Coins);
         Assert.Equal(milk + 2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
         Assert.Equal(530, (double)Post("GET_LEADER_BOARD_RICHEST", "{\"uid\":\"" + ann + "\"}")["mine"]["coins"]);
+
+        World.Press("HomeButton");
+        Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
         Assert.Empty(EngineLoop.Exceptions);
     }
 }

@@ -69,7 +69,7 @@ public class StartTests
             Singleton<FtueManager>.Instance.FTUE_INDEX = 5;
             for (int visit = 0; visit < 2; visit++)
             {
-                Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.GAMEPLAY_SCENE_NAME);
+                World.Press("playButton");
                 Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == SupermallConstants.GAMEPLAY_SCENE_NAME, 600));
                 EngineLoop.Run(5);
                 Assert.Same(UnityEngine.Object.FindObjectOfType<SupermallEngine>(), Singleton<SupermallEngine>.Instance);

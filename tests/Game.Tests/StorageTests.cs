@@ -36,19 +36,19 @@ public class StorageTests
             EngineLoop.Step();
             Assert.Equal(2, storage.conteintParent.childCount);
             Assert.Equal((int)PRODUCT_IDS.MILK, storage.SelectedProdcut.Id);
-            storage.conteintParent.GetChild(1).GetComponent<ShopProductUi>().OnClick();
+            World.Press("ShopProductUi(Clone)", storage.conteintParent.GetChild(1));
             Assert.Equal((int)PRODUCT_IDS.STRAWBERRY, storage.SelectedProdcut.Id);
-            storage.plusQty();
-            storage.plusQty();
+            World.Press("PlusQty", storage);
+            World.Press("PlusQty", storage);
             Assert.Equal("2x", storage.sellingCount.text);
             Assert.False(storage.plusQtyBtn.interactable);
-            storage.rigtDirectBtn();
+            World.Press("HighestPrice", storage);
             Assert.Equal(2 * 2 * StroageUI.maxPercentForProfit / 100, PlayerProfile.getInstance().SaleSlots[0].Price);
             Assert.False(storage.plusPriceBtn.interactable);
-            storage.PutOnSale();
+            World.Press("PutOnSale", storage);
             Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 100));
 
-            OpenSlot(1).PutOnSale();
+            World.Press("PutOnSale", OpenSlot(1));
             Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 100));
             RoadsideShopUi shop = UnityEngine.Object.FindObjectOfType<RoadsideShopUi>();
             Assert.StartsWith("Strawberry x2", shop.slotTexts[0].text);
@@ -71,10 +71,12 @@ public class StorageTests
         {
             StroageUI storage = OpenSlot(0);
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", World.ClosedUrl());
-            storage.PutOnSale();
+            storage.putOnSale.onClick.Invoke();
             Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
             Assert.True(EngineLoop.RunUntil(() => Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount == 3, 100));
             Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
+            World.Press("Close", storage);
+            Assert.Equal(UI_PAGES_ID.RoadsideShopUI, UIManager.CurrentPage);
         }
         finally
         {

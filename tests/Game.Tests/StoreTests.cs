@@ -28,10 +28,10 @@ static class StoreScene
         return server;
     }
 
-    /// <summary>From the map into the store, until its shutter has opened.</summary>
+    /// <summary>From the map into the store by the map's Play button, until the store's shutter has opened.</summary>
     public static void Visit()
     {
-        Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.GAMEPLAY_SCENE_NAME);
+        World.Press("playButton");
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == SupermallConstants.GAMEPLAY_SCENE_NAME && !Singleton<LoadinShutter>.Instance.isLoadingActive, 600));
     }
 
@@ -225,6 +225,34 @@ public class StoreTests
             StoreScene.Hud.greyStartButton(true);
             StoreScene.Press(StoreScene.Hud.CompleteThisLevelButton);
             Assert.Equal(3, XP.CurrentDAY);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void TheMarketButtonOpensTheSellersPacksWhichAreBoughtForCoinsIntoTheInventory()
+    {
+        GameServerStandIn.GameServer server = StoreScene.Enter(3);
+        try
+        {
+            SellerProduct[] packs = Market.getSamSeller().Packages;
+            int[] owned = packs.Select(p => Inventory.GetProduct(p.ProductId).Qty).ToArray();
+            XP.Coins = 100;
+            World.Press("MarketButton");
+            SellerShopUI page = Singleton<SellerShopUI>.Instance;
+            Assert.Equal(UI_PAGES_ID.SELLER_SHOP, UIManager.CurrentPage);
+
+            World.Press("Package0", page);
+            World.Press("Package1", page);
+            Assert.Equal(100 - packs[0].Price - packs[1].Price, XP.Coins);
+            Assert.Equal(owned.Select((q, i) => q + packs[i].Qty), packs.Select(p => Inventory.GetProduct(p.ProductId).Qty));
+            Assert.False(page.buyButtons[0].interactable);
+            World.Press("Close", page);
+            Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally

@@ -44,7 +44,7 @@ public class ToDoTests
             Assert.Single(todo.Tasks);
             MapItemView farm = TownMap.Item(FACTORY_TYPE.FARM);
             TownMap.Tap(farm);
-            Assert.True(ShowInputUI.Instance.SelectProduct(1));
+            World.Press("Product1");
             TownMap.Later();
             TownMap.Tap(farm);
 

@@ -106,6 +106,18 @@ public static class World
         }
     }
 
+    /// <summary>
+    /// The player presses the button of that name on the screen (among the buttons under the given object, if one is
+    /// given), as the engine does: a button that is not interactable ignores it. A frame passes.
+    /// </summary>
+    public static void Press(string name, Component under = null)
+    {
+        UnityEngine.UI.Button button = Array.Find(under == null ? UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>() : under.GetComponentsInChildren<UnityEngine.UI.Button>(), b => b.name == name);
+        Assert.True(button != null, "no button " + name + " on the screen");
+        if (button.interactable) button.onClick.Invoke();
+        EngineLoop.Step();
+    }
+
     public static T Make<T>(string name = null) where T : Component
     {
         return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
