@@ -79,7 +79,7 @@ public class UIManager : MonoBehaviour
     {
         pages.RemoveAll(e => e.id == id);
         pages.Add(new PageEntry { id = id, page = page });
-        if (page != null && !openPages.Contains(id))
+        if (page != null)
         {
             page.SetActive(false);
         }

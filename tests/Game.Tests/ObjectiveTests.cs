@@ -5,11 +5,11 @@ using UnityEngine.UI;
 using Xunit;
 using Analytics;
 
-/// <summary>Job 8: the end-of-day page with the products sold and the perfection reward, back to the map; the day's objective rules.</summary>
+/// <summary>Job 8: the end-of-day page with the products sold and the perfection reward, the next day and its own page, back to the map; the day's objective rules.</summary>
 public class ObjectiveTests
 {
     [Fact]
-    public void EndOfDayPageListsTheProductsSoldPaysThePerfectionRewardAndLeadsBackToTheMap()
+    public void EndOfDayPageListsTheProductsSoldPaysThePerfectionRewardAndLeadsToTheNextDayAndBackToTheMap()
     {
         GameServerStandIn.GameServer server = StoreScene.Enter(3, PRODUCT_IDS.APPLE, PRODUCT_IDS.MILK);
         try
@@ -34,10 +34,24 @@ public class ObjectiveTests
             Assert.Equal(coins + ObjectiveHandler.Bonus_Reward, XP.Coins);
             Assert.False(perfection.gameObject.activeSelf);
 
+            SupermallEngine first = StoreScene.Engine;
+            StoreScene.Press(page.GetComponentsInChildren<Button>().First(b => b.name == "NextDay").gameObject);
+            Assert.True(EngineLoop.RunUntil(() => StoreScene.Engine != first && !Singleton<LoadinShutter>.Instance.isLoadingActive, 600));
+            Assert.Null(Object.FindObjectOfType<GameOverScreen>());
+            StoreScene.Assign(0, PRODUCT_IDS.BREAD);
+            StoreScene.Press(StoreScene.Hud.StartButton);
+            StoreScene.Tap(StoreScene.Engine.Shelves[0]);
+            Assert.True(EngineLoop.RunUntil(StoreScene.DayOver, 3000));
+            page = GameOverScreen.Instance;
+            Assert.InRange(ObjectiveHandler.getInstance().CustomersServed, 1, SupermallEngine.NumberOfCustomerGenerated);
+            Assert.Equal(ObjectiveHandler.getInstance().CustomersServed.ToString(), page.customersServedText.text);
+            Assert.Equal(ObjectiveHandler.totalCoinsEarned.ToString(), page.coinsEarnedText.text);
+            Assert.Equal("x" + ObjectiveHandler.getInstance().ItemsServedDetails[PRODUCT_IDS.BREAD], Assert.Single(page.productsSoldList.GetComponentsInChildren<ProductSold>()).soldCount.text);
+
             StoreScene.Press(page.GetComponentsInChildren<Button>().First(b => b.name == "Map").gameObject);
             Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
             StoreScene.Visit();
-            Assert.Equal((int)PRODUCT_IDS.MILK, StoreScene.Engine.Shelves[1].Shelf.CurrentItemId);
+            Assert.Equal((int)PRODUCT_IDS.BREAD, StoreScene.Engine.Shelves[0].Shelf.CurrentItemId);
             StoreScene.Press(StoreScene.Hud.StartButton);
             EngineLoop.Step();
             Assert.Equal(SupermallEngine.STATE.STATE_PLAY, SupermallEngine.State);
