@@ -89,9 +89,9 @@ public class SocialManager : MonoBehaviour
                 row.onClick.AddListener(() => selectFriend(index));
                 friendRows.Add(row);
             }
+            friendRows[i].gameObject.SetActive(true);
             bool request = PlayerProfile.UnApporvedFriends.Contains(list[i]);
             friendRows[i].GetComponentInChildren<Text>().text = request ? Util.AppendString(list[i].UserName, " ", SupermallConstants.Friend_request_Recieved) : list[i].UserName;
-            friendRows[i].gameObject.SetActive(true);
         }
         for (int i = list.Count; i < friendRows.Count; i++)
         {

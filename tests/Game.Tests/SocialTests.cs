@@ -94,6 +94,11 @@ public class SocialTests : IDisposable
         Assert.Equal("You have already sent this friend a gift today.", UnityEngine.Object.FindObjectOfType<ToastManager>().toastText.text);
         Assert.Equal((int)PRODUCT_IDS.MILK, (int)Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"" + ann + "\"}")["gifts"].AsArray())["productId"]);
         Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray());
+
+        Request(Player("cal-phone", "Cal"), "Cal");
+        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.UnApporvedFriends.Count == 1, 300));
+        EngineLoop.Step();
+        Assert.Equal(new[] { "Cal sent you a friend request", "Mike", "Ann" }, Array.ConvertAll(Rows(page), r => r.GetComponentInChildren<Text>().text));
         Assert.Empty(EngineLoop.Exceptions);
     }
 
