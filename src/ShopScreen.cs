@@ -6,9 +6,19 @@ using UnityEngine.UI;
 /// The shop page showing the gem packs (tab 0) and coin packs (tab 1) sold for real money. Pack
 /// amounts come from the server's welcome answer as comma lists.
 /// </summary>
-public class ShopScreen : Singleton<ShopScreen>
+public class ShopScreen : MonoBehaviour
 {
     public const int TAB_GEMS = 0, TAB_COINS = 1;
+
+    /// <summary>The scene's shop page, the one its UIManager shows; found even while hidden, so a tab can be set before it opens.</summary>
+    public static ShopScreen Instance
+    {
+        get
+        {
+            GameObject page = UIManager.Instance.GetPage(UI_PAGES_ID.SHOP_SCREEN);
+            return page != null ? page.GetComponent<ShopScreen>() : null;
+        }
+    }
 
     public static int[] GemsPacks = new int[] { 10, 50, 120, 300, 700 };
     public static int[] CoinsPacks = new int[] { 1000, 5500, 12000, 30000, 70000 };

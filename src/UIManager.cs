@@ -85,7 +85,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    GameObject GetPage(UI_PAGES_ID id)
+    public GameObject GetPage(UI_PAGES_ID id)
     {
         PageEntry entry = pages.Find(e => e.id == id);
         return entry == null ? null : entry.page;

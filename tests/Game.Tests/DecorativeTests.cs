@@ -27,6 +27,8 @@ public class DecorativeTests
             StoreScene.Press(basket.btn.gameObject);
             Assert.Equal(10, XP.Coins);
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
+            ShopScreen shop = Assert.Single(Object.FindObjectsOfType<ShopScreen>());
+            Assert.Equal((ShopScreen.TAB_COINS, false, true), (shop.SelectedTab, shop.gemsPanel.activeSelf, shop.coinsPanel.activeSelf));
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
