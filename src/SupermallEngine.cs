@@ -260,9 +260,7 @@ public class SupermallEngine : Singleton<SupermallEngine>
         {
             shelf.ShelfView.SetShelfProduct();
         }
-        PowerUpHandler.Instance.DisablePowers();
-        SoundManager.Play(SOUND.RESULT_SCREEN);
-        UIManager.ShowPage(UI_PAGES_ID.GAME_FINISH);
+        Singleton<UiTest>.Instance.endDay();
     }
 
     /// <summary>

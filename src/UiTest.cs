@@ -152,26 +152,35 @@ public class UiTest : Singleton<UiTest> {
             ObjectiveHandler.totalCoinsEarned += totalCoins;
             XP.Coins += totalCoins;
             HudEffect.Insatnce.Effect(StartButton.transform.position, EFFECT_TYPE.COINS, totalCoins.ToString(),LoadAllAssets.Coins,false);
-            // The day is advanced before the rating check below, so the prompt is offered on the
+            // The day is advanced before the rating check in endDay, so the prompt is offered on the
             // fifth, eighth or tenth day counted after this increment.
             XP.CurrentDAY++;
-            SupermallEngine.State = SupermallEngine.STATE.STATE_FINISH;
-            PowerUpHandler.Instance.DisablePowers();
-            bool isRateUsPopupShown = false;
-            if (XP.CurrentDAY==5|| XP.CurrentDAY == 8 || XP.CurrentDAY == 10) {
-                isRateUsPopupShown = NativePopUpHandler.openEnjouingPopUp();
-                Debug.Log("rateUsPopupShown " + isRateUsPopupShown);
-            } 
-            // An interstitial is queued only when no rating prompt was shown, the day is past the
-            // ad threshold, no in-app purchase has been made and no ads popup is showing.
-            if (!isRateUsPopupShown && XP.CurrentDAY > AdsManager.Instance.DaysToConsideForInterestials && !SellerManagement.getInstance().HasDoneIAp && !UIManager.Instance.shownAdsPopup()) {
-                AdsManager.Instance.ShowAddOnDelay(3);
-            }
-            
-            SoundManager.Play(SOUND.RESULT_SCREEN);
-            SoundManager.Play(SOUND.CHEERS);
-            UIManager.ShowPage(UI_PAGES_ID.GAME_FINISH);
+            endDay();
         }
+    }
+
+    /// <summary>
+    /// The day's end, for a day played out (SupermallEngine.FinishDay) as for one ended at once
+    /// by completeThisLevel: the powers stop, the rating prompt or an interstitial may be offered
+    /// and the finish page is shown.
+    /// </summary>
+    public void endDay() {
+        SupermallEngine.State = SupermallEngine.STATE.STATE_FINISH;
+        PowerUpHandler.Instance.DisablePowers();
+        bool isRateUsPopupShown = false;
+        if (XP.CurrentDAY==5|| XP.CurrentDAY == 8 || XP.CurrentDAY == 10) {
+            isRateUsPopupShown = NativePopUpHandler.openEnjouingPopUp();
+            Debug.Log("rateUsPopupShown " + isRateUsPopupShown);
+        } 
+        // An interstitial is queued only when no rating prompt was shown, the day is past the
+        // ad threshold, no in-app purchase has been made and no ads popup is showing.
+        if (!isRateUsPopupShown && XP.CurrentDAY > AdsManager.Instance.DaysToConsideForInterestials && !SellerManagement.getInstance().HasDoneIAp && !UIManager.Instance.shownAdsPopup()) {
+            AdsManager.Instance.ShowAddOnDelay(3);
+        }
+        
+        SoundManager.Play(SOUND.RESULT_SCREEN);
+        SoundManager.Play(SOUND.CHEERS);
+        UIManager.ShowPage(UI_PAGES_ID.GAME_FINISH);
     }
 
     private void Start() {

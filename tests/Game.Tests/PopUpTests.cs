@@ -2,7 +2,7 @@ using TheNextFlow.UnityPlugins;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21 from the start: the back key closes the open pages, and with none open on the map asks before the game exits.</summary>
+/// <summary>Job 21 from the start: the back key closes the open pages, and with none open on the map asks before the game exits; the end of the fifth store day offers the rating prompt.</summary>
 public class PopUpTests
 {
     static void Back()
@@ -12,7 +12,7 @@ public class PopUpTests
     }
 
     [Fact]
-    public void BackOnTheMapClosesThePagesThenOffersTheExitDialogWhichQuitsOnlyOnYes()
+    public void BackOnTheMapClosesThePagesThenOffersTheExitDialogWhichQuitsOnlyOnYesAndTheFifthDaysEndOffersTheRatingPrompt()
     {
         GameServerStandIn.GameServer server = World.StartToMap();
         try
@@ -30,6 +30,15 @@ public class PopUpTests
             Back();
             MobileNativePopups.Press(0);
             Assert.Equal(1, Application.QuitCount);
+
+            XP.CurrentDAY = 4;
+            StoreScene.Visit();
+            StoreScene.Assign(0, PRODUCT_IDS.APPLE);
+            StoreScene.Press(StoreScene.Hud.StartButton);
+            StoreScene.Tap(StoreScene.Engine.Shelves[0]);
+            Assert.True(EngineLoop.RunUntil(StoreScene.DayOver, 3000));
+            Assert.Equal(5, XP.CurrentDAY);
+            Assert.Equal("Enjoying Supermarket City game?", MobileNativePopups.OpenDialog.Title);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally

@@ -84,6 +84,7 @@ public static class World
         FtueManager.isLoadingForTheFirstTime = true;
         DayRewardsUiHandler.alreadyShownDailyRewards = false;
         GoogleMobileAds.Api.RewardBasedVideoAd.TestReset();
+        typeof(TheNextFlow.UnityPlugins.MobileNativePopups).GetProperty("OpenDialog").SetValue(null, null);
         ((IList)typeof(UIManager).GetField("openPages", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         ShowInputUI.cropsCount = 0;
         LoadAllAssets.Instance = null;
