@@ -340,7 +340,7 @@ public static class Scenes
         Pages(ui, UI_PAGES_ID.SellerHelp, UI_PAGES_ID.MIKE_POPUP);
         Page<ConnectionErrorPopup>(ui, UI_PAGES_ID.ConnectionErrorPopup);
         DailyRewards(ui);
-        Page<AdvertisementManager>(ui, UI_PAGES_ID.Advertisements);
+        Page<AdvertisementManager>(ui, UI_PAGES_ID.Advertisements).rowPrefab.gameObject.AddComponent<Button>();
         RewardedAdPopUp(ui);
         SocialPage(engine, Page<SocialManager>(ui, UI_PAGES_ID.SocialUi));
         Page<StroageUI>(ui, UI_PAGES_ID.StorageUI, Storage);

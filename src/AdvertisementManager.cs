@@ -4,7 +4,7 @@ using UnityEngine.UI;
 /// <summary>
 /// The advertisements page (UI_PAGES_ID.Advertisements): the players whose shops are promoted, as the
 /// server lists them. Opening it asks the server for the list; the rows are drawn when it arrives,
-/// or at once with what is known when the request fails.
+/// or at once with what is known when the request fails. A tap on a row visits that player.
 /// </summary>
 public class AdvertisementManager : MonoBehaviour
 {
@@ -61,6 +61,8 @@ public class AdvertisementManager : MonoBehaviour
             {
                 Text row = Instantiate<Text>(rowPrefab);
                 row.transform.SetParent(listContent != null ? listContent : transform, false);
+                int index = i;
+                row.GetComponent<Button>().onClick.AddListener(() => visit(index));
                 rows.Add(row);
             }
             FriendsProfile friend = PlayerProfile.AdvertisedFriends[i];
@@ -71,5 +73,12 @@ public class AdvertisementManager : MonoBehaviour
         {
             rows[i].gameObject.SetActive(false);
         }
+    }
+
+    /// <summary>A tap on a row visits that player's town, as the social page's Visit does.</summary>
+    public void visit(int index)
+    {
+        PlayerProfile.SelectedFriend = PlayerProfile.AdvertisedFriends[index];
+        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.GET_VISIT_FIRENDS_PROFILE);
     }
 }
