@@ -24,6 +24,10 @@ public class FactoryProductionViewScreen : MonoBehaviour {
     MapItemView mapItemView;
 
     public static FactoryProductionViewScreen Instance;
+
+    /// <summary>The map item whose production the screen shows.</summary>
+    public MapItem Item { get { return mapItemView != null ? mapItemView.Item : null; } }
+
     private void Awake()
     {
         Instance = this;

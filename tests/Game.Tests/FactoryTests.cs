@@ -32,6 +32,7 @@ public class FactoryTests
             Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
 
             TownMap.Later();
+            Assert.Equal(PRODUCT_IDS.BREAD, screen.Shelves[0].GetComponent<FactoryShelfUI>().Id);
             TownMap.Later();
             Assert.True(screen.FactoryProductParent.GetChild(1).GetComponent<FactoryProductViewUI>().OnClick());
             int bread = Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount;
