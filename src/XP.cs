@@ -88,8 +88,8 @@ public class XP
     /// <summary>
     /// Raises the level while the points reach what the current level needs; the points needed are
     /// taken off at each step. Each new level adds the to-do tasks of what it unlocks and is
-    /// reported to analytics; then the HUD shows the new level, new products get their starting stock and the
-    /// server is told.
+    /// reported to analytics; then the HUD shows the new level, new products get their starting stock, the
+    /// barn counter shows the new capacity and the server is told.
     /// </summary>
     public void UpgradeXP()
     {
@@ -111,6 +111,7 @@ public class XP
         {
             UpdateXP.SetXp();
             Inventory.Instance.AddQtyForNewProduct(CurrentXP);
+            UpdateBarn.SetBarnCount();
             Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.UPDATE_XP_IN_PROFILE);
         }
     }

@@ -28,6 +28,7 @@ public class HudTests
             Assert.True(Object.FindObjectOfType<UpdateCoins>().GetComponent<Animator>().IsTriggerSet(SupermallConstants.Zoom));
             Assert.True(EngineLoop.RunUntil(() => XP.CurrentXP == 5, 600));
             Assert.Equal("5", Counter<UpdateXP>().text);
+            Assert.Equal(Inventory.Instance.totalItemsOrganic() + "/" + XP.Instance.GetXPDetails(5).BARN_CAPACITY, Counter<UpdateBarn>().text);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
