@@ -79,13 +79,13 @@ public class UIManager : MonoBehaviour
     {
         pages.RemoveAll(e => e.id == id);
         pages.Add(new PageEntry { id = id, page = page });
-        if (page != null && !openPages.Contains(id))
+        if (page != null)
         {
             page.SetActive(false);
         }
     }
 
-    GameObject GetPage(UI_PAGES_ID id)
+    public GameObject GetPage(UI_PAGES_ID id)
     {
         PageEntry entry = pages.Find(e => e.id == id);
         return entry == null ? null : entry.page;

@@ -29,6 +29,7 @@ public class FactoryTests
             Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
 
             TownMap.Later();
+            Assert.Equal(PRODUCT_IDS.BREAD, screen.Shelves[0].GetComponent<FactoryShelfUI>().Id);
             TownMap.Later();
             World.Press("Button", screen.FactoryProductParent.GetChild(1));
             int bread = Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount;

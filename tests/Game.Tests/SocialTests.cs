@@ -96,6 +96,11 @@ public class SocialTests : IDisposable
         Assert.Equal("You have already sent this friend a gift today.", UnityEngine.Object.FindObjectOfType<ToastManager>().toastText.text);
         Assert.Equal((int)PRODUCT_IDS.MILK, (int)Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"" + ann + "\"}")["gifts"].AsArray())["productId"]);
         Assert.Single(Post("RECEIVE_GIFT_API", "{\"uid\":\"1\"}")["gifts"].AsArray());
+
+        Request(Player("cal-phone", "Cal"), "Cal");
+        Assert.True(EngineLoop.RunUntil(() => PlayerProfile.UnApporvedFriends.Count == 1, 300));
+        EngineLoop.Step();
+        Assert.Equal(new[] { "Cal sent you a friend request", "Mike", "Ann" }, Array.ConvertAll(Rows(page), r => r.GetComponentInChildren<Text>().text));
         World.Press("Close", page);
         Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
         Assert.Empty(EngineLoop.Exceptions);
@@ -157,8 +162,16 @@ public class SocialTests : IDisposable
         Assert.Equal(milk + 2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
         Assert.Equal(530, (double)Post("GET_LEADER_BOARD_RICHEST", "{\"uid\":\"" + ann + "\"}")["mine"]["coins"]);
 
+        XP.CurrentXP = FtueManager.ROADS_SIDE_SHOP_UNLOCK;
         World.Press("HomeButton");
         Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+        World.Press("AdvertisementsButton");
+        AdvertisementManager ads = UnityEngine.Object.FindObjectOfType<AdvertisementManager>();
+        Assert.True(EngineLoop.RunUntil(() => ads.listContent.childCount > 0, 300));
+        Array.Find(ads.listContent.GetComponentsInChildren<Button>(), r => r.GetComponent<Text>().text.Contains("Ann")).onClick.Invoke();
+        Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == SupermallConstants.FRIENDS_SCENE_NAME, 300));
+        EngineLoop.Run(5);
+        Assert.Equal("Ann's Market", FriendsNameUIHandler.Instance.text.text);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }
