@@ -18,9 +18,9 @@ public class AdsTests : System.IDisposable
     static RewardedVideoAdsUnit WatchForCoins()
     {
         MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();
-        AvatarTests.Press(Object.FindObjectOfType<WatchVideoSocialUI>(), "Watch");
+        World.Press("Watch", Object.FindObjectOfType<WatchVideoSocialUI>());
         RewardedVideoAdsUnit page = Object.FindObjectOfType<RewardedVideoAdsUnit>();
-        AvatarTests.Press(page, "WatchCoins");
+        World.Press("WatchCoins", page);
         return page;
     }
 

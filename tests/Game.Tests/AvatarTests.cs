@@ -12,9 +12,6 @@ public class AvatarTests : System.IDisposable
         server?.Stop();
     }
 
-    /// <summary>Clicks the button named button among on's children.</summary>
-    internal static void Press(Component on, string button) => on.transform.Find(button).GetComponent<Button>().onClick.Invoke();
-
     int ServersAvatar()
     {
         string me = PlayerProfile.getInstance().UserID;
@@ -28,25 +25,25 @@ public class AvatarTests : System.IDisposable
         server = World.StartToMap();
         MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();
         SocialManager social = Object.FindObjectOfType<SocialManager>();
-        Press(social, "Avatar");
+        World.Press("Avatar", social);
         GameAvatarSelectionManager picker = Object.FindObjectOfType<GameAvatarSelectionManager>();
         Assert.True(picker.avatarItems[(int)Game_Avatar.NONE].selecttionImage.enabled);
 
-        Press(picker.avatarItems[(int)Game_Avatar.FACEBOOK], "SelectFACEBOOK");
-        Press(picker, "Use");
+        World.Press("SelectFACEBOOK", picker.avatarItems[(int)Game_Avatar.FACEBOOK]);
+        World.Press("Use", picker);
         Assert.False(picker.gameObject.activeSelf);
         Assert.Equal((int)Game_Avatar.FACEBOOK, ServersAvatar());
 
-        Press(social, "Avatar");
-        Press(picker.avatarItems[(int)Game_Avatar.PLAYER], "SelectPLAYER");
+        World.Press("Avatar", social);
+        World.Press("SelectPLAYER", picker.avatarItems[(int)Game_Avatar.PLAYER]);
         Assert.False(picker.avatarItems[(int)Game_Avatar.FACEBOOK].selecttionImage.enabled);
         Assert.Same(LoadAllAssets.getAvatarImage(Game_Avatar.PLAYER), picker.finalAvatrSelected.icon.sprite);
-        Press(picker, "Use");
+        World.Press("Use", picker);
         Assert.Same(LoadAllAssets.getAvatarImage(Game_Avatar.PLAYER, PlayerProfile.getInstance().AvtarId), social.profileImage.sprite);
         Assert.Equal((int)Game_Avatar.PLAYER, ServersAvatar());
-        Press(social, "Avatar");
-        Press(picker.avatarItems[(int)Game_Avatar.NONE], "SelectNONE");
-        Press(picker, "Close");
+        World.Press("Avatar", social);
+        World.Press("SelectNONE", picker.avatarItems[(int)Game_Avatar.NONE]);
+        World.Press("Close", picker);
         Assert.Empty(EngineLoop.Exceptions);
 
         EngineLoop.Pause(true);

@@ -43,8 +43,6 @@ public class SocialTests : IDisposable
         Push(NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST, from, name);
     }
 
-    static void Click(Transform parent, string name) => parent.Find(name).GetComponent<Button>().onClick.Invoke();
-
     /// <summary>The map's social button opens the social page; its rows list the requests, then the friends.</summary>
     static SocialManager OpenSocialPage()
     {
@@ -73,10 +71,10 @@ public class SocialTests : IDisposable
         Assert.Equal("Ben sent you a friend request", Rows(page)[1].GetComponentInChildren<Text>().text);
 
         Rows(page)[0].onClick.Invoke();
-        Click(page.friendPanel.transform, "Approve");
+        World.Press("Approve", page.friendPanel.transform);
         Assert.True(EngineLoop.RunUntil(() => PlayerProfile.getFriendForUserID(ann) != null, 300));
         Rows(page)[0].onClick.Invoke();
-        Click(page.friendPanel.transform, "Remove");
+        World.Press("Remove", page.friendPanel.transform);
         Assert.True(EngineLoop.RunUntil(() => PlayerProfile.UnApporvedFriends.Count == 0, 300));
         EngineLoop.Step();
         JsonNode mine = Post("GET_CUSTOM_FRIENDS", "{\"uid\":\"" + me + "\"}");
@@ -88,8 +86,8 @@ public class SocialTests : IDisposable
         foreach (int row in new[] { 1, 0, 1 })
         {
             rows[row].onClick.Invoke();
-            Click(page.friendPanel.transform, "Gift");
-            Click(page.giftPanel.transform, "MILK");
+            World.Press("Gift", page.friendPanel.transform);
+            World.Press("MILK", page.giftPanel.transform);
             EngineLoop.RunUntil(() => SocialManager.GiftSelectedIndex == -1, 300);
         }
         EngineLoop.Run(20);
@@ -120,7 +118,7 @@ public class SocialTests : IDisposable
         GiftRecieved row = OpenSocialPage().giftsContent.GetComponentInChildren<GiftRecieved>();
         Assert.Equal("Ann", row.userName.text);
         Assert.Equal("milk_o", row.giftIcon.sprite.name);
-        Click(row.transform, "Accept");
+        World.Press("Accept", row.transform);
 
         Assert.Equal(milkBefore + 1, milk.OrganicCount);
         Assert.Equal(gems + 2, XP.Gems);
@@ -141,7 +139,7 @@ public class SocialTests : IDisposable
         SocialManager page = OpenSocialPage();
         EngineLoop.Step();
         Rows(page)[0].onClick.Invoke();
-        Click(page.friendPanel.transform, "Visit");
+        World.Press("Visit", page.friendPanel.transform);
         Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == SupermallConstants.FRIENDS_SCENE_NAME, 300));
         EngineLoop.Run(5);
         Assert.Equal("Ann's Market", FriendsNameUIHandler.Instance.text.text);
