@@ -108,7 +108,7 @@ public static class Scenes
     {
         foreach (UI_PAGES_ID id in plain) ui.RegisterPage(id, Ui(id.ToString(), ui.transform));
         Page<PopUp>(ui, UI_PAGES_ID.POP_UP);
-        Page<ShopScreen>(ui, UI_PAGES_ID.SHOP_SCREEN);
+        ButtonTo("Close", Page<ShopScreen>(ui, UI_PAGES_ID.SHOP_SCREEN).transform, () => UIManager.HidePage(UI_PAGES_ID.SHOP_SCREEN));
         Page<SellerShopUI>(ui, UI_PAGES_ID.SELLER_SHOP, SellerShop);
     }
 
@@ -319,7 +319,6 @@ public static class Scenes
             if (d != Decorative_type.NONE) factories.Add(new MapEngine.FactoryObj { type = FACTORY_TYPE.DECORATIVE, decorativeType = d, gameObject = ItemPrefab(FACTORY_TYPE.DECORATIVE, d) });
         }
         engine.Factories = factories.ToArray();
-        engine.DefaultFactoryMap = new DefaultItemOnMap[0];
         engine.effect = Prefab<EffectHandler>(null, false);
         engine.puffEffect = Prefab<EffectHandler>(null, false);
         engine.uiEffect = Make<UIEffectHandler>(canvas, true);
@@ -328,6 +327,8 @@ public static class Scenes
         engine.FactoryIcon = AnimatedButton("FactoryIcon", canvas);
         engine.UIManagerObject = ui.gameObject;
         engine.luckyWheelObject = LuckyWheel(canvas, engine.transform);
+        engine.DefaultFactoryMap = Array.ConvertAll(new[] { engine.DefaultFactory[0], engine.DefaultFactory[1], engine.DefaultFactory[2], engine.luckyWheelObject.GetComponent<MapItemView>() },
+            v => new DefaultItemOnMap { type = v.FactoryType, decorativeType = v.decorative_type, row = v.Item.MapItemPositionRow, col = v.Item.MapItemPositionCol });
         (engine.AvailableCellColor, engine.NotAvailableCellColor) = (new Color(0, 1, 0, 1), Color.red);
         EditMenu(engine, canvas);
         engine.advertisementsButton = ButtonTo("AdvertisementsButton", canvas, () => UIManager.ShowPage(UI_PAGES_ID.Advertisements)).gameObject;
@@ -386,24 +387,27 @@ public static class Scenes
         engine.editCancelButton = ButtonTo("Cancel", engine.editMenuAnimator.transform, engine.EditCancel);
     }
 
-    /// <summary>The popup over a tapped factory: a button per product it makes (as many as the factory making the most), production and edit.</summary>
+    /// <summary>The popup over a tapped factory: a button with its icon per product it makes (as many as the factory making the most), production and edit.</summary>
     static void InputPopup(ShowInputUI input)
     {
         int products = 0;
         foreach (FactoryDetails f in Factory.Instance.Factories) products = Math.Max(products, f.FactoryItems.Length);
+        input.productButtons = new Button[products];
         for (int i = 0; i < products; i++)
         {
             int index = i;
-            ButtonTo("Product" + i, input.panel.transform, () => input.SelectProduct(index));
+            input.productButtons[i] = ButtonTo("Product" + i, input.panel.transform, () => input.SelectProduct(index));
+            input.productButtons[i].gameObject.AddComponent<Image>();
         }
         ButtonTo("Production", input.panel.transform, input.OpenProduction);
         input.EditButton.transform.SetParent(input.panel.transform, false);
         input.EditButton.AddComponent<Button>().onClick.AddListener(input.Edit);
     }
 
-    /// <summary>The build page: a button per tab, and on each tab a button per factory or decorative, which buys it.</summary>
+    /// <summary>The build page: a button per tab, and on each tab a button per factory or decorative, which buys it; a close button.</summary>
     static void BuildPage(PlantFactoryUI build)
     {
+        ButtonTo("Close", build.transform, () => UIManager.HidePage(UI_PAGES_ID.PLANT_FACTORY));
         ButtonTo("FactoriesTab", build.transform, () => build.ShowTab(TAB_SELECTED.FACTORIES));
         ButtonTo("DecorativesTab", build.transform, () => build.ShowTab(TAB_SELECTED.DECORATIVES));
         foreach (FactoryDetails f in Factory.Instance.Factories) ButtonTo(f.TYPE.ToString(), build.factoriesTab.transform, () => build.BuyItem(f.TYPE, Decorative_type.NONE));
@@ -412,7 +416,7 @@ public static class Scenes
 
     /// <summary>
     /// The map's social button and the social page: a friend row template, a gift row prefab whose buttons accept or
-    /// decline, the selected friend's actions and the gift panel's products; the rewarded video offer, the achievements
+    /// decline, the selected friend's actions and the gift panel's products and close; the rewarded video offer, the achievements
     /// list, and the avatar picker (a row per avatar, the chosen one, use and close) with the button that opens it.
     /// </summary>
     static void SocialPage(MapEngine engine, SocialManager s)
@@ -439,6 +443,7 @@ public static class Scenes
         {
             ButtonTo(p.ToString(), s.giftPanel.transform, () => s.sendGift((int)p));
         }
+        ButtonTo("Close", s.giftPanel.transform, () => s.giftPanel.SetActive(false));
         WatchVideoSocialUI offer = Make<WatchVideoSocialUI>(s.transform, true);
         ButtonTo("Watch", offer.transform, offer.watchVideo);
         Make<AchivementsUiHandler>(s.transform, true);

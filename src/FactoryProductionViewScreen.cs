@@ -33,14 +33,15 @@ public class FactoryProductionViewScreen : MonoBehaviour {
         Instance = this;
     }
     /// <summary>
-    /// Rebuilds the whole screen for one factory. Shelves are blanked first so that a factory with
-    /// fewer goods to collect does not keep icons from the previous one.
+    /// Rebuilds the whole screen for one factory. Shelves are blanked first (picture and product) so
+    /// that a factory with fewer goods to collect does not keep goods from the previous one.
     /// </summary>
     public void SetData(MapItemView _mapItemView)
     {
         for (int i = 0; i < Shelves.Length; i++)
         {
             Shelves[i].GetChild(0).GetComponent<Image>().sprite = Transparent;
+            Shelves[i].GetComponent<FactoryShelfUI>().Id = PRODUCT_IDS.NONE;
         }
 
         // The current-production panel is reset before the queue loop, because that loop only

@@ -61,8 +61,8 @@ public class MapDemandGenerationUnit : MonoBehaviour
         details.saveData();
         if (HudEffect.Insatnce != null)
         {
-            HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.COINS, "+" + demand.coinsReward);
-            HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.XP, "+" + demand.xpReward);
+            HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.COINS, demand.coinsReward.ToString());
+            HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.XP, demand.xpReward.ToString());
         }
         return true;
     }

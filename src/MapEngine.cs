@@ -285,6 +285,10 @@ public class MapEngine : MonoBehaviour {
 				SoundManager.AnimalSound(DefaultFactory[i].FactoryType);
 			}
 		}
+		// The scene's own items stand on their cells, so nothing can be placed or moved onto them.
+		for (int i = 0; i < DefaultFactoryMap.Length; i++) {
+			Util.writeCollisionCell(DefaultFactoryMap[i].row, DefaultFactoryMap[i].col, (int)GetFactoryObject(DefaultFactoryMap[i].type, DefaultFactoryMap[i].decorativeType).gameObject.size.x, false);
+		}
 		
 		if (FtueManager.isLoadingForTheFirstTime) {
 			if (!FB.IsLoggedIn) {

@@ -109,17 +109,12 @@ public class MapItem
 
     /// <summary>
     /// Called when the head of the queue is done: the product is made (counted for its task and achievements),
-    /// its goods wait on the shelves (at once on the item's production screen, when open) and the next run starts.
+    /// its goods wait on the shelves and the next run starts; the item's production screen, when open, shows the queue as it now is.
     /// </summary>
     public void OnProductionFinished(ProductionItem item)
     {
         QueueForProduction.Remove(item);
         ProductToCollect.Add(item.ItemID);
-        FactoryProductionViewScreen screen = FactoryProductionViewScreen.Instance;
-        if (screen != null && screen.isActiveAndEnabled && screen.Item == this)
-        {
-            screen.SetProductOnTop(item.ItemID);
-        }
         ToDoHandler.getInstance().updateTask((int)item.ItemID, TaskType.Create_Product, 1);
         ToDoHandler.getInstance().updateAchivement((int)item.ItemID, TaskType.Create_Product, item.ProductInfo.ProductionUnit);
         if (QueueForProduction.Count > 0)
@@ -133,6 +128,11 @@ public class MapItem
         else
         {
             State = STATE_READY;
+        }
+        FactoryProductionViewScreen screen = FactoryProductionViewScreen.Instance;
+        if (screen != null && screen.isActiveAndEnabled && screen.Item == this)
+        {
+            FactoryProductViewUI.RefreshScreen(this);
         }
     }
 

@@ -268,7 +268,7 @@ public class MapItemView : IsoObject
             Inventory.AddProductUnitQty(id);
             if (HudEffect.Insatnce != null)
             {
-                HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.BARN, "+1", productIcon(id), true);
+                HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.BARN, "1", productIcon(id), true);
             }
         }
         item.ProductToCollect.Clear();
@@ -317,7 +317,7 @@ public class MapItemView : IsoObject
         XP.CurrentSubXP += details.XpToReward;
         if (HudEffect.Insatnce != null)
         {
-            HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.XP, "+" + details.XpToReward, null, true);
+            HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.XP, details.XpToReward.ToString(), null, true);
         }
         else
         {

@@ -20,6 +20,8 @@ public class ShowInputUI : MonoBehaviour
     public GameObject EditButton;
     public Animator BarnEffect;
     public Text FactoryName;
+    /// <summary>One button per product of the factory shown, the product's icon on it; the buttons past its products are hidden.</summary>
+    public Button[] productButtons;
 
     private MapItemView selected;
 
@@ -44,6 +46,16 @@ public class ShowInputUI : MonoBehaviour
         if (FactoryName != null)
         {
             FactoryName.text = Factory.getFactoryName(view.FactoryType);
+        }
+        PRODUCT_IDS[] products = view.Item.FactoryDetails.FactoryItems;
+        for (int i = 0; i < productButtons.Length; i++)
+        {
+            productButtons[i].gameObject.SetActive(i < products.Length);
+            if (i < products.Length)
+            {
+                productButtons[i].GetComponent<Image>().sprite = LoadAllAssets.GetProductIcon(products[i]);
+                productButtons[i].interactable = !isLocked(products[i]);
+            }
         }
         if (MapEngine.Instance != null)
         {
@@ -73,7 +85,8 @@ public class ShowInputUI : MonoBehaviour
 
     /// <summary>
     /// The product at index of the factory is picked up: it is queued in the factory (false when the
-    /// queue is full or the factory is still being built) and its details are shown.
+    /// product is locked at the player's level, the queue is full or the factory is still being built)
+    /// and its details are shown.
     /// </summary>
     public bool SelectProduct(int index)
     {
@@ -82,7 +95,7 @@ public class ShowInputUI : MonoBehaviour
             return false;
         }
         PRODUCT_IDS[] products = selected.Item.FactoryDetails.FactoryItems;
-        if (index < 0 || index >= products.Length)
+        if (index < 0 || index >= products.Length || isLocked(products[index]))
         {
             return false;
         }
@@ -95,6 +108,12 @@ public class ShowInputUI : MonoBehaviour
             ToDoHandler.getInstance().updateTask((int)products[index], TaskType.Create_Product, 1);
         }
         return queued;
+    }
+
+    /// <summary>A product still locked at the player's level, as the production screen counts it.</summary>
+    static bool isLocked(PRODUCT_IDS id)
+    {
+        return Inventory.GetProduct(id).LevelForUnlock > XP.CurrentXP;
     }
 
     /// <summary>The edit button: the factory is lifted for moving.</summary>

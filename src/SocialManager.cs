@@ -60,7 +60,12 @@ public class SocialManager : MonoBehaviour
         {
             friendPanel.SetActive(false);
         }
+        if (giftPanel != null)
+        {
+            giftPanel.SetActive(false);
+        }
         showGifts();
+        selectTab(SelectedTab);
     }
 
     void Update()

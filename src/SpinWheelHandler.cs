@@ -110,7 +110,7 @@ public class SpinWheelHandler : MonoBehaviour
         Singleton<CustomAnalytics>.Instance.SpinWheelUsed(s.type.ToString(), s.amount);
         if (HudEffect.Insatnce != null)
         {
-            HudEffect.Insatnce.Effect(transform.position, effect, s.amount.ToString(), null, true);
+            HudEffect.Insatnce.Effect(transform.position, effect, s.amount.ToString(), null);
         }
     }
 }

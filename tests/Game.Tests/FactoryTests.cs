@@ -30,6 +30,8 @@ public class FactoryTests
 
             TownMap.Later();
             Assert.Equal(PRODUCT_IDS.BREAD, screen.Shelves[0].GetComponent<FactoryShelfUI>().Id);
+            Assert.Equal(1, screen.QueueItemParent.childCount);
+            Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
             TownMap.Later();
             World.Press("Button", screen.FactoryProductParent.GetChild(1));
             int bread = Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount;
@@ -58,11 +60,18 @@ public class FactoryTests
         {
             MapItemView farm = TownMap.Item(FACTORY_TYPE.FARM);
             TownMap.Tap(farm);
+            Button[] products = ShowInputUI.Instance.productButtons;
+            Assert.Equal(System.Array.ConvertAll(farm.Item.FactoryDetails.FactoryItems, LoadAllAssets.GetProductIcon), System.Array.ConvertAll(products[..6], b => b.GetComponent<Image>().sprite));
+            Assert.DoesNotContain(products[6..], b => b.gameObject.activeSelf);
+            World.Press("Product3");
+            Assert.Empty(farm.Item.QueueForProduction);
             World.Press("Product0");
             World.Press("Product1");
+            World.Press("Production");
             TownMap.Later();
             TownMap.Later();
             Assert.Equal(2, farm.Item.ProductToCollect.Count);
+            World.Press("Close", FactoryProductionViewScreen.Instance);
 
             TownMap.Tap(farm);
             Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.STRAWBERRY).OrganicCount);
@@ -73,6 +82,12 @@ public class FactoryTests
             Assert.Equal(1, ShowInputUI.Instance.BarnEffect.GetInteger(SupermallConstants.State));
             Assert.True(EngineLoop.RunUntil(() => ShowInputUI.cropsCount == 0, 600));
             Assert.Equal(0, ShowInputUI.Instance.BarnEffect.GetInteger(SupermallConstants.State));
+            TownMap.Tap(farm);
+            World.Press("Production");
+            ProductInfo wheat = Inventory.GetProduct(farm.Item.FactoryDetails.FactoryItems[0]);
+            int harvested = wheat.OrganicCount;
+            World.Press("FactoryShelfUI", FactoryProductionViewScreen.Instance);
+            Assert.Equal(harvested, wheat.OrganicCount);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally

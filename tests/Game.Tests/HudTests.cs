@@ -18,6 +18,7 @@ public class HudTests
             Assert.Equal("300", Counter<UpdateCoins>().text);
             TownMap.Place(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE);
             EngineLoop.Step();
+            Assert.Contains(HudEffect.Insatnce.GetComponentsInChildren<Text>(), t => t.text == "+1");
             Assert.Equal("290", Counter<UpdateCoins>().text);
 
             XP.Coins += 50;

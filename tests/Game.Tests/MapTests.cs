@@ -113,6 +113,9 @@ public class MapTests
         try
         {
             MapEngine map = MapEngine.Instance;
+            World.Press("FactoryIconHolder");
+            World.Press("Close", Object.FindObjectOfType<PlantFactoryUI>());
+            Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
             MapItemView fence = TownMap.Place(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE);
             MapItemView coop = TownMap.Place(FACTORY_TYPE.HENCOOP);
             Assert.Equal(300 - 10 - 150, XP.Coins);
@@ -158,8 +161,9 @@ public class MapTests
             Assert.True(TownMap.Buy(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE));
             MapItemView fence = map.menuItem;
             EngineLoop.Run(30);
-            TownMap.Drag(TownMap.Screen(fence), TownMap.Screen(coop));
-            Assert.Equal(coop.position, fence.position);
+            MapItemView market = TownMap.Item(FACTORY_TYPE.MARKET);
+            TownMap.Drag(TownMap.Screen(fence), TownMap.Screen(market));
+            Assert.Equal(market.position, fence.position);
             Assert.Equal(map.NotAvailableCellColor, fence.BaseTiles.Find("00").GetComponent<SpriteRenderer>().color);
             TownMap.Edit("OK");
             Assert.Equal(MapEngine.MAP_MODE.STATE_BUY, map.MapMode);

@@ -83,8 +83,11 @@ public class RewardTests : System.IDisposable
         SpinWheelUIHandler page = Object.FindObjectOfType<SpinWheelUIHandler>();
 
         Random.InitState(2);
-        Assert.True(Spin(page) > 0);
+        int won = Spin(page);
+        Assert.True(won > 0);
         EngineLoop.Step();
+        Vector3 flyUp = System.Array.Find(HudEffect.Insatnce.GetComponentsInChildren<Text>(), t => t.text == "+" + won).transform.parent.position;
+        Assert.True(flyUp.x >= 0 && flyUp.x <= Screen.width && flyUp.y >= 0 && flyUp.y <= Screen.height, flyUp.ToString());
         Assert.False(page.spinButton.interactable);
         Assert.StartsWith("59m:", page.timerText.text);
         Assert.Equal(0, Spin(page));

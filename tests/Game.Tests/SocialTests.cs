@@ -64,8 +64,10 @@ public class SocialTests : IDisposable
         Assert.Equal("Ann", UnityEngine.Object.FindObjectOfType<InGamePushNotifierHandler>().nameText.text);
         Request(ben, "Ben");
         SocialManager page = OpenSocialPage();
-        World.Press("Richest", page);
         Assert.True(EngineLoop.RunUntil(() => page.listContent.childCount == 4, 300));
+        Assert.False(page.loadingObject.activeSelf || page.noDataObject.activeSelf);
+        World.Press("Richest", page);
+        Assert.True(EngineLoop.RunUntil(() => page.listContent.GetComponentInChildren<Text>().text == "1. Mike  5200", 300));
         Assert.Equal(new[] { "1. Mike  5200", "2. Ann  500", "3. Ben  500" }, Array.ConvertAll(page.listContent.GetComponentsInChildren<Text>()[..3], t => t.text));
         Assert.Equal("Ann sent you a friend request", Rows(page)[0].GetComponentInChildren<Text>().text);
         Assert.Equal("Ben sent you a friend request", Rows(page)[1].GetComponentInChildren<Text>().text);
@@ -99,6 +101,9 @@ public class SocialTests : IDisposable
         Assert.True(EngineLoop.RunUntil(() => PlayerProfile.UnApporvedFriends.Count == 1, 300));
         EngineLoop.Step();
         Assert.Equal(new[] { "Cal sent you a friend request", "Mike", "Ann" }, Array.ConvertAll(Rows(page), r => r.GetComponentInChildren<Text>().text));
+        Input.PressKey(KeyCode.Escape);
+        EngineLoop.Step();
+        Assert.False(OpenSocialPage().giftPanel.activeSelf);
         World.Press("Close", page);
         Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
         Assert.Empty(EngineLoop.Exceptions);
