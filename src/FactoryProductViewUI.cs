@@ -19,7 +19,13 @@ public class FactoryProductViewUI : MonoBehaviour
 
     public bool IsLocked
     {
-        get { return slot == null || slot.ProductInfo == null || slot.ProductInfo.LevelForUnlock > XP.CurrentXP; }
+        get { return slot == null || IsLockedProduct(slot.ProductInfo); }
+    }
+
+    /// <summary>A product still locked at the player's level (or unknown), wherever a factory offers it.</summary>
+    public static bool IsLockedProduct(ProductInfo info)
+    {
+        return info == null || info.LevelForUnlock > XP.CurrentXP;
     }
 
     public void SetData(ProductionItem item)

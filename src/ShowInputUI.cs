@@ -54,7 +54,7 @@ public class ShowInputUI : MonoBehaviour
             if (i < products.Length)
             {
                 productButtons[i].GetComponent<Image>().sprite = LoadAllAssets.GetProductIcon(products[i]);
-                productButtons[i].interactable = !isLocked(products[i]);
+                productButtons[i].interactable = !FactoryProductViewUI.IsLockedProduct(Inventory.GetProduct(products[i]));
             }
         }
         if (MapEngine.Instance != null)
@@ -95,7 +95,7 @@ public class ShowInputUI : MonoBehaviour
             return false;
         }
         PRODUCT_IDS[] products = selected.Item.FactoryDetails.FactoryItems;
-        if (index < 0 || index >= products.Length || isLocked(products[index]))
+        if (index < 0 || index >= products.Length || FactoryProductViewUI.IsLockedProduct(Inventory.GetProduct(products[index])))
         {
             return false;
         }
@@ -108,12 +108,6 @@ public class ShowInputUI : MonoBehaviour
             ToDoHandler.getInstance().updateTask((int)products[index], TaskType.Create_Product, 1);
         }
         return queued;
-    }
-
-    /// <summary>A product still locked at the player's level, as the production screen counts it.</summary>
-    static bool isLocked(PRODUCT_IDS id)
-    {
-        return Inventory.GetProduct(id).LevelForUnlock > XP.CurrentXP;
     }
 
     /// <summary>The edit button: the factory is lifted for moving.</summary>
