@@ -219,6 +219,7 @@ public static class Scenes
     {
         LoadingGame l = Add<LoadingGame>(Ui("LoadingGame", canvas));
         l.parentBoundsSprite.rectTransform.sizeDelta = new Vector2(500, 40);
+        l.henAnimator.gameObject.AddComponent<Button>().onClick.AddListener(l.HenClicked);
         return l;
     }
 
@@ -232,8 +233,12 @@ public static class Scenes
         StoryHandler story = Go("StoryHandler", canvas).AddComponent<StoryHandler>();
         story.loadingScreen = loading.gameObject;
         story.connectionErrorPopUp = Ui("ConnectionErrorPopUp", canvas, false);
-        story.forceUpdatePopUp = Add<ForceUpdatePopUp>(Ui("ForceUpdatePopUp", canvas, false)).gameObject;
-        story.blockedPopUp = Add<BlockedUiPopup>(Ui("BlockedUiPopup", canvas, false)).gameObject;
+        story.forceUpdatePopUp = Add<ForceUpdatePopUp>(Ui("ForceUpdatePopUp", canvas, false), f =>
+        {
+            ButtonTo("OK", f.transform, f.OkClicked);
+            ButtonTo("Exit", f.transform, f.Exit);
+        }).gameObject;
+        story.blockedPopUp = Add<BlockedUiPopup>(Ui("BlockedUiPopup", canvas, false), b => ButtonTo("Exit", b.transform, b.Exit)).gameObject;
         Fill(story);
         story.connectionErrorTitle.transform.SetParent(story.connectionErrorPopUp.transform, false);
         story.connectionErrorMessege.transform.SetParent(story.connectionErrorPopUp.transform, false);
@@ -331,6 +336,7 @@ public static class Scenes
             v => new DefaultItemOnMap { type = v.FactoryType, decorativeType = v.decorative_type, row = v.Item.MapItemPositionRow, col = v.Item.MapItemPositionCol });
         (engine.AvailableCellColor, engine.NotAvailableCellColor) = (new Color(0, 1, 0, 1), Color.red);
         EditMenu(engine, canvas);
+        Visitor(ui, market);
         engine.advertisementsButton = ButtonTo("AdvertisementsButton", canvas, () => UIManager.ShowPage(UI_PAGES_ID.Advertisements)).gameObject;
         Fill(engine);
         engine.FactoryIcon.transform.parent.gameObject.AddComponent<Button>().onClick.AddListener(() => UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY));
@@ -353,13 +359,20 @@ public static class Scenes
         InputPopup(Make<ShowInputUI>(canvas, true, s => s.panel = Ui("Panel", s.transform, false)));
         Make<ProductInputDetails>(canvas, true);
         Make<ToastManager>(canvas, true);
-        Make<InGameConnectionErrorPopup>(canvas, true).connectionerrorCanvas.enabled = false;
+        Make<InGameConnectionErrorPopup>(canvas, true, p =>
+        {
+            p.popup = Ui("Popup", p.transform, false);
+            ButtonTo("OK", p.popup.transform, p.OkClicked);
+            ButtonTo("Exit", p.popup.transform, p.Exit);
+            p.henAnimator = ButtonTo("Hen", p.popup.transform, p.HenClicked).gameObject.AddComponent<Animator>();
+        }).connectionerrorCanvas.enabled = false;
         Make<InGamePushNotifierHandler>(canvas, true);
         Make<DealSeller>();
-        Make<MallUpgrader>(canvas, true);
+        MallUpgrader upgrader = Make<MallUpgrader>(canvas, true);
+        upgrader.gameObject.AddComponent<Button>().onClick.AddListener(() => upgrader.Upgrade());
         Make<CharactorHelpUIHandler>(canvas, true);
-        Pages(ui, UI_PAGES_ID.SellerHelp, UI_PAGES_ID.MIKE_POPUP);
-        Page<ConnectionErrorPopup>(ui, UI_PAGES_ID.ConnectionErrorPopup);
+        Pages(ui, UI_PAGES_ID.SellerHelp);
+        Page<ConnectionErrorPopup>(ui, UI_PAGES_ID.ConnectionErrorPopup, c => ButtonTo("OK", c.transform, c.OkClicked));
         DailyRewards(ui);
         Page<AdvertisementManager>(ui, UI_PAGES_ID.Advertisements).rowPrefab.gameObject.AddComponent<Button>();
         RewardedAdPopUp(ui);
@@ -375,16 +388,42 @@ public static class Scenes
             f.CurrentWorkingQueueItem = Make<FactoryProductQueueViewUI>(f.transform, true);
             FactoryShelves(f);
         });
-        Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP);
+        Page<DavidPopupHandler>(ui, UI_PAGES_ID.DAVID_POPUP, d => ButtonTo("OK", d.transform, d.Ok));
+        if (Game.GameData.isDebugOn)
+        {
+            SaveShopScreen slots = Make<SaveShopScreen>(canvas, true);
+            ButtonTo("Load", slots.transform, slots.LoadSlot);
+        }
     }
 
-    /// <summary>The edit bar shown while an item is placed or moved: OK, flip and cancel.</summary>
+    /// <summary>
+    /// The visitor with a demand, beside the market: his figure with what he asks for and pays, the help hand
+    /// over him and his tap collider; Mike's page, whose OK hands the help on to the hand.
+    /// </summary>
+    static void Visitor(UIManager ui, MapItemView market)
+    {
+        MapDemandGenerationUnit unit = Make<MapDemandGenerationUnit>(market.transform.parent, false, u =>
+        {
+            u.visitor = Go("Visitor", u.transform);
+            u.demandText = Ui("Demand", u.visitor.transform).AddComponent<Text>();
+            u.rewardText = Ui("Reward", u.visitor.transform).AddComponent<Text>();
+            u.helpHand = Go("Hand", u.transform, false);
+        });
+        unit.transform.position = IsoTools.IsoWorld.Instance.IsoToScreen(market.position + new Vector3(market.size.x + 1, market.size.y / 2));
+        unit.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        GameObject mike = Ui(UI_PAGES_ID.MIKE_POPUP.ToString(), ui.transform);
+        ButtonTo("OK", mike.transform, unit.CloseMikeHelp);
+        ui.RegisterPage(UI_PAGES_ID.MIKE_POPUP, mike);
+    }
+
+    /// <summary>The edit bar shown while an item is placed or moved: OK, flip, cancel and store.</summary>
     static void EditMenu(MapEngine engine, Transform canvas)
     {
         engine.editMenuAnimator = Ui("EditMenu", canvas).AddComponent<Animator>();
         ButtonTo("OK", engine.editMenuAnimator.transform, engine.EditConfirm);
         engine.flipButton = ButtonTo("Flip", engine.editMenuAnimator.transform, engine.EditFlip);
         engine.editCancelButton = ButtonTo("Cancel", engine.editMenuAnimator.transform, engine.EditCancel);
+        ButtonTo("Store", engine.editMenuAnimator.transform, engine.EditStore);
     }
 
     /// <summary>The popup over a tapped factory: a button with its icon per product it makes (as many as the factory making the most), production and edit.</summary>
@@ -693,7 +732,7 @@ public static class Scenes
         Make<ToastManager>(canvas, true);
     }
 
-    /// <summary>The store HUD: Play, pause, map, market and decorations buttons; the day, map and market counters each on its badge.</summary>
+    /// <summary>The store HUD: Play, pause, map, market and decorations buttons; the day, map, market and customer counters each on its badge.</summary>
     static UiTest StoreHud(Transform canvas)
     {
         Text Badge(string name, Transform parent) => Ui(name, Ui(name + "Badge", parent).AddComponent<Image>().transform).AddComponent<Text>();
@@ -708,13 +747,14 @@ public static class Scenes
             u.dayCount = Badge("dayCount", u.transform);
             u.mapCount = Badge("mapCount", u.transform);
             u.marketCountUI = Badge("marketCountUI", u.transform);
+            Make<UpdateCustomers>(u.transform, true, c => c.customersText = Badge("customersText", c.transform));
         });
     }
 
     /// <summary>The store's pages: decorations, pause (Resume; Main Menu resumes, then leaves for the map) and the end of the day with its perfection reward and a row per product sold.</summary>
     static void StorePages(UIManager ui, UiTest hud)
     {
-        InGameDecorativeshandler decoratives = Page<InGameDecorativeshandler>(ui, UI_PAGES_ID.InGameDecoratives);
+        InGameDecorativeshandler decoratives = Page<InGameDecorativeshandler>(ui, UI_PAGES_ID.InGameDecoratives, d => ButtonTo("Close", d.transform, d.close));
         decoratives.decoratives = new[] { Decorative(decoratives, INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET) };
         Page<PauseMenuHandler>(ui, UI_PAGES_ID.Pause, p =>
         {

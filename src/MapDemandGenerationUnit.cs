@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.UI;
 using Analytics;
 using Game;
 
@@ -15,6 +16,10 @@ public class MapDemandGenerationUnit : MonoBehaviour
     /// <summary>The visitor, shown while a demand waits.</summary>
     public GameObject visitor;
     public GameObject helpHand;
+    /// <summary>What the visitor asks for (each product's name and quantity) and what he pays.</summary>
+    public Text demandText, rewardText;
+
+    private ActualDemand shownDemand;
 
     void Update()
     {
@@ -23,6 +28,10 @@ public class MapDemandGenerationUnit : MonoBehaviour
         if (visitor != null && visitor.activeSelf != waiting)
         {
             visitor.SetActive(waiting);
+        }
+        if (waiting && shownDemand != details.singleDGen)
+        {
+            ShowDemand(details.singleDGen);
         }
         if (helpHand != null && helpHand.activeSelf != isMapDemandHelpActive)
         {
@@ -47,18 +56,51 @@ public class MapDemandGenerationUnit : MonoBehaviour
         UIManager.HidePage(UI_PAGES_ID.MIKE_POPUP);
     }
 
-    /// <summary>The visitor is tapped: his demand is handed over when the goods are there, and its coins fly to the HUD.</summary>
+    private void ShowDemand(ActualDemand demand)
+    {
+        shownDemand = demand;
+        string[] lines = new string[demand.productIds.Count];
+        for (int i = 0; i < lines.Length; i++)
+        {
+            lines[i] = Inventory.getProductNameLocalised(demand.productIds[i]) + " x" + demand.quantities[i];
+        }
+        if (demandText != null)
+        {
+            demandText.text = string.Join("\n", lines);
+        }
+        if (rewardText != null)
+        {
+            rewardText.text = demand.coinsReward + " + " + demand.xpReward + SupermallConstants.XP;
+        }
+    }
+
+    /// <summary>A tap on the visitor, as on a map item: it ends the hand's help and hands the demand over.</summary>
+    void OnMouseUpAsButton()
+    {
+        MapEngine engine = MapEngine.Instance;
+        if (engine == null || engine.MapMode != MapEngine.MAP_MODE.STATE_NORMAL || CameraController.isMoving || engine.IsPointerOverUIObject())
+        {
+            return;
+        }
+        FulfillDemand();
+    }
+
+    /// <summary>
+    /// The visitor is tapped: the hand's help ends, and his demand is handed over when the goods are
+    /// there, reported to analytics, and its coins fly to the HUD.
+    /// </summary>
     public bool FulfillDemand()
     {
+        isMapDemandHelpActive = false;
         DemandGenerationDetails details = DemandGenerationDetails.getInstance();
         ActualDemand demand = details.singleDGen;
         if (demand == null || !details.fulfillSingleDemand())
         {
             return false;
         }
-        isMapDemandHelpActive = false;
         GameData.OuterDemandFullfilledCount++;
         details.saveData();
+        Singleton<CustomAnalytics>.Instance.MapDemandSupplied(demand, demand.xpReward, demand.coinsReward);
         if (HudEffect.Insatnce != null)
         {
             HudEffect.Insatnce.Effect(transform.position, EFFECT_TYPE.COINS, demand.coinsReward.ToString());

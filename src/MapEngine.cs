@@ -1247,6 +1247,23 @@ public class MapEngine : MonoBehaviour {
 		IsoTools.IsoWorld.Instance.SortIsoObjects();
 	}
 
+	/// <summary>
+	/// The edit bar's Store: a decorative already on the map that is being moved is put back as
+	/// Cancel puts it, then taken into storage and the map saved as OK saves it. An item being
+	/// bought, or a factory, stays as it is.
+	/// </summary>
+	public void EditStore()
+	{
+		if (menuItem == null || MapMode == MAP_MODE.STATE_BUY || menuItem.FactoryType != FACTORY_TYPE.DECORATIVE)
+			return;
+		MapItemView storedView = menuItem;
+		EditCancel();
+		if (menuItem != null)
+			return;
+		removeThisObjectFromMap(storedView);
+		Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SAVE_STORAGE_DATA,null,null,null);
+	}
+
 	public void ResetEditOption()
 	{
 		if(MapMode == MAP_MODE.STATE_EDIT  || MapMode == MAP_MODE.STATE_EDIT_CHANGE || MapMode == MAP_MODE.STATE_BUY)

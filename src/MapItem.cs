@@ -78,12 +78,12 @@ public class MapItem
     }
 
     /// <summary>
-    /// Queues one production run of the product; false when the queue is full or the item is
-    /// still being built. The head of the queue runs; the rest wait.
+    /// Queues one production run of the product; false when the runs queued and the goods waiting
+    /// already fill the factory's places, or the item is still being built. The head of the queue runs; the rest wait.
     /// </summary>
     public bool AddToProductionQueue(PRODUCT_IDS id)
     {
-        if (State == STATE_BUILD || QueueForProduction.Count >= CurrentQueCount)
+        if (State == STATE_BUILD || QueueForProduction.Count + ProductToCollect.Count >= CurrentQueCount)
         {
             return false;
         }

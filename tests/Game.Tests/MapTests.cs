@@ -6,12 +6,14 @@ using Xunit;
 /// <summary>The town map as a player past the tutorial finds it after a start, and what that player does on it.</summary>
 static class TownMap
 {
-    /// <summary>A fresh game started as the program starts it, saved with the tutorial done at this level and these coins (and what more is given), and started again.</summary>
+    /// <summary>A fresh game started as the program starts it, saved with the tutorial and the first visitor's help done at this level and these coins (and what more is given), and started again.</summary>
     public static GameServerStandIn.GameServer Start(int level = 4, float coins = 300, System.Action more = null)
     {
         GameServerStandIn.GameServer server = World.StartToMap();
         FtueManager ftue = Singleton<FtueManager>.Instance;
         ftue.FTUE_INDEX = ftue.helps.Length;
+        DemandGenerationDetails.getInstance().demandHelpShown = true;
+        DemandGenerationDetails.getInstance().saveData();
         XP.CurrentXP = level;
         XP.Coins = coins;
         more?.Invoke();
@@ -53,7 +55,7 @@ static class TownMap
         return MapEngine.Instance.MapMode == MapEngine.MAP_MODE.STATE_BUY;
     }
 
-    /// <summary>A button of the edit bar (OK, Flip, Cancel).</summary>
+    /// <summary>A button of the edit bar (OK, Flip, Cancel, Store).</summary>
     public static void Edit(string button) => World.Press(button, MapEngine.Instance.editMenuAnimator);
 
     /// <summary>The item bought from the build page, placed where the map offers it and confirmed by OK.</summary>
@@ -103,11 +105,11 @@ static class TownMap
     }
 }
 
-/// <summary>Job 3: the town map's items are bought from the build page, placed on free cells, moved and flipped, and kept.</summary>
+/// <summary>Job 3: the town map's items are bought from the build page, placed on free cells, moved, flipped, stored and kept; the visitor beside the market takes his demand.</summary>
 public class MapTests
 {
     [Fact]
-    public void BoughtItemsArePaidPlacedMovedFlippedAndThereAfterARestart()
+    public void BoughtItemsArePaidPlacedMovedFlippedStoredAndThereAfterARestartWhereTheStoredOneIsPlacedFree()
     {
         GameServerStandIn.GameServer server = TownMap.Start();
         try
@@ -132,6 +134,14 @@ public class MapTests
             TownMap.Edit("OK");
             Assert.Equal(MapEngine.MAP_MODE.STATE_NORMAL, map.MapMode);
             Assert.False(MapInfo.Instance.getTilesInfo[(int)cell.x, (int)cell.y]);
+            (Vector3 fenceCell, string fenceId) = (fence.position, fence.Item.UniqueId);
+            Input.SetMouse(TownMap.Screen(fence), true);
+            EngineLoop.Run(10);
+            TownMap.Edit("Store");
+            Input.SetMouse(TownMap.Screen(fenceCell, Vector3.one), false);
+            EngineLoop.Step();
+            Assert.True(fence == null);
+            Assert.True(MapInfo.Instance.getTilesInfo[(int)fenceCell.x, (int)fenceCell.y]);
 
             TownMap.Restart();
             Assert.Equal(140f, XP.Coins);
@@ -139,7 +149,11 @@ public class MapTests
             Assert.Equal(cell, coopAgain.position);
             Assert.Equal(1, coopAgain.Item.FlipID);
             Assert.True(coopAgain.Layer.transform.localScale.x < 0);
-            Assert.NotNull(MapEngine.Instance.getItemViewWithUniqueId((int)FACTORY_TYPE.DECORATIVE, fence.Item.UniqueId));
+            Assert.Null(MapEngine.Instance.getItemViewWithUniqueId((int)FACTORY_TYPE.DECORATIVE, fenceId));
+            Assert.Equal(Decorative_type.FENCE, Assert.Single(MapInfo.Instance.StoredItems).decorativeType);
+            TownMap.Place(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE);
+            Assert.Equal(140f, XP.Coins);
+            Assert.Empty(MapInfo.Instance.StoredItems);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
@@ -160,6 +174,8 @@ public class MapTests
 
             Assert.True(TownMap.Buy(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE));
             MapItemView fence = map.menuItem;
+            TownMap.Edit("Store");
+            Assert.Equal(MapEngine.MAP_MODE.STATE_BUY, map.MapMode);
             EngineLoop.Run(30);
             MapItemView market = TownMap.Item(FACTORY_TYPE.MARKET);
             TownMap.Drag(TownMap.Screen(fence), TownMap.Screen(market));
@@ -172,6 +188,60 @@ public class MapTests
             Assert.Equal(20f, XP.Coins);
             Assert.Single(MapInfo.Instance.ItemsOnMap);
             Assert.True(fence == null);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            TownMap.Stop(server);
+        }
+    }
+
+    /// <summary>A tap on the visitor beside the market, wherever the camera now is.</summary>
+    static void TapVisitor(MapDemandGenerationUnit visitor)
+    {
+        Vector3 at = Camera.main.WorldToScreenPoint(visitor.transform.position);
+        Input.SetMouse(at, true);
+        EngineLoop.Step();
+        Input.SetMouse(at, false);
+        EngineLoop.Run(2);
+    }
+
+    [Fact]
+    public void TheFirstVisitorsHelpEndsAtHisFirstTapAndHisDemandIsHandedOverOnlyWithTheGoods()
+    {
+        GameServerStandIn.GameServer server = World.StartToMap();
+        try
+        {
+            FtueManager ftue = Singleton<FtueManager>.Instance;
+            ftue.FTUE_INDEX = ftue.helps.Length;
+            XP.CurrentXP = 3;
+            EngineLoop.Pause(true);
+            World.Launch();
+            Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.MIKE_POPUP, 900));
+            MapDemandGenerationUnit visitor = Object.FindObjectOfType<MapDemandGenerationUnit>();
+            ActualDemand demand = DemandGenerationDetails.getInstance().singleDGen;
+            Assert.Equal(Inventory.getProductNameLocalised(demand.productIds[0]) + " x" + demand.quantities[0], visitor.demandText.text.Split('\n')[0]);
+            Assert.StartsWith(demand.coinsReward + " ", visitor.rewardText.text);
+            World.Press("OK", Object.FindObjectOfType<UIManager>());
+            Assert.True(visitor.helpHand.activeSelf);
+
+            foreach (int id in demand.productIds) Inventory.GetProduct(id).RemoveCount(Inventory.GetProduct(id).Qty);
+            float coins = XP.Coins;
+            TapVisitor(visitor);
+            Assert.Same(demand, DemandGenerationDetails.getInstance().singleDGen);
+            Assert.False(visitor.helpHand.activeSelf);
+            Vector3 camera = Camera.main.transform.position;
+            TownMap.Drag(new Vector3(300, 600, 0), new Vector3(500, 600, 0));
+            Assert.NotEqual(camera.x, Camera.main.transform.position.x);
+
+            for (int i = 0; i < demand.productIds.Count; i++) Inventory.GetProduct(demand.productIds[i]).AddCount(demand.quantities[i], false, false);
+            TapVisitor(visitor);
+            Assert.Null(DemandGenerationDetails.getInstance().singleDGen);
+            Assert.Equal(coins + demand.coinsReward, XP.Coins);
+            Assert.All(demand.productIds, id => Assert.Equal(0, Inventory.GetProduct(id).Qty));
+            Assert.True(EngineLoop.RunUntil(() => server.AnalyticsEvents.Exists(e => (string)e["eventName"] == "Map_Demand_Fullfilled"), 300));
+            var supplied = server.AnalyticsEvents.Find(e => (string)e["eventName"] == "Map_Demand_Fullfilled");
+            Assert.Equal((demand.coinsReward, demand.xpReward), ((int)supplied["COINS_REWARED"], (int)supplied["XP_REWARED"]));
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
