@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: the map camera pans against the finger and zooms within its limits; a tap takes it to an item, which opens.</summary>
+/// <summary>Job 4: the map camera pans against the finger and zooms within its limits (once David's page is closed); a tap takes it to an item, which opens.</summary>
 public class CameraTests
 {
     [Fact]
@@ -46,11 +46,16 @@ public class CameraTests
     }
 
     [Fact]
-    public void PinchingZoomsBetweenTheSmallestAndTheLargestSizeAndKeepsTheViewOnTheMap()
+    public void AfterDavidsPageIsClosedByItsOkPinchingZoomsBetweenTheSmallestAndTheLargestSizeAndKeepsTheViewOnTheMap()
     {
-        GameServerStandIn.GameServer server = TownMap.Start();
+        GameServerStandIn.GameServer server = TownMap.Start(FtueManager.ROADS_SIDE_SHOP_UNLOCK);
         try
         {
+            TownMap.Tap(TownMap.Item(FACTORY_TYPE.SALE_FACTORY));
+            Assert.Equal(UI_PAGES_ID.DAVID_POPUP, UIManager.CurrentPage);
+            World.Press("OK", Object.FindObjectOfType<DavidPopupHandler>());
+            Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
+            Assert.True(MapEngine.Instance.AdvertisementsBtnHandObject.activeSelf);
             CameraController cc = CameraController.Instance;
             Pinch(2000, 0);
             Assert.Equal(CameraController.MAX_CAMERA_SIZE + cc.maXadditionalZoom, Camera.main.orthographicSize, 3);

@@ -8,7 +8,7 @@ public class FactoryTests
     static AchiveMent Achievement(ACHIVEMENT_ID id) => ToDoHandler.getInstance().Achivements.Find(a => a.ID == id);
 
     [Fact]
-    public void ABuiltBakeryMakesTheBreadItsScreenQueuesAndItsShelvesGiveItToTheBarn()
+    public void ABuiltBakeryMakesTheBreadItsScreenQueuesWithinItsThreePlacesAndItsShelvesGiveItToTheBarn()
     {
         GameServerStandIn.GameServer server = TownMap.Start();
         try
@@ -34,6 +34,8 @@ public class FactoryTests
             Assert.True(FactoryCurrentProductionItemUI.Insatance.panel.activeSelf);
             TownMap.Later();
             World.Press("Button", screen.FactoryProductParent.GetChild(1));
+            World.Press("Button", screen.FactoryProductParent.GetChild(1));
+            Assert.Single(bakery.Item.QueueForProduction);
             int bread = Inventory.GetProduct(PRODUCT_IDS.BREAD).OrganicCount;
             foreach (Transform shelf in screen.Shelves)
             {

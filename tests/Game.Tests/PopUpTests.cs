@@ -2,7 +2,7 @@ using TheNextFlow.UnityPlugins;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21 from the start: the back key closes the open pages, and with none open on the map asks before the game exits; the end of the fifth store day offers the rating prompt.</summary>
+/// <summary>Job 21 from the start: the back key closes the open pages, and with none open on the map asks before the game exits; the store's items-shortage page closes by its button; the end of the fifth store day offers the rating prompt.</summary>
 public class PopUpTests
 {
     static void Back()
@@ -12,7 +12,7 @@ public class PopUpTests
     }
 
     [Fact]
-    public void BackOnTheMapClosesThePagesThenOffersTheExitDialogWhichQuitsOnlyOnYesAndTheFifthDaysEndOffersTheRatingPrompt()
+    public void BackOnTheMapClosesThePagesThenOffersTheExitDialogWhichQuitsOnlyOnYesTheItemsShortagePageClosesByItsButtonAndTheFifthDaysEndOffersTheRatingPrompt()
     {
         GameServerStandIn.GameServer server = World.StartToMap();
         try
@@ -33,6 +33,13 @@ public class PopUpTests
 
             XP.CurrentDAY = 4;
             StoreScene.Visit();
+            var stock = StoreScene.Engine.ProductItemAvailableInInvetory.ConvertAll(p => (Inventory.GetProduct(p.Id), Inventory.GetProduct(p.Id).Qty));
+            stock.ForEach(s => s.Item1.RemoveCount(s.Item2));
+            StoreScene.Press(StoreScene.Hud.StartButton);
+            Assert.Equal(SupermallConstants.Items_shortage, Object.FindObjectOfType<PopUp>().title.text);
+            World.Press("confirmButton", Object.FindObjectOfType<PopUp>());
+            Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
+            stock.ForEach(s => s.Item1.AddCount(s.Item2, false, false));
             StoreScene.Assign(0, PRODUCT_IDS.APPLE);
             StoreScene.Press(StoreScene.Hud.StartButton);
             StoreScene.Tap(StoreScene.Engine.Shelves[0]);

@@ -98,6 +98,7 @@ public class StoreTests
 
             Assert.True(EngineLoop.RunUntil(StoreScene.DayOver, 3000));
             Assert.InRange(ObjectiveHandler.getInstance().CustomersServed, 1, SupermallEngine.NumberOfCustomerGenerated);
+            Assert.Equal(ObjectiveHandler.getInstance().CustomersServed + "/" + CustomerGenerationLogic.maxCustomers, UnityEngine.Object.FindObjectOfType<UpdateCustomers>().customersText.text);
             Assert.Equal(200 + ObjectiveHandler.totalCoinsEarned, XP.Coins);
             int sold = ObjectiveHandler.getInstance().ItemsServedDetails.Values.Sum();
             Assert.Equal(10 - sold, Inventory.GetProduct(PRODUCT_IDS.APPLE).Qty + Inventory.GetProduct(PRODUCT_IDS.MILK).Qty);
@@ -197,24 +198,32 @@ public class StoreTests
     }
 
     [Fact]
-    public void CompletingTheDayAtOnceSellsEveryOrderFromTheInventoryAndPaysForIt()
+    public void AfterAMallUpgradeCompletingTheDayAtOnceSellsEveryOrderFromTheInventoryAndPaysForItWithTheUpgradesShare()
     {
-        GameServerStandIn.GameServer server = StoreScene.Enter(2);
+        GameServerStandIn.GameServer server = World.StartToMap();
         try
         {
+            XP.Coins = 999;
+            World.Press("MallUpgrader");
+            Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
+            XP.Coins = 1000;
+            World.Press("MallUpgrader");
+            Assert.Equal((0f, 1), (XP.Coins, Singleton<FtueManager>.Instance.SupermMallIndex));
+            XP.CurrentDAY = 2;
+            StoreScene.Visit();
             ProductInfo apple = Inventory.GetProduct(PRODUCT_IDS.APPLE), milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
             apple.AddCount(2, true, false);
             CustomerGenerationLogic.Instance.categoryOrderDetails = new List<CategoryOrderDetails>
             {
                 new CategoryOrderDetails { customerType = CUSTOMER_TYPE.UNCLE, XP_RewardFor_Customer = 2, order = new List<Order> { new Order(0, 3, false) } },
-                new CategoryOrderDetails { customerType = CUSTOMER_TYPE.GUY, XP_RewardFor_Customer = 1, order = new List<Order> { new Order(3, 2, false) } },
+                new CategoryOrderDetails { customerType = CUSTOMER_TYPE.GUY, XP_RewardFor_Customer = 1, order = new List<Order> { new Order(3, 5, false) } },
             };
             XP.Coins = 100;
             XP.CurrentSubXP = 0;
 
             StoreScene.Press(StoreScene.Hud.CompleteThisLevelButton);
-            Assert.Equal(100 + 3 * 2 + 2 * 4, XP.Coins);
-            Assert.Equal((4, 0, 3), (apple.Qty, apple.OrganicCount, milk.Qty));
+            Assert.Equal(100 + 3 * 2 + 5 * 4 * 105 / 100, XP.Coins);
+            Assert.Equal((4, 0, 0), (apple.Qty, apple.OrganicCount, milk.Qty));
             Assert.Equal(2, ObjectiveHandler.getInstance().CustomersServed);
             Assert.Equal(3, ObjectiveHandler.getInstance().ItemsServedDetails[PRODUCT_IDS.APPLE]);
             Assert.Equal(Util.CalculateXp(apple.Time) * 2 / 2 + 2 + 1, XP.CurrentSubXP);
