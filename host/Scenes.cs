@@ -214,7 +214,7 @@ public static class Scenes
         return Add<Canvas>(Ui(name)).transform;
     }
 
-    /// <summary>The loading screen (hero or girl, status text, progress bar).</summary>
+    /// <summary>The loading screen (hero or girl, status text, progress bar, and the hen a touch makes fly).</summary>
     static LoadingGame Loading(Transform canvas)
     {
         LoadingGame l = Add<LoadingGame>(Ui("LoadingGame", canvas));

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 24: the FPS counter shows only in debug mode; the game's Debug keeps logs quiet but lets errors through.</summary>
+/// <summary>Job 24: the FPS counter and the map's slot page show only in debug mode; the game's Debug keeps logs quiet but lets errors through.</summary>
 public class DebugTests
 {
     static FPS MakeCounter()
@@ -53,6 +53,31 @@ public class DebugTests
 
         Assert.False(fps.gameObject.activeSelf);
         Assert.True(string.IsNullOrEmpty(fps.m_fps.text));
+    }
+
+    [Fact]
+    public void InDebugModeTheMapsSlotPageLoadsTheStoreSavedUnderTheTypedId()
+    {
+        GameData.isDebugOn = true;
+        GameServerStandIn.GameServer server = TownMap.Start(4, 300);
+        try
+        {
+            TownMap.Place(FACTORY_TYPE.DECORATIVE, Decorative_type.FENCE);
+            EngineLoop.Run(20);
+            XP.Coins = 5;
+            SaveShopScreen slots = UnityEngine.Object.FindObjectOfType<SaveShopScreen>();
+            slots.inputField.text = PlayerProfile.getInstance().UserID;
+            World.Press("Load", slots);
+            Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+            Assert.Equal(290f, XP.Coins);
+            Assert.Single(MapInfo.Instance.ItemsOnMap);
+            Assert.Empty(EngineLoop.Exceptions);
+        }
+        finally
+        {
+            GameData.isDebugOn = false;
+            TownMap.Stop(server);
+        }
     }
 
     [Fact]
