@@ -6,7 +6,7 @@ using Game;
 /// <summary>
 /// The visitor on the map who brings a demand (DemandGenerationDetails.singleDGen). The first time
 /// one comes, the camera is taken to him and Mike's popup explains it (isMikeHelpActive); then the
-/// hand points at the visitor until the demand is handed over (isMapDemandHelpActive).
+/// hand points at the visitor until he is first tapped (isMapDemandHelpActive).
 /// </summary>
 public class MapDemandGenerationUnit : MonoBehaviour
 {
