@@ -196,16 +196,6 @@ public class MapTests
         }
     }
 
-    /// <summary>A tap on the visitor beside the market, wherever the camera now is.</summary>
-    static void TapVisitor(MapDemandGenerationUnit visitor)
-    {
-        Vector3 at = Camera.main.WorldToScreenPoint(visitor.transform.position);
-        Input.SetMouse(at, true);
-        EngineLoop.Step();
-        Input.SetMouse(at, false);
-        EngineLoop.Run(2);
-    }
-
     [Fact]
     public void TheFirstVisitorsHelpEndsAtHisFirstTapAndHisDemandIsHandedOverOnlyWithTheGoods()
     {
@@ -227,7 +217,7 @@ public class MapTests
 
             foreach (int id in demand.productIds) Inventory.GetProduct(id).RemoveCount(Inventory.GetProduct(id).Qty);
             float coins = XP.Coins;
-            TapVisitor(visitor);
+            StoreScene.Tap(visitor);
             Assert.Same(demand, DemandGenerationDetails.getInstance().singleDGen);
             Assert.False(visitor.helpHand.activeSelf);
             Vector3 camera = Camera.main.transform.position;
@@ -235,12 +225,12 @@ public class MapTests
             Assert.NotEqual(camera.x, Camera.main.transform.position.x);
 
             for (int i = 0; i < demand.productIds.Count; i++) Inventory.GetProduct(demand.productIds[i]).AddCount(demand.quantities[i], false, false);
-            TapVisitor(visitor);
+            StoreScene.Tap(visitor);
             Assert.Null(DemandGenerationDetails.getInstance().singleDGen);
             Assert.Equal(coins + demand.coinsReward, XP.Coins);
             Assert.All(demand.productIds, id => Assert.Equal(0, Inventory.GetProduct(id).Qty));
-            Assert.True(EngineLoop.RunUntil(() => server.AnalyticsEvents.Exists(e => (string)e["eventName"] == "Map_Demand_Fullfilled"), 300));
-            var supplied = server.AnalyticsEvents.Find(e => (string)e["eventName"] == "Map_Demand_Fullfilled");
+            System.Text.Json.Nodes.JsonObject supplied = null;
+            Assert.True(EngineLoop.RunUntil(() => (supplied = server.AnalyticsEvents.Find(e => (string)e["eventName"] == "Map_Demand_Fullfilled")) != null, 300));
             Assert.Equal((demand.coinsReward, demand.xpReward), ((int)supplied["COINS_REWARED"], (int)supplied["XP_REWARED"]));
             Assert.Empty(EngineLoop.Exceptions);
         }
