@@ -77,12 +77,10 @@ public class MapDemandGenerationUnit : MonoBehaviour
     /// <summary>A tap on the visitor, as on a map item: it ends the hand's help and hands the demand over.</summary>
     void OnMouseUpAsButton()
     {
-        MapEngine engine = MapEngine.Instance;
-        if (engine == null || engine.MapMode != MapEngine.MAP_MODE.STATE_NORMAL || CameraController.isMoving || engine.IsPointerOverUIObject())
+        if (MapItemView.IsMapTapped())
         {
-            return;
+            FulfillDemand();
         }
-        FulfillDemand();
     }
 
     /// <summary>

@@ -188,14 +188,20 @@ public class MapItemView : IsoObject
         }
     }
 
+    /// <summary>Whether a tap on something on the map counts: the map at rest, the camera still, not through the UI.</summary>
+    public static bool IsMapTapped()
+    {
+        MapEngine engine = MapEngine.Instance;
+        return engine != null && engine.MapMode == MapEngine.MAP_MODE.STATE_NORMAL && !CameraController.isMoving && !engine.IsPointerOverUIObject();
+    }
+
     /// <summary>
     /// The engine's tap on the item's collider: on the map at rest, not through the UI, the camera glides to the
     /// item, which opens on arrival (CustomMouseUp).
     /// </summary>
     void OnMouseUpAsButton()
     {
-        MapEngine engine = MapEngine.Instance;
-        if (engine == null || engine.MapMode != MapEngine.MAP_MODE.STATE_NORMAL || CameraController.isMoving || engine.IsPointerOverUIObject())
+        if (!IsMapTapped())
         {
             return;
         }
