@@ -338,6 +338,7 @@ public static class Scenes
         EditMenu(engine, canvas);
         Visitor(ui, market);
         engine.advertisementsButton = ButtonTo("AdvertisementsButton", canvas, () => UIManager.ShowPage(UI_PAGES_ID.Advertisements)).gameObject;
+        engine.AdvertisementsBtnHandObject = Ui("AdvertisementsBtnHandObject", engine.advertisementsButton.transform, false);
         Fill(engine);
         engine.FactoryIcon.transform.parent.gameObject.AddComponent<Button>().onClick.AddListener(() => UIManager.ShowPage(UI_PAGES_ID.PLANT_FACTORY));
         ui.playButton.AddComponent<Button>().onClick.AddListener(engine.SuperMarket);
@@ -368,8 +369,10 @@ public static class Scenes
         }).connectionerrorCanvas.enabled = false;
         Make<InGamePushNotifierHandler>(canvas, true);
         Make<DealSeller>();
-        MallUpgrader upgrader = Make<MallUpgrader>(canvas, true);
-        upgrader.gameObject.AddComponent<Button>().onClick.AddListener(() => upgrader.Upgrade());
+        MallUpgrader upgrader = Make<MallUpgrader>(market.transform.parent);
+        upgrader.tag = SupermallConstants.TAG_MallUpgrader;
+        upgrader.transform.position = IsoTools.IsoWorld.Instance.IsoToScreen(market.position + new Vector3(market.size.x / 2, market.size.y + 1));
+        upgrader.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         Make<CharactorHelpUIHandler>(canvas, true);
         Pages(ui, UI_PAGES_ID.SellerHelp);
         Page<ConnectionErrorPopup>(ui, UI_PAGES_ID.ConnectionErrorPopup, c => ButtonTo("OK", c.transform, c.OkClicked));

@@ -55,6 +55,15 @@ public class MallUpgrader : MonoBehaviour
         }
     }
 
+    /// <summary>A tap on the upgrader on the map buys the next upgrade.</summary>
+    void OnMouseUpAsButton()
+    {
+        if (MapItemView.IsMapTapped())
+        {
+            Upgrade();
+        }
+    }
+
     /// <summary>Pays for the next upgrade; false when at the last level or short of coins.</summary>
     public bool Upgrade()
     {

@@ -57,7 +57,10 @@ public class UIManager : MonoBehaviour
     }
 
 
-    /// <summary>The back key closes the open pages; with none open on the map it offers to exit the game.</summary>
+    /// <summary>
+    /// The back key closes the open pages, as OK does on David's and Mike's pages; with none open on the map
+    /// it offers to exit the game.
+    /// </summary>
     void Update()
     {
         if (!Input.GetKeyDown(KeyCode.Escape))
@@ -66,6 +69,14 @@ public class UIManager : MonoBehaviour
         }
         if (openPages.Count > 0)
         {
+            if (openPages.Contains(UI_PAGES_ID.DAVID_POPUP))
+            {
+                GetPage(UI_PAGES_ID.DAVID_POPUP).GetComponent<DavidPopupHandler>().Ok();
+            }
+            if (openPages.Contains(UI_PAGES_ID.MIKE_POPUP))
+            {
+                FindObjectOfType<MapDemandGenerationUnit>().CloseMikeHelp();
+            }
             customOnBackPressed();
         }
         else if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME))

@@ -45,15 +45,25 @@ public class CameraTests
         Input.SetTouches();
     }
 
-    [Fact]
-    public void AfterDavidsPageIsClosedByItsOkPinchingZoomsBetweenTheSmallestAndTheLargestSizeAndKeepsTheViewOnTheMap()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void AfterDavidsPageIsClosedByItsOkOrTheBackKeyPinchingZoomsBetweenTheSmallestAndTheLargestSizeAndKeepsTheViewOnTheMap(bool backKey)
     {
         GameServerStandIn.GameServer server = TownMap.Start(FtueManager.ROADS_SIDE_SHOP_UNLOCK);
         try
         {
             TownMap.Tap(TownMap.Item(FACTORY_TYPE.SALE_FACTORY));
             Assert.Equal(UI_PAGES_ID.DAVID_POPUP, UIManager.CurrentPage);
-            World.Press("OK", Object.FindObjectOfType<DavidPopupHandler>());
+            if (backKey)
+            {
+                Input.PressKey(KeyCode.Escape);
+                EngineLoop.Step();
+            }
+            else
+            {
+                World.Press("OK", Object.FindObjectOfType<DavidPopupHandler>());
+            }
             Assert.Equal(UI_PAGES_ID.NONE, UIManager.CurrentPage);
             Assert.True(MapEngine.Instance.AdvertisementsBtnHandObject.activeSelf);
             CameraController cc = CameraController.Instance;

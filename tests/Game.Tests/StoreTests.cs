@@ -198,16 +198,21 @@ public class StoreTests
     }
 
     [Fact]
-    public void AfterAMallUpgradeCompletingTheDayAtOnceSellsEveryOrderFromTheInventoryAndPaysForItWithTheUpgradesShare()
+    public void AfterTheUpgradersHelpAMallUpgradeTappedOnTheMapMakesCompletingTheDayAtOncePayWithTheUpgradesShare()
     {
-        GameServerStandIn.GameServer server = World.StartToMap();
+        GameServerStandIn.GameServer server = TownMap.Start(coins: 1000);
         try
         {
+            MallUpgrader upgrader = UnityEngine.Object.FindObjectOfType<MallUpgrader>();
+            Assert.True(EngineLoop.RunUntil(() => !MallUpgrader.isShowingHelp, 300));
+            Vector3 seen = Camera.main.WorldToViewportPoint(upgrader.transform.position);
+            Assert.InRange(seen.x, 0f, 1f);
+            Assert.InRange(seen.y, 0f, 1f);
             XP.Coins = 999;
-            World.Press("MallUpgrader");
+            StoreScene.Tap(upgrader);
             Assert.Equal(0, Singleton<FtueManager>.Instance.SupermMallIndex);
             XP.Coins = 1000;
-            World.Press("MallUpgrader");
+            StoreScene.Tap(upgrader);
             Assert.Equal((0f, 1), (XP.Coins, Singleton<FtueManager>.Instance.SupermMallIndex));
             XP.CurrentDAY = 2;
             StoreScene.Visit();
