@@ -369,10 +369,7 @@ public static class Scenes
         }).connectionerrorCanvas.enabled = false;
         Make<InGamePushNotifierHandler>(canvas, true);
         Make<DealSeller>();
-        MallUpgrader upgrader = Make<MallUpgrader>(market.transform.parent);
-        upgrader.tag = SupermallConstants.TAG_MallUpgrader;
-        upgrader.transform.position = IsoTools.IsoWorld.Instance.IsoToScreen(market.position + new Vector3(market.size.x / 2, market.size.y + 1));
-        upgrader.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        BesideMarket<MallUpgrader>(market, new Vector3(market.size.x / 2, market.size.y + 1)).tag = SupermallConstants.TAG_MallUpgrader;
         Make<CharactorHelpUIHandler>(canvas, true);
         Pages(ui, UI_PAGES_ID.SellerHelp);
         Page<ConnectionErrorPopup>(ui, UI_PAGES_ID.ConnectionErrorPopup, c => ButtonTo("OK", c.transform, c.OkClicked));
@@ -405,18 +402,25 @@ public static class Scenes
     /// </summary>
     static void Visitor(UIManager ui, MapItemView market)
     {
-        MapDemandGenerationUnit unit = Make<MapDemandGenerationUnit>(market.transform.parent, false, u =>
+        MapDemandGenerationUnit unit = BesideMarket<MapDemandGenerationUnit>(market, new Vector3(market.size.x + 1, market.size.y / 2), u =>
         {
             u.visitor = Go("Visitor", u.transform);
             u.demandText = Ui("Demand", u.visitor.transform).AddComponent<Text>();
             u.rewardText = Ui("Reward", u.visitor.transform).AddComponent<Text>();
             u.helpHand = Go("Hand", u.transform, false);
         });
-        unit.transform.position = IsoTools.IsoWorld.Instance.IsoToScreen(market.position + new Vector3(market.size.x + 1, market.size.y / 2));
-        unit.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
         GameObject mike = Ui(UI_PAGES_ID.MIKE_POPUP.ToString(), ui.transform);
         ButtonTo("OK", mike.transform, unit.CloseMikeHelp);
         ui.RegisterPage(UI_PAGES_ID.MIKE_POPUP, mike);
+    }
+
+    /// <summary>T standing in the town offset cells from the market, with its tap collider.</summary>
+    static T BesideMarket<T>(MapItemView market, Vector3 offset, Action<T> setup = null) where T : Component
+    {
+        T c = Make(market.transform.parent, false, setup);
+        c.transform.position = IsoTools.IsoWorld.Instance.IsoToScreen(market.position + offset);
+        c.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
+        return c;
     }
 
     /// <summary>The edit bar shown while an item is placed or moved: OK, flip, cancel and store.</summary>
