@@ -144,14 +144,14 @@ public class AdsManager : MonoBehaviour
 
     /// <summary>
     /// Remote config strings. int.TryParse writes 0 to its target on a parse failure, so bad input
-    /// zeroes that limit or reward, and the time gap becomes 0.
+    /// zeroes that limit or reward; the time gap then stays at 2 minutes.
     /// </summary>
     public void resetAdsConstraints(string maxAds, string timegap, string gemsReward, string coinsReward, string maxAdsCoins)
     {
         int.TryParse(maxAds, out maxAdsWithinDay);
         int.TryParse(maxAdsCoins, out maxAdsWithinDayCoins);
         int timeGap = 2;
-        int.TryParse(timegap, out timeGap);
+        if (!int.TryParse(timegap, out timeGap)) timeGap = 2;
         // Minutes to milliseconds: "3" gives 180000.
         TIME_GAP_BETWEEN_ADS = timeGap * 60000;//convert to minutes
         int.TryParse(gemsReward, out GEM_REWARD);
@@ -190,6 +190,7 @@ public class AdsManager : MonoBehaviour
         {
             savePrefs();
         }
+        long.TryParse(PlayerPrefs.GetString("LastVideoAdsShownTimeCoins", lastVideoAdsShownTimeCoins.ToString()), out lastVideoAdsShownTimeCoins);
         if (Util.getCurrentMillis(true) - lastVideoAdsShownTime >= 86400000L)
         {
             adsShownCount = 0;
@@ -468,15 +469,14 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Grants whatever reward was last set. The gems case adds one to XP.Gems but logs and shows
-    /// GEM_REWARD, so the two match only while GEM_REWARD is 1.
+    /// Grants whatever reward was last set: GEM_REWARD gems or COINS_REWARD coins.
     /// </summary>
     public void HandleRewardBasedVideoRewarded(object sender, Reward args)
     {
         switch (reward)
         {
             case ADS_REWARD.GEM:
-                XP.Gems++;
+                XP.Gems += GEM_REWARD;
                 Game.GameData.GemsMadeCount += GEM_REWARD;
 
                 HudEffect.Insatnce.Effect(RewardedVideoAdsUnit.Instance.transform.position, EFFECT_TYPE.GEMS, GEM_REWARD.ToString(), null, false);

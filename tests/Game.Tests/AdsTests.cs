@@ -12,15 +12,16 @@ public class AdsTests : System.IDisposable
     {
         server?.Stop();
         MobileAds.TestFill = false;
+        AdsManager.GEM_REWARD = 1;
     }
 
-    /// <summary>The social page's offer opens the rewarded video page, whose coins button is pressed.</summary>
-    static RewardedVideoAdsUnit WatchForCoins()
+    /// <summary>The social page's offer opens the rewarded video page, whose coins (or gems) button is pressed.</summary>
+    static RewardedVideoAdsUnit WatchForCoins(string button = "WatchCoins")
     {
         MapEngine.Instance.socialButtonObject.GetComponent<Button>().onClick.Invoke();
         World.Press("Watch", Object.FindObjectOfType<WatchVideoSocialUI>());
         RewardedVideoAdsUnit page = Object.FindObjectOfType<RewardedVideoAdsUnit>();
-        World.Press("WatchCoins", page);
+        World.Press(button, page);
         return page;
     }
 
@@ -53,9 +54,18 @@ public class AdsTests : System.IDisposable
         Assert.Equal(gems, XP.Gems);
         Assert.True(page.gameObject.activeSelf);
 
+        EngineLoop.Pause(true);
         PlayerPrefs.SetString("LastVideoAdsShownTimeCoins", (Util.getCurrentMillis(true) - 86400000L).ToString());
+        World.Launch();
+        Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+        Assert.Equal(0, AdsManager.Instance.AdsCoinsShownCount);
         WatchForCoins();
         Assert.Equal(coins + 300, XP.Coins);
+
+        AdsManager.GEM_REWARD = 2;
+        Assert.True(EngineLoop.RunUntil(AdsManager.Instance.isAdLoaded, 600));
+        WatchForCoins("WatchGems");
+        Assert.Equal(gems + 2, XP.Gems);
         Assert.Empty(EngineLoop.Exceptions);
     }
 }
