@@ -278,8 +278,8 @@ public class CameraController : MonoBehaviour
                             actionItem = GameObject.FindGameObjectWithTag(currentHelp.actionObjectTag);
                         }
 
-
-                        actionItem.GetComponent<MapItemView>().highlighTheObject(true);
+                        if (actionItem != null)
+                            actionItem.GetComponent<MapItemView>().highlighTheObject(true);
                     }
                     else
                     {
@@ -289,8 +289,8 @@ public class CameraController : MonoBehaviour
                     if (actionItem == null)
                     {
                         Singleton<FtueManager>.Instance.FTUE_INDEX--;
-                        OnStartRoutine(0f);
-                        yield return null;
+                        StartCoroutine(OnStartRoutine(0f));
+                        yield break;
                     }
                     else
                     {
@@ -456,15 +456,15 @@ public class CameraController : MonoBehaviour
                             actionItem = GameObject.FindGameObjectWithTag(currentHelp.actionObjectTag);
                         }
 
- 
-                        actionItem.GetComponent<MapItemView>().highlighTheObject(true);
+                        if (actionItem != null)
+                            actionItem.GetComponent<MapItemView>().highlighTheObject(true);
                     }
                     else
                     {
                         actionItem = GameObject.FindGameObjectWithTag(currentHelp.actionObjectTag);
                     }
 
-                    movingObject = actionItem.transform.position + new Vector3(0, 2.5f, 0);
+                    movingObject = (actionItem != null ? actionItem : superMarkert).transform.position + new Vector3(0, 2.5f, 0);
                     startOffset = transform.position;
                     moveCamera = false;
                     fromStart = false;
@@ -481,7 +481,7 @@ public class CameraController : MonoBehaviour
                     if (currentHelp.actionObjectTag != null)
                     {
                         var gameObjectz = GameObject.FindGameObjectWithTag(currentHelp.actionObjectTag);
-                        movingObject = gameObjectz.transform.position + new Vector3(0, 2.5f, 0);
+                        movingObject = (gameObjectz != null ? gameObjectz : superMarkert).transform.position + new Vector3(0, 2.5f, 0);
                         startOffset = transform.position;
                         CalculateCameraClamp();
                         moveCamera = false;
@@ -720,8 +720,8 @@ public class CameraController : MonoBehaviour
 
 
     /// <summary>
-    /// Grows the size at twice zoomspeed. The clamp is recalculated each step because the visible
-    /// area grows.
+    /// Grows the size at twice zoomspeed until it reaches 3.8 or above or a UI page opens. The
+    /// clamp is recalculated each step because the visible area grows.
     /// </summary>
     public IEnumerator zoomOutCam()
     {
@@ -733,7 +733,7 @@ public class CameraController : MonoBehaviour
                 mainCamera.orthographicSize = Mathf.Clamp(mainCamera.orthographicSize, MIN_CAMERA_SIZE, MAX_CAMERA_SIZE);
             }
 
-            if (mainCamera.orthographicSize <= 3.8f || UIManager.isUIActive)
+            if (mainCamera.orthographicSize >= 3.8f || UIManager.isUIActive)
             {
                 CalculateCameraClamp();
                 break;
@@ -1259,8 +1259,11 @@ public class CameraController : MonoBehaviour
             {
                 Vector2 newPos = camera_position + direction;
                 map.position = newPos;
-                Touch touch = Input.GetTouch(0);
-                velocity = (touch.deltaPosition / touch.deltaTime).magnitude;
+                if (Input.touchCount > 0)
+                {
+                    Touch touch = Input.GetTouch(0);
+                    velocity = (touch.deltaPosition / touch.deltaTime).magnitude;
+                }
                 isMoving = true;
                 MapEngine.Instance.disableINputAndTimeUi();
             }

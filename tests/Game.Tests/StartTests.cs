@@ -66,6 +66,7 @@ public class StartTests
         GameServerStandIn.GameServer server = World.StartToMap();
         try
         {
+            EngineLoop.Run(200); // the opening glide ends: the next map load is a later one
             Singleton<FtueManager>.Instance.FTUE_INDEX = 5;
             for (int visit = 0; visit < 2; visit++)
             {
@@ -76,7 +77,9 @@ public class StartTests
                 Assert.NotNull(Singleton<SupermallEngine>.Instance);
                 Singleton<SceneLoader>.Instance.LoadScene(SupermallConstants.MAP_SCENE_NAME);
                 Assert.True(EngineLoop.RunUntil(World.OnMap, 600));
+                EngineLoop.Run(100);
                 Assert.Equal(5, Singleton<FtueManager>.Instance.FTUE_INDEX);
+                Assert.Empty(EngineLoop.Exceptions);
             }
         }
         finally
