@@ -524,9 +524,9 @@ public class MapEngine : MonoBehaviour {
 
 	public bool activateAchiementHelp()
 	{
-		Singleton<FtueManager>.Instance.AchivementHelpShown = true;
 		if(XP.CurrentXP <= 4 && !Singleton<FtueManager>.Instance.AchivementHelpShown && ToDoHandler.getInstance().IsOnlyAchivementAvailableToCollect()
 		   && Singleton<FtueManager>.Instance.CreateItemHelpShown && DemandGenerationDetails.getInstance().singleDGen != null){
+			Singleton<FtueManager>.Instance.AchivementHelpShown = true;
 			dummyImageSocial.SetActive(true);
 			socialButtonHandObject.SetActive(true);
 			socialHelpText.text = SupermallConstants.Always_claim_your_Achievements_here;
@@ -1195,9 +1195,9 @@ public class MapEngine : MonoBehaviour {
 		SoundManager.Play(SOUND.BTN_CLICK);
 		if (menuItem != null) {
 			if(menuItem.flipAnimation != null){
-				// With a flip animator, the current Flip value is stored as FlipID and then
-				// written back to the animator.
-				menuItem.Item.FlipID = menuItem.flipAnimation.GetInteger(SupermallConstants.Flip);
+				// With a flip animator, the Flip value moves on by one, is stored as FlipID and
+				// then written back to the animator.
+				menuItem.Item.FlipID = menuItem.flipAnimation.GetInteger(SupermallConstants.Flip) + 1;
 				menuItem.flipAnimation.SetInteger(SupermallConstants.Flip,menuItem.Item.FlipID);
 			}else{
 				if(menuItem.Layer != null){
