@@ -568,7 +568,7 @@ public class Util
                 int itemCol = row + i;
 
 
-                invalidRowCols[itemRow - col, itemCol - row] = true;
+                invalidRowCols[itemCol - row, itemRow - col] = true;
                 
                 if (itemRow >= 0 && itemCol >= 0 && itemRow < bitArray.GetLength(1) && itemCol < bitArray.GetLength(0))
                 {
@@ -576,13 +576,13 @@ public class Util
                     if (!bitArray[itemCol, itemRow])
                     {
                         
-                        invalidRowCols[itemRow - col, itemCol - row] = false;
+                        invalidRowCols[itemCol - row, itemRow - col] = false;
                     }
 
                 }
                 else
                 {
-                    invalidRowCols[itemRow - col, itemCol - row] = false;
+                    invalidRowCols[itemCol - row, itemRow - col] = false;
                 }
             }
         }
@@ -1034,7 +1034,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
 
 
         BinaryFormatter formatter = new BinaryFormatter();
-        FileStream file;
+        FileStream file = null;
         if (!File.Exists(path))
         {
             file = File.Create(path);
@@ -1044,7 +1044,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         {
             long curTime = Util.getCurrentMillis();
 
-            file = File.Open(path, FileMode.Open);
+            file = File.Open(path, FileMode.Create);
             BinaryWriter bw = new BinaryWriter(file);
             
             obj.SerializeBinary(bw);
@@ -1055,6 +1055,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         {
             //if some error occur here
             Debug.LogError("Could not Serialize the file since: " + e.Message + e.StackTrace + " Deleting the corrupt save file and resetting the values to default");
+            file?.Close();
 
 
         }

@@ -656,8 +656,8 @@ namespace Game
 
             string filePath = AdsManager.FilePath + CurrentfilePath;
 
-            FileStream file;
-            // Creates an empty file first, so that FileMode.Open below finds one.
+            FileStream file = null;
+            // Creates an empty file first; FileMode.Create below empties it again for each write.
             if (!File.Exists(filePath))
             {
                 file = File.Create(filePath);
@@ -670,7 +670,7 @@ namespace Game
                 // Collected inside the try, so failures while gathering the state are only logged,
                 // like write failures.
                 SimpleJSON.JSONObject currentGameInfo = GameInfo();
-                file = File.Open(filePath, FileMode.Open);
+                file = File.Open(filePath, FileMode.Create);
                 BinaryWriter wr = new BinaryWriter(file);
                 currentGameInfo.SerializeBinary(wr);
                 file.Close();
@@ -678,6 +678,7 @@ namespace Game
             catch (Exception ex)
             {
                 UnityEngine.Debug.LogError("Could not Serialize the file since: " + ex.Message + ex.StackTrace + " Deleting the corrupt save file and resetting the values to default");
+                file?.Close();
                 if (new FileInfo(filePath).Length == 0)
                 {
                     File.Delete(filePath);
