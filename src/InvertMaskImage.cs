@@ -9,12 +9,12 @@ public class InvertMaskImage : Image
 	public InvertMaskImage () { }
 
 	/// <summary>
-	/// Sets the stencil comparison to Equal on the rendering material each time it is requested.
+	/// Sets the stencil comparison to NotEqual on the rendering material each time it is requested.
 	/// </summary>
 	public override Material materialForRendering {
 		get {
 			Material mat = base.materialForRendering;
-			mat.SetInt ("_StencilComp", (int)UnityEngine.Rendering.CompareFunction.Equal);
+			mat.SetInt ("_StencilComp", (int)UnityEngine.Rendering.CompareFunction.NotEqual);
 			return mat;
 		}
 	}

@@ -116,7 +116,7 @@ public class SpriteSorting : MonoBehaviour
                                 spriteRenderer.sortingOrder = SortingOrder + i;
                             }else 
                             {
-                                Canvas spriteRendererCanvas = transform.GetChild(i).GetComponent<Canvas>();
+                                Canvas spriteRendererCanvas = Root.GetChild(i).GetComponent<Canvas>();
                                 if(spriteRendererCanvas != null)
                                 {
                                     spriteRendererCanvas.sortingOrder = SortingOrder + i;

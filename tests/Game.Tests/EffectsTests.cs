@@ -61,7 +61,7 @@ public class EffectsTests
             List<UIVertex> outlined = Mesh(page.title);
             Assert.Equal(title.Count * 5, outlined.Count);
             Assert.Equal(title[0].position.x + outline.effectDistance.x, outlined[0].position.x, 3);
-            Assert.True(Mesh(page.messege).Count > message);
+            Assert.Equal(message * 3, Mesh(page.messege).Count);
         }
         finally
         {

@@ -35,11 +35,12 @@ namespace UnityEngine.UI
             if (!IsActive())
                 return;
 
-            var start = 1;
+            var start = 0;
             var end = verts.Count;
-            ApplyShadow(verts, effectColor, start, 2, -effectDistance.x, effectDistance.y);
+            ApplyShadow(verts, effectColor, start, end, -effectDistance.x, effectDistance.y);
 
-            start = end - 2;
+            start = end;
+            end = verts.Count;
             ApplyShadow(verts, highlightColor, start, end, effectDistance.x, effectDistance.y);
         }
     }

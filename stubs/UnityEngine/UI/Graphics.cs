@@ -281,5 +281,5 @@ namespace UnityEngine
 namespace UnityEngine.Rendering
 {
     /// <summary>Depth/stencil comparison, as set on UI materials (the _StencilComp property).</summary>
-    public enum CompareFunction { Equal = 3 }
+    public enum CompareFunction { Equal = 3, NotEqual = 6 }
 }
