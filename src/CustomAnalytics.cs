@@ -167,11 +167,11 @@ public class CustomAnalytics : Singleton<CustomAnalytics> {
     public static bool isStarted = false;
 
 	/// <summary>
-	/// Pre-creates 50 request objects as children of this object. The pool is rebuilt on every
-	/// enable, and the previous list is dropped without its objects being destroyed. httpreQuest
-	/// must be assigned before this runs, or Instantiate fails.
+	/// Pre-creates 50 request objects as children of this object, on the first enable only; a later
+	/// enable keeps the pool it has. httpreQuest must be assigned before this runs, or Instantiate fails.
 	/// </summary>
 	void OnEnable () {
+        if (requestList != null) return;
         requestList = new List<AnalyticsRequest>();
         for(int i =0;i < 50;i++)
         {
@@ -397,8 +397,7 @@ public class CustomAnalytics : Singleton<CustomAnalytics> {
         // The referrer is parsed as a query string, e.g. "utm_source=ads&utm_campaign=spring" sets
         // installerSource to "ads" and installerCampaign to "spring". Pairs without a value, such
         // as "utm_term=", split into a single part and are skipped. Keys that are not listed are
-        // ignored, and utm_term is never read from the referrer. Any exception leaves whatever
-        // fields were already set.
+        // ignored. Any exception leaves whatever fields were already set.
         try{
             if (!(installerName.Equals("Organic"))) {
                 string[] installerdata = installerName.Split (new char[] {'&'}, StringSplitOptions.RemoveEmptyEntries);
@@ -413,6 +412,8 @@ public class CustomAnalytics : Singleton<CustomAnalytics> {
                             installerContent = parts [1];
                         } else if (parts [0] != null && parts [0].Equals ("utm_campaign")) {
                             installerCampaign = parts [1];
+                        } else if (parts [0] != null && parts [0].Equals ("utm_term")) {
+                            installerTerm = parts [1];
                         }
                     }
                 }

@@ -62,6 +62,11 @@ public class GameEngine : Singleton<GameEngine>
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
+    void OnDestroy()
+    {
+        SceneManager.sceneLoaded -= OnSceneLoaded;
+    }
+
     void OnApplicationQuit()
     {
         Singleton<CustomAnalytics>.Instance.addHttpRequest(ANALYTICS_STATE.CLOSE_SESSION, new JSONObject());

@@ -232,10 +232,9 @@ public class HudEffect : MonoBehaviour
                 // baseY follows the straight line start to target; arc is a parabola that is zero
                 // at both ends and equals arcHeight at the midpoint. Example: x0=0, x1=100,
                 // nextX=50 gives 50*-50/-2500 = 1, so arc = arcHeight.
-                float baseY = Mathf.Lerp(effectList[i].startPos.y, targetPos.y, (nextX - x0) / dist);
-                // If start and target share an x, dist is zero and both divisions give NaN or
-                // infinity.
-                float arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+                // If start and target share an x, dist is zero: the icon goes straight to the target.
+                float baseY = Mathf.Lerp(effectList[i].startPos.y, targetPos.y, dist == 0 ? 1f : (nextX - x0) / dist);
+                float arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
                 Vector3 nextPos = new Vector3(nextX, baseY + arc, effectList[i].position.z);
 
                 effectList[i].transform.position = nextPos;
@@ -321,8 +320,8 @@ public class HudEffect : MonoBehaviour
             float dist = x1 - x0;
 
             float nextX = Mathf.MoveTowards(clone.position.x, x1, speed * Time.deltaTime);
-            float baseY = Mathf.Lerp(startPos.y, targetPos.position.y, (nextX - x0) / dist);
-            float arc = arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
+            float baseY = Mathf.Lerp(startPos.y, targetPos.position.y, dist == 0 ? 1f : (nextX - x0) / dist);
+            float arc = dist == 0 ? 0f : arcHeight * (nextX - x0) * (nextX - x1) / (-0.25f * dist * dist);
             Vector3 nextPos = new Vector3(nextX, baseY + arc, 0);
 
             clone.position = nextPos;
