@@ -379,6 +379,10 @@ public class HttpRequest : MonoBehaviour
                         ConnectionErrorPopup.resetMaintainanceTime((String)config["serverMaintainanceTime"]);
                     }
                     bool serverMaintainance = false;
+                    if (config["serverMaintainance"] != null)
+                    {
+                        serverMaintainance = config["serverMaintainance"].AsBool;
+                    }
                     if (serverMaintainance)
                     {
                         StoryHandler.Instance.EnableConnectionErrorPopUP(true, false);
@@ -392,10 +396,6 @@ public class HttpRequest : MonoBehaviour
                         if (config["InGameSettingsGlass"] != null)
                         {
                             CustomerGenerationLogic.setServerSettingsGlass(config["InGameSettingsGlass"]);
-                        }
-                        if (config["serverMaintainance"] != null)
-                        {
-                            serverMaintainance = config["serverMaintainance"].AsBool;
                         }
                         if (config["CashierUnlockLevel"] != null)
                         {

@@ -25,18 +25,23 @@ public class StartTests
         }
     }
 
-    [Fact]
-    public void StartWithoutServerShowsTheConnectionErrorAndStaysOnStoryBoard()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void StartWithoutServerOrUnderMaintenanceShowsTheConnectionErrorAndStaysOnStoryBoard(bool maintenance)
     {
         World.Fresh();
-        Environment.SetEnvironmentVariable(MiveRiaConstants.SERVER_URL_SETTING, World.ClosedUrl());
+        GameServerStandIn.GameServer server = maintenance ? World.Server(c => c["serverMaintainance"] = true) : null;
+        if (!maintenance) Environment.SetEnvironmentVariable(MiveRiaConstants.SERVER_URL_SETTING, World.ClosedUrl());
         World.Launch();
 
         EngineLoop.Run(60);
 
+        server?.Stop();
         Assert.Equal(SupermallConstants.StoryBoard_SCENE_NAME, SceneManager.GetActiveScene().name);
         Assert.True(StoryHandler.Instance.connectionErrorPopUp.activeSelf);
         Assert.False(LoadingGame.loadingComplete);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]

@@ -133,10 +133,17 @@ public static class World
         return analytics;
     }
 
-    /// <summary>The game-server stand-in, started, with the game pointed at it.</summary>
-    public static GameServerStandIn.GameServer Server()
+    /// <summary>The game-server stand-in, started, with the game pointed at it; config, if given, changes its configuration first.</summary>
+    public static GameServerStandIn.GameServer Server(Action<JsonNode> config = null)
     {
-        GameServerStandIn.GameServer server = new GameServerStandIn.GameServer();
+        string path = null;
+        if (config != null)
+        {
+            JsonNode file = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Server", "config.json")));
+            config(file["Config"]);
+            File.WriteAllText(path = Path.Combine(Path.GetTempPath(), "game-config-" + Guid.NewGuid().ToString("N") + ".json"), file.ToJsonString());
+        }
+        GameServerStandIn.GameServer server = new GameServerStandIn.GameServer(path);
         server.Start();
         Environment.SetEnvironmentVariable("GAME_SERVER_URL", server.BaseUrl);
         return server;
