@@ -369,8 +369,8 @@ public class HttpRequest : MonoBehaviour
                     string increaseSlotPriceCat = "35";
                     string appversion = Application.version;
                     appversion = (String)config["Version"];
-                    double serverVersion = Double.Parse(appversion);
-                    double myVersion = Double.Parse(Application.version);
+                    double serverVersion = Double.Parse(appversion, System.Globalization.CultureInfo.InvariantCulture);
+                    double myVersion = Double.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture);
 
                         if (config["subXp"] != null) {
                         XP.Instance.updateXpDetails((String)config["subXp"]);

@@ -7,9 +7,13 @@ using Xunit;
 /// <summary>Job 1: the start goes from StoryBoard through the welcome call to the map, or shows the connection error; a later start finds what the last one left.</summary>
 public class StartTests
 {
-    [Fact]
-    public void StartReachesTheMapWithThePlayerLoadedFromTheServer()
+    [Theory]
+    [InlineData("en-US")]
+    [InlineData("fr-FR")]
+    public void StartReachesTheMapWithThePlayerLoadedFromTheServer(string culture)
     {
+        System.Globalization.CultureInfo before = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(culture);
         GameServerStandIn.GameServer server = World.StartToMap();
         try
         {
@@ -22,6 +26,7 @@ public class StartTests
         finally
         {
             server.Stop();
+            System.Globalization.CultureInfo.CurrentCulture = before;
         }
     }
 
