@@ -215,6 +215,7 @@ public class HttpRequest : MonoBehaviour
 
                 responce(www.downloadHandler.text);
             }
+            www.Dispose();
         }
         else
         {
@@ -272,6 +273,10 @@ public class HttpRequest : MonoBehaviour
                         responce(p1.WebRequest.downloadHandler.text);
                     }
                 };
+                while (!p1.IsCompleted)
+                {
+                    yield return null;
+                }
             }
         }
 
@@ -1025,8 +1030,6 @@ public class HttpRequest : MonoBehaviour
                         imageCallback.PurchaseResponce(jsonArray);
                     break;
                 case HTTP_STATE.SET_ACCESS_TOKEN:
-  
-                    Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SET_ACCESS_TOKEN);
                     break;
                 case HTTP_STATE.WELCOME_API:
                     StoryHandler.Instance.EnableConnectionErrorPopUP(true, false);
