@@ -13,6 +13,8 @@ public class StroageUI : Singleton<StroageUI>
 	public ScrollRect scrollrect;
 
 	SaleSlot saleSot;
+	// The slot as it was when the page opened, given back when the page is closed without saving.
+	SaleSlot listedSlot;
 	public Text currentbarnCount;
 
 	public Text barnCapacity;
@@ -156,6 +158,7 @@ public class StroageUI : Singleton<StroageUI>
 		loadingRotater.gameObject.SetActive (false);
 		scrollrect.enabled = false;
 		saleSot = slot;
+		listedSlot = SaleSlot.fromJson (slot.getJson ());
 
 		currentbarnCount.text = Inventory.Instance.totalItemsOrganic ().ToString ();
 		barnCapacity.text = GameEngine.xpDetails.BARN_CAPACITY.ToString ();
@@ -269,10 +272,14 @@ public class StroageUI : Singleton<StroageUI>
 			ProductInfo info = Inventory.GetProduct (selectedProdcut.Id);
 			
 			// Stock is changed locally before the server call; a failed response in
-			// PurchaseResponce takes the selling quantity off stock again.
+			// PurchaseResponce reverses that change.
 			saleSot.Qty = selectedProdcut.SellingQty;
 
 			info.OrganicCount += selectedProdcut.getItemsToUpdate ();
+			// The goods of another product's listing that this one replaces go back to stock.
+			if (listedSlot.ItemToBeSold != -1 && listedSlot.ItemToBeSold != selectedProdcut.Id) {
+				Inventory.GetProduct (listedSlot.ItemToBeSold).OrganicCount += listedSlot.Qty;
+			}
 
             Singleton<CustomAnalytics>.Instance.SaleCreated();
 
@@ -444,11 +451,12 @@ public class StroageUI : Singleton<StroageUI>
 		SoundManager.Play (SOUND.BTN_CLICK);
 		if (closeFromButton) {
 
-			// A listing that was never completed empties the slot; an existing one gets back its
-			// previous quantity.
+			// A listing that was never completed gives the slot back what it held when the page
+			// opened (an empty slot stays empty); an existing one gets back its previous quantity.
 			if (selectedProdcut == null || (selectedProdcut != null && (selectedProdcut.Id == -1  || saleSot.Qty == 0 || selectedProdcut.SellingQty == 0 || selectedProdcut.PrevSellingQty == 0))) {
 
-				saleSot.ItemToBeSold = -1;
+				saleSot.ItemToBeSold = listedSlot.ItemToBeSold;
+				saleSot.Price = listedSlot.Price;
 			} else {
 				saleSot.Qty = selectedProdcut.PrevSellingQty;
 			}
@@ -472,7 +480,7 @@ public class StroageUI : Singleton<StroageUI>
 	{
 		loadingRotater.gameObject.SetActive (false);
 		string result = (string)jsonString ["Result"];
-		// On anything but "OK", local stock changes are undone and the selection is rebuilt.
+		// On anything but "OK", local stock and slot changes are undone and the selection is rebuilt.
 		if (result != null && result.Equals ("OK")) {      
 			
 			JSONObject notificationJsonOption = new JSONObject ();
@@ -493,8 +501,12 @@ public class StroageUI : Singleton<StroageUI>
 		} else {    
 
 			ProductInfo info = Inventory.GetProduct (selectedProdcut.Id);
-			info.OrganicCount += selectedProdcut.SellingQty;
-			selectProdcut (selectedProdcut);
+			info.OrganicCount -= selectedProdcut.getItemsToUpdate ();
+			if (listedSlot.ItemToBeSold != -1 && listedSlot.ItemToBeSold != selectedProdcut.Id) {
+				Inventory.GetProduct (listedSlot.ItemToBeSold).OrganicCount -= listedSlot.Qty;
+			}
+			saleSot.Qty = listedSlot.Qty;
+			updateUi ();
 			ToastManager.Instance.addToast (TOST_TYPE.INTERNET_CHECK);
 		}
 	}

@@ -55,6 +55,20 @@ public class StorageTests
             Assert.StartsWith("Milk x1", shop.slotTexts[1].text);
             Assert.Equal(0, Inventory.GetProduct(PRODUCT_IDS.STRAWBERRY).OrganicCount);
             Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
+
+            storage = OpenSlot(0);
+            EngineLoop.Step();
+            World.Press("ShopProductUi(Clone)", storage.conteintParent.GetChild(0));
+            Assert.Equal((int)PRODUCT_IDS.MILK, storage.SelectedProdcut.Id);
+            World.Press("Close", storage);
+            Assert.StartsWith("Strawberry x2  10", shop.slotTexts[0].text);
+            storage = OpenSlot(0);
+            EngineLoop.Step();
+            World.Press("ShopProductUi(Clone)", storage.conteintParent.GetChild(0));
+            World.Press("PutOnSale", storage);
+            Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 100));
+            Assert.StartsWith("Milk x1", shop.slotTexts[0].text);
+            Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.STRAWBERRY).OrganicCount);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
@@ -69,14 +83,20 @@ public class StorageTests
         GameServerStandIn.GameServer server = Start();
         try
         {
+            World.Press("PutOnSale", OpenSlot(0));
+            Assert.True(EngineLoop.RunUntil(() => UIManager.CurrentPage == UI_PAGES_ID.RoadsideShopUI, 100));
             StroageUI storage = OpenSlot(0);
+            World.Press("PlusQty", storage);
             Environment.SetEnvironmentVariable("GAME_SERVER_URL", World.ClosedUrl());
             storage.putOnSale.onClick.Invoke();
+            Assert.Equal(1, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
+            Assert.True(EngineLoop.RunUntil(() => !storage.loadingRotater.gameObject.activeSelf, 100));
             Assert.Equal(2, Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount);
-            Assert.True(EngineLoop.RunUntil(() => Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount == 3, 100));
+            Assert.Equal(1, PlayerProfile.getInstance().SaleSlots[0].Qty);
             Assert.Equal(UI_PAGES_ID.StorageUI, UIManager.CurrentPage);
             World.Press("Close", storage);
             Assert.Equal(UI_PAGES_ID.RoadsideShopUI, UIManager.CurrentPage);
+            Assert.StartsWith("Milk x1", UnityEngine.Object.FindObjectOfType<RoadsideShopUi>().slotTexts[0].text);
         }
         finally
         {
