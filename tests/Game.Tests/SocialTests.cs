@@ -118,6 +118,7 @@ public class SocialTests : IDisposable
         ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
         int milkBefore = milk.OrganicCount, gems = XP.Gems;
 
+        FirebaseMessaging.TestRaiseMessage(new Dictionary<string, string> { { "other", "x" } });
         Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, ann, "Ann");
         Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
         GiftRecieved row = OpenSocialPage().giftsContent.GetComponentInChildren<GiftRecieved>();
@@ -158,6 +159,8 @@ public class SocialTests : IDisposable
         float coins = XP.Coins;
         int milk = Inventory.GetProduct(PRODUCT_IDS.MILK).OrganicCount;
         GameObject.Find("ShopButton").GetComponent<Button>().onClick.Invoke();
+        Assert.EndsWith("x2  30", town.shopUI.slotTexts[0].text);
+        FirebaseMessaging.TestRaiseMessage(new Dictionary<string, string> { { "additionalData", "{\"NotificationType\":1,\"userId\":\"" + me + "\",\"sale_slots\":" + PlayerProfile.getInstance().getJson() + "}" } });
         Assert.EndsWith("x2  30", town.shopUI.slotTexts[0].text);
         town.shopUI.slotTexts[0].transform.parent.GetComponent<Button>().onClick.Invoke();
         Assert.True(EngineLoop.RunUntil(() => town.shopUI.soldMarks[0].activeSelf, 300));

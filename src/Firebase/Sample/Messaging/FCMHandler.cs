@@ -204,7 +204,7 @@ namespace Firebase.Sample.Messaging
 				e.Message.Data.TryGetValue(PlayBlazerConstants.ATTRIBUTE_additionalData, out additionData);
 				Debug.Log("data: Text " + additionData);
 				JSONNode node = JSON.Parse(additionData);
-				Debug.Log("data:" + node.ToString());
+				Debug.Log("data:" + node?.ToString());
 				if (node != null)
 				{
 					NOTIFICATION_TYPE notifiationType = (NOTIFICATION_TYPE)node["NotificationType"].AsInt;
@@ -361,10 +361,12 @@ namespace Firebase.Sample.Messaging
 					else if (notifiationType == NOTIFICATION_TYPE.NOTIFICATION_SALE_UPDATED)
 					{
 						senderId = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
-						if (!sender_For.Equals(PlayerProfile.getInstance().UserID))
+						// The update is the sender's own sale: it is applied to the selected friend
+						// only when that friend sent it, and never when the player did.
+						if (!senderId.Equals(PlayerProfile.getInstance().UserID))
 						{
 							FriendsProfile user = PlayerProfile.SelectedFriend;
-							if (user != null)
+							if (user != null && senderId.Equals(user.UserID))
 							{
 								user.setSaleSlots(node["sale_slots"]);
 								// The shop UI is refreshed only on the friends scene and only
