@@ -8,9 +8,11 @@ using UnityEngine.UI;
 public class DownloadCallback : HttpRequestCallback {
 
 	Image img;
+	string userId;
 
-	public DownloadCallback(Image _img){
+	public DownloadCallback(Image _img, string _userId){
 		img = _img;
+		userId = _userId;
 	}
 
 	public override void ImageDownloaded(Sprite sp){
@@ -18,9 +20,8 @@ public class DownloadCallback : HttpRequestCallback {
 			if(img != null){
 				img.sprite = sp;
 			}
-			// The photo is cached under the friend selected when the download ends, not when it
-			// was requested.
-			PlayerProfile.addUserPhoto(PlayerProfile.SelectedFriend.UserID, sp);
+			// The photo is cached under the friend it was requested for.
+			PlayerProfile.addUserPhoto(userId, sp);
 		}
 	}
 
@@ -70,7 +71,7 @@ public class FriendsNameUIHandler : MonoBehaviour {
 
 				Sprite sp = PlayerProfile.getUserPhoto(PlayerProfile.SelectedFriend.UserID);
 				if(sp == null){
-					Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.DOWNLOAD_FRIENDS_IMAGE, new DownloadCallback (uiImage), PlayerProfile.SelectedFriend.PicUrl, null);
+					Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.DOWNLOAD_FRIENDS_IMAGE, new DownloadCallback (uiImage, PlayerProfile.SelectedFriend.UserID), PlayerProfile.SelectedFriend.PicUrl, null);
 				}else{
 					uiImage.sprite = sp;
 				}
@@ -86,7 +87,7 @@ public class FriendsNameUIHandler : MonoBehaviour {
 				uiImage.material = Graphic.defaultGraphicMaterial;
 				Sprite sp = PlayerProfile.getUserPhoto(PlayerProfile.SelectedFriend.UserID);
 				if(sp == null){
-					Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.DOWNLOAD_FRIENDS_IMAGE, new DownloadCallback (uiImage), PlayerProfile.SelectedFriend.PicUrl, null);
+					Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.DOWNLOAD_FRIENDS_IMAGE, new DownloadCallback (uiImage, PlayerProfile.SelectedFriend.UserID), PlayerProfile.SelectedFriend.PicUrl, null);
 				}else{
 					uiImage.sprite = sp;
 				}
