@@ -12,7 +12,7 @@ public class GiftManager : Singleton<GiftManager>
     public List<BOOSTER_UNLOCKED> boosterUnlock;
 
     /// <summary>
-    /// Falls back to the gift with XpLevel -1; if the list has none, this recursion never ends.
+    /// Falls back to the gift with XpLevel -1; null when the list has none.
     /// </summary>
     public GIFT getGiftForXpLevel(int xpLEvel)
     {
@@ -23,7 +23,7 @@ public class GiftManager : Singleton<GiftManager>
                 return listOfGift[i];
             }
         }
-        return getGiftForXpLevel(-1);
+        return xpLEvel == -1 ? null : getGiftForXpLevel(-1);
     }
 
     /// <summary>

@@ -31,7 +31,7 @@ public class GiftRecievedUICallback : HttpRequestCallback
             }
             PlayerProfile.addUserPhoto(p.UserID, sp);
         }
-        else
+        else if (img != null)
         {
             img.sprite = defaultImage;
             loadingObj.SetActive(false);
@@ -40,6 +40,7 @@ public class GiftRecievedUICallback : HttpRequestCallback
 
     public override void Failed()
     {
-        loadingObj.SetActive(false);
+        if (loadingObj != null)
+            loadingObj.SetActive(false);
     }
 }
