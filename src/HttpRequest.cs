@@ -215,6 +215,7 @@ public class HttpRequest : MonoBehaviour
 
                 responce(www.downloadHandler.text);
             }
+            www.Dispose();
         }
         else
         {
@@ -272,6 +273,10 @@ public class HttpRequest : MonoBehaviour
                         responce(p1.WebRequest.downloadHandler.text);
                     }
                 };
+                while (!p1.IsCompleted)
+                {
+                    yield return null;
+                }
             }
         }
 
@@ -369,8 +374,8 @@ public class HttpRequest : MonoBehaviour
                     string increaseSlotPriceCat = "35";
                     string appversion = Application.version;
                     appversion = (String)config["Version"];
-                    double serverVersion = Double.Parse(appversion);
-                    double myVersion = Double.Parse(Application.version);
+                    double serverVersion = Double.Parse(appversion, System.Globalization.CultureInfo.InvariantCulture);
+                    double myVersion = Double.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture);
 
                         if (config["subXp"] != null) {
                         XP.Instance.updateXpDetails((String)config["subXp"]);
@@ -379,6 +384,10 @@ public class HttpRequest : MonoBehaviour
                         ConnectionErrorPopup.resetMaintainanceTime((String)config["serverMaintainanceTime"]);
                     }
                     bool serverMaintainance = false;
+                    if (config["serverMaintainance"] != null)
+                    {
+                        serverMaintainance = config["serverMaintainance"].AsBool;
+                    }
                     if (serverMaintainance)
                     {
                         StoryHandler.Instance.EnableConnectionErrorPopUP(true, false);
@@ -392,10 +401,6 @@ public class HttpRequest : MonoBehaviour
                         if (config["InGameSettingsGlass"] != null)
                         {
                             CustomerGenerationLogic.setServerSettingsGlass(config["InGameSettingsGlass"]);
-                        }
-                        if (config["serverMaintainance"] != null)
-                        {
-                            serverMaintainance = config["serverMaintainance"].AsBool;
                         }
                         if (config["CashierUnlockLevel"] != null)
                         {
@@ -1025,8 +1030,6 @@ public class HttpRequest : MonoBehaviour
                         imageCallback.PurchaseResponce(jsonArray);
                     break;
                 case HTTP_STATE.SET_ACCESS_TOKEN:
-  
-                    Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SET_ACCESS_TOKEN);
                     break;
                 case HTTP_STATE.WELCOME_API:
                     StoryHandler.Instance.EnableConnectionErrorPopUP(true, false);

@@ -7,9 +7,13 @@ using Xunit;
 /// <summary>Job 1: the start goes from StoryBoard through the welcome call to the map, or shows the connection error; a later start finds what the last one left.</summary>
 public class StartTests
 {
-    [Fact]
-    public void StartReachesTheMapWithThePlayerLoadedFromTheServer()
+    [Theory]
+    [InlineData("en-US")]
+    [InlineData("fr-FR")]
+    public void StartReachesTheMapWithThePlayerLoadedFromTheServer(string culture)
     {
+        System.Globalization.CultureInfo before = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo(culture);
         GameServerStandIn.GameServer server = World.StartToMap();
         try
         {
@@ -22,21 +26,27 @@ public class StartTests
         finally
         {
             server.Stop();
+            System.Globalization.CultureInfo.CurrentCulture = before;
         }
     }
 
-    [Fact]
-    public void StartWithoutServerShowsTheConnectionErrorAndStaysOnStoryBoard()
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void StartWithoutServerOrUnderMaintenanceShowsTheConnectionErrorAndStaysOnStoryBoard(bool maintenance)
     {
         World.Fresh();
-        Environment.SetEnvironmentVariable(MiveRiaConstants.SERVER_URL_SETTING, World.ClosedUrl());
+        GameServerStandIn.GameServer server = maintenance ? World.Server(c => c["serverMaintainance"] = true) : null;
+        if (!maintenance) Environment.SetEnvironmentVariable(MiveRiaConstants.SERVER_URL_SETTING, World.ClosedUrl());
         World.Launch();
 
         EngineLoop.Run(60);
 
+        server?.Stop();
         Assert.Equal(SupermallConstants.StoryBoard_SCENE_NAME, SceneManager.GetActiveScene().name);
         Assert.True(StoryHandler.Instance.connectionErrorPopUp.activeSelf);
         Assert.False(LoadingGame.loadingComplete);
+        Assert.Empty(EngineLoop.Exceptions);
     }
 
     [Fact]
