@@ -890,6 +890,7 @@ public class HttpRequest : MonoBehaviour
                     PlayerProfile.SelectedFriend.IsFriendRequestSent = PlayerProfile.isAlreadyFriendRequestSent(unApprovedCustomFriendsForUser, PlayerProfile.getInstance().UserID);
                     break;
                 case HTTP_STATE.SET_ACCESS_TOKEN:
+                    accessTokenResent = false;
                     Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.FRIENDS_FETCH);
                     break;
                 case HTTP_STATE.FRIENDS_FETCH:
@@ -1030,6 +1031,12 @@ public class HttpRequest : MonoBehaviour
                         imageCallback.PurchaseResponce(jsonArray);
                     break;
                 case HTTP_STATE.SET_ACCESS_TOKEN:
+                    // A rejected token is sent once more, not again and again.
+                    if (!accessTokenResent)
+                    {
+                        accessTokenResent = true;
+                        Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SET_ACCESS_TOKEN);
+                    }
                     break;
                 case HTTP_STATE.WELCOME_API:
                     StoryHandler.Instance.EnableConnectionErrorPopUP(true, false);
@@ -1051,6 +1058,7 @@ public class HttpRequest : MonoBehaviour
         }
     }
 
+    static bool accessTokenResent;
     public static string country = "India";
     public static string maxAdsPerdayIndia = "15";
 

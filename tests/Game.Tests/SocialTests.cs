@@ -118,7 +118,6 @@ public class SocialTests : IDisposable
         ProductInfo milk = Inventory.GetProduct(PRODUCT_IDS.MILK);
         int milkBefore = milk.OrganicCount, gems = XP.Gems;
 
-        FirebaseMessaging.TestRaiseMessage(new Dictionary<string, string> { { "other", "x" } });
         Push(NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED, ann, "Ann");
         Assert.True(EngineLoop.RunUntil(() => PlayerProfile.GiftFromFriendsList.Count == 1, 300));
         GiftRecieved row = OpenSocialPage().giftsContent.GetComponentInChildren<GiftRecieved>();
