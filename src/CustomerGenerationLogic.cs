@@ -30,27 +30,26 @@ public class CustomerGenerationLogic : MonoBehaviour
 			if(glassServerSettings.Count == 0)
 				return null;
 			// Scans from the last entry down to index 1 and returns the first whose xp is at or
-			// below currentXp; index 0 is never tested, so any lower xp falls through to the last
-			// entry.
+			// below currentXp; any lower xp falls through to the first, lowest entry.
 			for(int i = glassServerSettings.Count-1; i>0; i--)
 			{
 				if(glassServerSettings[i].xp<=currentXp){
 					return glassServerSettings[i];
 				}
 			}
-			return glassServerSettings[glassServerSettings.Count-1];
+			return glassServerSettings[0];
 		}
 		if(ServerSettings.Count == 0)
 			return null;
 		// Same scan as the glass branch: entries are assumed in rising xp order, and index 0 is
-		// never returned by the loop.
+		// returned when no later entry fits.
 		for(int i = ServerSettings.Count-1; i>0; i--)
 		{
 				if(ServerSettings[i].xp<=currentXp){
 					return ServerSettings[i];
 				}
 		}
-		return ServerSettings[ServerSettings.Count-1];
+		return ServerSettings[0];
 	}
 
 	/// <summary>

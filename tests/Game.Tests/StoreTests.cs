@@ -158,6 +158,10 @@ public class StoreTests
             int left = customers.Count;
             Assert.NotEqual(inStore, logic.getCustomer().customerType);
             Assert.Equal(left - 1, logic.getCustomerRemainigCount());
+
+            XP.CurrentXP = 3; // below the server's second level (5): its first level's setting
+            logic.startLogic();
+            Assert.Equal(1, logic.getSelectedSetting().Setting.xp);
         }
         finally
         {
