@@ -379,9 +379,9 @@ public class CustomerGenerationLogic : MonoBehaviour
 			CustomerDetails.CustomerAttributes attributes = CustomerGenerationDetails.Instance.customerDetails.GetCustomerDetails(customerType);
 			customerDetails.category = category;
 			customerDetails.customerType = customerType;
-			// Each customer starts from the type's newQty, which is both the pick threshold and
-			// the amount removed per order.
-			attributes.qty = attributes.newQty;
+			// Each customer starts from the type's newQty (one in the single-quantity phase), which
+			// is both the pick threshold and the amount removed per order.
+			attributes.qty = makeQtyOne ? 1 : attributes.newQty;
 			if(customerDetails.order == null){
 				customerDetails.order = new List<Order>();
 			}
@@ -443,6 +443,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 				List<CategoryOrderDetails> listToRemove = new List<CategoryOrderDetails>();
 				for(int i=4;i<categoryOrderDetails.Count;i++){
 					listToRemove.Add(categoryOrderDetails[i]);
+					totalItem -= categoryOrderDetails[i].TotalQty;
 				}
 				categoryOrderDetails.RemoveAll(x => listToRemove.Contains(x ));
 			}
@@ -464,6 +465,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 				List<CategoryOrderDetails> listToRemove = new List<CategoryOrderDetails>();
 				for(int i=5;i<categoryOrderDetails.Count;i++){
 					listToRemove.Add(categoryOrderDetails[i]);
+					totalItem -= categoryOrderDetails[i].TotalQty;
 				}
 				categoryOrderDetails.RemoveAll(x => listToRemove.Contains(x ));
 			}

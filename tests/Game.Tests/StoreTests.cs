@@ -170,6 +170,25 @@ public class StoreTests
     }
 
     [Fact]
+    public void OnTheFirstDayTheItemsToSellAreThoseOfTheFourCustomersKept()
+    {
+        GameServerStandIn.GameServer server = StoreScene.Enter(3, PRODUCT_IDS.APPLE);
+        try
+        {
+            CustomerGenerationLogic logic = CustomerGenerationLogic.Instance;
+            logic.settings[0].getModeSetting(GAME_MODE.EASY).categorySettings = new[] { 2, 2, 2, 0 }; // six customers of one order
+            XP.CurrentDAY = 1;
+            logic.startLogic();
+            Assert.Equal(4, logic.categoryOrderDetails.Count);
+            Assert.Equal(ObjectiveHandler.productsToSellCount, logic.categoryOrderDetails.Sum(c => c.TotalQty));
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
     public void TrolleyTakesUpToItsLimitAndGivesNoMoreThanItAndTheInventoryHold()
     {
         GameServerStandIn.GameServer server = StoreScene.Enter(3, PRODUCT_IDS.APPLE);
