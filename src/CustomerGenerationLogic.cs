@@ -179,9 +179,9 @@ public class CustomerGenerationLogic : MonoBehaviour
 				break; 
 			}
 			details = getOtherCategoryOrder(categoryOrderDetails[i].customerType,categoryOrderDetails[i].category);
-			// With no order of another category left, the first order is retyped to a customer
-			// type not currently on screen.
-			if(details == null && categoryOrderDetails.Count >0){
+			// With no order of another category left and no later order to try, the first order
+			// is retyped to a customer type not currently on screen.
+			if(details == null && i == categoryOrderDetails.Count-1){
 				details = categoryOrderDetails[0];
 				CUSTOMER_TYPE type = getNonAvailableCustomerType(categoryOrderDetails[i].customerType);
 				details.customerType = type;
