@@ -186,7 +186,7 @@ public enum Decorative_type
 
 /// <summary>
 /// Product ids as saved and sent by the server ("i_ID"). The numbered ones are the item ids
-/// ToDoHandler's achievements give; the others exist only as numbers.
+/// ToDoHandler's achievements give; the others (popcorn's 44 among them) exist only as numbers.
 /// </summary>
 public enum PRODUCT_IDS
 {

@@ -29,7 +29,7 @@ public class ToDoHandler
 		achivements.Add (new AchiveMent(TaskType.Create_Product,"Tasty Bite","Create Bread from Bakery",new int[]{25,57,80},25,new int[]{1,2,3},new int[]{10,15,25},ACHIVEMENT_ID.Tasty_Bite));
 		achivements.Add (new AchiveMent(TaskType.Create_Product,"Cookie Lover","Create Cookie from Bakery",new int[]{35,65,80},27,new int[]{1,2,3},new int[]{10,15,25},ACHIVEMENT_ID.Cookie_Lover));
 		achivements.Add (new AchiveMent(TaskType.Create_Product,"Butter king","Create Butter from Dairy",new int[]{25,45,70},47,new int[]{1,2,3},new int[]{15,25,50},ACHIVEMENT_ID.Butter_king));
-		achivements.Add (new AchiveMent(TaskType.Create_Product,"PopCorn Magician","Create Popcorn from Snack factory",new int[]{45,80,150},47,new int[]{1,2,3},new int[]{15,25,50},ACHIVEMENT_ID.PopCorn_Magician));
+		achivements.Add (new AchiveMent(TaskType.Create_Product,"PopCorn Magician","Create Popcorn from Snack factory",new int[]{45,80,150},44,new int[]{1,2,3},new int[]{15,25,50},ACHIVEMENT_ID.PopCorn_Magician));
 		achivements.Add (new AchiveMent(TaskType.HARVEST_PRODUCTS,"Strawbery Farmer ","Harvest strawbery",new int[]{50,200,500},2,new int[]{1,2,3},new int[]{15,25,50},ACHIVEMENT_ID.Strawbery_Farmer));
 		achivements.Add (new AchiveMent(TaskType.Create_Product,"Bakers Dream","Create Bagel from Bakery",new int[]{50,100,150},29,new int[]{1,2,3},new int[]{15,25,50},ACHIVEMENT_ID.Bakers_Dream));
 		achivements.Add (new AchiveMent(TaskType.Create_Product,"Style Icon","Create Shirt from Tailor Shop",new int[]{60,100,200},13,new int[]{1,2,3},new int[]{15,25,50},ACHIVEMENT_ID.Style_Icon));

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -26,6 +27,17 @@ public class ToDoTests
         {
             TownMap.Stop(server);
         }
+    }
+
+    [Theory]
+    [InlineData(44, ACHIVEMENT_ID.PopCorn_Magician)] // popcorn
+    [InlineData((int)PRODUCT_IDS.BUTTER, ACHIVEMENT_ID.Butter_king)]
+    public void CreatingAProductAdvancesItsOwnAchievementOnly(int product, ACHIVEMENT_ID achievement)
+    {
+        World.Fresh();
+        ToDoHandler todo = ToDoHandler.getInstance();
+        todo.updateAchivement(product, TaskType.Create_Product, 1);
+        Assert.Equal(new[] { achievement }, todo.Achivements.Where(a => a.CurrentCount > 0).Select(a => a.ID));
     }
 
     [Fact]
