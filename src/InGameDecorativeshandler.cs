@@ -60,7 +60,7 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 		IngameDecorativeDeatails decorative = InGameDecoratives.GetDecorative(d);
 		// Additional baskets can be bought again and again. The basket is marked as purchased only
 		// once AdditionalBaskets reaches the stand's default basket count, and from then on
-		// setData locks its button.
+		// setData locks its button (at once when the page stays open).
 		if (d == INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET) {
 			if(decorative.buyType == BUY_TYPE.COIN){
 				if (XP.Coins >= decorative.PricePerDecorative) {
@@ -76,6 +76,7 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 					if(InGameDecoratives.Instance.AdditionalBaskets >= InBucketStandController.Instance.defaultAvailableBaskets){
 					InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (d);
 						Singleton<CustomAnalytics>.Instance.IngameDecorativePlanted(decorative.TYPE.ToString(),decorative.PricePerDecorative, CustomAnalytics.Coins_Key);
+						setData ();
 					}
 				}else{
 					// The coin basket purchase leaves the page open, while the gem one closes it.

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Analytics;
 
-/// <summary>Job 16: the store's decorations page sells an extra basket for coins; without coins it opens the coins shop.</summary>
+/// <summary>Job 16: the store's decorations page sells an extra basket for coins up to the stand's limit; without coins it opens the coins shop.</summary>
 public class DecorativeTests
 {
     [Fact]
@@ -30,6 +30,14 @@ public class DecorativeTests
             Assert.Equal(UI_PAGES_ID.SHOP_SCREEN, UIManager.CurrentPage);
             ShopScreen shop = Assert.Single(Object.FindObjectsOfType<ShopScreen>());
             Assert.Equal((ShopScreen.TAB_COINS, false, true), (shop.SelectedTab, shop.gemsPanel.activeSelf, shop.coinsPanel.activeSelf));
+
+            XP.Coins = 4 * price; // three more reach the stand's limit, a fourth is refused
+            Input.PressKey(KeyCode.Escape); EngineLoop.Step();
+            StoreScene.Press(StoreScene.Hud.ingameDecorationsButton);
+            for (int i = 0; i < 4; i++) World.Press(basket.btn.name, basket.btn);
+            Assert.Equal(price, XP.Coins);
+            Assert.Equal(2 * SupermallDesigner.MAX_BUCKET, InBucketStandController.Instance.BucketsAvailable);
+            Assert.Single(InGameDecoratives.Instance.alreadyPurchasedDecoratives);
             Assert.Empty(EngineLoop.Exceptions);
         }
         finally
