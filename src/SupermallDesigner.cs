@@ -79,8 +79,8 @@ public class SupermallDesigner
     }
 
     /// <summary>
-    /// Past the table, each extra level adds 2 to the last entry: index 5 gives 20 + (5 - 4) * 2 =
-    /// 22. A negative index will throw when the array is indexed.
+    /// Past the table, each extra level adds 2 to the last entry: index 5 gives 20 + (5 - 3) * 2 =
+    /// 24. A negative index will throw when the array is indexed.
     /// </summary>
     public static int getTrolleyLimit(int upgradeIndex)
     {
@@ -89,14 +89,14 @@ public class SupermallDesigner
             return TROLLEY_LIMIT_PER_UPGRADE[upgradeIndex];
         }
 
-        int factor = ((upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length) * 2);
+        int factor = ((upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length + 1) * 2);
 
         return TROLLEY_LIMIT_PER_UPGRADE[TROLLEY_LIMIT_PER_UPGRADE.Length - 1] + factor;
     }
 
     /// <summary>
-    /// Same rule as getTrolleyLimit applied to upgradeIndex + 1, so index 3 gives 20 + 0 = 20 and
-    /// index 4 gives 22.
+    /// Same rule as getTrolleyLimit applied to upgradeIndex + 1, so index 3 gives 20 + 2 = 22 and
+    /// index 4 gives 24.
     /// </summary>
     public static int getTrolleyLimitNext(int upgradeIndex)
     {
@@ -106,7 +106,7 @@ public class SupermallDesigner
             return TROLLEY_LIMIT_PER_UPGRADE[upgradeIndex];
         }
 
-        int factor = ((upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length) * 2);
+        int factor = ((upgradeIndex - TROLLEY_LIMIT_PER_UPGRADE.Length + 1) * 2);
 
         return TROLLEY_LIMIT_PER_UPGRADE[TROLLEY_LIMIT_PER_UPGRADE.Length - 1] + factor;
     }

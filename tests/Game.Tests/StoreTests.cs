@@ -215,7 +215,7 @@ public class StoreTests
             Assert.Equal(0, trolley.CurrentItemsCount);
 
             apples.AddCount(27, false, false);
-            Singleton<FtueManager>.Instance.TrolyUpgradeIndex = 5;
+            Singleton<FtueManager>.Instance.TrolyUpgradeIndex = 4; // the first level past the table adds 2
             trolley.resetLimit();
             trolley.fillTrolley();
             Assert.Equal(22, trolley.CurrentItemsCount);
