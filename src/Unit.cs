@@ -23,6 +23,12 @@ public class Unit : MonoBehaviour
     public void OnPathFound(ANode startNode, ANode targetNode,List<ANode> newPath, bool pathSuceess)
     {
         path = newPath;
+        if (pathSuceess && path.Count > 0)
+        {
+            targetIndex = 0;
+            StopCoroutine("FollowPath");
+            StartCoroutine("FollowPath");
+        }
     }
 
     /// <summary>

@@ -124,6 +124,12 @@ public class StoreTests
             Assert.Equal(4, path.Count);
             Assert.DoesNotContain("1,5", path.Select(n => n.ToString()));
             Assert.Equal("1,6", path.Last().ToString());
+
+            Unit unit = World.Make<Unit>();
+            unit.transform.position = new Vector3(1, 4, 0);
+            unit.target = new GameObject("Target").transform;
+            unit.target.position = path.Last().position;
+            Assert.True(EngineLoop.RunUntil(() => unit.transform.position == unit.target.position, 300));
         }
         finally
         {
