@@ -53,11 +53,12 @@ public class CustomerGenerationLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Appends to the static list without clearing it, so calling this twice leaves duplicate xp
-	/// entries.
+	/// Replaces the static list, so a later welcome answer's settings take the place of the
+	/// earlier ones.
 	/// </summary>
 	public static void setServerSettings(SimpleJSON.JSONNode node){
 		SimpleJSON.JSONArray arry = node.AsArray;
+		ServerSettings.Clear();
 		for(int i=0;i<arry.Count;i++){
 			XP_GAME_SETTINGS setting = new XP_GAME_SETTINGS();
 			setting.xp = arry[i]["xp"].AsInt;
@@ -92,11 +93,11 @@ public class CustomerGenerationLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fills the glass-scene list in the same format as setServerSettings and also appends without
-	/// clearing.
+	/// Fills the glass-scene list in the same format as setServerSettings and also replaces it.
 	/// </summary>
 	public static void setServerSettingsGlass(SimpleJSON.JSONNode node){
 		SimpleJSON.JSONArray arry = node.AsArray;
+		glassServerSettings.Clear();
 		for(int i=0;i<arry.Count;i++){
 			XP_GAME_SETTINGS setting = new XP_GAME_SETTINGS();
 			setting.xp = arry[i]["xp"].AsInt;

@@ -27,12 +27,13 @@ public class DayRewardsUiHandler : Singleton<DayRewardsUiHandler>
 	}
 
 	/// <summary>
-	/// Appends to the static list shared by all handlers. OnEnable reads one entry per item slot,
+	/// Replaces the static list shared by all handlers. OnEnable reads one entry per item slot,
 	/// in order.
 	/// </summary>
 	public static void setRewardsJson(SimpleJSON.JSONArray ja, int _physicalDay)
 	{
 		physcialDay = _physicalDay;
+		rewards.Clear();
 		for (int i = 0; i < ja.Count; i++)
 		{
 			DayRewards dayRewards = new DayRewards();
