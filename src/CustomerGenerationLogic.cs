@@ -30,35 +30,35 @@ public class CustomerGenerationLogic : MonoBehaviour
 			if(glassServerSettings.Count == 0)
 				return null;
 			// Scans from the last entry down to index 1 and returns the first whose xp is at or
-			// below currentXp; index 0 is never tested, so any lower xp falls through to the last
-			// entry.
+			// below currentXp; any lower xp falls through to the first, lowest entry.
 			for(int i = glassServerSettings.Count-1; i>0; i--)
 			{
 				if(glassServerSettings[i].xp<=currentXp){
 					return glassServerSettings[i];
 				}
 			}
-			return glassServerSettings[glassServerSettings.Count-1];
+			return glassServerSettings[0];
 		}
 		if(ServerSettings.Count == 0)
 			return null;
 		// Same scan as the glass branch: entries are assumed in rising xp order, and index 0 is
-		// never returned by the loop.
+		// returned when no later entry fits.
 		for(int i = ServerSettings.Count-1; i>0; i--)
 		{
 				if(ServerSettings[i].xp<=currentXp){
 					return ServerSettings[i];
 				}
 		}
-		return ServerSettings[ServerSettings.Count-1];
+		return ServerSettings[0];
 	}
 
 	/// <summary>
-	/// Appends to the static list without clearing it, so calling this twice leaves duplicate xp
-	/// entries.
+	/// Replaces the static list, so a later welcome answer's settings take the place of the
+	/// earlier ones.
 	/// </summary>
 	public static void setServerSettings(SimpleJSON.JSONNode node){
 		SimpleJSON.JSONArray arry = node.AsArray;
+		ServerSettings.Clear();
 		for(int i=0;i<arry.Count;i++){
 			XP_GAME_SETTINGS setting = new XP_GAME_SETTINGS();
 			setting.xp = arry[i]["xp"].AsInt;
@@ -93,11 +93,11 @@ public class CustomerGenerationLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Fills the glass-scene list in the same format as setServerSettings and also appends without
-	/// clearing.
+	/// Fills the glass-scene list in the same format as setServerSettings and also replaces it.
 	/// </summary>
 	public static void setServerSettingsGlass(SimpleJSON.JSONNode node){
 		SimpleJSON.JSONArray arry = node.AsArray;
+		glassServerSettings.Clear();
 		for(int i=0;i<arry.Count;i++){
 			XP_GAME_SETTINGS setting = new XP_GAME_SETTINGS();
 			setting.xp = arry[i]["xp"].AsInt;
@@ -180,9 +180,9 @@ public class CustomerGenerationLogic : MonoBehaviour
 				break; 
 			}
 			details = getOtherCategoryOrder(categoryOrderDetails[i].customerType,categoryOrderDetails[i].category);
-			// With no order of another category left, the first order is retyped to a customer
-			// type not currently on screen.
-			if(details == null && categoryOrderDetails.Count >0){
+			// With no order of another category left and no later order to try, the first order
+			// is retyped to a customer type not currently on screen.
+			if(details == null && i == categoryOrderDetails.Count-1){
 				details = categoryOrderDetails[0];
 				CUSTOMER_TYPE type = getNonAvailableCustomerType(categoryOrderDetails[i].customerType);
 				details.customerType = type;
@@ -380,9 +380,9 @@ public class CustomerGenerationLogic : MonoBehaviour
 			CustomerDetails.CustomerAttributes attributes = CustomerGenerationDetails.Instance.customerDetails.GetCustomerDetails(customerType);
 			customerDetails.category = category;
 			customerDetails.customerType = customerType;
-			// Each customer starts from the type's newQty, which is both the pick threshold and
-			// the amount removed per order.
-			attributes.qty = attributes.newQty;
+			// Each customer starts from the type's newQty (one in the single-quantity phase), which
+			// is both the pick threshold and the amount removed per order.
+			attributes.qty = makeQtyOne ? 1 : attributes.newQty;
 			if(customerDetails.order == null){
 				customerDetails.order = new List<Order>();
 			}
@@ -444,6 +444,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 				List<CategoryOrderDetails> listToRemove = new List<CategoryOrderDetails>();
 				for(int i=4;i<categoryOrderDetails.Count;i++){
 					listToRemove.Add(categoryOrderDetails[i]);
+					totalItem -= categoryOrderDetails[i].TotalQty;
 				}
 				categoryOrderDetails.RemoveAll(x => listToRemove.Contains(x ));
 			}
@@ -465,6 +466,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 				List<CategoryOrderDetails> listToRemove = new List<CategoryOrderDetails>();
 				for(int i=5;i<categoryOrderDetails.Count;i++){
 					listToRemove.Add(categoryOrderDetails[i]);
+					totalItem -= categoryOrderDetails[i].TotalQty;
 				}
 				categoryOrderDetails.RemoveAll(x => listToRemove.Contains(x ));
 			}

@@ -124,6 +124,12 @@ public class StoreTests
             Assert.Equal(4, path.Count);
             Assert.DoesNotContain("1,5", path.Select(n => n.ToString()));
             Assert.Equal("1,6", path.Last().ToString());
+
+            Unit unit = World.Make<Unit>();
+            unit.transform.position = new Vector3(1, 4, 0);
+            unit.target = new GameObject("Target").transform;
+            unit.target.position = path.Last().position;
+            Assert.True(EngineLoop.RunUntil(() => unit.transform.position == unit.target.position, 300));
         }
         finally
         {
@@ -158,6 +164,35 @@ public class StoreTests
             int left = customers.Count;
             Assert.NotEqual(inStore, logic.getCustomer().customerType);
             Assert.Equal(left - 1, logic.getCustomerRemainigCount());
+            CUSTOMER_CATEGORY category = CustomerGenerationLogic.getCategoryForCustomerType(inStore);
+            CategoryOrderDetails same = new CategoryOrderDetails { category = category, customerType = inStore };
+            CategoryOrderDetails partner = new CategoryOrderDetails { category = category, customerType = Enum.GetValues<CUSTOMER_TYPE>().First(t => t != inStore && CustomerGenerationLogic.getCategoryForCustomerType(t) == category) };
+            logic.categoryOrderDetails = new List<CategoryOrderDetails> { same, partner };
+            Assert.Same(partner, logic.getCustomer());
+            Assert.Equal(inStore, same.customerType);
+
+            XP.CurrentXP = 3; // below the server's second level (5): its first level's setting
+            logic.startLogic();
+            Assert.Equal(1, logic.getSelectedSetting().Setting.xp);
+        }
+        finally
+        {
+            server.Stop();
+        }
+    }
+
+    [Fact]
+    public void OnTheFirstDayTheItemsToSellAreThoseOfTheFourCustomersKept()
+    {
+        GameServerStandIn.GameServer server = StoreScene.Enter(3, PRODUCT_IDS.APPLE);
+        try
+        {
+            CustomerGenerationLogic logic = CustomerGenerationLogic.Instance;
+            logic.settings[0].getModeSetting(GAME_MODE.EASY).categorySettings = new[] { 2, 2, 2, 0 }; // six customers of one order
+            XP.CurrentDAY = 1;
+            logic.startLogic();
+            Assert.Equal(4, logic.categoryOrderDetails.Count);
+            Assert.Equal(ObjectiveHandler.productsToSellCount, logic.categoryOrderDetails.Sum(c => c.TotalQty));
         }
         finally
         {
@@ -186,7 +221,7 @@ public class StoreTests
             Assert.Equal(0, trolley.CurrentItemsCount);
 
             apples.AddCount(27, false, false);
-            Singleton<FtueManager>.Instance.TrolyUpgradeIndex = 5;
+            Singleton<FtueManager>.Instance.TrolyUpgradeIndex = 4; // the first level past the table adds 2
             trolley.resetLimit();
             trolley.fillTrolley();
             Assert.Equal(22, trolley.CurrentItemsCount);
