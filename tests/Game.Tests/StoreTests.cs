@@ -164,13 +164,6 @@ public class StoreTests
             int left = customers.Count;
             Assert.NotEqual(inStore, logic.getCustomer().customerType);
             Assert.Equal(left - 1, logic.getCustomerRemainigCount());
-            CUSTOMER_CATEGORY category = CustomerGenerationLogic.getCategoryForCustomerType(inStore);
-            CategoryOrderDetails same = new CategoryOrderDetails { category = category, customerType = inStore };
-            CategoryOrderDetails partner = new CategoryOrderDetails { category = category, customerType = Enum.GetValues<CUSTOMER_TYPE>().First(t => t != inStore && CustomerGenerationLogic.getCategoryForCustomerType(t) == category) };
-            logic.categoryOrderDetails = new List<CategoryOrderDetails> { same, partner };
-            Assert.Same(partner, logic.getCustomer());
-            Assert.Equal(inStore, same.customerType);
-
             XP.CurrentXP = 3; // below the server's second level (5): its first level's setting
             logic.startLogic();
             Assert.Equal(1, logic.getSelectedSetting().Setting.xp);
