@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 20 from the start: the rewarded video offered on the social page pays when an ad fills and is watched, within the day's quota, which comes back a day after the last one.</summary>
+/// <summary>From the start: the rewarded video offered on the social page pays when an ad fills and is watched, within the day's quota, which comes back a day after the last one.</summary>
 public class AdsTests : System.IDisposable
 {
     GameServerStandIn.GameServer server;

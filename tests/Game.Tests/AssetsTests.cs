@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 23: the started game's asset table finds each icon by the id or name the game asks with.</summary>
+/// <summary>The started game's asset table finds each icon by the id or name the game asks with.</summary>
 public class AssetsTests
 {
     [Fact]

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 17 from the start: the avatar picker of the social page saves the avatar chosen with Use and sends it to the server; closing drops the choice.</summary>
+/// <summary>From the start: the avatar picker of the social page saves the avatar chosen with Use and sends it to the server; closing drops the choice.</summary>
 public class AvatarTests : System.IDisposable
 {
     GameServerStandIn.GameServer server;

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 4: the map camera pans against the finger and zooms within its limits (once David's page is closed); a tap takes it to an item, which opens.</summary>
+/// <summary>The map camera pans against the finger and zooms within its limits (once David's page is closed); a tap takes it to an item, which opens.</summary>
 public class CameraTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 24: the FPS counter and the map's slot page show only in debug mode; the game's Debug keeps logs quiet but lets errors through.</summary>
+/// <summary>The FPS counter and the map's slot page show only in debug mode; the game's Debug keeps logs quiet but lets errors through.</summary>
 public class DebugTests
 {
     static FPS MakeCounter()

@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 using Analytics;
 
-/// <summary>Job 16: the store's decorations page sells an extra basket for coins up to the stand's limit; without coins it opens the coins shop.</summary>
+/// <summary>The store's decorations page sells an extra basket for coins up to the stand's limit; without coins it opens the coins shop.</summary>
 public class DecorativeTests
 {
     [Fact]

@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 22: the UI effects of the scenes' texts reach their meshes; the gradient colours by height and the raycast filter lets clicks through.</summary>
+/// <summary>The UI effects of the scenes' texts reach their meshes; the gradient colours by height and the raycast filter lets clicks through.</summary>
 public class EffectsTests
 {
     static Text MakeText(string s)

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 5: a factory's production screen queues its products, and its shelves hand the finished goods to the barn.</summary>
+/// <summary>A factory's production screen queues its products, and its shelves hand the finished goods to the barn.</summary>
 public class FactoryTests
 {
     static AchiveMent Achievement(ACHIVEMENT_ID id) => ToDoHandler.getInstance().Achivements.Find(a => a.ID == id);

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 10: the HUD counters show a spend at once, and coins and XP earned when their icon has flown to the counter.</summary>
+/// <summary>The HUD counters show a spend at once, and coins and XP earned when their icon has flown to the counter.</summary>
 public class HudTests
 {
     static Text Counter<T>() where T : Component => Object.FindObjectOfType<T>().GetComponentInChildren<Text>();

@@ -105,7 +105,7 @@ static class TownMap
     }
 }
 
-/// <summary>Job 3: the town map's items are bought from the build page, placed on free cells, moved, flipped, stored and kept; the visitor beside the market takes his demand.</summary>
+/// <summary>The town map's items are bought from the build page, placed on free cells, moved, flipped, stored and kept; the visitor beside the market takes his demand.</summary>
 public class MapTests
 {
     [Fact]

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 using Analytics;
 
-/// <summary>Job 8: the end-of-day page with the products sold and the perfection reward, the next day and its own page, back to the map; the day's objective rules.</summary>
+/// <summary>The end-of-day page with the products sold and the perfection reward, the next day and its own page, back to the map; the day's objective rules.</summary>
 public class ObjectiveTests
 {
     [Fact]

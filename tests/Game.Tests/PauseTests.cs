@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Xunit;
 using Analytics;
 
-/// <summary>Job 11: the pause button stops the store day and shows the pause page; Resume goes back, Main Menu goes to the map.</summary>
+/// <summary>The pause button stops the store day and shows the pause page; Resume goes back, Main Menu goes to the map.</summary>
 public class PauseTests
 {
     static Button PageButton(PauseMenuHandler menu, string name) => menu.GetComponentsInChildren<Button>().Single(b => b.name == name);

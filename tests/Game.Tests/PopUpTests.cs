@@ -2,7 +2,7 @@ using TheNextFlow.UnityPlugins;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 21 from the start: the back key closes the open pages, and with none open on the map asks before the game exits; the store's items-shortage page closes by its button; the end of the fifth store day offers the rating prompt.</summary>
+/// <summary>From the start: the back key closes the open pages, and with none open on the map asks before the game exits; the store's items-shortage page closes by its button; the end of the fifth store day offers the rating prompt.</summary>
 public class PopUpTests
 {
     static void Back()

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using Analytics;
 
-/// <summary>Job 9: the store's power-up buttons do their work, run out, and wait out their cool-down.</summary>
+/// <summary>The store's power-up buttons do their work, run out, and wait out their cool-down.</summary>
 public class PowerUpTests
 {
     static powerUP Button(POWERUP_TYPE type) => Singleton<PowerUpHandler>.Instance.powerUps.Single(p => p.type == type);

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 12, 13 and 14 from the start: the reward the map offers once a day, the lucky wheel, the achievements of the social page.</summary>
+/// <summary>From the start: the reward the map offers once a day, the lucky wheel, the achievements of the social page.</summary>
 public class RewardTests : System.IDisposable
 {
     GameServerStandIn.GameServer server;

@@ -4,7 +4,7 @@ using Game;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 2: a pause or a quit writes every store to its file, and the next start reads the progress back, or the server's copy when the file is unreadable.</summary>
+/// <summary>A pause or a quit writes every store to its file, and the next start reads the progress back, or the server's copy when the file is unreadable.</summary>
 public class SaveTests
 {
     [Fact]

@@ -3,7 +3,7 @@ using Analytics;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 19: server calls go out through HttpRequestHandler and HttpRequest; analytics events reach the service.</summary>
+/// <summary>Server calls go out through HttpRequestHandler and HttpRequest; analytics events reach the service.</summary>
 public class ServerTests : IDisposable
 {
     readonly GameServerStandIn.GameServer server;

@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 18: friends, gifts, the friend's town and push messages, from the start.</summary>
+/// <summary>Friends, gifts, the friend's town and push messages, from the start.</summary>
 public class SocialTests : IDisposable
 {
     GameServer server;

@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>Job 1: the start goes from StoryBoard through the welcome call to the map, or shows the connection error; a later start finds what the last one left.</summary>
+/// <summary>The start goes from StoryBoard through the welcome call to the map, or shows the connection error; a later start finds what the last one left.</summary>
 public class StartTests
 {
     [Theory]

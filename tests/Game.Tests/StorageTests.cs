@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 6: a slot of the roadside shop opens the storage page, which puts up to the stored quantity of a product on sale, saved through the server.</summary>
+/// <summary>A slot of the roadside shop opens the storage page, which puts up to the stored quantity of a product on sale, saved through the server.</summary>
 public class StorageTests
 {
     static GameServerStandIn.GameServer Start()

@@ -63,7 +63,7 @@ static class StoreScene
     public static bool DayOver() => UIManager.CurrentPage == UI_PAGES_ID.GAME_FINISH;
 }
 
-/// <summary>Job 7: store play — shelves given products, a day of customers buying what the hero stocks, A* walking, the trolley, sorting and dirt.</summary>
+/// <summary>Store play: shelves given products, a day of customers buying what the hero stocks, A* walking, the trolley, sorting and dirt.</summary>
 public class StoreTests
 {
     [Fact]

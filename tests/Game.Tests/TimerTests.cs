@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 24: the game timer counts whole seconds of frames.</summary>
+/// <summary>The game timer counts whole seconds of frames.</summary>
 public class TimerTests
 {
     [Fact]

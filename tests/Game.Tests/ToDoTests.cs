@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 15: to-do tasks come from a level-up's unlocks and from factories at work, and go when the player does what they ask.</summary>
+/// <summary>To-do tasks come from a level-up's unlocks and from factories at work, and go when the player does what they ask.</summary>
 public class ToDoTests
 {
     [Fact]
