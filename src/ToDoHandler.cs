@@ -106,9 +106,9 @@ public class ToDoHandler
 			achivements.Clear ();
 		}
 		for (int i = 0; i < taskList.Count; i++) {
-			AchiveMent task = new AchiveMent ();
-			task.setJson (taskList[i].AsObject);
-			achivements.Add (task);
+			AchiveMent achivement = new AchiveMent ();
+			achivement.setJson (taskList[i].AsObject);
+			achivements.Add (achivement);
 		}
 	}
 	public List<TodoTask> Tasks
@@ -129,9 +129,9 @@ public class ToDoHandler
 		}
 		jp.Add ("tskList", jArr);
 		jArr = new SimpleJSON.JSONArray ();
-		foreach (AchiveMent task in achivements) {
+		foreach (AchiveMent achivement in achivements) {
 			item = new SimpleJSON.JSONObject ();
-			jArr.Add (task.getJson ());
+			jArr.Add (achivement.getJson ());
 		}
 		jp.Add ("achiList", jArr);
 		return jp;
@@ -148,9 +148,9 @@ public class ToDoHandler
 				if (prod.OrganicCreated) {
 					return;
 				}
-				FactoryDetails f = Factory.GetFactoryThatProduces(prod.Id);
-				if (f != null) {
-					message = SupermallConstants.Create + " " + Inventory.getProductNameLocalised (prod.Id) + " " + SupermallConstants.from + " " + Factory.getFactoryName (f.TYPE);
+				FactoryDetails factory = Factory.GetFactoryThatProduces(prod.Id);
+				if (factory != null) {
+					message = SupermallConstants.Create + " " + Inventory.getProductNameLocalised (prod.Id) + " " + SupermallConstants.from + " " + Factory.getFactoryName (factory.TYPE);
 				} else {
 					message = SupermallConstants.Create + " " + Inventory.getProductNameLocalised (prod.Id);
 				}
@@ -242,16 +242,16 @@ public class ToDoHandler
 			if (item.Type == ITEM_UNLOCK_TYPE.ITEM_TYPE_FACTORY) {
 				FactoryDetails factory=Factory.GetFactory(item.ItemId);
 				string message=string.Empty;
-				int count1 = item.CountUnlocked;
+				int placeCount = item.CountUnlocked;
 				// An unlock count of 0 is treated as one factory to place.
 				if(item.CountUnlocked == 0)
 				{
-					count1=1;
+					placeCount=1;
 					message = SupermallConstants.Place+" 1 " + Factory.getFactoryName (factory.TYPE);
 
 				}else
 				{
-					count1 = item.CountUnlocked;
+					placeCount = item.CountUnlocked;
 					message = SupermallConstants.Place+" " + item.CountUnlocked + " " + Factory.getFactoryName (factory.TYPE);
 
 				}
@@ -264,13 +264,13 @@ public class ToDoHandler
 					// the remaining room, MaxFactories minus the factories already planted. For
 					// example, a maximum of 3 with 1 planted gives a target of 2. The new unlock
 					// count is then not added on top.
-					int count = factoryCount + count1 + task.Target;
+					int count = factoryCount + placeCount + task.Target;
 					int totalCnt = factory.MaxFactories - factoryCount;
-					count1 = totalCnt;
+					placeCount = totalCnt;
 					tasks.Remove (task);
 
 				}
-				tasks.Add (new TodoTask (TaskType.Create_Factory,SupermallConstants.Place + " " + Factory.getFactoryName (factory.TYPE),message,count1, item.ItemId));
+				tasks.Add (new TodoTask (TaskType.Create_Factory,SupermallConstants.Place + " " + Factory.getFactoryName (factory.TYPE),message,placeCount, item.ItemId));
 
 			} else if (item.Type == ITEM_UNLOCK_TYPE.ITEM_TYPE_PRODUCTS) {
 				ProductInfo prod=Inventory.GetProduct(item.ItemId);
