@@ -316,7 +316,7 @@ public class ToDoHandler
 					int count = 1;
 					DecorativeDetails deco=Decoratives.GetDecorative((Decorative_type)item.ItemId);
 					Dictionary<string, MapItemView> item_de = null;
-					MapEngine.Instance.MapItemsOnMap.TryGetValue(13,out item_de);
+					MapEngine.Instance.MapItemsOnMap.TryGetValue((int)FACTORY_TYPE.DECORATIVE,out item_de);
 					if(item_de!=null && item_de.Count>0)
 					{
 						continue;
