@@ -70,8 +70,8 @@ public class powerUP : MonoBehaviour
             {
                 // This simplifies to diff, so the bar shows elapsed time: 30000 ms elapsed out of
                 // 120000 fills it to 0.25.
-                float remainingTime=(coolDownTime-(coolDownTime-diff));
-                float percentage = (100.0f * remainingTime) / coolDownTime;
+                float elapsedTime=(coolDownTime-(coolDownTime-diff));
+                float percentage = (100.0f * elapsedTime) / coolDownTime;
 				Debug.Log ("FillAmount " + percentage);
                 CoolDownProgressBar.fillAmount = percentage/100.0f;
                 highlightAnimator.SetInteger(SupermallConstants.State, 0);
@@ -446,8 +446,8 @@ public class powerUP : MonoBehaviour
 
                 coolDownTimeText.gameObject.SetActive(true);
                 SkipCostObject.gameObject.SetActive(true);
-                float remainingTime=(coolDownTime-(coolDownTime-diff));
-                float percentage = (100.0f * remainingTime) / coolDownTime;
+                float elapsedTime=(coolDownTime-(coolDownTime-diff));
+                float percentage = (100.0f * elapsedTime) / coolDownTime;
                 CoolDownProgressBar.fillAmount = percentage / 100.0f;
                 if (CoolDownProgressBar.fillAmount >= 1)
                 {
