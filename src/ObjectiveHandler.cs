@@ -80,7 +80,7 @@ public class ObjectiveHandler
         totalCoinsEarned = 0;
         // The integer Random.Range gives 0, 1 or 2, which is cast straight to OBJECTIVE_TYPE
         // below.
-        int objectiveCount= Random.Range(0, 3);
+        int randomObjective= Random.Range(0, 3);
         if (XP.CurrentDAY == 2)
         {
             objective = OBJECTIVE_TYPE.OBJECTIVE_SERVE_CUSTOMERS;
@@ -94,7 +94,7 @@ public class ObjectiveHandler
            
             if(Singleton<FtueManager>.Instance.Is_Show_StockAppleHelp)
             {
-                objective = (OBJECTIVE_TYPE)objectiveCount;
+                objective = (OBJECTIVE_TYPE)randomObjective;
                 if (objective == OBJECTIVE_TYPE.OBJECTIVE_NONE)
                 {
                     objective = OBJECTIVE_TYPE.OBJECTIVE_SERVE_CUSTOMERS;
