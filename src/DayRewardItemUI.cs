@@ -114,7 +114,7 @@ public class DayRewardItemUI : MonoBehaviour
 		{
 			// The spark effect is shared by all items, so it ends up on the last claimable item
 			// set up.
-			Singleton<DayRewardsUiHandler>.Instance.sparkEffect.position = base.transform.position;
+			Singleton<DayRewardsUiHandler>.Instance.sparkEffect.position = transform.position;
 			Singleton<DayRewardsUiHandler>.Instance.sparkEffect.gameObject.SetActive(value: true);
 			rayRotatorObj.gameObject.SetActive(value: true);
 			claimObject.gameObject.SetActive(value: true);

@@ -13,7 +13,7 @@ public class RewardRotater : MonoBehaviour
 	private void Update()
 	{
 		// Spins clockwise at angle degrees per time seconds, which is one full turn per second.
-		axis.z = (0f - angle) * Time.deltaTime / time;
+		axis.z = -angle * Time.deltaTime / time;
 		axis.x = 0f;
 		axis.y = 0f;
 		rotate.Rotate(axis);
