@@ -23,7 +23,7 @@ namespace UnityEngine.UI
 			{
 				return;
 			}
-			Text component = base.GetComponent<Text>();
+			Text component = GetComponent<Text>();
 			float num = 1f;
 			if ((bool)component && component.resizeTextForBestFit)
 			{
@@ -35,16 +35,16 @@ namespace UnityEngine.UI
 			int count = verts.Count;
 			// Four passes put the outline at each diagonal corner. Each pass starts where the
 			// previous pass's vertices end.
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, base.effectDistance.x * num, base.effectDistance.y * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, effectDistance.x * num, effectDistance.y * num);
 			start = count;
 			count = verts.Count;
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, base.effectDistance.x * num, (0f - base.effectDistance.y) * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, effectDistance.x * num, -effectDistance.y * num);
 			start = count;
 			count = verts.Count;
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, (0f - base.effectDistance.x) * num, base.effectDistance.y * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, -effectDistance.x * num, effectDistance.y * num);
 			start = count;
 			count = verts.Count;
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, (0f - base.effectDistance.x) * num, (0f - base.effectDistance.y) * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, -effectDistance.x * num, -effectDistance.y * num);
 		}
 	}
 }
