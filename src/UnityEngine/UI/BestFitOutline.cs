@@ -24,27 +24,27 @@ namespace UnityEngine.UI
 				return;
 			}
 			Text component = GetComponent<Text>();
-			float num = 1f;
+			float scale = 1f;
 			if ((bool)component && component.resizeTextForBestFit)
 			{
 				// Scales the outline with best-fit shrinking. A best-fit size of 20 with a max
 				// size of 41 gives 20 / 40 = 0.5, so a distance of (1, -1) draws at (0.5, -0.5).
-				num = (float)component.cachedTextGenerator.fontSizeUsedForBestFit / (float)(component.resizeTextMaxSize - 1);
+				scale = (float)component.cachedTextGenerator.fontSizeUsedForBestFit / (float)(component.resizeTextMaxSize - 1);
 			}
 			int start = 0;
 			int count = verts.Count;
 			// Four passes put the outline at each diagonal corner. Each pass starts where the
 			// previous pass's vertices end.
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, effectDistance.x * num, effectDistance.y * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, effectDistance.x * scale, effectDistance.y * scale);
 			start = count;
 			count = verts.Count;
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, effectDistance.x * num, -effectDistance.y * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, effectDistance.x * scale, -effectDistance.y * scale);
 			start = count;
 			count = verts.Count;
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, -effectDistance.x * num, effectDistance.y * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, -effectDistance.x * scale, effectDistance.y * scale);
 			start = count;
 			count = verts.Count;
-			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, -effectDistance.x * num, -effectDistance.y * num);
+			ApplyShadow(verts, (Color32)effectColor, start, verts.Count, -effectDistance.x * scale, -effectDistance.y * scale);
 		}
 	}
 }
