@@ -29,14 +29,14 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 	/// with type DECORATIVE_NONE and null UI references.
 	/// </summary>
 	public DecorativeObject getDecorativeObject(INGAME_DECORATIVE_TYPE type){
-		DecorativeObject d = new DecorativeObject ();
-		d.type = INGAME_DECORATIVE_TYPE.DECORATIVE_NONE;
+		DecorativeObject decorativeObject = new DecorativeObject ();
+		decorativeObject.type = INGAME_DECORATIVE_TYPE.DECORATIVE_NONE;
 		for(int i = 0; i<decoratives.Length;i++){
 			if(decoratives[i].type == type){
-				d = decoratives [i];
+				decorativeObject = decoratives [i];
 			}
 		}
-		return d;
+		return decorativeObject;
 	}
 
 	void OnEnable(){
@@ -56,12 +56,12 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
         if ((XP.CurrentDAY <= 2 && !UIManager.CurrentPage.Equals(UI_PAGES_ID.GAME_FINISH)) || (GameOverScreen.Instance != null && GameOverScreen.Instance.NextDayHandObject.activeSelf))
             return;
 		SoundManager.Play (SOUND.BTN_CLICK);
-		INGAME_DECORATIVE_TYPE d = (INGAME_DECORATIVE_TYPE)type;
-		IngameDecorativeDeatails decorative = InGameDecoratives.GetDecorative(d);
+		INGAME_DECORATIVE_TYPE decorativeType = (INGAME_DECORATIVE_TYPE)type;
+		IngameDecorativeDeatails decorative = InGameDecoratives.GetDecorative(decorativeType);
 		// Additional baskets can be bought again and again. The basket is marked as purchased only
 		// once AdditionalBaskets reaches the stand's default basket count, and from then on
 		// setData locks its button (at once when the page stays open).
-		if (d == INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET) {
+		if (decorativeType == INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET) {
 			if(decorative.buyType == BUY_TYPE.COIN){
 				if (XP.Coins >= decorative.PricePerDecorative) {
 					XP.Coins -= decorative.PricePerDecorative;
@@ -74,7 +74,7 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 					SoundManager.Play (SOUND.ITEM_READY);
 					InBucketStandController.Instance.updateBucketsAvailable ();
 					if(InGameDecoratives.Instance.AdditionalBaskets >= InBucketStandController.Instance.defaultAvailableBaskets){
-					InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (d);
+					InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (decorativeType);
 						Singleton<CustomAnalytics>.Instance.IngameDecorativePlanted(decorative.TYPE.ToString(),decorative.PricePerDecorative, CustomAnalytics.Coins_Key);
 						setData ();
 					}
@@ -93,7 +93,7 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 					SoundManager.Stop (SOUND.BTN_CLICK);
 					SoundManager.Play (SOUND.ITEM_READY);
 					if(InGameDecoratives.Instance.AdditionalBaskets >= InBucketStandController.Instance.defaultAvailableBaskets){
-					InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (d);
+					InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (decorativeType);
 						Singleton<CustomAnalytics>.Instance.IngameDecorativePlanted(decorative.TYPE.ToString(),decorative.PricePerDecorative, CustomAnalytics.Gems_Key);
 					}
 					close ();
@@ -104,16 +104,16 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 		} else {
 			// Other decorations are bought once. After that, clicking toggles them between enabled
 			// and disabled at no cost.
-			if (!InGameDecoratives.Instance.isAlreadyPurchsed (d)) {
+			if (!InGameDecoratives.Instance.isAlreadyPurchsed (decorativeType)) {
 				if (decorative.buyType == BUY_TYPE.COIN) {
 					if (XP.Coins >= decorative.PricePerDecorative) {
 						XP.Coins -= decorative.PricePerDecorative;
 						Singleton<CustomAnalytics>.Instance.logSinkEvent(CustomAnalytics.Coins_Key,decorative.PricePerDecorative, "Ingame Decorative baught");
-						InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (d);
+						InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (decorativeType);
 						Singleton<CustomAnalytics>.Instance.IngameDecorativePlanted (decorative.TYPE.ToString(),decorative.PricePerDecorative, CustomAnalytics.Coins_Key);
-						InGameDecorationsHandler.Instance.EnableDecorativesPurchsed (d);
+						InGameDecorationsHandler.Instance.EnableDecorativesPurchsed (decorativeType);
 						InGameDecorationsHandler.Instance.addXp(decorative.XpToReward, decorative.TYPE );
-						InGameDecoratives.Instance.enableDecorative (d);
+						InGameDecoratives.Instance.enableDecorative (decorativeType);
 						close ();
 					} else {
 						UIManager.Instance.openCoinsPage ();
@@ -123,23 +123,23 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 						XP.Gems -= decorative.PricePerDecorative;
 						Singleton<CustomAnalytics>.Instance.logSinkEvent(CustomAnalytics.Gems_Key, decorative.PricePerDecorative, "Ingame Decorative baught");
 						Singleton<CustomAnalytics>.Instance.IngameDecorativePlanted (decorative.TYPE.ToString(), decorative.PricePerDecorative, CustomAnalytics.Gems_Key);
-						InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (d);
-						InGameDecorationsHandler.Instance.EnableDecorativesPurchsed (d);
+						InGameDecoratives.Instance.alreadyPurchasedDecoratives.Add (decorativeType);
+						InGameDecorationsHandler.Instance.EnableDecorativesPurchsed (decorativeType);
 						InGameDecorationsHandler.Instance.addXp(decorative.XpToReward, decorative.TYPE );
-						InGameDecoratives.Instance.enableDecorative (d);
+						InGameDecoratives.Instance.enableDecorative (decorativeType);
 						close ();
 					} else {
 						UIManager.Instance.openGemsPage ();
 					}
 				}
 			} else {
-				if (InGameDecoratives.Instance.isDecorativeEnabled (d)) {
-					InGameDecoratives.Instance.disableDecorative (d);
-					InGameDecorationsHandler.Instance.DisableDecorativesPurchsed (d);
+				if (InGameDecoratives.Instance.isDecorativeEnabled (decorativeType)) {
+					InGameDecoratives.Instance.disableDecorative (decorativeType);
+					InGameDecorationsHandler.Instance.DisableDecorativesPurchsed (decorativeType);
 					close ();
 				} else {
-					InGameDecoratives.Instance.enableDecorative (d);
-					InGameDecorationsHandler.Instance.EnableDecorativesPurchsed (d);
+					InGameDecoratives.Instance.enableDecorative (decorativeType);
+					InGameDecorationsHandler.Instance.EnableDecorativesPurchsed (decorativeType);
 					close ();
 				}
 			}
@@ -154,13 +154,13 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 		decorationsTxt.font = Assets.SimpleLocalization.Localise.getFont ();
 		if (decoratives != null) {
 			for (int i = 0; i < decoratives.Length; i++) {
-			IngameDecorativeDeatails d = InGameDecoratives.GetDecorative (decoratives [i].type);
-			decoratives [i].icon.sprite = LoadAllAssets.GetIngameDecorativeIcon(d.TYPE);
+			IngameDecorativeDeatails decorative = InGameDecoratives.GetDecorative (decoratives [i].type);
+			decoratives [i].icon.sprite = LoadAllAssets.GetIngameDecorativeIcon(decorative.TYPE);
 			decoratives[i].limitText.gameObject.SetActive(false);
-			decoratives [i].coinsText.text = d.PricePerDecorative.ToString();
+			decoratives [i].coinsText.text = decorative.PricePerDecorative.ToString();
 			decoratives[i].limitText.font = Assets.SimpleLocalization.Localise.getFont();
 			decoratives[i].coinsText.font = Assets.SimpleLocalization.Localise.getFont();
-			if (d.buyType == BUY_TYPE.COIN) {
+			if (decorative.buyType == BUY_TYPE.COIN) {
 				decoratives [i].purchaseIcon.sprite = LoadAllAssets.Coins;
 			} else {
 				decoratives [i].purchaseIcon.sprite = LoadAllAssets.Gems;
@@ -169,8 +169,8 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 			decoratives[i].nameText.font = Assets.SimpleLocalization.Localise.getFont();
 			// A purchased basket is locked. A purchased decoration hides its price and shows a
 			// tick while it is enabled.
-			if(d.TYPE == INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET){
-				if(InGameDecoratives.Instance.isAlreadyPurchsed(d.TYPE)){
+			if(decorative.TYPE == INGAME_DECORATIVE_TYPE.INGAME_DECORATIVE_ADDITIONAL_BASKET){
+				if(InGameDecoratives.Instance.isAlreadyPurchsed(decorative.TYPE)){
 					decoratives [i].btn.interactable = false;
 					decoratives[i].LockTint.gameObject.SetActive(true);
 
@@ -180,10 +180,10 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 				}
 				decoratives[i].xpText.gameObject.SetActive(false);
 			}else{
-				if(InGameDecoratives.Instance.isAlreadyPurchsed(d.TYPE)){
+				if(InGameDecoratives.Instance.isAlreadyPurchsed(decorative.TYPE)){
 					decoratives[i].LockTint.gameObject.SetActive(false);
 					decoratives[i].purchaseIcon.transform.parent.gameObject.SetActive(false);
-					if( InGameDecoratives.Instance.isDecorativeEnabled(d.TYPE))
+					if( InGameDecoratives.Instance.isDecorativeEnabled(decorative.TYPE))
 					{
 						decoratives[i].Tick.gameObject.SetActive(true);
 					}
@@ -196,7 +196,7 @@ public class InGameDecorativeshandler : Singleton<InGameDecorativeshandler> {
 				}else{
 					decoratives[i].LockTint.gameObject.SetActive(false);
 					decoratives[i].btn.interactable = true;
-					decoratives [i].xpText.text = Util.AppendString ("+",d.XpToReward.ToString(),SupermallConstants.XP);
+					decoratives [i].xpText.text = Util.AppendString ("+",decorative.XpToReward.ToString(),SupermallConstants.XP);
 					decoratives[i].xpText.font = Assets.SimpleLocalization.Localise.getFont();
 				}
 
