@@ -25,10 +25,10 @@ public class FlexibleGrid : MonoBehaviour {
 	/// </summary>
 	public Vector2 IsoToScreenPoints(Vector3 _pos)
 	{
-		float tempX =  (_pos.x / ((Width + offsetX) / 2) + _pos.y / ((Height + offsetY) / 2)) / 2;
-		float tempY = (_pos.y / ((Height + offsetY) / 2) - _pos.x / ((Width + offsetX) / 2)) / 2;
+		float gridX =  (_pos.x / ((Width + offsetX) / 2) + _pos.y / ((Height + offsetY) / 2)) / 2;
+		float gridY = (_pos.y / ((Height + offsetY) / 2) - _pos.x / ((Width + offsetX) / 2)) / 2;
 
-		return new Vector2 (tempX, tempY);
+		return new Vector2 (gridX, gridY);
 	}
 	public bool executeInEditor;
 
@@ -40,18 +40,18 @@ public class FlexibleGrid : MonoBehaviour {
 	/// Draws one diamond, Width by Height, centred on the transform. Offsets are left out here.
 	/// </summary>
 	void OnDrawGizmos(){
-		Vector2 temp1 = new Vector2 ((transform.position.x), (transform.position.y + Height / 2));
-		Vector2 temp2 = new Vector2 ((transform.position.x), (transform.position.y - Height / 2));
+		Vector2 top = new Vector2 ((transform.position.x), (transform.position.y + Height / 2));
+		Vector2 bottom = new Vector2 ((transform.position.x), (transform.position.y - Height / 2));
 
-		Vector2 temp3 = new Vector2 ((transform.position.x - Width / 2), (transform.position.y));
-		Vector2 temp4 = new Vector2 ((transform.position.x + Width / 2), (transform.position.y));
+		Vector2 left = new Vector2 ((transform.position.x - Width / 2), (transform.position.y));
+		Vector2 right = new Vector2 ((transform.position.x + Width / 2), (transform.position.y));
 
-		Vector2 temp5 = transform.position;
+		Vector2 center = transform.position;
 
 		Gizmos.color = Color.blue;
-		Gizmos.DrawLine (temp1, temp3);
-		Gizmos.DrawLine (temp1, temp4);
-		Gizmos.DrawLine (temp3, temp2);
-		Gizmos.DrawLine (temp4, temp2);
+		Gizmos.DrawLine (top, left);
+		Gizmos.DrawLine (top, right);
+		Gizmos.DrawLine (left, bottom);
+		Gizmos.DrawLine (right, bottom);
 	}
 }
