@@ -306,7 +306,7 @@ public class HttpRequest : MonoBehaviour
     public void responce(string json)
     {
         JSONNode jsonArray = JSON.Parse(json);
-        String result = (String)jsonArray["Result"];
+        String result = jsonArray["Result"];
         if (result!=null && result.Equals("OK"))
         {
             switch (state)
@@ -373,7 +373,7 @@ public class HttpRequest : MonoBehaviour
                     string increaseSlotPriceIng = "30";
                     string increaseSlotPriceCat = "35";
                     string appversion = Application.version;
-                    appversion = (String)config["Version"];
+                    appversion = config["Version"];
                     double serverVersion = Double.Parse(appversion, System.Globalization.CultureInfo.InvariantCulture);
                     double myVersion = Double.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture);
 
@@ -413,38 +413,38 @@ public class HttpRequest : MonoBehaviour
                         }
                         else
                         {
-                            adsGemReward = (String)config["adsGemsReward"];
-                            adsCoinsReward = (String)config["adsCoinsReward"];
-                            ttr = (String)config["time_between_rvideo"];
-                            purchase_reward = (String)config["gems_purchase_reward"];
-                            maxAdCountperDaygems = (String)config["maxAdsPerDay"];
+                            adsGemReward = config["adsGemsReward"];
+                            adsCoinsReward = config["adsCoinsReward"];
+                            ttr = config["time_between_rvideo"];
+                            purchase_reward = config["gems_purchase_reward"];
+                            maxAdCountperDaygems = config["maxAdsPerDay"];
                             if (config["maxAdsPerDayIndia"] != null)
                             {
-                                maxAdsPerdayIndia = (String)config["maxAdsPerDayIndia"];
+                                maxAdsPerdayIndia = config["maxAdsPerDayIndia"];
                             }
                             if (config["maxAdsPerDayCoins"] != null)
                             {
-                                maxAdCountperDayCoins = (String)config["maxAdsPerDayCoins"];
+                                maxAdCountperDayCoins = config["maxAdsPerDayCoins"];
                             }
-							coinsPurchaseReward = (String)config["coins_purchase_reward"];
+							coinsPurchaseReward = config["coins_purchase_reward"];
 
                             JSONNode musicInfo = dataNode["Profile"];
 
                             JSONNode data = musicInfo["Data"];
-                            PlayerProfile.getInstance().UserID = (String)data[MiveRiaConstants.ATTRIBUTE_USER_ID];
+                            PlayerProfile.getInstance().UserID = data[MiveRiaConstants.ATTRIBUTE_USER_ID];
                             long lastsavedtime = -1;
                             if (data[MiveRiaConstants.ATTRIBUTE_lastsavedTime] != null)
                             {
-                                lastsavedtime = (long)data[MiveRiaConstants.ATTRIBUTE_lastsavedTime];
+                                lastsavedtime = data[MiveRiaConstants.ATTRIBUTE_lastsavedTime];
                             }
                             PlayerProfile.getInstance().setJson(data["Wallet"], true);
-                            PlayerProfile.getInstance().Picture_url = (String)data["picUrl"];
+                            PlayerProfile.getInstance().Picture_url = data["picUrl"];
                             if (data[MiveRiaConstants.FB_ID_ATTRIBUTE_STRING] != null) {
-                                PlayerProfile.getInstance().Fbid = (String)data[MiveRiaConstants.FB_ID_ATTRIBUTE_STRING];
+                                PlayerProfile.getInstance().Fbid = data[MiveRiaConstants.FB_ID_ATTRIBUTE_STRING];
                             }
                             if (data[MiveRiaConstants.GOOGLE_ID_ATTRIBUTE_STRING] != null)
                             {
-                                PlayerProfile.getInstance().Googleid = (String)data[MiveRiaConstants.GOOGLE_ID_ATTRIBUTE_STRING];
+                                PlayerProfile.getInstance().Googleid = data[MiveRiaConstants.GOOGLE_ID_ATTRIBUTE_STRING];
                             }
                             bool blocked = false;
                             if (data[MiveRiaConstants.Blocked_Attribute] != null)
@@ -453,7 +453,7 @@ public class HttpRequest : MonoBehaviour
                             }
                             if (data[MiveRiaConstants.Blocked_Messege_Attribute] != null)
                             {
-                                BlockedUiPopup.blockedMessege = (String)data[MiveRiaConstants.Blocked_Messege_Attribute];
+                                BlockedUiPopup.blockedMessege = data[MiveRiaConstants.Blocked_Messege_Attribute];
                             }
                             if (blocked)
                             {
@@ -463,7 +463,7 @@ public class HttpRequest : MonoBehaviour
                             else
                             {
                                 
-                                PlayerProfile.defaultFriendId = (String)config["Friend"];
+                                PlayerProfile.defaultFriendId = config["Friend"];
                                 Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.GET_DEFAULT_FIRENDS_PROFILE);
 
 
@@ -522,11 +522,11 @@ public class HttpRequest : MonoBehaviour
                         String secondSellerPackQty = "13"; ;
                         if (config["FIRST_SELLER_PACK_QTY"] != null)
                         {
-                            firstSellerPackQty = (String)config["FIRST_SELLER_PACK_QTY"];
+                            firstSellerPackQty = config["FIRST_SELLER_PACK_QTY"];
                         }
                         if (config["SECOND_SELLER_PACK_QTY"] != null)
                         {
-                            secondSellerPackQty = (String)config["SECOND_SELLER_PACK_QTY"];
+                            secondSellerPackQty = config["SECOND_SELLER_PACK_QTY"];
                         }
                         SellerProduct.resetSellerQty(firstSellerPackQty, secondSellerPackQty);
                         if (config["enableSkipSam"] != null)
@@ -554,23 +554,23 @@ public class HttpRequest : MonoBehaviour
                         }
 
                         if (config["saleDiscountLvl3"] != null) {
-                            increaseSlotPrice = (String)config["saleDiscountLvl3"];
+                            increaseSlotPrice = config["saleDiscountLvl3"];
                         }
                         if (config["saleDiscountLvl7"] != null) {
-                            increaseSlotPriceIng = (String)config["saleDiscountLvl7"];
+                            increaseSlotPriceIng = config["saleDiscountLvl7"];
                         }
                         if (config["saleDiscountLvl17"] != null) {
-                            increaseSlotPriceCat = (String)config["saleDiscountLvl17"];
+                            increaseSlotPriceCat = config["saleDiscountLvl17"];
                         }
                         string inGameResultXpDefault = "50";
                         if (config["ingameResultReward"] != null)
                         {
-                            inGameResultXpDefault = (String)config["ingameResultReward"];
+                            inGameResultXpDefault = config["ingameResultReward"];
                         }
                         string inGameResultXpBuonus = "70";
                         if (config["ingameResultBuonusglass"] != null)
                         {
-                            inGameResultXpBuonus = (String)config["ingameResultBuonusglass"];
+                            inGameResultXpBuonus = config["ingameResultBuonusglass"];
                         }
                         if (config["ingameResultBuonus"] != null)
                         {
@@ -584,7 +584,7 @@ public class HttpRequest : MonoBehaviour
                         string timeToHold = "1";
                         if (config["spinHoldTimeInHours"] != null)
                         {
-                            timeToHold = (String)config["spinHoldTimeInHours"];
+                            timeToHold = config["spinHoldTimeInHours"];
                         }
                       
                         long init = Int64.Parse(PlayerPrefs.GetString("app_StartTime", "-1"));
@@ -637,11 +637,11 @@ public class HttpRequest : MonoBehaviour
                         string blocksCost = "5";
                         if (config["bladeCost"] != null)
                         {
-                            bladeCost = (String)config["bladeCost"];
+                            bladeCost = config["bladeCost"];
                         }
                         if (config["blocksCost"] != null)
                         {
-                            blocksCost = (String)config["blocksCost"];
+                            blocksCost = config["blocksCost"];
                         }
                         Inventory.resetBladeBlocksCost(bladeCost, blocksCost);
                         Singleton<CustomAnalytics>.Instance.startAnalytics();
@@ -978,7 +978,7 @@ public class HttpRequest : MonoBehaviour
                         Util.ServerTimeDiffernceInSeconds = Util.getDiffernceFromServerTime(serverTime2);
                         UIManager.Pause = false;
                         InGameConnectionErrorPopup.Instance.disable();
-                        country = (String)jsonArray["Country"];
+                        country = jsonArray["Country"];
                         AdsManager.Instance.resetAdsPerCountry(country,maxAdsPerdayIndia);
                     }
                     else
@@ -1048,7 +1048,7 @@ public class HttpRequest : MonoBehaviour
                         // id already exist
                         if (jsonArray["Code"].AsInt == 208)
                         {
-                            MiveRiaConstants.deleteUserID = (String)jsonArray["User Id Found"];
+                            MiveRiaConstants.deleteUserID = jsonArray["User Id Found"];
                             UIManager.ShowPage(UI_PAGES_ID.POP_UP);
                             Singleton<PopUp>.Instance.SetData(this, SupermallConstants.USER_ALREAY_EXIST, SupermallConstants.USER_ALREAY_MESSEGE, PopUp.PopUpType.FB_LOGIN_RESTORE, PopUp.Type.CONFIRMATION);
                         }
@@ -1093,7 +1093,7 @@ public class HttpRequest : MonoBehaviour
         }
         if (compressed)
         {
-            String base64String = (String)actualDebug["gameData"+appender]["data"];           
+            String base64String = actualDebug["gameData"+appender]["data"];           
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = HttpRequestHandler.UnzipData(data);
        
@@ -1117,14 +1117,14 @@ public class HttpRequest : MonoBehaviour
             if (!isMapSceneDebug)
             {
                 //ProductCount
-                String base64StringMaintn = (String)actualDebug["procutCount"+appender]["data"];
+                String base64StringMaintn = actualDebug["procutCount"+appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
                 productMaintainer.saveData();
             }
             else {
-                String base64StringMaintn = (String)actualDebug["procutCount" + appender]["data"];
+                String base64StringMaintn = actualDebug["procutCount" + appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
@@ -1135,7 +1135,7 @@ public class HttpRequest : MonoBehaviour
             string base64String1 = string.Empty;
             try
             {
-                base64String1 = (String)actualDebug["glassSupermall"+appender]["data"];
+                base64String1 = actualDebug["glassSupermall"+appender]["data"];
             }
             catch (Exception e)
             {
@@ -1153,7 +1153,7 @@ public class HttpRequest : MonoBehaviour
             string base64String2 = string.Empty;
             try
             {
-                base64String2 = (String)actualDebug["supermall"+appender]["data"];
+                base64String2 = actualDebug["supermall"+appender]["data"];
             }
             catch (Exception e)
             {
@@ -1168,7 +1168,7 @@ public class HttpRequest : MonoBehaviour
             }
 
             //demandGeneration
-            String base64StringDmg = (String)actualDebug["demandGeneration"+appender]["data"];
+            String base64StringDmg = actualDebug["demandGeneration"+appender]["data"];
             DemandGenerationDetails.setNull();
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
@@ -1178,7 +1178,7 @@ public class HttpRequest : MonoBehaviour
             }
            
             //tree generation
-            String base64StringTre = (String)actualDebug["treeSet"+appender]["data"];
+            String base64StringTre = actualDebug["treeSet"+appender]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1195,7 +1195,7 @@ public class HttpRequest : MonoBehaviour
                 TreeSetDataController.setNull();
             }         
             //storage management
-            String base64StringsllMg = (String)actualDebug["sellerMgmt"+appender]["data"];
+            String base64StringsllMg = actualDebug["sellerMgmt"+appender]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
@@ -1206,7 +1206,7 @@ public class HttpRequest : MonoBehaviour
         }
         else
         {
-            String base64String = (String)actualDebug["gameData"+appender]["data"];           
+            String base64String = actualDebug["gameData"+appender]["data"];           
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = System.Text.Encoding.UTF8.GetString(data);
             JSONNode musicInfo = JSON.Parse(jsonData);
@@ -1228,7 +1228,7 @@ public class HttpRequest : MonoBehaviour
             if (!isMapSceneDebug)
             {
                 //ProductCount
-                String base64StringMaintn = (String)actualDebug["procutCount"+appender]["data"];
+                String base64StringMaintn = actualDebug["procutCount"+appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
@@ -1236,7 +1236,7 @@ public class HttpRequest : MonoBehaviour
             }
             else
             {
-                String base64StringMaintn = (String)actualDebug["procutCount"+appender]["data"];
+                String base64StringMaintn = actualDebug["procutCount"+appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
@@ -1247,7 +1247,7 @@ public class HttpRequest : MonoBehaviour
             string base64String1 = string.Empty;
             try
             {
-                base64String1 = (String)actualDebug["glassSupermall" + appender]["data"];
+                base64String1 = actualDebug["glassSupermall" + appender]["data"];
             }
             catch (Exception e)
             {
@@ -1266,7 +1266,7 @@ public class HttpRequest : MonoBehaviour
             string base64String2 = string.Empty;
             try
             {
-                base64String2 = (String)actualDebug["supermall"+appender]["data"];
+                base64String2 = actualDebug["supermall"+appender]["data"];
             }
             catch (Exception e)
             {
@@ -1281,7 +1281,7 @@ public class HttpRequest : MonoBehaviour
             }
 
             //demandGeneration
-            String base64StringDmg = (String)actualDebug["demandGeneration"+appender]["data"];
+            String base64StringDmg = actualDebug["demandGeneration"+appender]["data"];
             DemandGenerationDetails.setNull();
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
@@ -1290,7 +1290,7 @@ public class HttpRequest : MonoBehaviour
                 demandGenerationData.saveData();
             }            
             //tree generation
-            String base64StringTre = (String)actualDebug["treeSet"+appender]["data"];
+            String base64StringTre = actualDebug["treeSet"+appender]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1308,7 +1308,7 @@ public class HttpRequest : MonoBehaviour
             }
 
            //storage management
-            String base64StringsllMg = (String)actualDebug["sellerMgmt"+appender]["data"];
+            String base64StringsllMg = actualDebug["sellerMgmt"+appender]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
@@ -1329,7 +1329,7 @@ public class HttpRequest : MonoBehaviour
         }
         if (compressed)
         {
-            String base64String = (String)actualDebug["gameData"]["data"];
+            String base64String = actualDebug["gameData"]["data"];
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = HttpRequestHandler.UnzipData(data);
 
@@ -1340,7 +1340,7 @@ public class HttpRequest : MonoBehaviour
 
 
             //demandGeneration
-            String base64StringDmg = (String)actualDebug["demandGeneration"]["data"];
+            String base64StringDmg = actualDebug["demandGeneration"]["data"];
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
                 byte[] dataDmg = Convert.FromBase64String(base64StringDmg);
@@ -1348,7 +1348,7 @@ public class HttpRequest : MonoBehaviour
                 FriendsMapInfo.Instance.setDemandGenerationDetails(demandGenerationData);
             }
             //tree generation
-            String base64StringTre = (String)actualDebug["treeSet"]["data"];
+            String base64StringTre = actualDebug["treeSet"]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1359,7 +1359,7 @@ public class HttpRequest : MonoBehaviour
 
             }
             //storage management
-            String base64StringsllMg = (String)actualDebug["sellerMgmt"]["data"];
+            String base64StringsllMg = actualDebug["sellerMgmt"]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
@@ -1370,7 +1370,7 @@ public class HttpRequest : MonoBehaviour
         }
         else
         {
-            String base64String = (String)actualDebug["gameData"]["data"];
+            String base64String = actualDebug["gameData"]["data"];
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = System.Text.Encoding.UTF8.GetString(data);
 
@@ -1379,7 +1379,7 @@ public class HttpRequest : MonoBehaviour
             FriendsMapInfo.Instance.setJson(musicInfo);
 
             //demandGeneration
-            String base64StringDmg = (String)actualDebug["demandGeneration"]["data"];
+            String base64StringDmg = actualDebug["demandGeneration"]["data"];
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
                 byte[] dataDmg = Convert.FromBase64String(base64StringDmg);
@@ -1387,7 +1387,7 @@ public class HttpRequest : MonoBehaviour
                 FriendsMapInfo.Instance.setDemandGenerationDetails(demandGenerationData);
             }
             //tree generation
-            String base64StringTre = (String)actualDebug["treeSet"]["data"];
+            String base64StringTre = actualDebug["treeSet"]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1398,7 +1398,7 @@ public class HttpRequest : MonoBehaviour
 
             }
             //storage management
-            String base64StringsllMg = (String)actualDebug["sellerMgmt"]["data"];
+            String base64StringsllMg = actualDebug["sellerMgmt"]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
