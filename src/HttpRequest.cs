@@ -372,8 +372,7 @@ public class HttpRequest : MonoBehaviour
                     string increaseSlotPrice = "20";
                     string increaseSlotPriceIng = "30";
                     string increaseSlotPriceCat = "35";
-                    string appversion = Application.version;
-                    appversion = config["Version"];
+                    string appversion = config["Version"];
                     double serverVersion = Double.Parse(appversion, System.Globalization.CultureInfo.InvariantCulture);
                     double myVersion = Double.Parse(Application.version, System.Globalization.CultureInfo.InvariantCulture);
 
