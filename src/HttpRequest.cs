@@ -318,7 +318,7 @@ public class HttpRequest : MonoBehaviour
                     JSONObject payLoadJson = new JSONObject();
                     payLoadJson.Add(MiveRiaConstants.ATTRIBUTE_USER_ID, PlayerProfile.getInstance().UserID);
                     payLoadJson.Add(MiveRiaConstants.ATTRIBUTE_Sent_For, PlayerProfile.SelectedFriend.UserID);
-                    payLoadJson.Add("NotificationType", 2);
+                    payLoadJson.Add("NotificationType", (int)NOTIFICATION_TYPE.NOTIFICATION_GIFT_RECIVED);
                     NotifyJson.Add(MiveRiaConstants.ATTRIBUTE_additionalData, payLoadJson);
                     HttpRequestHandler.title = Util.AppendString(PlayerProfile.getInstance().UserName,SupermallConstants.NotificationGift_tittle);
                     SocialManager.Instance.GiftSucessFullySend();
@@ -849,7 +849,7 @@ public class HttpRequest : MonoBehaviour
                     payLoadJson.Add(MiveRiaConstants.ATTRIBUTE_USER_ID, PlayerProfile.getInstance().UserID);
                     payLoadJson.Add(MiveRiaConstants.ATTRIBUTE_Sent_For, PlayerProfile.SelectedFriend.UserID);
                     payLoadJson.Add(MiveRiaConstants.ATTRIBUTE_XP_LVL, XP.CurrentXP);
-                    payLoadJson.Add("NotificationType", 4);
+                    payLoadJson.Add("NotificationType", (int)NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST);
                     payLoadJson.Add("Wallet", PlayerProfile.getInstance().getJson());
                     payLoadJson.Add("picUrl", PlayerProfile.getInstance().Picture_url);
                     payLoadJson.Add(MiveRiaConstants.ATTRIBUTE_USER_NAME, Util.getUserName(XP.Name, PlayerProfile.getInstance().UserID));
@@ -867,7 +867,7 @@ public class HttpRequest : MonoBehaviour
                         payLoadResponceJson.Add(MiveRiaConstants.ATTRIBUTE_USER_ID, PlayerProfile.getInstance().UserID);
                         payLoadResponceJson.Add(MiveRiaConstants.ATTRIBUTE_Sent_For, PlayerProfile.apporveFriendId);
                         payLoadResponceJson.Add(MiveRiaConstants.ATTRIBUTE_XP_LVL, XP.CurrentXP);
-                        payLoadResponceJson.Add("NotificationType", 5);
+                        payLoadResponceJson.Add("NotificationType", (int)NOTIFICATION_TYPE.NOTIFICATION_FRIEND_REQUEST_ACCEPTED);
                         payLoadResponceJson.Add("Wallet", PlayerProfile.getInstance().getJson());
                         payLoadResponceJson.Add("picUrl", PlayerProfile.getInstance().Picture_url);
                         payLoadResponceJson.Add(MiveRiaConstants.ATTRIBUTE_USER_NAME, XP.Name);
