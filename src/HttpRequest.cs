@@ -127,8 +127,8 @@ public class HttpRequest : MonoBehaviour
             {
                 www.SetRequestHeader("Cookie", sessionID);
             }
-            UnityEngine.AsyncOperation op1 = www.Send();
-            yield return op1;
+            UnityEngine.AsyncOperation sendOperation = www.Send();
+            yield return sendOperation;
 
             if (state == HTTP_STATE.SAVE_STORAGE_DATA)
             {
@@ -206,8 +206,8 @@ public class HttpRequest : MonoBehaviour
             {
                 try {
                     if (sessionID == null) {
-                        string headers2 = www.GetResponseHeader("Set-Cookie");
-                        sessionID = headers2.Substring(headers2.LastIndexOf("PHPSESSID")).Split(';')[0];
+                        string cookieHeader = www.GetResponseHeader("Set-Cookie");
+                        sessionID = cookieHeader.Substring(cookieHeader.LastIndexOf("PHPSESSID")).Split(';')[0];
                     }
                 } catch (Exception e1) {
                     Debug.Log("sessionId : Exception ");
@@ -232,17 +232,17 @@ public class HttpRequest : MonoBehaviour
                 {
                     www.timeout = 15;
                 }
-                var p1 = new WebRequestResult<UnityWebRequest>(www);
+                var webRequestResult = new WebRequestResult<UnityWebRequest>(www);
                 if (sessionID != null)
                 {
                     www.SetRequestHeader("Cookie", sessionID);
                 }
-                p1.Start();
+                webRequestResult.Start();
 
-                p1.Completed += (object sender, AsyncCompletedEventArgs e) =>
+                webRequestResult.Completed += (object sender, AsyncCompletedEventArgs e) =>
                 {
 
-                    if (p1.WebRequest.isError)
+                    if (webRequestResult.WebRequest.isError)
                     {
                         Debug.Log("Intenet error  :  " + www.error);
                         switch (state)
@@ -261,8 +261,8 @@ public class HttpRequest : MonoBehaviour
                         {
                             if (sessionID == null)
                             {
-                                string headers2 = www.GetResponseHeader("Set-Cookie");
-                                sessionID = headers2.Substring(headers2.LastIndexOf("PHPSESSID")).Split(';')[0];
+                                string cookieHeader = www.GetResponseHeader("Set-Cookie");
+                                sessionID = cookieHeader.Substring(cookieHeader.LastIndexOf("PHPSESSID")).Split(';')[0];
                             }
                         }
                         catch (Exception e1)
@@ -270,10 +270,10 @@ public class HttpRequest : MonoBehaviour
                             Debug.Log("sessionId : Exception ");
                         }
 
-                        responce(p1.WebRequest.downloadHandler.text);
+                        responce(webRequestResult.WebRequest.downloadHandler.text);
                     }
                 };
-                while (!p1.IsCompleted)
+                while (!webRequestResult.IsCompleted)
                 {
                     yield return null;
                 }
@@ -305,8 +305,8 @@ public class HttpRequest : MonoBehaviour
     }
     public void responce(string json)
     {
-        JSONNode jsonArray = JSON.Parse(json);
-        String result = jsonArray["Result"];
+        JSONNode responseJson = JSON.Parse(json);
+        String result = responseJson["Result"];
         if (result!=null && result.Equals("OK"))
         {
             switch (state)
@@ -325,7 +325,7 @@ public class HttpRequest : MonoBehaviour
                     Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.SEND_NOTIFICATION_FOR_FRIEND_GIFT, null, null, NotifyJson);
                     break;
                 case HTTP_STATE.RECEIVE_GIFT_API:
-                    JSONArray sendCountList = jsonArray[MiveRiaConstants.ATTRIBUTE_gifts].AsArray;
+                    JSONArray sendCountList = responseJson[MiveRiaConstants.ATTRIBUTE_gifts].AsArray;
                     PlayerProfile.addGiftSendFriends(sendCountList);
                     break;
                 case HTTP_STATE.CONSUME_GIFT_API:
@@ -355,12 +355,12 @@ public class HttpRequest : MonoBehaviour
                     }
                     break;
                 case HTTP_STATE.PURCHASE_SALE:
-                   imageCallback.PurchaseResponce(jsonArray);
+                   imageCallback.PurchaseResponce(responseJson);
                     break;
                 case HTTP_STATE.WELCOME_API:
-                    long serverTime = jsonArray["time"].AsLong;
-                    GlobalVersion = jsonArray["GlobalVersion"].AsInt;
-                    JSONNode dataNode = jsonArray["Data"];
+                    long serverTime = responseJson["time"].AsLong;
+                    GlobalVersion = responseJson["GlobalVersion"].AsInt;
+                    JSONNode dataNode = responseJson["Data"];
                     JSONNode config = dataNode["Config"]["Data"];
                     string maxAdCountperDaygems = String.Empty;
                     string ttr = String.Empty;
@@ -427,9 +427,9 @@ public class HttpRequest : MonoBehaviour
                             }
 							coinsPurchaseReward = config["coins_purchase_reward"];
 
-                            JSONNode musicInfo = dataNode["Profile"];
+                            JSONNode profileNode = dataNode["Profile"];
 
-                            JSONNode data = musicInfo["Data"];
+                            JSONNode data = profileNode["Data"];
                             PlayerProfile.getInstance().UserID = data[MiveRiaConstants.ATTRIBUTE_USER_ID];
                             long lastsavedtime = -1;
                             if (data[MiveRiaConstants.ATTRIBUTE_lastsavedTime] != null)
@@ -661,12 +661,12 @@ public class HttpRequest : MonoBehaviour
                     {
                         if (PlayerProfile.SelectedFriend!= null)
                         {
-                            PlayerProfile.SelectedFriend.LikesCount = jsonArray["Stats"]["count"].AsInt;
+                            PlayerProfile.SelectedFriend.LikesCount = responseJson["Stats"]["count"].AsInt;
                         }
                     }
                     else
                     {
-                        PlayerProfile.LikesCount = jsonArray["Stats"]["count"].AsInt;
+                        PlayerProfile.LikesCount = responseJson["Stats"]["count"].AsInt;
                     }
                     PlayerProfile.GiftItemSendCount = PlayerPrefs.GetInt(MiveRiaConstants.ATTRIBUTE_GiftSentCount,0);
                     if (PlayerPrefs.HasKey(MiveRiaConstants.ATTRIBUTE_GiftHoldTime))
@@ -678,7 +678,7 @@ public class HttpRequest : MonoBehaviour
 
                     break;
                 case HTTP_STATE.LIKE_USER_STATUS:
-                    if (jsonArray["Data"] == null)
+                    if (responseJson["Data"] == null)
                     {
                         PlayerProfile.SelectedFriend.IsLiked = false;
                     }
@@ -693,7 +693,7 @@ public class HttpRequest : MonoBehaviour
                     {
                         List<LeaderBoardItem> topList = new List<LeaderBoardItem>();
                         bool isSelfUserExists = false;
-                        JSONArray finalJson = jsonArray["top"].AsArray;
+                        JSONArray finalJson = responseJson["top"].AsArray;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
@@ -703,7 +703,7 @@ public class HttpRequest : MonoBehaviour
                             if(item.UserId != null && !item.UserId.Equals(string.Empty))
                             topList.Add(item);
                         }
-                        finalJson = jsonArray["higher"].AsArray;
+                        finalJson = responseJson["higher"].AsArray;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
@@ -719,10 +719,10 @@ public class HttpRequest : MonoBehaviour
                         if (!isSelfUserExists)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
-                            item.setJson(LeaderboardItemType.global, jsonArray["mine"]);
+                            item.setJson(LeaderboardItemType.global, responseJson["mine"]);
                             topList.Add(item);
                         }
-                        finalJson = jsonArray["lower"].AsArray;
+                        finalJson = responseJson["lower"].AsArray;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
@@ -740,7 +740,7 @@ public class HttpRequest : MonoBehaviour
                     if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && SocialManager.Instance != null)
                     {
                         List<LeaderBoardItem> topList = new List<LeaderBoardItem>();
-                        JSONArray finalJson = jsonArray["top"].AsArray;
+                        JSONArray finalJson = responseJson["top"].AsArray;
                         bool isSelfUserExists = false;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
@@ -751,7 +751,7 @@ public class HttpRequest : MonoBehaviour
                             if (item.UserId != null && !item.UserId.Equals(string.Empty))
                             topList.Add(item);
                         }
-                        finalJson = jsonArray["higher"].AsArray;
+                        finalJson = responseJson["higher"].AsArray;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
@@ -766,10 +766,10 @@ public class HttpRequest : MonoBehaviour
                         if (!isSelfUserExists)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
-                            item.setJson(LeaderboardItemType.Richest, jsonArray["mine"]);
+                            item.setJson(LeaderboardItemType.Richest, responseJson["mine"]);
                             topList.Add(item);
                         }
-                        finalJson = jsonArray["lower"].AsArray;
+                        finalJson = responseJson["lower"].AsArray;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
@@ -788,7 +788,7 @@ public class HttpRequest : MonoBehaviour
                     if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && SocialManager.Instance != null)
                     {
                         List<LeaderBoardItem> topList = new List<LeaderBoardItem>();
-                        JSONArray finalJson = jsonArray["top"].AsArray;
+                        JSONArray finalJson = responseJson["top"].AsArray;
                         bool isSelfUserExists = false;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
@@ -799,7 +799,7 @@ public class HttpRequest : MonoBehaviour
                             if (item.UserId != null && !item.UserId.Equals(string.Empty))
                             topList.Add(item);
                         }
-                        finalJson = jsonArray["higher"].AsArray;
+                        finalJson = responseJson["higher"].AsArray;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
@@ -814,10 +814,10 @@ public class HttpRequest : MonoBehaviour
                         if (!isSelfUserExists)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
-                            item.setJson(LeaderboardItemType.MostLiked, jsonArray["mine"]);
+                            item.setJson(LeaderboardItemType.MostLiked, responseJson["mine"]);
                             topList.Add(item);
                         }
-                        finalJson = jsonArray["lower"].AsArray;
+                        finalJson = responseJson["lower"].AsArray;
                         for (int i = 0; i < finalJson.Count; i++)
                         {
                             LeaderBoardItem item = new LeaderBoardItem();
@@ -879,13 +879,13 @@ public class HttpRequest : MonoBehaviour
                    
                     break;
                 case HTTP_STATE.GET_CUSTOM_FRIENDS:
-                        JSONArray customFriends = jsonArray[MiveRiaConstants.ATTRIBUTE_apporoved].AsArray;
+                        JSONArray customFriends = responseJson[MiveRiaConstants.ATTRIBUTE_apporoved].AsArray;
                         PlayerProfile.addCustomFriends(customFriends);
-                        JSONArray unApprovedCustomFriends = jsonArray[MiveRiaConstants.ATTRIBUTE_unapporoved].AsArray;
+                        JSONArray unApprovedCustomFriends = responseJson[MiveRiaConstants.ATTRIBUTE_unapporoved].AsArray;
                         PlayerProfile.addunApprovedFriends(unApprovedCustomFriends);
                     break;
                 case HTTP_STATE.GET_CUSTOM_FRIENDS_FOR_USER:
-                    JSONArray unApprovedCustomFriendsForUser = jsonArray[MiveRiaConstants.ATTRIBUTE_unapporoved].AsArray;
+                    JSONArray unApprovedCustomFriendsForUser = responseJson[MiveRiaConstants.ATTRIBUTE_unapporoved].AsArray;
                     PlayerProfile.SelectedFriend.IsFriendRequestSent = PlayerProfile.isAlreadyFriendRequestSent(unApprovedCustomFriendsForUser, PlayerProfile.getInstance().UserID);
                     break;
                 case HTTP_STATE.SET_ACCESS_TOKEN:
@@ -894,19 +894,19 @@ public class HttpRequest : MonoBehaviour
                     break;
                 case HTTP_STATE.FRIENDS_FETCH:
 
-                    JSONArray friends = jsonArray["Data"].AsArray;
+                    JSONArray friends = responseJson["Data"].AsArray;
                     PlayerProfile.addFriends(friends);
                     Singleton<HttpRequestHandler>.Instance.addHttpRequest(HTTP_STATE.GET_CUSTOM_FRIENDS);
                     break;
                 case HTTP_STATE.FETCH_ADVERTISEMENTS:
-                    JSONArray advertisements = jsonArray["Data"].AsArray;
+                    JSONArray advertisements = responseJson["Data"].AsArray;
                     PlayerProfile.addAdvertisedFriends(advertisements);
                     break;
                 case HTTP_STATE.SAVE_STORAGE_DATA:
                     break;
                 case HTTP_STATE.GET_FRIENDS_DATA:
-                    JSONNode actualDebug = jsonArray["Data"];
-                    loadFriendsData(actualDebug);
+                    JSONNode savedData = responseJson["Data"];
+                    loadFriendsData(savedData);
                     if (UIManager.CurrentPage == UI_PAGES_ID.SocialUi)
                     {
                         UIManager.HidePage(UI_PAGES_ID.SocialUi);
@@ -925,8 +925,8 @@ public class HttpRequest : MonoBehaviour
                     {
                         isMapScene1 = true;
                     }
-                    actualDebug = jsonArray["Data"];
-                    loadData(isMapScene1, actualDebug, SaveShopScreen.inputFieldText);
+                    savedData = responseJson["Data"];
+                    loadData(isMapScene1, savedData, SaveShopScreen.inputFieldText);
                     processAfterResult(isMapScene1);
                     break;
                 case HTTP_STATE.GET_STORAGE_DATA:
@@ -935,14 +935,14 @@ public class HttpRequest : MonoBehaviour
                     {
                         isMapScene = true;
                     }
-                    actualDebug = jsonArray["Data"];
-                    loadData(isMapScene, actualDebug);
+                    savedData = responseJson["Data"];
+                    loadData(isMapScene, savedData);
                     processAfterResult(isMapScene);
                     break;
                 case HTTP_STATE.GET_VISIT_FIRENDS_PROFILE:
                     
                     PlayerProfile.SelectedFriend = new FriendsProfile();
-                    PlayerProfile.SelectedFriend.setData(jsonArray["Data"]);
+                    PlayerProfile.SelectedFriend.setData(responseJson["Data"]);
                     if (PlayerProfile.SelectedFriend.UserID != null && !PlayerProfile.SelectedFriend.UserID.Equals(string.Empty))
                     {
                         if (Util.InternetAvailbale())
@@ -958,7 +958,7 @@ public class HttpRequest : MonoBehaviour
                 case HTTP_STATE.GET_DEFAULT_FIRENDS_PROFILE:
                     PlayerProfile.removeDefaultFriend();
                     PlayerProfile.defaultFriend = new FriendsProfile();
-                    PlayerProfile.defaultFriend.setData(jsonArray["Data"]);
+                    PlayerProfile.defaultFriend.setData(responseJson["Data"]);
                     PlayerProfile.addDefaultFriend();
                     break;
                 case HTTP_STATE.DELETE_PROFILE:
@@ -971,13 +971,13 @@ public class HttpRequest : MonoBehaviour
             switch (state)
             {
                 case HTTP_STATE.GET_FENVOTRO_CURRENT_TIME:   
-                    if (jsonArray["Time"] != null)
+                    if (responseJson["Time"] != null)
                     {
-                        long serverTime2 = jsonArray["Time"].AsLong;
+                        long serverTime2 = responseJson["Time"].AsLong;
                         Util.ServerTimeDiffernceInSeconds = Util.getDiffernceFromServerTime(serverTime2);
                         UIManager.Pause = false;
                         InGameConnectionErrorPopup.Instance.disable();
-                        country = jsonArray["Country"];
+                        country = responseJson["Country"];
                         AdsManager.Instance.resetAdsPerCountry(country,maxAdsPerdayIndia);
                     }
                     else
@@ -1027,7 +1027,7 @@ public class HttpRequest : MonoBehaviour
                     }
                     break;
                 case HTTP_STATE.PURCHASE_SALE:
-                        imageCallback.PurchaseResponce(jsonArray);
+                        imageCallback.PurchaseResponce(responseJson);
                     break;
                 case HTTP_STATE.SET_ACCESS_TOKEN:
                     // A rejected token is sent once more, not again and again.
@@ -1045,9 +1045,9 @@ public class HttpRequest : MonoBehaviour
                 case HTTP_STATE.UPDATE_PROFILE:
                     {
                         // id already exist
-                        if (jsonArray["Code"].AsInt == 208)
+                        if (responseJson["Code"].AsInt == 208)
                         {
-                            MiveRiaConstants.deleteUserID = jsonArray["User Id Found"];
+                            MiveRiaConstants.deleteUserID = responseJson["User Id Found"];
                             UIManager.ShowPage(UI_PAGES_ID.POP_UP);
                             Singleton<PopUp>.Instance.SetData(this, SupermallConstants.USER_ALREAY_EXIST, SupermallConstants.USER_ALREAY_MESSEGE, PopUp.PopUpType.FB_LOGIN_RESTORE, PopUp.Type.CONFIRMATION);
                         }
@@ -1083,24 +1083,24 @@ public class HttpRequest : MonoBehaviour
     }
 
      
-    public void loadData(bool isMapSceneDebug,JSONNode actualDebug, String appender = "")
+    public void loadData(bool isMapSceneDebug,JSONNode savedData, String appender = "")
     {
         bool compressed = false;
-        if (actualDebug["compressed"] != null)
+        if (savedData["compressed"] != null)
         {
             compressed = true;
         }
         if (compressed)
         {
-            String base64String = actualDebug["gameData"+appender]["data"];           
+            String base64String = savedData["gameData"+appender]["data"];           
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = HttpRequestHandler.UnzipData(data);
        
-            JSONNode musicInfo = JSON.Parse(jsonData);
+            JSONNode gameDataJson = JSON.Parse(jsonData);
 
             if (!isMapSceneDebug)
             {
-                Util.WriteJsonFile(musicInfo, AdsManager.FilePath + Game.GameData.CurrentfilePath);
+                Util.WriteJsonFile(gameDataJson, AdsManager.FilePath + Game.GameData.CurrentfilePath);
             }
             else {
                 Game.GameData.setInstance(null);
@@ -1109,21 +1109,21 @@ public class HttpRequest : MonoBehaviour
                 Inventory.SetInstanceToNull();
 
                 LoadingGame.Instance.Percent = 0;
-                Game.GameData.Instance.ReadJsonFile(musicInfo);
+                Game.GameData.Instance.ReadJsonFile(gameDataJson);
                 Game.GameData.Instance.WriteJsonFile();
             }
 
             if (!isMapSceneDebug)
             {
                 //ProductCount
-                String base64StringMaintn = actualDebug["procutCount"+appender]["data"];
+                String base64StringMaintn = savedData["procutCount"+appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
                 productMaintainer.saveData();
             }
             else {
-                String base64StringMaintn = actualDebug["procutCount" + appender]["data"];
+                String base64StringMaintn = savedData["procutCount" + appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
@@ -1134,7 +1134,7 @@ public class HttpRequest : MonoBehaviour
             string base64String1 = string.Empty;
             try
             {
-                base64String1 = actualDebug["glassSupermall"+appender]["data"];
+                base64String1 = savedData["glassSupermall"+appender]["data"];
             }
             catch (Exception e)
             {
@@ -1152,7 +1152,7 @@ public class HttpRequest : MonoBehaviour
             string base64String2 = string.Empty;
             try
             {
-                base64String2 = actualDebug["supermall"+appender]["data"];
+                base64String2 = savedData["supermall"+appender]["data"];
             }
             catch (Exception e)
             {
@@ -1167,7 +1167,7 @@ public class HttpRequest : MonoBehaviour
             }
 
             //demandGeneration
-            String base64StringDmg = actualDebug["demandGeneration"+appender]["data"];
+            String base64StringDmg = savedData["demandGeneration"+appender]["data"];
             DemandGenerationDetails.setNull();
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
@@ -1177,7 +1177,7 @@ public class HttpRequest : MonoBehaviour
             }
            
             //tree generation
-            String base64StringTre = actualDebug["treeSet"+appender]["data"];
+            String base64StringTre = savedData["treeSet"+appender]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1194,7 +1194,7 @@ public class HttpRequest : MonoBehaviour
                 TreeSetDataController.setNull();
             }         
             //storage management
-            String base64StringsllMg = actualDebug["sellerMgmt"+appender]["data"];
+            String base64StringsllMg = savedData["sellerMgmt"+appender]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
@@ -1205,13 +1205,13 @@ public class HttpRequest : MonoBehaviour
         }
         else
         {
-            String base64String = actualDebug["gameData"+appender]["data"];           
+            String base64String = savedData["gameData"+appender]["data"];           
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = System.Text.Encoding.UTF8.GetString(data);
-            JSONNode musicInfo = JSON.Parse(jsonData);
+            JSONNode gameDataJson = JSON.Parse(jsonData);
             if (!isMapSceneDebug)
             {
-                Util.WriteJsonFile(musicInfo, AdsManager.FilePath + Game.GameData.CurrentfilePath);
+                Util.WriteJsonFile(gameDataJson, AdsManager.FilePath + Game.GameData.CurrentfilePath);
             }
             else
             {
@@ -1221,13 +1221,13 @@ public class HttpRequest : MonoBehaviour
                 Inventory.SetInstanceToNull();
 
                 LoadingGame.Instance.Percent = 0;
-                Game.GameData.Instance.ReadJsonFile(musicInfo);
+                Game.GameData.Instance.ReadJsonFile(gameDataJson);
                 Game.GameData.Instance.WriteJsonFile();
             }
             if (!isMapSceneDebug)
             {
                 //ProductCount
-                String base64StringMaintn = actualDebug["procutCount"+appender]["data"];
+                String base64StringMaintn = savedData["procutCount"+appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
@@ -1235,7 +1235,7 @@ public class HttpRequest : MonoBehaviour
             }
             else
             {
-                String base64StringMaintn = actualDebug["procutCount"+appender]["data"];
+                String base64StringMaintn = savedData["procutCount"+appender]["data"];
                 byte[] dataMaintn = Convert.FromBase64String(base64StringMaintn);
                 //maintaining product count in dictionary
                 ProductsCountMaintainer productMaintainer = Util.Deserialize<ProductsCountMaintainer>(dataMaintn);
@@ -1246,7 +1246,7 @@ public class HttpRequest : MonoBehaviour
             string base64String1 = string.Empty;
             try
             {
-                base64String1 = actualDebug["glassSupermall" + appender]["data"];
+                base64String1 = savedData["glassSupermall" + appender]["data"];
             }
             catch (Exception e)
             {
@@ -1265,7 +1265,7 @@ public class HttpRequest : MonoBehaviour
             string base64String2 = string.Empty;
             try
             {
-                base64String2 = actualDebug["supermall"+appender]["data"];
+                base64String2 = savedData["supermall"+appender]["data"];
             }
             catch (Exception e)
             {
@@ -1280,7 +1280,7 @@ public class HttpRequest : MonoBehaviour
             }
 
             //demandGeneration
-            String base64StringDmg = actualDebug["demandGeneration"+appender]["data"];
+            String base64StringDmg = savedData["demandGeneration"+appender]["data"];
             DemandGenerationDetails.setNull();
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
@@ -1289,7 +1289,7 @@ public class HttpRequest : MonoBehaviour
                 demandGenerationData.saveData();
             }            
             //tree generation
-            String base64StringTre = actualDebug["treeSet"+appender]["data"];
+            String base64StringTre = savedData["treeSet"+appender]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1307,7 +1307,7 @@ public class HttpRequest : MonoBehaviour
             }
 
            //storage management
-            String base64StringsllMg = actualDebug["sellerMgmt"+appender]["data"];
+            String base64StringsllMg = savedData["sellerMgmt"+appender]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
@@ -1319,27 +1319,27 @@ public class HttpRequest : MonoBehaviour
         
 }
 
-    public void loadFriendsData(JSONNode actualDebug)
+    public void loadFriendsData(JSONNode savedData)
     {
         bool compressed = false;
-        if (actualDebug["compressed"] != null)
+        if (savedData["compressed"] != null)
         {
             compressed = true;
         }
         if (compressed)
         {
-            String base64String = actualDebug["gameData"]["data"];
+            String base64String = savedData["gameData"]["data"];
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = HttpRequestHandler.UnzipData(data);
 
-            JSONNode musicInfo = JSON.Parse(jsonData);
+            JSONNode gameDataJson = JSON.Parse(jsonData);
             FriendsMapInfo.setNull();
-            FriendsMapInfo.Instance.setJson(musicInfo);
+            FriendsMapInfo.Instance.setJson(gameDataJson);
 
 
 
             //demandGeneration
-            String base64StringDmg = actualDebug["demandGeneration"]["data"];
+            String base64StringDmg = savedData["demandGeneration"]["data"];
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
                 byte[] dataDmg = Convert.FromBase64String(base64StringDmg);
@@ -1347,7 +1347,7 @@ public class HttpRequest : MonoBehaviour
                 FriendsMapInfo.Instance.setDemandGenerationDetails(demandGenerationData);
             }
             //tree generation
-            String base64StringTre = actualDebug["treeSet"]["data"];
+            String base64StringTre = savedData["treeSet"]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1358,7 +1358,7 @@ public class HttpRequest : MonoBehaviour
 
             }
             //storage management
-            String base64StringsllMg = actualDebug["sellerMgmt"]["data"];
+            String base64StringsllMg = savedData["sellerMgmt"]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
@@ -1369,16 +1369,16 @@ public class HttpRequest : MonoBehaviour
         }
         else
         {
-            String base64String = actualDebug["gameData"]["data"];
+            String base64String = savedData["gameData"]["data"];
             byte[] data = Convert.FromBase64String(base64String);
             string jsonData = System.Text.Encoding.UTF8.GetString(data);
 
-            JSONNode musicInfo = JSON.Parse(jsonData);
+            JSONNode gameDataJson = JSON.Parse(jsonData);
             FriendsMapInfo.setNull();
-            FriendsMapInfo.Instance.setJson(musicInfo);
+            FriendsMapInfo.Instance.setJson(gameDataJson);
 
             //demandGeneration
-            String base64StringDmg = actualDebug["demandGeneration"]["data"];
+            String base64StringDmg = savedData["demandGeneration"]["data"];
             if (base64StringDmg != null && base64StringDmg.Length != 0)
             {
                 byte[] dataDmg = Convert.FromBase64String(base64StringDmg);
@@ -1386,7 +1386,7 @@ public class HttpRequest : MonoBehaviour
                 FriendsMapInfo.Instance.setDemandGenerationDetails(demandGenerationData);
             }
             //tree generation
-            String base64StringTre = actualDebug["treeSet"]["data"];
+            String base64StringTre = savedData["treeSet"]["data"];
             if (base64StringTre != null && base64StringTre.Length != 0)
             {
                 byte[] dataTre = Convert.FromBase64String(base64StringTre);
@@ -1397,7 +1397,7 @@ public class HttpRequest : MonoBehaviour
 
             }
             //storage management
-            String base64StringsllMg = actualDebug["sellerMgmt"]["data"];
+            String base64StringsllMg = savedData["sellerMgmt"]["data"];
             if (base64StringsllMg != null && base64StringsllMg.Length != 0)
             {
                 SellerManagement.setNull();
