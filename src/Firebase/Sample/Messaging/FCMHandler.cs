@@ -216,15 +216,15 @@ namespace Firebase.Sample.Messaging
 					{
 						if (!Util.getCurrentSceneName().Equals(SupermallConstants.StoryBoard_SCENE_NAME))
 						{
-							senderId = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
-							sender_For = (string)node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
+							senderId = node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
+							sender_For = node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
 							if (sender_For.Equals(PlayerProfile.getInstance().UserID))
 							{
 								FriendsProfile frd = new FriendsProfile();
 								frd.setSaleSlots(node["Wallet"]);
-								frd.UserName = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_NAME];
+								frd.UserName = node[PlayBlazerConstants.ATTRIBUTE_USER_NAME];
 								frd.UserID = senderId;
-								frd.XP_Lvl = (string)node[PlayBlazerConstants.ATTRIBUTE_XP_LVL];
+								frd.XP_Lvl = node[PlayBlazerConstants.ATTRIBUTE_XP_LVL];
 								frd.AvtarId = (AVTAR_ID)node["AvtarId"].AsInt;
 								// GameAvatar is set only when the payload has it. Otherwise the
 								// profile keeps its default.
@@ -240,16 +240,16 @@ namespace Firebase.Sample.Messaging
 					{
 						if (!Util.getCurrentSceneName().Equals(SupermallConstants.StoryBoard_SCENE_NAME))
 						{
-							senderId = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
-							sender_For = (string)node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
+							senderId = node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
+							sender_For = node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
 							if (sender_For.Equals(PlayerProfile.getInstance().UserID))
 							{
 
 								FriendsProfile frd = new FriendsProfile();
 								frd.setSaleSlots(node["Wallet"]);
-								frd.UserName = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_NAME];
+								frd.UserName = node[PlayBlazerConstants.ATTRIBUTE_USER_NAME];
 								frd.UserID = senderId;
-								frd.XP_Lvl = (string)node[PlayBlazerConstants.ATTRIBUTE_XP_LVL];
+								frd.XP_Lvl = node[PlayBlazerConstants.ATTRIBUTE_XP_LVL];
 								frd.AvtarId = (AVTAR_ID)node["AvtarId"].AsInt;
 								if (node[PlayBlazerConstants.ATTRIBUTE_GAME_AVTAR] != null)
 								{
@@ -273,7 +273,7 @@ namespace Firebase.Sample.Messaging
 					{
 						if (!Util.getCurrentSceneName().Equals(SupermallConstants.StoryBoard_SCENE_NAME))
 						{
-							string reciever = (string)node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
+							string reciever = node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
 							if (reciever.Equals(PlayerProfile.getInstance().UserID))
 							{
 								// The gift itself is not in the payload; it is fetched with a
@@ -284,8 +284,8 @@ namespace Firebase.Sample.Messaging
 					}
 					else if (notifiationType == NOTIFICATION_TYPE.NOTIFICATION_LIKE)
 					{
-						senderId = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
-						sender_For = (string)node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
+						senderId = node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
+						sender_For = node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
 						// A like for another user only bumps the count of the selected friend, and
 						// only if it is that user. A like for this player raises its own count and
 						// shows a notice, except on the storyboard scene.
@@ -312,8 +312,8 @@ namespace Firebase.Sample.Messaging
 					}
 					else if (notifiationType == NOTIFICATION_TYPE.NOTIFICATION_SALE_PRICE_UPDATE)
 					{
-						senderId = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
-						sender_For = (string)node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
+						senderId = node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
+						sender_For = node[PlayBlazerConstants.ATTRIBUTE_Sent_For];
 						// For another user, both the selected friend and the matching friend-list
 						// entry get the new slots. The open shop UI is refreshed after each one.
 						if (!sender_For.Equals(PlayerProfile.getInstance().UserID))
@@ -360,7 +360,7 @@ namespace Firebase.Sample.Messaging
 					}
 					else if (notifiationType == NOTIFICATION_TYPE.NOTIFICATION_SALE_UPDATED)
 					{
-						senderId = (string)node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
+						senderId = node[PlayBlazerConstants.ATTRIBUTE_USER_ID];
 						// The update is the sender's own sale: it is applied to the selected friend
 						// only when that friend sent it, and never when the player did.
 						if (!senderId.Equals(PlayerProfile.getInstance().UserID))
