@@ -532,15 +532,15 @@ public class CustomAnalytics : Singleton<CustomAnalytics> {
         req.Add("snapShotParams",new JSONBool(false));
         Dictionary<string, object>.Enumerator enu = dictionaryToSend.GetEnumerator();
         while (enu.MoveNext()) {
-            object o = enu.Current.Value;
-            if(o is string || o is String) {
-                req.Add(enu.Current.Key,new JSONString(Convert.ToString(o)));
+            object value = enu.Current.Value;
+            if(value is string || value is String) {
+                req.Add(enu.Current.Key,new JSONString(Convert.ToString(value)));
             }
-            if(o is bool || o is Boolean) {
-                req.Add(enu.Current.Key,new JSONBool(Convert.ToBoolean(o)));
+            if(value is bool || value is Boolean) {
+                req.Add(enu.Current.Key,new JSONBool(Convert.ToBoolean(value)));
             }
-            else if(JSONNumber.IsNumeric(o)) {
-                req.Add(enu.Current.Key,new JSONNumber(Convert.ToDouble(o)));
+            else if(JSONNumber.IsNumeric(value)) {
+                req.Add(enu.Current.Key,new JSONNumber(Convert.ToDouble(value)));
             }
         }
         enu.Dispose();
@@ -960,5 +960,5 @@ public class CustomAnalytics : Singleton<CustomAnalytics> {
     #endregion 
     #endregion
 
-	static UnityEngine.Application.AdvertisingIdentifierCallback mf;
+	static UnityEngine.Application.AdvertisingIdentifierCallback advertisingIdCallback;
 }
