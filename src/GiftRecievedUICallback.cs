@@ -6,7 +6,7 @@ using UnityEngine.UI;
 /// </summary>
 public class GiftRecievedUICallback : HttpRequestCallback
 {
-    FriendsProfile p;
+    FriendsProfile profile;
     Image img;
     public GameObject loadingObj;
     private Sprite defaultImage;
@@ -14,7 +14,7 @@ public class GiftRecievedUICallback : HttpRequestCallback
     public GiftRecievedUICallback(Image imgae, FriendsProfile _item, GameObject _loadingObj,Sprite _defaultImage)
     {
         img = imgae;
-        p = _item;
+        profile = _item;
         loadingObj = _loadingObj;
         defaultImage = _defaultImage;
     }
@@ -29,7 +29,7 @@ public class GiftRecievedUICallback : HttpRequestCallback
                 img.sprite = sp;
                 loadingObj.SetActive(false);
             }
-            PlayerProfile.addUserPhoto(p.UserID, sp);
+            PlayerProfile.addUserPhoto(profile.UserID, sp);
         }
         else if (img != null)
         {
