@@ -153,7 +153,7 @@ public class AdsManager : MonoBehaviour
         int timeGap = 2;
         if (!int.TryParse(timegap, out timeGap)) timeGap = 2;
         // Minutes to milliseconds: "3" gives 180000.
-        TIME_GAP_BETWEEN_ADS = timeGap * 60000;//convert to minutes
+        TIME_GAP_BETWEEN_ADS = timeGap * Util.MINUTES_TO_MILLISECEOND;//convert to minutes
         int.TryParse(gemsReward, out GEM_REWARD);
         int.TryParse(coinsReward, out COINS_REWARD);
     }
