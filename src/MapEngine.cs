@@ -226,7 +226,7 @@ public class MapEngine : MonoBehaviour {
 		}
 		if (DefaultFactory [index].FactoryModeAnim) {
 
-			DefaultFactory [index].FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)1);
+			DefaultFactory [index].FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 		}
 	}
 
@@ -277,7 +277,7 @@ public class MapEngine : MonoBehaviour {
 
 		for (int i = 0; i < DefaultFactory.Length; i++) {
 			if(DefaultFactory[i].FactoryModeAnim != null)
-			DefaultFactory[i].FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)1);
+			DefaultFactory[i].FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 			if(DefaultFactory[i])
 				addDefaultItem(i);
 			if(!Singleton<SoundManager>.Instance.Factory.Contains(DefaultFactory[i].FactoryType)){
@@ -347,7 +347,7 @@ public class MapEngine : MonoBehaviour {
 					Instance.MapItemsOnMap.Add (itemView.Item.ItemId,items);
 				}
 				if (itemView.FactoryModeAnim != null)
-						itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)1);
+						itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 			}
 			else if(i.ItemId == (int)FACTORY_TYPE.MARKET)
 			{
@@ -364,7 +364,7 @@ public class MapEngine : MonoBehaviour {
 				i.getTotalCols = (int)itemView.size.y;
 				itemView.Item = i;
 				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
-				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)1);
+				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 				itemView.Set();
 				itemView.ChangeConstructionAnim ();
 				Dictionary<string ,MapItemView> items = new Dictionary<string ,MapItemView>();
@@ -398,7 +398,7 @@ public class MapEngine : MonoBehaviour {
 				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
 				itemView.Set();
 				itemView.ChangeConstructionAnim ();
-				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)1);
+				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 				Dictionary<string ,MapItemView> items = new Dictionary<string ,MapItemView>();
 				bool isSucessfull = Instance.MapItemsOnMap.TryGetValue (itemView.Item.ItemId, out items);
 				if (isSucessfull) {
@@ -439,7 +439,7 @@ public class MapEngine : MonoBehaviour {
 					items.Add (itemView.Item.UniqueId,itemView);
 					Instance.MapItemsOnMap.Add (itemView.Item.ItemId,items);
 				}
-				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)1);
+				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 			}
 			if(FtueManager.isLoadingForTheFirstTime)
 			{
