@@ -451,10 +451,10 @@ public class MapEngine : MonoBehaviour {
 			Dictionary<string, MapItemView> tempMapItems = new Dictionary<string, MapItemView>();
 			// Key 1 holds the items of type 1. The social hand shows while type 5 is absent and
 			// there are 4 or fewer type 1 items.
-			MapItemsOnMap.TryGetValue (1,out tempMapItems);
+			MapItemsOnMap.TryGetValue ((int)FACTORY_TYPE.FARM,out tempMapItems);
 			socialHelpText.text = SupermallConstants.Always_check_your_next_tasks_here;
 			socialHelpText.font = Localise.getFont();
-			if(!MapItemsOnMap.ContainsKey(5) && MapItemsOnMap.ContainsKey(1) && tempMapItems.Count <=4){
+			if(!MapItemsOnMap.ContainsKey((int)FACTORY_TYPE.DAIRY) && MapItemsOnMap.ContainsKey((int)FACTORY_TYPE.FARM) && tempMapItems.Count <=4){
 				socialButtonHandObject.SetActive(true);
 				dummyImageSocial.SetActive(true);
 				showEffect(CameraController.mainCamera.ScreenToWorldPoint(socialButtonObject.transform.position),3,1.5f);
@@ -905,7 +905,7 @@ public class MapEngine : MonoBehaviour {
 	{
 		if (menuItem != null && menuItem.isFenceType (menuItem.decorative_type)) {
 			Dictionary<string ,MapItemView> temp = null;
-			bool isO = Instance.MapItemsOnMap.TryGetValue (13, out temp);
+			bool isO = Instance.MapItemsOnMap.TryGetValue ((int)FACTORY_TYPE.DECORATIVE, out temp);
 			if (isO) {
 				foreach (var i in temp) {
 					MapItemView temp2 = i.Value;
@@ -987,7 +987,7 @@ public class MapEngine : MonoBehaviour {
 				UIManager.HidePage(UI_PAGES_ID.PLANT_FACTORY);
 				// Item id 5 is the first of its kind here (items.Count == 1), which triggers the
 				// cream tutorial hand instead of the usual build-tab selection.
-				if (menuItem.Item.ItemId == 5 && items.Count == 1) {
+				if (menuItem.Item.ItemId == (int)FACTORY_TYPE.DAIRY && items.Count == 1) {
 						setFactoryCount (Factory.Instance.getNewUnlockedFacotryCount(true)+ Decoratives.Instance.getNewUnlockedFacotryCount(true));
 						menuItem.disabledHelp = true;
 						menuItem.showHandOnThisItem (4.0f);
@@ -997,7 +997,7 @@ public class MapEngine : MonoBehaviour {
 						// After placing item id 13, the build page opens on the decoratives tab
 						// while new decoratives remain. Otherwise it switches to factories only
 						// when no new decoratives exist and new factories do.
-						if (menuItem.Item.ItemId == 13) {
+						if (menuItem.Item.ItemId == (int)FACTORY_TYPE.DECORATIVE) {
 							Singleton<PlantFactoryUI>.Instance.PrevPlantedFactory = (int)menuItem.Item.DecorativeID;
 							if (Decoratives.Instance.getNewUnlockedFacotryCount (false) > 0) {
 								PlantFactoryUI.SelectedTab = TAB_SELECTED.DECORATIVES;
@@ -1020,8 +1020,8 @@ public class MapEngine : MonoBehaviour {
 						// (openBuildOption true) with the matching count. Other items only refresh
 						// the badge.
 						if (XP.CurrentXP >= 3) { 
-							if (menuItem.Item.ItemId == 13 || menuItem.Item.ItemId == 1) { 
-								if (menuItem.Item.ItemId == 13) {
+							if (menuItem.Item.ItemId == (int)FACTORY_TYPE.DECORATIVE || menuItem.Item.ItemId == (int)FACTORY_TYPE.FARM) { 
+								if (menuItem.Item.ItemId == (int)FACTORY_TYPE.DECORATIVE) {
 									setFactoryCount (Decoratives.Instance.getNewUnlockedFacotryCount (false), true);
 								} else {
 									setFactoryCount (Factory.Instance.getNewUnlockedFacotryCount (false),true);
@@ -1031,7 +1031,7 @@ public class MapEngine : MonoBehaviour {
 								setFactoryCount (Factory.Instance.getNewUnlockedFacotryCount (true) + Decoratives.Instance.getNewUnlockedFacotryCount (true));
 							}
 						} else {
-							if (menuItem.Item.ItemId == 13) {
+							if (menuItem.Item.ItemId == (int)FACTORY_TYPE.DECORATIVE) {
 								setFactoryCount (Factory.Instance.getNewUnlockedFacotryCount (true) + Decoratives.Instance.getNewUnlockedFacotryCount (false), true);
 							} else {
 								setFactoryCount (Factory.Instance.getNewUnlockedFacotryCount (true) + Decoratives.Instance.getNewUnlockedFacotryCount (true), true);
@@ -1735,7 +1735,7 @@ public class MapEngine : MonoBehaviour {
 		{
 			// Type 19 items are looked up, and the camera moves to the first one only if it is a
 			// sale factory.
-			MapItemView[] items = Instance.getItemsOfType(19).Values.ToArray();
+			MapItemView[] items = Instance.getItemsOfType((int)FACTORY_TYPE.SALE_FACTORY).Values.ToArray();
 			MapItemView tempItem = null;
 			if(items.Length >0)
 			{
@@ -1753,7 +1753,7 @@ public class MapEngine : MonoBehaviour {
 	{
 		bool  isDone = true;
 		Dictionary<string ,MapItemView> items = null;
-		mapItemsOnMap.TryGetValue (13,out items);
+		mapItemsOnMap.TryGetValue ((int)FACTORY_TYPE.DECORATIVE,out items);
 		// If no id 13 items are on the map, the task counts as not done.
 		if (items == null || items.Count == 0) {
 			isDone = false;
