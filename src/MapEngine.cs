@@ -329,7 +329,7 @@ public class MapEngine : MonoBehaviour {
 				itemView.gameObject.layer = 0;
 				if(itemView.Layer!= null){
 					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],(int)Mathf.RoundToInt(i.getTotalRows));
+					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
 					itemView.Layer.SetLayerForNormal(temp);
 				}
 				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
@@ -357,7 +357,7 @@ public class MapEngine : MonoBehaviour {
 				itemView.gameObject.layer = 0;
 				if(itemView.Layer!= null){
 					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],(int)Mathf.RoundToInt(i.getTotalRows));
+					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
 					itemView.Layer.SetLayerForNormal(temp);
 				}
 				i.getTotalRows = (int)itemView.size.x;
@@ -392,7 +392,7 @@ public class MapEngine : MonoBehaviour {
 				}
 				if(itemView.Layer!= null){
 					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],(int)Mathf.RoundToInt(i.getTotalRows));
+					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
 					itemView.Layer.SetLayerForNormal(temp);
 				}
 				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
@@ -422,7 +422,7 @@ public class MapEngine : MonoBehaviour {
 				itemView.gameObject.layer = 0;
 				if(itemView.Layer!= null){
 					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],(int)Mathf.RoundToInt(i.getTotalRows));
+					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
 					itemView.Layer.SetLayerForNormal(temp);
 				}
 				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
