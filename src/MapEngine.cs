@@ -89,11 +89,11 @@ public class MapEngine : MonoBehaviour {
 	public void showEffect(Vector3 postion,int effectId,float size = 1.5f)
 	{
 			if (effect != null) {
-				EffectHandler temp = Instantiate<EffectHandler> (effect);
-				temp.transform.position = postion;
-				temp.transform.localScale = new Vector3 (size, size, size);
-				temp.gameObject.SetActive (true);
-				temp.changeEffect (effectId);
+				EffectHandler effectInstance = Instantiate<EffectHandler> (effect);
+				effectInstance.transform.position = postion;
+				effectInstance.transform.localScale = new Vector3 (size, size, size);
+				effectInstance.gameObject.SetActive (true);
+				effectInstance.changeEffect (effectId);
 			}
 	}
 
@@ -117,22 +117,22 @@ public class MapEngine : MonoBehaviour {
 		}else{
 			puffeEffectScaleVector = Vector3.one;
 		}
-		EffectHandler temp = Instantiate<EffectHandler> (puffEffect);
-		temp.transform.position = postion;
-		temp.transform.localScale = puffeEffectScaleVector;
-		temp.gameObject.SetActive (true);
-		temp.changeEffect (effectId);
+		EffectHandler effectInstance = Instantiate<EffectHandler> (puffEffect);
+		effectInstance.transform.position = postion;
+		effectInstance.transform.localScale = puffeEffectScaleVector;
+		effectInstance.gameObject.SetActive (true);
+		effectInstance.changeEffect (effectId);
 		SoundManager.Play(SOUND.FACTORY_PLANTED);
 	}
 
 	public void showUIEffect(Vector3 postion,Vector3 scale,int effectID)
 	{
-		UIEffectHandler temp = Instantiate<UIEffectHandler> (uiEffect);
-		temp.transform.parent = uiEffect.transform.parent;
-		temp.transform.localScale = scale;
-		temp.transform.position = postion;
-		temp.gameObject.SetActive (true);
-		temp.animator.SetInteger (SupermallConstants.State, effectID);
+		UIEffectHandler effectInstance = Instantiate<UIEffectHandler> (uiEffect);
+		effectInstance.transform.parent = uiEffect.transform.parent;
+		effectInstance.transform.localScale = scale;
+		effectInstance.transform.position = postion;
+		effectInstance.gameObject.SetActive (true);
+		effectInstance.animator.SetInteger (SupermallConstants.State, effectID);
 	}
 
 	public static MapEngine Instance
@@ -167,10 +167,10 @@ public class MapEngine : MonoBehaviour {
 		}
 
 
-		int tempCount = Decoratives.Instance.getNewUnlockedFacotryCount (true);
+		int newDecorativeCount = Decoratives.Instance.getNewUnlockedFacotryCount (true);
 		// The "new decoratives" marker is shown only in the default call, where showNewDecoratives
 		// is -1.
-		if(tempCount >0 && showNewDecoratives == -1)
+		if(newDecorativeCount >0 && showNewDecoratives == -1)
 		{
 			if(decoraticveNewObject){
 				decoraticveNewObject.SetActive(true);
@@ -236,15 +236,15 @@ public class MapEngine : MonoBehaviour {
 			// The table is cleared first, so each call replaces the previous contents instead of
 			// merging with them.
 			decoraticeInfo.Clear();
-			JSONArray jobj = JSON.Parse(json).AsArray;
-			for (int counter=0; counter < jobj.Count; counter++)
+			JSONArray tiles = JSON.Parse(json).AsArray;
+			for (int counter=0; counter < tiles.Count; counter++)
 			{
-				TileData tempData = new TileData();
-				tempData.SetJson(jobj[counter]);
+				TileData tileData = new TileData();
+				tileData.SetJson(tiles[counter]);
 				// Entries are keyed by "row_col", for example "3_7". Tiles whose type is NONE are
 				// not stored, and a duplicate key throws and stops the parse at that point.
-				if(tempData.typeUsed!=Decorative_type.NONE)
-				   decoraticeInfo.Add(tempData.row+"_"+tempData.col,tempData);
+				if(tileData.typeUsed!=Decorative_type.NONE)
+				   decoraticeInfo.Add(tileData.row+"_"+tileData.col,tileData);
 
 			}
 		}catch(System.Exception exp){UnityEngine.Debug.Log("Exception "+exp.Message);}
@@ -316,23 +316,23 @@ public class MapEngine : MonoBehaviour {
 
 		Debug.Log ("Demand generation details" + DemandGenerationDetails.getInstance ());
 		int count = 0;
-		foreach (var i in Map.ItemsOnMap) {
+		foreach (var mapItem in Map.ItemsOnMap) {
 			count++;
-			if(i.ItemId == (int)FACTORY_TYPE.COWSHED)
+			if(mapItem.ItemId == (int)FACTORY_TYPE.COWSHED)
 			{
-				MapItemView itemView =  Instantiate< MapItemView> (GetFactoryObject((FACTORY_TYPE)i.ItemId).gameObject);
+				MapItemView itemView =  Instantiate< MapItemView> (GetFactoryObject((FACTORY_TYPE)mapItem.ItemId).gameObject);
 				itemView.transform.SetParent(transform);
 				itemView.transform.localScale = Vector3.one;
-				i.getTotalRows = (int)itemView.size.x;
-				i.getTotalCols = (int)itemView.size.y;
-				itemView.Item = i;
+				mapItem.getTotalRows = (int)itemView.size.x;
+				mapItem.getTotalCols = (int)itemView.size.y;
+				itemView.Item = mapItem;
 				itemView.gameObject.layer = 0;
 				if(itemView.Layer!= null){
-					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
-					itemView.Layer.SetLayerForNormal(temp);
+					Vector3 layerOffset = Vector3.zero;
+					layerOffset.y = Util.getLayerValue (MapInfo.tileIndex[mapItem.MapItemPositionRow, mapItem.MapItemPositionCol],Mathf.RoundToInt(mapItem.getTotalRows));
+					itemView.Layer.SetLayerForNormal(layerOffset);
 				}
-				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
+				itemView.name = ((FACTORY_TYPE)mapItem.ItemId).ToString();
 				itemView.Set();
 				itemView.ChangeConstructionAnim ();
 				Dictionary<string ,MapItemView> items = new Dictionary<string ,MapItemView>();
@@ -349,21 +349,21 @@ public class MapEngine : MonoBehaviour {
 				if (itemView.FactoryModeAnim != null)
 						itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 			}
-			else if(i.ItemId == (int)FACTORY_TYPE.MARKET)
+			else if(mapItem.ItemId == (int)FACTORY_TYPE.MARKET)
 			{
-				MapItemView itemView =  Instantiate<MapItemView> (GetFactoryObject((FACTORY_TYPE)i.ItemId).gameObject);
+				MapItemView itemView =  Instantiate<MapItemView> (GetFactoryObject((FACTORY_TYPE)mapItem.ItemId).gameObject);
 				itemView.transform.SetParent(transform);
 				itemView.transform.localScale = Vector3.one;
 				itemView.gameObject.layer = 0;
 				if(itemView.Layer!= null){
-					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
-					itemView.Layer.SetLayerForNormal(temp);
+					Vector3 layerOffset = Vector3.zero;
+					layerOffset.y = Util.getLayerValue (MapInfo.tileIndex[mapItem.MapItemPositionRow, mapItem.MapItemPositionCol],Mathf.RoundToInt(mapItem.getTotalRows));
+					itemView.Layer.SetLayerForNormal(layerOffset);
 				}
-				i.getTotalRows = (int)itemView.size.x;
-				i.getTotalCols = (int)itemView.size.y;
-				itemView.Item = i;
-				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
+				mapItem.getTotalRows = (int)itemView.size.x;
+				mapItem.getTotalCols = (int)itemView.size.y;
+				itemView.Item = mapItem;
+				itemView.name = ((FACTORY_TYPE)mapItem.ItemId).ToString();
 				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
 				itemView.Set();
 				itemView.ChangeConstructionAnim ();
@@ -379,23 +379,23 @@ public class MapEngine : MonoBehaviour {
 					Instance.MapItemsOnMap.Add (itemView.Item.ItemId,items);
 				}
 			}
-			else if(i.ItemId == (int)FACTORY_TYPE.DECORATIVE)
+			else if(mapItem.ItemId == (int)FACTORY_TYPE.DECORATIVE)
 			{
-				MapItemView itemView =  Instantiate<MapItemView> (GetFactoryObject((FACTORY_TYPE)i.ItemId,i.DecorativeID).gameObject);
+				MapItemView itemView =  Instantiate<MapItemView> (GetFactoryObject((FACTORY_TYPE)mapItem.ItemId,mapItem.DecorativeID).gameObject);
 				itemView.transform.SetParent(transform);
 				itemView.transform.localScale = Vector3.one;
-				i.getTotalRows = (int)itemView.size.x;
-				i.getTotalCols = (int)itemView.size.y;
-				itemView.Item = i;
+				mapItem.getTotalRows = (int)itemView.size.x;
+				mapItem.getTotalCols = (int)itemView.size.y;
+				itemView.Item = mapItem;
 				if(itemView.flipAnimation != null){
-					itemView.flipAnimation.SetInteger(SupermallConstants.Flip,i.FlipAnimID);
+					itemView.flipAnimation.SetInteger(SupermallConstants.Flip,mapItem.FlipAnimID);
 				}
 				if(itemView.Layer!= null){
-					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
-					itemView.Layer.SetLayerForNormal(temp);
+					Vector3 layerOffset = Vector3.zero;
+					layerOffset.y = Util.getLayerValue (MapInfo.tileIndex[mapItem.MapItemPositionRow, mapItem.MapItemPositionCol],Mathf.RoundToInt(mapItem.getTotalRows));
+					itemView.Layer.SetLayerForNormal(layerOffset);
 				}
-				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
+				itemView.name = ((FACTORY_TYPE)mapItem.ItemId).ToString();
 				itemView.Set();
 				itemView.ChangeConstructionAnim ();
 				itemView.FactoryModeAnim.SetInteger (SupermallConstants.FactoryMode, (int)FACTORY_STATE.FINISHED);
@@ -413,19 +413,19 @@ public class MapEngine : MonoBehaviour {
 			}
 			else
 			{ 
-                MapItemView itemView = Instantiate<MapItemView>(GetFactoryObject((FACTORY_TYPE)i.ItemId).gameObject);
+                MapItemView itemView = Instantiate<MapItemView>(GetFactoryObject((FACTORY_TYPE)mapItem.ItemId).gameObject);
 				itemView.transform.SetParent(transform);
 				itemView.transform.localScale = Vector3.one;
-				i.getTotalRows = (int)itemView.size.x;
-				i.getTotalCols = (int)itemView.size.y;
-				itemView.Item = i;
+				mapItem.getTotalRows = (int)itemView.size.x;
+				mapItem.getTotalCols = (int)itemView.size.y;
+				itemView.Item = mapItem;
 				itemView.gameObject.layer = 0;
 				if(itemView.Layer!= null){
-					Vector3 temp = Vector3.zero;
-					temp.y = Util.getLayerValue (MapInfo.tileIndex[i.MapItemPositionRow, i.MapItemPositionCol],Mathf.RoundToInt(i.getTotalRows));
-					itemView.Layer.SetLayerForNormal(temp);
+					Vector3 layerOffset = Vector3.zero;
+					layerOffset.y = Util.getLayerValue (MapInfo.tileIndex[mapItem.MapItemPositionRow, mapItem.MapItemPositionCol],Mathf.RoundToInt(mapItem.getTotalRows));
+					itemView.Layer.SetLayerForNormal(layerOffset);
 				}
-				itemView.name = ((FACTORY_TYPE)i.ItemId).ToString();
+				itemView.name = ((FACTORY_TYPE)mapItem.ItemId).ToString();
 				itemView.Set();
 				itemView.ChangeConstructionAnim ();
 				Dictionary<string ,MapItemView> items = new Dictionary<string ,MapItemView>();
@@ -448,13 +448,13 @@ public class MapEngine : MonoBehaviour {
 			yield return new WaitForSeconds(0.005f);
 		}
 		if (XP.CurrentXP > 1) {
-			Dictionary<string, MapItemView> tempMapItems = new Dictionary<string, MapItemView>();
+			Dictionary<string, MapItemView> farmItems = new Dictionary<string, MapItemView>();
 			// Key 1 holds the items of type 1. The social hand shows while type 5 is absent and
 			// there are 4 or fewer type 1 items.
-			MapItemsOnMap.TryGetValue ((int)FACTORY_TYPE.FARM,out tempMapItems);
+			MapItemsOnMap.TryGetValue ((int)FACTORY_TYPE.FARM,out farmItems);
 			socialHelpText.text = SupermallConstants.Always_check_your_next_tasks_here;
 			socialHelpText.font = Localise.getFont();
-			if(!MapItemsOnMap.ContainsKey((int)FACTORY_TYPE.DAIRY) && MapItemsOnMap.ContainsKey((int)FACTORY_TYPE.FARM) && tempMapItems.Count <=4){
+			if(!MapItemsOnMap.ContainsKey((int)FACTORY_TYPE.DAIRY) && MapItemsOnMap.ContainsKey((int)FACTORY_TYPE.FARM) && farmItems.Count <=4){
 				socialButtonHandObject.SetActive(true);
 				dummyImageSocial.SetActive(true);
 				showEffect(CameraController.mainCamera.ScreenToWorldPoint(socialButtonObject.transform.position),3,1.5f);
@@ -709,10 +709,10 @@ public class MapEngine : MonoBehaviour {
 			if(XP.CurrentXP >= 4)
 			{
 
-				Help tempHelp2 = Singleton<FtueManager>.Instance.getActualCurrentHelp();
+				Help currentHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
 				// From XP 4, during a CREATE_FACTORY step, the hand on the OK button shows only
 				// while the preview is on a valid position.
-				if(tempHelp2.action == ACTION_TO_DO.CREATE_FACTORY)
+				if(currentHelp.action == ACTION_TO_DO.CREATE_FACTORY)
 				{
 					if(Util.isItemOnValidPosition((int)menuItem.positionX,(int)menuItem.positionY,menuItem))
 					{
@@ -753,7 +753,7 @@ public class MapEngine : MonoBehaviour {
 		ShowTimeUI.Instance.DisableObject();
 		ShowInputUI.Instance.DisableObject(true);	
 		Singleton<ProductInputDetails>.Instance.disableUi();
-		tempMapItemView = itemView;
+		pressedItemView = itemView;
 		menuItem = itemView;
 		menuItem.gameObject.layer = LayerMask.NameToLayer(SupermallConstants.LAYER_BUY_FOR);
 		MapMode = MAP_MODE.STATE_EDIT;
@@ -776,8 +776,8 @@ public class MapEngine : MonoBehaviour {
 		{
 			// Dog and cat house nodes are made unwalkable while the house is being moved.
 			// ResetEditChange makes them walkable again on cancel.
-			ANodeMap tempNode = GridMap.GetNode(new int[2]{menuItem.Item.MapItemPositionRow,menuItem.Item.MapItemPositionCol});
-			tempNode.walkable = false;
+			ANodeMap houseNode = GridMap.GetNode(new int[2]{menuItem.Item.MapItemPositionRow,menuItem.Item.MapItemPositionCol});
+			houseNode.walkable = false;
 		}
 		editModeItem = new Vector2(menuItem.Item.MapItemPositionRow, menuItem.Item.MapItemPositionCol);
 		pointerDiff = Vector3.zero;
@@ -838,7 +838,7 @@ public class MapEngine : MonoBehaviour {
 			}
 			else if(menuItem == null)
 			{
-				tempMapItemView = GoForEditMode();
+				pressedItemView = GoForEditMode();
 			}
 		}
 		
@@ -855,13 +855,13 @@ public class MapEngine : MonoBehaviour {
 			// STATE_EDIT first.
 			if (dragMenuItem && menuItem != null && MapMode != MAP_MODE.STATE_EDIT_CHANGE &&!IsPointerOverUIObject()) {
 				isDragging = true;
-				Vector3 vect = pointerDiff + CameraController.mainCamera.ScreenToWorldPoint(Input.mousePosition);
+				Vector3 pointerWorldPos = pointerDiff + CameraController.mainCamera.ScreenToWorldPoint(Input.mousePosition);
 
-				Vector3 temp = IsoWorld.Instance.ScreenToIso(vect);
+				Vector3 isoPos = IsoWorld.Instance.ScreenToIso(pointerWorldPos);
 				// Iso coordinates are rounded to whole cells, so the item always moves on the
 				// grid. For example, 4.6 rounds to 5.
-				temp.x = Mathf.RoundToInt(temp.x);
-				temp.y = Mathf.RoundToInt(temp.y);
+				isoPos.x = Mathf.RoundToInt(isoPos.x);
+				isoPos.y = Mathf.RoundToInt(isoPos.y);
 				if (menuItem.Layer != null) {
 					menuItem.Layer.SetLayerForEdit (Vector3.zero);
 				}
@@ -869,7 +869,7 @@ public class MapEngine : MonoBehaviour {
 				if (Instance.menuItem.Layer != null) {
 					Instance.menuItem.Layer.SetLayerForEdit (Vector3.zero);
 				}
-				menuItem.position = temp;
+				menuItem.position = isoPos;
 				ChangeCellColorIfNotAvailble ();
 			}
 		} else {
@@ -898,18 +898,18 @@ public class MapEngine : MonoBehaviour {
 
 	public void Product(int index)
 	{
-		Job temp = new Job(Util.getCurrentMillis(true),LevelCreator.FACTORY_PRODUCTION_TIME_PER_UPGRADE[0,index,1],menuItem.Item);
-		JobController.getInstance().addJob(temp);
+		Job job = new Job(Util.getCurrentMillis(true),LevelCreator.FACTORY_PRODUCTION_TIME_PER_UPGRADE[0,index,1],menuItem.Item);
+		JobController.getInstance().addJob(job);
 	}
 	public void StartFenceAnimationAgain()
 	{
 		if (menuItem != null && menuItem.isFenceType (menuItem.decorative_type)) {
-			Dictionary<string ,MapItemView> temp = null;
-			bool isO = Instance.MapItemsOnMap.TryGetValue ((int)FACTORY_TYPE.DECORATIVE, out temp);
-			if (isO) {
-				foreach (var i in temp) {
-					MapItemView temp2 = i.Value;
-					temp2.OnceCameOnScreen = false;
+			Dictionary<string ,MapItemView> decorativeItems = null;
+			bool hasDecoratives = Instance.MapItemsOnMap.TryGetValue ((int)FACTORY_TYPE.DECORATIVE, out decorativeItems);
+			if (hasDecoratives) {
+				foreach (var entry in decorativeItems) {
+					MapItemView itemView = entry.Value;
+					itemView.OnceCameOnScreen = false;
 					
 				}
 				
@@ -935,8 +935,8 @@ public class MapEngine : MonoBehaviour {
 				{
 					SocialManager.isTodoTaskHelpActivated = false;
 				}
-				Help tempHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
-				if(tempHelp.action == ACTION_TO_DO.CREATE_FACTORY  && tempHelp.factoryToBuild == menuItem.FactoryType)
+				Help currentHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
+				if(currentHelp.action == ACTION_TO_DO.CREATE_FACTORY  && currentHelp.factoryToBuild == menuItem.FactoryType)
 					{
 						Singleton<CustomAnalytics>.Instance.FTUE_Step_Analytics(3,"First Cowshed placed");
 						FtueManager.dontShowHHelpAfterAction = true;
@@ -1046,17 +1046,17 @@ public class MapEngine : MonoBehaviour {
 						ToDoHandler.getInstance ().updateTask ((int)menuItem.decorative_type, TaskType.Create_DeCoratve, 1);
 					}
 					if (menuItem.FactoryType == FACTORY_TYPE.DECORATIVE) {
-						DecorativeDetails tempDetails = Decoratives.GetDecorative (menuItem.decorative_type);
+						DecorativeDetails decorativeDetails = Decoratives.GetDecorative (menuItem.decorative_type);
 						if(!isDecorateAgain)
 						{
-							if (tempDetails.PriceType == PRICE_TYPE.GEMS) {
-								XP.Gems -= tempDetails.PricePerDecorative;
-								Singleton<CustomAnalytics>.Instance.logSinkEvent (CustomAnalytics.Gems_Key, tempDetails.PricePerDecorative, CustomAnalytics.event_Decoratve_Planted);
-								Singleton<CustomAnalytics>.Instance.DecorativePlanted (tempDetails.TYPE.ToString (), Decoratives.GetDecorative (menuItem.decorative_type).PricePerDecorative, CustomAnalytics.Gems_Key);
+							if (decorativeDetails.PriceType == PRICE_TYPE.GEMS) {
+								XP.Gems -= decorativeDetails.PricePerDecorative;
+								Singleton<CustomAnalytics>.Instance.logSinkEvent (CustomAnalytics.Gems_Key, decorativeDetails.PricePerDecorative, CustomAnalytics.event_Decoratve_Planted);
+								Singleton<CustomAnalytics>.Instance.DecorativePlanted (decorativeDetails.TYPE.ToString (), Decoratives.GetDecorative (menuItem.decorative_type).PricePerDecorative, CustomAnalytics.Gems_Key);
 							} else {
 								XP.Coins -= Decoratives.GetDecorative (menuItem.decorative_type).PricePerDecorative;
-								Singleton<CustomAnalytics>.Instance.logSinkEvent (CustomAnalytics.Coins_Key, tempDetails.PricePerDecorative, CustomAnalytics.event_Decoratve_Planted);
-								Singleton<CustomAnalytics>.Instance.DecorativePlanted (tempDetails.TYPE.ToString (), Decoratives.GetDecorative (menuItem.decorative_type).PricePerDecorative, CustomAnalytics.Coins_Key);
+								Singleton<CustomAnalytics>.Instance.logSinkEvent (CustomAnalytics.Coins_Key, decorativeDetails.PricePerDecorative, CustomAnalytics.event_Decoratve_Planted);
+								Singleton<CustomAnalytics>.Instance.DecorativePlanted (decorativeDetails.TYPE.ToString (), Decoratives.GetDecorative (menuItem.decorative_type).PricePerDecorative, CustomAnalytics.Coins_Key);
 							}
 						}
 				} else {
@@ -1078,9 +1078,9 @@ public class MapEngine : MonoBehaviour {
 					items = new Dictionary<string, MapItemView> ();
 					isSucessfull = MapItemsOnMap.TryGetValue (menuItem.Item.ItemId, out items);
 					if (isSucessfull) {
-						MapItemView tempIteMView = null;
-						items.TryGetValue (menuItem.Item.UniqueId, out tempIteMView);
-						if (tempIteMView != null) {
+						MapItemView existingView = null;
+						items.TryGetValue (menuItem.Item.UniqueId, out existingView);
+						if (existingView != null) {
 							items.Remove (menuItem.Item.UniqueId);
 						}
 					}
@@ -1177,8 +1177,8 @@ public class MapEngine : MonoBehaviour {
 		editCancelButton.interactable = true;
 		if(!Singleton<FtueManager>.Instance.isHelpComplete())
 		{
-			Help tempHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
-			if(tempHelp.action == ACTION_TO_DO.CREATE_FACTORY)
+			Help currentHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
+			if(currentHelp.action == ACTION_TO_DO.CREATE_FACTORY)
 			{
 				editCancelButton.interactable = false;
 			}else if(Singleton<PlantFactoryUI>.Instance.uiHand.activeSelf){
@@ -1219,8 +1219,8 @@ public class MapEngine : MonoBehaviour {
 		// the same cases.
 		if(!Singleton<FtueManager>.Instance.isHelpComplete())
 		{
-			Help tempHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
-			if(tempHelp.action == ACTION_TO_DO.CREATE_FACTORY)
+			Help currentHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
+			if(currentHelp.action == ACTION_TO_DO.CREATE_FACTORY)
 			{
 				return;
 			}else if(Singleton<PlantFactoryUI>.Instance.uiHand.activeSelf){
@@ -1293,26 +1293,26 @@ public class MapEngine : MonoBehaviour {
 		Vector2 rayOrigin = new Vector2 (CameraController.mainCamera.ScreenToWorldPoint (Input.mousePosition).x, CameraController.mainCamera.ScreenToWorldPoint (Input.mousePosition).y);
 		hit = Physics2D.Raycast (rayOrigin, Vector2.zero, 0f);
 		if (hit) {
-			tempMapItemView = hit.transform.GetComponent<MapItemView>();
-			if(tempMapItemView && tempMapItemView.Editable)
+			pressedItemView = hit.transform.GetComponent<MapItemView>();
+			if(pressedItemView && pressedItemView.Editable)
 			{
 				StartTime = Time.time;
-				return tempMapItemView;
-			}else if(tempMapItemView && !tempMapItemView.Editable)
+				return pressedItemView;
+			}else if(pressedItemView && !pressedItemView.Editable)
 			{
 				timeForNonEditableText = Time.time;
-				nonMOvableItemView = tempMapItemView;
+				nonMOvableItemView = pressedItemView;
 			}
 		}
 		return null;
 	}
 
-	MapItemView tempMapItemView;
+	MapItemView pressedItemView;
 	MapItemView nonMOvableItemView;
 	float timeForNonEditableText = 0;
 	public bool CanGoForEdit()
 	{
-		if(CameraController.Scrolling || CameraController.Zoom ||  ! tempMapItemView)
+		if(CameraController.Scrolling || CameraController.Zoom ||  ! pressedItemView)
 		{
 			// The "can not move" text for a non-editable item waits 0.3 s after the press, and
 			// then clears nonMOvableItemView so the text appears only once per press.
@@ -1322,7 +1322,7 @@ public class MapEngine : MonoBehaviour {
 				timeForNonEditableText = Time.time;
 				nonMOvableItemView = null;
 			}
-			tempMapItemView = null;
+			pressedItemView = null;
 			return false;
 		}
 		// Moving more than 5 screen pixels from the press point counts as a drag or scroll, not a
@@ -1334,10 +1334,10 @@ public class MapEngine : MonoBehaviour {
 		Vector2 rayOrigin = new Vector2 (CameraController.mainCamera.ScreenToWorldPoint (Input.mousePosition).x, CameraController.mainCamera.ScreenToWorldPoint (Input.mousePosition).y);
 		hit = Physics2D.Raycast (rayOrigin, Vector2.zero, 0f);
 		if (hit) {
-			MapItemView tempMapItemView1 = hit.transform.GetComponent<MapItemView>();
+			MapItemView itemViewUnderPointer = hit.transform.GetComponent<MapItemView>();
 			// The item goes into edit only when the pointer is still over the same item, compared
 			// by UniqueId, that was hit on press, and more than 0.2 s has passed since StartTime.
-			if (tempMapItemView && tempMapItemView1 && tempMapItemView.Item.UniqueId == tempMapItemView1.Item.UniqueId && StartTime+ 0.2f < Time.time) {
+			if (pressedItemView && itemViewUnderPointer && pressedItemView.Item.UniqueId == itemViewUnderPointer.Item.UniqueId && StartTime+ 0.2f < Time.time) {
 				return true;
 			}
 		}
@@ -1359,18 +1359,18 @@ public class MapEngine : MonoBehaviour {
 				// SetPath, so physics never sees a half-scaled shape.
 				itemCollider.enabled = false;
 				for (int i = 0; i < colliderVector.Length; i++) {
-					UnityEngine.Vector2 temp = colliderVector[i];
-					temp.x  = temp.x*2;
-					temp.y  = temp.y*2;
-					colliderVector[i] = temp;
+					UnityEngine.Vector2 point = colliderVector[i];
+					point.x  = point.x*2;
+					point.y  = point.y*2;
+					colliderVector[i] = point;
 				}
 			}else{
 				itemCollider.enabled = false;
 				for (int i = 0; i < colliderVector.Length; i++) {
-					UnityEngine.Vector2 temp = colliderVector[i];
-					temp.x  = temp.x/2;
-					temp.y  = temp.y/2;
-					colliderVector[i] = temp;
+					UnityEngine.Vector2 point = colliderVector[i];
+					point.x  = point.x/2;
+					point.y  = point.y/2;
+					colliderVector[i] = point;
 				}
 			}
 			itemCollider.SetPath(0,colliderVector);
@@ -1409,8 +1409,8 @@ public class MapEngine : MonoBehaviour {
 							Util.writeCollisionCell(menuItem.Item.MapItemPositionRow, menuItem.Item.MapItemPositionCol, menuItem.Item , true);
 							if(menuItem.FactoryType == FACTORY_TYPE.DOG_HOUSE || menuItem.FactoryType == FACTORY_TYPE.CAT_HOUSE)
 							{
-								ANodeMap tempNode = GridMap.GetNode(new int[2]{menuItem.Item.MapItemPositionRow,menuItem.Item.MapItemPositionCol});
-								tempNode.walkable = false;
+								ANodeMap houseNode = GridMap.GetNode(new int[2]{menuItem.Item.MapItemPositionRow,menuItem.Item.MapItemPositionCol});
+								houseNode.walkable = false;
 							}
 							editModeItem = new Vector2(menuItem.Item.MapItemPositionRow, menuItem.Item.MapItemPositionCol);
 							// pointerDiff keeps the offset between the item and the finger, so
@@ -1502,9 +1502,9 @@ public class MapEngine : MonoBehaviour {
 		menuItem.positionY = editModeItem.y;
 			if(menuItem.FactoryType == FACTORY_TYPE.DOG_HOUSE || menuItem.FactoryType == FACTORY_TYPE.CAT_HOUSE )
 				{
-					ANodeMap tempNode = GridMap.GetNode(new int[2]{menuItem.Item.MapItemPositionRow,menuItem.Item.MapItemPositionCol});
-					if(tempNode!=null)
-						tempNode.walkable = true;
+					ANodeMap houseNode = GridMap.GetNode(new int[2]{menuItem.Item.MapItemPositionRow,menuItem.Item.MapItemPositionCol});
+					if(houseNode!=null)
+						houseNode.walkable = true;
 				}
 			ChangeCellColorIfNotAvailble (true);
 		menuItem.Item.MapItemPositionRow = Mathf.RoundToInt(editModeItem.x);
@@ -1582,8 +1582,8 @@ public class MapEngine : MonoBehaviour {
 
 	public int[] getNewLocationForPlantingFactory(int factoryType, int decorativeType, int maxRows, int maxCols)
 	{
-		int[] temp = new int[2]; 
-		temp[0] = -1; temp[1] = -1;
+		int[] location = new int[2]; 
+		location[0] = -1; location[1] = -1;
 		Dictionary<string ,MapItemView> items = new Dictionary<string ,MapItemView>();
 		bool isSucessfull = Instance.MapItemsOnMap.TryGetValue (factoryType, out items);
 		if(factoryType == (int)FACTORY_TYPE.COWSHED)
@@ -1593,14 +1593,14 @@ public class MapEngine : MonoBehaviour {
 				// checking a 1 by 1 footprint. The first free cell wins.
 				if(Util.isItemOnValidPosition(Factory.ROW_ID_FOR_APPLE[i],Factory.COL_ID_FOR_APPLE[i],1,1))
 				{
-					temp[0] = Factory.ROW_ID_FOR_APPLE[i];
-					temp[1] = Factory.COL_ID_FOR_APPLE[i];
+					location[0] = Factory.ROW_ID_FOR_APPLE[i];
+					location[1] = Factory.COL_ID_FOR_APPLE[i];
 					break;
 				}
 			}
-			if(temp[0] != -1 && temp[1] != -1)
+			if(location[0] != -1 && location[1] != -1)
 			{
-				return temp;
+				return location;
 			}
 		}
 		if (isSucessfull) {
@@ -1608,13 +1608,13 @@ public class MapEngine : MonoBehaviour {
 			var lst = items.Values.ToList();
 			// The most recently added map item is tried first, but only when it belongs to this
 			// type and has a flip animator.
-			MapItem i =  Instance.Map.ItemsOnMap.Last();
-			MapItemView tempView = null;
-			items.TryGetValue(i.UniqueId,out tempView);
-			if(tempView != null && tempView.flipAnimation!=null)
+			MapItem lastMapItem =  Instance.Map.ItemsOnMap.Last();
+			MapItemView lastItemView = null;
+			items.TryGetValue(lastMapItem.UniqueId,out lastItemView);
+			if(lastItemView != null && lastItemView.flipAnimation!=null)
 			{
-				temp = Util.getItemValidPosionAroundItem(maxRows,maxCols,tempView.Item.MapItemPositionRow,tempView.Item.MapItemPositionCol);
-				if(temp[0] != -1 && temp[1] != -1)
+				location = Util.getItemValidPosionAroundItem(maxRows,maxCols,lastItemView.Item.MapItemPositionRow,lastItemView.Item.MapItemPositionCol);
+				if(location[0] != -1 && location[1] != -1)
 				{
 					found = true;
 				}
@@ -1624,8 +1624,8 @@ public class MapEngine : MonoBehaviour {
 				// The search then falls back to items of the same type, newest first.
 				foreach(var value in items.Reverse())
 				{
-					temp = Util.getItemValidPosionAroundItem(maxRows,maxCols,value.Value.Item.MapItemPositionRow,value.Value.Item.MapItemPositionCol);
-					if(temp[0] != -1 && temp[1] != -1)
+					location = Util.getItemValidPosionAroundItem(maxRows,maxCols,value.Value.Item.MapItemPositionRow,value.Value.Item.MapItemPositionCol);
+					if(location[0] != -1 && location[1] != -1)
 					{
 						found = true;
 						break;
@@ -1635,10 +1635,10 @@ public class MapEngine : MonoBehaviour {
 			if(!found )
 			{
 				foreach (var item in Instance.MapItemsOnMap) {
-					foreach (var items1 in item.Value) {
-						temp = Util.getItemValidPosionAroundItem(maxRows,maxCols,items1.Value.Item.MapItemPositionRow,items1.Value.Item.MapItemPositionCol);
+					foreach (var placedItem in item.Value) {
+						location = Util.getItemValidPosionAroundItem(maxRows,maxCols,placedItem.Value.Item.MapItemPositionRow,placedItem.Value.Item.MapItemPositionCol);
 						// Positions next to the market or a cowshed are skipped as anchors.
-						if(temp[0] != -1 && temp[1] != -1 && items1.Value.Item.ItemId != (int)FACTORY_TYPE.MARKET && items1.Value.Item.ItemId != (int)FACTORY_TYPE.COWSHED)
+						if(location[0] != -1 && location[1] != -1 && placedItem.Value.Item.ItemId != (int)FACTORY_TYPE.MARKET && placedItem.Value.Item.ItemId != (int)FACTORY_TYPE.COWSHED)
 						{
 							found = true;
 							break;
@@ -1651,7 +1651,7 @@ public class MapEngine : MonoBehaviour {
 				{
 					// If no neighbour has room, any valid position for the footprint is used.
 					// Entries of -1 mean none was found.
-					temp = Util.getItemValidPosition(maxRows,maxCols);
+					location = Util.getItemValidPosition(maxRows,maxCols);
 
 				}
 			}
@@ -1660,17 +1660,17 @@ public class MapEngine : MonoBehaviour {
 			if(factoryType == (int)FACTORY_TYPE.DECORATIVE){
 				// The first decorative goes to firstDecorativeLocations when it is free. The
 				// caller receives that static array itself.
-				temp = firstDecorativeLocations;
-					if(Util.isItemOnValidPosition(temp[0],temp[1],maxRows,maxCols))
+				location = firstDecorativeLocations;
+					if(Util.isItemOnValidPosition(location[0],location[1],maxRows,maxCols))
 					{
-						return temp;
+						return location;
 					}
 			}
 			bool found = false;
 			foreach (var item in Instance.MapItemsOnMap.Reverse()) {
-				foreach (var items1 in item.Value) {
-					temp = Util.getItemValidPosionAroundItem(maxRows,maxCols,items1.Value.Item.MapItemPositionRow,items1.Value.Item.MapItemPositionCol);
-					if(temp[0] != -1 && temp[1] != -1 && items1.Value.Item.ItemId != (int)FACTORY_TYPE.MARKET && items1.Value.Item.ItemId != (int)FACTORY_TYPE.COWSHED)
+				foreach (var placedItem in item.Value) {
+					location = Util.getItemValidPosionAroundItem(maxRows,maxCols,placedItem.Value.Item.MapItemPositionRow,placedItem.Value.Item.MapItemPositionCol);
+					if(location[0] != -1 && location[1] != -1 && placedItem.Value.Item.ItemId != (int)FACTORY_TYPE.MARKET && placedItem.Value.Item.ItemId != (int)FACTORY_TYPE.COWSHED)
 					{
 						found = true;
 						break;
@@ -1680,11 +1680,11 @@ public class MapEngine : MonoBehaviour {
 					break;
 			}
 			if(!found){
-				temp = Util.getItemValidPosition(maxRows,maxCols);
+				location = Util.getItemValidPosition(maxRows,maxCols);
 			}
 		
 		}
-		return temp;
+		return location;
 
 	}
 
@@ -1693,9 +1693,9 @@ public class MapEngine : MonoBehaviour {
 		Dictionary<string ,MapItemView> items = new Dictionary<string ,MapItemView>();
 		MapItemsOnMap.TryGetValue (itemId,out items);
 		if (items != null && items.Count > 0) {
-			MapItemView tempItem;
-			items.TryGetValue(uniqueId,out tempItem);
-			return tempItem;
+			MapItemView itemView;
+			items.TryGetValue(uniqueId,out itemView);
+			return itemView;
 		}
 		return null;
 	}
@@ -1736,15 +1736,15 @@ public class MapEngine : MonoBehaviour {
 			// Type 19 items are looked up, and the camera moves to the first one only if it is a
 			// sale factory.
 			MapItemView[] items = Instance.getItemsOfType((int)FACTORY_TYPE.SALE_FACTORY).Values.ToArray();
-			MapItemView tempItem = null;
+			MapItemView firstItem = null;
 			if(items.Length >0)
 			{
-				tempItem = items[0];
+				firstItem = items[0];
 			}
-			if(tempItem != null && tempItem.FactoryType == FACTORY_TYPE.SALE_FACTORY)
+			if(firstItem != null && firstItem.FactoryType == FACTORY_TYPE.SALE_FACTORY)
 			{
-				CameraController.clickedItemView = tempItem;
-				CameraController.moveCameraToDest(tempItem.gameObject);
+				CameraController.clickedItemView = firstItem;
+				CameraController.moveCameraToDest(firstItem.gameObject);
 			}
 		}
 	}
@@ -1761,21 +1761,21 @@ public class MapEngine : MonoBehaviour {
 			// The task is complete only when every decoraticeInfo key exists among the id 13
 			// items, with a matching type and, for non-fence types, a flip flag set and FlipID 0
 			// or 2. Any missing or mismatched entry ends the check with false.
-			foreach(KeyValuePair<string ,TileData> temp in decoraticeInfo)
+			foreach(KeyValuePair<string ,TileData> tileEntry in decoraticeInfo)
 			{
-				if(items.ContainsKey(temp.Key))
+				if(items.ContainsKey(tileEntry.Key))
 				{
 					MapItemView itmeView = null;
-					items.TryGetValue(temp.Key,out itmeView);
-					if(itmeView != null && itmeView.decorative_type == temp.Value.typeUsed)
+					items.TryGetValue(tileEntry.Key,out itmeView);
+					if(itmeView != null && itmeView.decorative_type == tileEntry.Value.typeUsed)
 					{
 						int flipped = itmeView.Item.FlipID;
-						bool did  = false;
+						bool flipIdMatches  = false;
 						if(flipped == 0 || flipped == 2)
 						{
-							did = true;
+							flipIdMatches = true;
 						}
-						if(itmeView.isFenceType(itmeView.decorative_type) || (temp.Value.flip && did)){
+						if(itmeView.isFenceType(itmeView.decorative_type) || (tileEntry.Value.flip && flipIdMatches)){
 							continue;
 						}else{
 							isDone = false;
