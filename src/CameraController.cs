@@ -192,7 +192,7 @@ public class CameraController : MonoBehaviour
                     // the first object with the tag is used.
                     if (currentHelp.actionObjectTag.Equals(SupermallConstants.TAG_Farm))
                     {
-                        var items = MapEngine.Instance.getItemsOfType(1).Values.ToArray();
+                        var items = MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.FARM).Values.ToArray();
 
                         var farmItems = new GameObject[items.Length];
                         for (int i = 0; i < items.Length; i++)
@@ -370,7 +370,7 @@ public class CameraController : MonoBehaviour
                     GameObject actionItem;
                     if (currentHelp.actionObjectTag.Equals(SupermallConstants.TAG_Farm))
                     {
-                        var items = MapEngine.Instance.getItemsOfType(1).Values.ToArray();
+                        var items = MapEngine.Instance.getItemsOfType((int)FACTORY_TYPE.FARM).Values.ToArray();
 
                         var farmItems = new GameObject[items.Length];
                         for (int i = 0; i < items.Length; i++)
@@ -1078,7 +1078,7 @@ public class CameraController : MonoBehaviour
         }
 
         if (MapEngine.isCreateCreamFtueShow || (Singleton<FtueManager>.Instance.CreateItemHelpShown && MapEngine.isCreateCreamFtueShow && 
-                                                ToDoHandler.getInstance().Contains(43, TaskType.Create_Product) && ShowInputUI.Instance.isActive()))
+                                                ToDoHandler.getInstance().Contains((int)PRODUCT_IDS.CREAM, TaskType.Create_Product) && ShowInputUI.Instance.isActive()))
         {
             return;
         }
