@@ -123,8 +123,8 @@ public class CameraController : MonoBehaviour
         }
         else
         {
-            var gameObject = superMarkert;
-            movingObject = gameObject.transform.position + new Vector3(0, 2.5f, 0);
+            var marketGameObject = superMarkert;
+            movingObject = marketGameObject.transform.position + new Vector3(0, 2.5f, 0);
             startOffset = transform.position;
             Singleton<FtueManager>.Instance.changeSupermarketrBg(false);
             moveCamera = false;
@@ -480,8 +480,8 @@ public class CameraController : MonoBehaviour
                     currentHelp = Singleton<FtueManager>.Instance.getCurrentHelp();
                     if (currentHelp.actionObjectTag != null)
                     {
-                        var gameObjectz = GameObject.FindGameObjectWithTag(currentHelp.actionObjectTag);
-                        movingObject = (gameObjectz != null ? gameObjectz : superMarkert).transform.position + new Vector3(0, 2.5f, 0);
+                        var taggedObject = GameObject.FindGameObjectWithTag(currentHelp.actionObjectTag);
+                        movingObject = (taggedObject != null ? taggedObject : superMarkert).transform.position + new Vector3(0, 2.5f, 0);
                         startOffset = transform.position;
                         CalculateCameraClamp();
                         moveCamera = false;
@@ -584,12 +584,12 @@ public class CameraController : MonoBehaviour
         }
     }
 
-    public void moveCameraToPostion(GameObject gameObject, bool supportMoveCameraOption = true)
+    public void moveCameraToPostion(GameObject targetObject, bool supportMoveCameraOption = true)
     {
 
         // Writing the position back through a Vector2 sets the target's z to 0.
-        Vector2 roundedVector = gameObject.transform.position;
-        gameObject.transform.position = roundedVector;
+        Vector2 roundedVector = targetObject.transform.position;
+        targetObject.transform.position = roundedVector;
         
         moveCamera = true;
         // Passing false keeps the glide from zooming and holds off touch input until the glide
@@ -601,18 +601,18 @@ public class CameraController : MonoBehaviour
         lastUpdateTime = Time.time;
         // The camera aims 1.5 units above these tagged objects and directly at cow shed helpers
         // and tiles. Anything else gets 2.5 units above.
-        if (gameObject.CompareTag(SupermallConstants.TAG_PathNode) || gameObject.CompareTag(SupermallConstants.TAG_Marketing_Guy)
-            || gameObject.CompareTag(SupermallConstants.TAG_MallUpgrader))
+        if (targetObject.CompareTag(SupermallConstants.TAG_PathNode) || targetObject.CompareTag(SupermallConstants.TAG_Marketing_Guy)
+            || targetObject.CompareTag(SupermallConstants.TAG_MallUpgrader))
         {
-            movingObject = (gameObject.transform.position + new Vector3(0, 1.5f, 0));
+            movingObject = (targetObject.transform.position + new Vector3(0, 1.5f, 0));
         }
-        else if (gameObject.CompareTag(SupermallConstants.TAG_cowShedHelper) || gameObject.CompareTag(SupermallConstants.TAG_Tiles))
+        else if (targetObject.CompareTag(SupermallConstants.TAG_cowShedHelper) || targetObject.CompareTag(SupermallConstants.TAG_Tiles))
         {
-            movingObject = (gameObject.transform.position);
+            movingObject = (targetObject.transform.position);
         }
         else
         {
-            movingObject = (gameObject.transform.position + new Vector3(0, 2.5f, 0));
+            movingObject = (targetObject.transform.position + new Vector3(0, 2.5f, 0));
         }
 
         startOffset = transform.position;
@@ -633,15 +633,15 @@ public class CameraController : MonoBehaviour
             return;
         }
 
-        float d = Vector3.Distance(transform.position, waterObject.transform.position);
-        if (d > waterOffsetFromCamera)
+        float waterDistance = Vector3.Distance(transform.position, waterObject.transform.position);
+        if (waterDistance > waterOffsetFromCamera)
         {
-            d = d + waterOffsetFromCamera;
+            waterDistance = waterDistance + waterOffsetFromCamera;
             // Volume only changes while the camera is farther from the water than it was at start;
             // closer than that, it keeps its last value. With a start offset of 5 and a current
             // distance of 8, (8+5)/15 is about 0.87, giving a volume of about 0.13. The result is
             // kept within 0.1..0.7.
-            var distFactor = d / 15f;
+            var distFactor = waterDistance / 15f;
             waterAudioSrc.volume = 1f - distFactor;
             if (waterAudioSrc.volume < 0.1f)
             {
@@ -800,7 +800,7 @@ public class CameraController : MonoBehaviour
         if (!fromStart)
         {
             FtueManager.callHelpActionDone();
-            bool showUi2 = false;
+            bool shownMikePopup = false;
             Help currentHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
 
             if (Singleton<FtueManager>.Instance.FTUE_INDEX == 11)
@@ -811,7 +811,7 @@ public class CameraController : MonoBehaviour
             if (MapDemandGenerationUnit.isMikeHelpActive == true && showUi == true)
             {
                 UIManager.ShowPage(UI_PAGES_ID.MIKE_POPUP);
-                showUi2 = true;
+                shownMikePopup = true;
             }
             
             if (Singleton<FtueManager>.Instance.FTUE_INDEX >= 32)
@@ -1121,25 +1121,25 @@ public class CameraController : MonoBehaviour
                 && MapEngine.Instance.menuItem != null)
             {
                 var finalPosition = new Vector3(MapEngine.Instance.menuItem.transform.position.x, (MapEngine.Instance.menuItem.transform.position.y + 2.5f), 0.0f);
-                float distance = Vector2.Distance(transform.position, finalPosition);
-                float dist = 0f;
+                float distanceToItem = Vector2.Distance(transform.position, finalPosition);
+                float followDistance = 0f;
                 if (Singleton<FtueManager>.Instance.isHelpComplete() && Singleton<FtueManager>.Instance.CreateItemHelpShown)
                 {
-                    dist = 5f;
+                    followDistance = 5f;
                 }
                 else
                 {
-                    dist = 1f;
+                    followDistance = 1f;
                 }
                 // During the tutorial the camera follows a dragged menu item once it is more than
                 // 1 unit from the point 2.5 above it. Afterwards it only follows beyond 5 units.
-                if (distance > dist)
+                if (distanceToItem > followDistance)
                 {
                     Vector2 directionVector = finalPosition - transform.position;
                     factor = 0.7f;
                     // Speed grows with distance: 8 units away gives 16 * 0.7 = 11.2 units per
                     // second. factor is set back to 0.7 every frame.
-                    speed = distance*2;
+                    speed = distanceToItem*2;
                     transform.Translate(directionVector.normalized * speed * factor * Time.deltaTime);
                     if (factor > 0f)
                     {
@@ -1251,11 +1251,11 @@ public class CameraController : MonoBehaviour
 
         if (Input.GetMouseButton(0) && isDown == true)
         {
-            float d = Vector3.Distance(startPos, Input.mousePosition);
+            float dragDistance = Vector3.Distance(startPos, Input.mousePosition);
 
             // Presses that move 20 pixels or less from where they began count as taps and leave
             // the map still.
-            if (d > 20)
+            if (dragDistance > 20)
             {
                 Vector2 newPos = camera_position + direction;
                 map.position = newPos;
