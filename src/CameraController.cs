@@ -1363,9 +1363,8 @@ public class CameraController : MonoBehaviour
         // and width is height times aspect.
         float screenAspect = (float)Screen.width / (float)Screen.height;
         float cameraHeight = camera.orthographicSize * 2;
-        Bounds bounds = new Bounds(
+        return new Bounds(
             pos,
             new Vector3(cameraHeight * screenAspect, cameraHeight, 0));
-        return bounds;
     }
 }
