@@ -93,11 +93,11 @@ public class FactoryGridMap : MonoBehaviour {
 
     public Vector2 ScreenToIsoPoints(int _x, int _y)
     {
-        Vector2 tmp;
+        Vector2 position;
 		// Cell (i, j) goes to ((i-j)·W/2, (i+j)·H/2); e.g. (1,0) with defaults is (0.79, 0.395).
-		tmp.x = (_x - _y) * ((Width+offsetX) / 2 );
-		tmp.y = (_x + _y) * ((Height+offsetY) / 2);
-        return tmp;
+		position.x = (_x - _y) * ((Width+offsetX) / 2 );
+		position.y = (_x + _y) * ((Height+offsetY) / 2);
+        return position;
     }
 
     
