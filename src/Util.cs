@@ -859,7 +859,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         }
         else if (val == 1)
         {
-            number = (int)1;
+            number = 1;
         }
         else if (val > 1 && val <= 10)
         {
@@ -902,7 +902,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         }
         else if (val == 1)
         {
-            number = (int)1;
+            number = 1;
         }
         else if (val > 1 && val <= 10)
         {
@@ -949,7 +949,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
             {
                 if ((temp & 1) == 1)
                 {
-                    temp = (uint)((temp >> 1) ^ poly);
+                    temp = (temp >> 1) ^ poly;
                 }
                 else
                 {
@@ -968,7 +968,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         for (int i = 0; i < bytes.Length; ++i)
         {
             byte index = (byte)(((crc) & 0xff) ^ bytes[i]);
-            crc = (uint)((crc >> 8) ^ table[index]);
+            crc = (crc >> 8) ^ table[index];
         }
         return ~crc;
     }
