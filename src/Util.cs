@@ -849,7 +849,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
 
 
 
-        long val = time / 60000;
+        long val = time / Util.MINUTES_TO_MILLISECEOND;
 
         int number;
         //exception value returned
