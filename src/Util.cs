@@ -110,8 +110,8 @@ public class Util
 
     public static bool isApproximatelyEqual(float a, float b)
     {
-        float _a = a - b;
-        return _a <= tolerance && _a >= -tolerance;
+        float difference = a - b;
+        return difference <= tolerance && difference >= -tolerance;
     }
 
     public static bool isApproximatelyEqual(int a, int b)
@@ -639,13 +639,13 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
 
     public static long getDiffernceFromServerTime(long serverTime)
     {
-        DateTime dateTimeVar = new DateTime(1970, 1, 1, 0, 0, 1, DateTimeKind.Utc);
-        dateTimeVar = dateTimeVar.AddMilliseconds(serverTime).ToLocalTime();
-        Util.serverTime = dateTimeVar;
+        DateTime serverDateTime = new DateTime(1970, 1, 1, 0, 0, 1, DateTimeKind.Utc);
+        serverDateTime = serverDateTime.AddMilliseconds(serverTime).ToLocalTime();
+        Util.serverTime = serverDateTime;
         DateTime time = DateTime.UtcNow.ToLocalTime();
         localTimeFromServer = time;
         TIME_SINCE_SERVER_TIME = CustomTimer.Time_Since_Start;
-        long diff= (long)(dateTimeVar - time).TotalSeconds;
+        long diff= (long)(serverDateTime - time).TotalSeconds;
         return diff;
     }
 
@@ -737,15 +737,15 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
     }
 
 
-    public static T Deserialize<T>(byte[] param)
+    public static T Deserialize<T>(byte[] bytes)
     {
 
-        using (MemoryStream ms = new MemoryStream(param))
+        using (MemoryStream ms = new MemoryStream(bytes))
         {
 
-            IFormatter br = new BinaryFormatter();
+            IFormatter formatter = new BinaryFormatter();
 
-            return (T)br.Deserialize(ms);
+            return (T)formatter.Deserialize(ms);
 
         }
 
@@ -800,9 +800,9 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
             return string.Empty;
         }
         s = s.ToLower();
-        char[] a = s.ToCharArray();
-        a[0] = char.ToUpper(a[0]);
-        return new string(a);
+        char[] chars = s.ToCharArray();
+        chars[0] = char.ToUpper(chars[0]);
+        return new string(chars);
     }
 
 
@@ -849,82 +849,82 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
 
 
 
-        long val = time / Util.MINUTES_TO_MILLISECEOND;
+        long minutes = time / Util.MINUTES_TO_MILLISECEOND;
 
-        int number;
+        int xp;
         //exception value returned
-        if (val < 1)
+        if (minutes < 1)
         {
-            number = 0;
+            xp = 0;
         }
-        else if (val == 1)
+        else if (minutes == 1)
         {
-            number = 1;
+            xp = 1;
         }
-        else if (val > 1 && val <= 10)
+        else if (minutes > 1 && minutes <= 10)
         {
-            number = 1;
+            xp = 1;
         }
-        else if (val > 10 && val <= 20)
+        else if (minutes > 10 && minutes <= 20)
         {
-            number = 2;
+            xp = 2;
         }
-        else if (val > 20 && val <= 30)
+        else if (minutes > 20 && minutes <= 30)
         {
-            number = 3;
+            xp = 3;
         }
-        else if (val > 30 && val <= 60)
+        else if (minutes > 30 && minutes <= 60)
         {
-            number = 4;
+            xp = 4;
         }
         else
         {
-            number = 4 + (int)((time / Util.HOURS_TO_MILLISECEOND) - 1);
+            xp = 4 + (int)((time / Util.HOURS_TO_MILLISECEOND) - 1);
         }
-        if (number < 1)
+        if (xp < 1)
         {
-            number = 1;
+            xp = 1;
         }
-        return number;
+        return xp;
     }
 
     public static int CalculateGems(long time)
     {
         
 
-        long val = time / (Util.MINUTES_TO_MILLISECEOND);
+        long minutes = time / (Util.MINUTES_TO_MILLISECEOND);
 
-        int number;
+        int gems;
         //exception value returned
-        if (val < 1)
+        if (minutes < 1)
         {
-            number = 1;
+            gems = 1;
         }
-        else if (val == 1)
+        else if (minutes == 1)
         {
-            number = 1;
+            gems = 1;
         }
-        else if (val > 1 && val <= 10)
+        else if (minutes > 1 && minutes <= 10)
         {
-            number = 1;
+            gems = 1;
         }
-        else if (val > 10 && val <= 20)
+        else if (minutes > 10 && minutes <= 20)
         {
-            number = 2;
+            gems = 2;
         }
-        else if (val > 20 && val <= 30)
+        else if (minutes > 20 && minutes <= 30)
         {
-            number = 3;
+            gems = 3;
         }
-        else if (val > 30 && val <= 60)
+        else if (minutes > 30 && minutes <= 60)
         {
-            number = 4;
+            gems = 4;
         }
         else
         {
-            number = 4 + (int)((time / Util.HOURS_TO_MILLISECEOND) - 1);
+            gems = 4 + (int)((time / Util.HOURS_TO_MILLISECEOND) - 1);
         }
-        return number;
+        return gems;
     }
 
 
@@ -941,22 +941,22 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
 
         uint poly = 0xedb88320;
         table = new uint[256];
-        uint temp = 0;
+        uint crc = 0;
         for (uint i = 0; i < table.Length; ++i)
         {
-            temp = i;
+            crc = i;
             for (int j = 8; j > 0; --j)
             {
-                if ((temp & 1) == 1)
+                if ((crc & 1) == 1)
                 {
-                    temp = (temp >> 1) ^ poly;
+                    crc = (crc >> 1) ^ poly;
                 }
                 else
                 {
-                    temp >>= 1;
+                    crc >>= 1;
                 }
             }
-            table[i] = temp;
+            table[i] = crc;
         }
     }
 
@@ -1075,9 +1075,9 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
             using (Stream stream = File.Open(path, FileMode.OpenOrCreate))
             {
 
-                BinaryReader formatter = new BinaryReader(stream);
+                BinaryReader reader = new BinaryReader(stream);
 
-                return JSONNode.DeserializeBinary(formatter);
+                return JSONNode.DeserializeBinary(reader);
             }
         }
         catch (Exception)
