@@ -645,8 +645,7 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         DateTime time = DateTime.UtcNow.ToLocalTime();
         localTimeFromServer = time;
         TIME_SINCE_SERVER_TIME = CustomTimer.Time_Since_Start;
-        long diff= (long)(serverDateTime - time).TotalSeconds;
-        return diff;
+        return (long)(serverDateTime - time).TotalSeconds;
     }
 
     public static string GetTimeStringfromMilliseconnds(long millis)
