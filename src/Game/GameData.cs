@@ -441,8 +441,8 @@ namespace Game
             {
                 for (int j = 0; j < 90; j++)
                 {
-                    bool temp = tileInfo[90 * i + j].AsInt == 1 ? true : false;
-                    mapInfo.getTilesInfo[i, j] = temp;
+                    bool isTileFree = tileInfo[90 * i + j].AsInt == 1 ? true : false;
+                    mapInfo.getTilesInfo[i, j] = isTileFree;
                 }
             }
 
@@ -542,20 +542,20 @@ namespace Game
                         if (item.ProductionItems.Length < item.FactoryDetails.FactoryItems.Length)
                         {
 
-                            ProductionItem[] temp1 = new ProductionItem[item.FactoryDetails.FactoryItems.Length];
+                            ProductionItem[] grownSlots = new ProductionItem[item.FactoryDetails.FactoryItems.Length];
 
-                            for (int p = 0; p < temp1.Length; p++)
+                            for (int p = 0; p < grownSlots.Length; p++)
                             {
                                 if (p < item.ProductionItems.Length)
                                 {
-                                    temp1[p] = item.ProductionItems[p];
+                                    grownSlots[p] = item.ProductionItems[p];
                                 }
                                 else
                                 {
-                                    temp1[p] = new ProductionItem(item.FactoryDetails.FactoryItems[p], item);
+                                    grownSlots[p] = new ProductionItem(item.FactoryDetails.FactoryItems[p], item);
                                 }
                             }
-                            item.ProductionItems = temp1;
+                            item.ProductionItems = grownSlots;
                         }
                     }
                 }
