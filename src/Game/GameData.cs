@@ -437,11 +437,11 @@ namespace Game
 
             // Tiles are stored as a flat row-major array of 90×90 entries. For example, row 2,
             // column 5 is entry 90*2+5 = 185. A value of 1 means true.
-            for (int i = 0; i < 90; i++)
+            for (int i = 0; i < MapInfo.SIZE; i++)
             {
-                for (int j = 0; j < 90; j++)
+                for (int j = 0; j < MapInfo.SIZE; j++)
                 {
-                    bool isTileFree = tileInfo[90 * i + j].AsInt == 1 ? true : false;
+                    bool isTileFree = tileInfo[MapInfo.SIZE * i + j].AsInt == 1 ? true : false;
                     mapInfo.getTilesInfo[i, j] = isTileFree;
                 }
             }
