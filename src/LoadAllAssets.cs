@@ -186,10 +186,10 @@ public class LoadAllAssets : MonoBehaviour {
     {
         for (int i = 0; i < Instance.decorativeIcons.Count; i++)
         {
-            DecorativeIconData factoryIcon = Instance.decorativeIcons[i];
-            if (type.Equals(factoryIcon.type))
+            DecorativeIconData decorativeIcon = Instance.decorativeIcons[i];
+            if (type.Equals(decorativeIcon.type))
             {
-                return factoryIcon.sp; 
+                return decorativeIcon.sp; 
             }
         }
         return null;
@@ -209,10 +209,10 @@ public class LoadAllAssets : MonoBehaviour {
 
         for (int i = 0; i < Instance.gameAvatars.Count; i++)
         {
-            GAME_AVATAR_DATA factoryIcon = Instance.gameAvatars[i];
-            if (type.Equals(factoryIcon.type))
+            GAME_AVATAR_DATA avatarData = Instance.gameAvatars[i];
+            if (type.Equals(avatarData.type))
             {
-                return factoryIcon.sp;
+                return avatarData.sp;
             }
         }
         return null;
@@ -233,10 +233,10 @@ public class LoadAllAssets : MonoBehaviour {
 
         for (int i = 0; i < Instance.gameAvatars.Count; i++)
         {
-            GAME_AVATAR_DATA factoryIcon = Instance.gameAvatars[i];
-            if (type.Equals(factoryIcon.type))
+            GAME_AVATAR_DATA avatarData = Instance.gameAvatars[i];
+            if (type.Equals(avatarData.type))
             {
-                return factoryIcon.sp;
+                return avatarData.sp;
             }
         }
         return null;
@@ -245,10 +245,10 @@ public class LoadAllAssets : MonoBehaviour {
     {
         for (int i = 0; i < Instance.inGamedecorativeIcons.Count; i++)
         {
-            IngameDecorativeIconData factoryIcon = Instance.inGamedecorativeIcons[i];
-            if (type.Equals(factoryIcon.type))
+            IngameDecorativeIconData decorativeIcon = Instance.inGamedecorativeIcons[i];
+            if (type.Equals(decorativeIcon.type))
             {
-                return factoryIcon.sp;
+                return decorativeIcon.sp;
             }
         }
         return null;
@@ -258,10 +258,10 @@ public class LoadAllAssets : MonoBehaviour {
     {
         for (int i = 0; i < Instance.powerUpICons.Count; i++)
         {
-            PowerUPIconData factoryIcon = Instance.powerUpICons[i];
-            if (type.Equals(factoryIcon.type))
+            PowerUPIconData powerUpIcon = Instance.powerUpICons[i];
+            if (type.Equals(powerUpIcon.type))
             {
-                return factoryIcon.sp;
+                return powerUpIcon.sp;
             }
         }
         return null;
