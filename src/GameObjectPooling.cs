@@ -34,10 +34,10 @@ public class GameObjectPooling : Singleton<GameObjectPooling>
         float added = 0;
         for (int i = 0; i < maxPoolItems; i++)
         {
-            XPEffect seedAnim = Instantiate<XPEffect>(effect);
-            seedAnim.transform.SetParent(transform, false);
-            seedAnim.transform.position = transform.position;
-            effectItemList.Add(seedAnim);
+            XPEffect effectItem = Instantiate<XPEffect>(effect);
+            effectItem.transform.SetParent(transform, false);
+            effectItem.transform.position = transform.position;
+            effectItemList.Add(effectItem);
             added += adder;
             LoadingGame.Instance.Percent += adder;
         }
@@ -59,10 +59,10 @@ public class GameObjectPooling : Singleton<GameObjectPooling>
         float added = 0;
         for (int i = 0; i < maxPoolItems; i++)
         {
-            Ticker seedAnim = Instantiate<Ticker>(ticker);
-            seedAnim.transform.SetParent(transform, false);
-            seedAnim.transform.position = transform.position;
-            tickerList.Add(seedAnim);
+            Ticker tickerItem = Instantiate<Ticker>(ticker);
+            tickerItem.transform.SetParent(transform, false);
+            tickerItem.transform.position = transform.position;
+            tickerList.Add(tickerItem);
             added += adder;
             LoadingGame.Instance.Percent += adder;
             // Yields per item, spreading instantiation across frames, unlike the effect pool which
@@ -134,9 +134,9 @@ public class GameObjectPooling : Singleton<GameObjectPooling>
         float added = 0;
         for (int i = 0; i < maxPoolItems; i++)
         {
-            SaleProfileUI obj = Instantiate<SaleProfileUI>(saleProfileUI);
-            obj.transform.SetParent(transform, false);
-            saleProfileUIs.Add(obj);
+            SaleProfileUI profileUI = Instantiate<SaleProfileUI>(saleProfileUI);
+            profileUI.transform.SetParent(transform, false);
+            saleProfileUIs.Add(profileUI);
             added += adder;
             LoadingGame.Instance.Percent += adder;
         }
@@ -160,9 +160,9 @@ public class GameObjectPooling : Singleton<GameObjectPooling>
         float added = 0;
         for (int i = 0; i < maxPoolItems; i++)
         {
-            GameObject obj = Instantiate<GameObject>(achivementItem);
-            obj.transform.SetParent(transform, false);
-            achivements.Add(obj.GetComponent<AchivementUI>());
+            GameObject achivementObject = Instantiate<GameObject>(achivementItem);
+            achivementObject.transform.SetParent(transform, false);
+            achivements.Add(achivementObject.GetComponent<AchivementUI>());
             added += adder;
             LoadingGame.Instance.Percent += adder;
         }
@@ -289,10 +289,10 @@ public class GameObjectPooling : Singleton<GameObjectPooling>
         }
         else
         {
-            GameObject todoTask = Instantiate(achivementItem);
-            todoTask.transform.SetParent(transform, false);
-            todoTask.SetActive(false);
-            obj = todoTask.GetComponent<AchivementUI>();
+            GameObject achivementObject = Instantiate(achivementItem);
+            achivementObject.transform.SetParent(transform, false);
+            achivementObject.SetActive(false);
+            obj = achivementObject.GetComponent<AchivementUI>();
             achivements.Add(obj);
         }
         achivements.Remove(obj);
