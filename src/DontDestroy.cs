@@ -18,8 +18,8 @@ public class DontDestroy : MonoBehaviour {
     }
 	// Use this for initialization
 	void Start () {
-        GameObject[] obj = GameObject.FindGameObjectsWithTag("DontDestroy");
-        for(int i=0;i< obj.Length-2;i++)
+        GameObject[] taggedObjects = GameObject.FindGameObjectsWithTag("DontDestroy");
+        for(int i=0;i< taggedObjects.Length-2;i++)
         {
             Destroy(gameObject);
         }
