@@ -59,7 +59,7 @@ public class HudEffect : MonoBehaviour
         Sprite icon = null;
         Transform destination = null;
 
-        Transform clone = GameObject.Instantiate(HudEffectObj) as Transform;
+        Transform clone = GameObject.Instantiate(HudEffectObj);
         clone.parent = parent;
         // Overwrites the shared field, so the latest call decides which stop test EffectCurve
         // uses.
