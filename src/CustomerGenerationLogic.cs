@@ -65,25 +65,25 @@ public class CustomerGenerationLogic : MonoBehaviour
 			setting.maxOrdersPerCustomer = arry[i]["max_order_per_customer"].AsInt;
 			setting.maxOrdersToDemand = arry[i]["max_orders"].AsInt;
 			setting.maxSellingCount = arry[i]["max_selling_cap"].AsInt;
-			SimpleJSON.JSONArray node1 = arry[i]["mode_settings"].AsArray;
+			SimpleJSON.JSONArray modeNodes = arry[i]["mode_settings"].AsArray;
 			List<MODE_SETTINGS> gameSettings = new List<MODE_SETTINGS>();
-			for(int j=0;j<node1.Count;j++){
+			for(int j=0;j<modeNodes.Count;j++){
 				MODE_SETTINGS settings = new MODE_SETTINGS();
 				// The mode arrives as an int and is cast straight to GAME_MODE, so the server's
 				// numbering must match the enum order.
-				settings.mode = (GAME_MODE)node1[j]["mode"].AsInt;
+				settings.mode = (GAME_MODE)modeNodes[j]["mode"].AsInt;
 
 				settings.maxTasks = new MAX_TASK_GENERATION();
-				settings.maxTasks.MIN_TASKS = node1[j]["max_tasks"]["min"].AsInt;
-				settings.maxTasks.MAX_TASKS = node1[j]["max_tasks"]["max"].AsInt;
+				settings.maxTasks.MIN_TASKS = modeNodes[j]["max_tasks"]["min"].AsInt;
+				settings.maxTasks.MAX_TASKS = modeNodes[j]["max_tasks"]["max"].AsInt;
 
 				settings.dealyBwnTasks = new DELAY_TASK_GENERATION();
-				settings.dealyBwnTasks.MIN_DELAY = node1[j]["delay_task"]["min"].AsFloat;
-				settings.dealyBwnTasks.MAX_DELAY = node1[j]["delay_task"]["max"].AsFloat;
+				settings.dealyBwnTasks.MIN_DELAY = modeNodes[j]["delay_task"]["min"].AsFloat;
+				settings.dealyBwnTasks.MAX_DELAY = modeNodes[j]["delay_task"]["max"].AsFloat;
 
 				settings.delayRefreshTasks = new TASK_GENERATION_DEALY_REFRESH_TIME();
-				settings.delayRefreshTasks.MIN_DELAY = node1[j]["delay_refresh"]["min"].AsFloat;
-				settings.delayRefreshTasks.MAX_DELAY = node1[j]["delay_refresh"]["max"].AsFloat;
+				settings.delayRefreshTasks.MIN_DELAY = modeNodes[j]["delay_refresh"]["min"].AsFloat;
+				settings.delayRefreshTasks.MAX_DELAY = modeNodes[j]["delay_refresh"]["max"].AsFloat;
 
 				gameSettings.Add(settings);
 			}
@@ -104,23 +104,23 @@ public class CustomerGenerationLogic : MonoBehaviour
 			setting.maxOrdersPerCustomer = arry[i]["max_order_per_customer"].AsInt;
 			setting.maxOrdersToDemand = arry[i]["max_orders"].AsInt;
 			setting.maxSellingCount = arry[i]["max_selling_cap"].AsInt;
-			SimpleJSON.JSONArray node1 = arry[i]["mode_settings"].AsArray;
+			SimpleJSON.JSONArray modeNodes = arry[i]["mode_settings"].AsArray;
 			List<MODE_SETTINGS> gameSettings = new List<MODE_SETTINGS>();
-			for(int j=0;j<node1.Count;j++){
+			for(int j=0;j<modeNodes.Count;j++){
 				MODE_SETTINGS settings = new MODE_SETTINGS();
-				settings.mode = (GAME_MODE)node1[j]["mode"].AsInt;
+				settings.mode = (GAME_MODE)modeNodes[j]["mode"].AsInt;
 
 				settings.maxTasks = new MAX_TASK_GENERATION();
-				settings.maxTasks.MIN_TASKS = node1[j]["max_tasks"]["min"].AsInt;
-				settings.maxTasks.MAX_TASKS = node1[j]["max_tasks"]["max"].AsInt;
+				settings.maxTasks.MIN_TASKS = modeNodes[j]["max_tasks"]["min"].AsInt;
+				settings.maxTasks.MAX_TASKS = modeNodes[j]["max_tasks"]["max"].AsInt;
 
 				settings.dealyBwnTasks = new DELAY_TASK_GENERATION();
-				settings.dealyBwnTasks.MIN_DELAY = node1[j]["delay_task"]["min"].AsFloat;
-				settings.dealyBwnTasks.MAX_DELAY = node1[j]["delay_task"]["max"].AsFloat;
+				settings.dealyBwnTasks.MIN_DELAY = modeNodes[j]["delay_task"]["min"].AsFloat;
+				settings.dealyBwnTasks.MAX_DELAY = modeNodes[j]["delay_task"]["max"].AsFloat;
 
 				settings.delayRefreshTasks = new TASK_GENERATION_DEALY_REFRESH_TIME();
-				settings.delayRefreshTasks.MIN_DELAY = node1[j]["delay_refresh"]["min"].AsFloat;
-				settings.delayRefreshTasks.MAX_DELAY = node1[j]["delay_refresh"]["max"].AsFloat;
+				settings.delayRefreshTasks.MIN_DELAY = modeNodes[j]["delay_refresh"]["min"].AsFloat;
+				settings.delayRefreshTasks.MAX_DELAY = modeNodes[j]["delay_refresh"]["max"].AsFloat;
 
 				gameSettings.Add(settings);
 			}
@@ -137,13 +137,13 @@ public class CustomerGenerationLogic : MonoBehaviour
 	/// A single remaining order always gives false; otherwise true once two or more on-screen
 	/// customers share the category.
 	/// </summary>
-	public bool allCustomersAvailableForCategory(CUSTOMER_CATEGORY type){
+	public bool allCustomersAvailableForCategory(CUSTOMER_CATEGORY category){
 		if (this.categoryOrderDetails.Count == 1) {
 			return false;
 		}
 		int count = 0;
 		for(int i=0;i<Singleton<SupermallEngine>.Instance.Customers.Count;i++){
-			if(getCategoryForCustomerType(Singleton<SupermallEngine>.Instance.Customers[i].CustomerType) == type){
+			if(getCategoryForCustomerType(Singleton<SupermallEngine>.Instance.Customers[i].CustomerType) == category){
 				count++;
 			}
 		}
@@ -254,12 +254,12 @@ public class CustomerGenerationLogic : MonoBehaviour
 					return settings[i];
 				}
 			}
-			XP_GAME_SETTINGS setting1 = settings[settings.Count-1];
+			XP_GAME_SETTINGS lastLocalSetting = settings[settings.Count-1];
 			// This writes into the shared server object, so the copied category settings persist
 			// for later calls.
-			setting.getModeSetting(GAME_MODE.EASY).categorySettings = setting1.getModeSetting(GAME_MODE.EASY).categorySettings;
-			setting.getModeSetting(GAME_MODE.MEDIUM).categorySettings = setting1.getModeSetting(GAME_MODE.MEDIUM).categorySettings;
-			setting.getModeSetting(GAME_MODE.HARD).categorySettings = setting1.getModeSetting(GAME_MODE.HARD).categorySettings;
+			setting.getModeSetting(GAME_MODE.EASY).categorySettings = lastLocalSetting.getModeSetting(GAME_MODE.EASY).categorySettings;
+			setting.getModeSetting(GAME_MODE.MEDIUM).categorySettings = lastLocalSetting.getModeSetting(GAME_MODE.MEDIUM).categorySettings;
+			setting.getModeSetting(GAME_MODE.HARD).categorySettings = lastLocalSetting.getModeSetting(GAME_MODE.HARD).categorySettings;
 			return setting;
 		}
 		for(var i=0;i<settings.Count;i++){
@@ -392,20 +392,20 @@ public class CustomerGenerationLogic : MonoBehaviour
 				{
 					break;
 				}
-				ProductInfo productInfo1 = null;
+				ProductInfo productInfo = null;
 				if(makeQtyOne){
-					productInfo1 = getMaxItemProduct(productList,1,customerDetails	);
+					productInfo = getMaxItemProduct(productList,1,customerDetails	);
 				}else{
-					productInfo1 = getMaxItemProduct(productList,attributes.qty,customerDetails	);
+					productInfo = getMaxItemProduct(productList,attributes.qty,customerDetails	);
 				}
 			
-				if(productInfo1 == null){
+				if(productInfo == null){
 					// A product not found still consumes one of this customer's order slots.
 					continue;
 				}
-				Order cus = new Order (productInfo1.Id, attributes.qty,false,customerDetails.order.Count);	
-				customerDetails.order.Add (cus);
-				productInfo1.RemoveCount (attributes.qty);
+				Order newOrder = new Order (productInfo.Id, attributes.qty,false,customerDetails.order.Count);	
+				customerDetails.order.Add (newOrder);
+				productInfo.RemoveCount (attributes.qty);
 				maxItemsToBeSold--;
 				maxOrdersToCreate--;
 			}
@@ -539,14 +539,14 @@ public class CustomerGenerationLogic : MonoBehaviour
 			list.Sort();
 			list.Reverse();
 			int quantity = qty;
-		ProductInfo maxQty = null;
+		ProductInfo maxProduct = null;
 			for(int i =0;i<list.Count;i++){
 				if( list[i].Qty >0 && list[i].Qty>=quantity && !containsOrder(order,list[i]) ){
-					maxQty = list[i];
-				quantity = maxQty.Qty;
+					maxProduct = list[i];
+				quantity = maxProduct.Qty;
 				}
 			}
-			return maxQty;
+			return maxProduct;
 		}
 
 	public static bool isListEmpty(List<ProductInfo> list){
@@ -625,27 +625,27 @@ public class CustomerGenerationLogic : MonoBehaviour
 	/// <summary>
 	/// Inverse of getCustomerTypeForType; any other type maps to CATEGORY_NONE.
 	/// </summary>
-	public static CUSTOMER_CATEGORY getCategoryForCustomerType(CUSTOMER_TYPE category){
-		CUSTOMER_CATEGORY type = CUSTOMER_CATEGORY.CATEGORY_NONE;
-		switch (category) {
+	public static CUSTOMER_CATEGORY getCategoryForCustomerType(CUSTOMER_TYPE customerType){
+		CUSTOMER_CATEGORY category = CUSTOMER_CATEGORY.CATEGORY_NONE;
+		switch (customerType) {
 			
 		case CUSTOMER_TYPE.UNCLE:
 		case CUSTOMER_TYPE.NEW_GUY:
-			type = CUSTOMER_CATEGORY.CATEGORY_1;
+			category = CUSTOMER_CATEGORY.CATEGORY_1;
 			break;
 		case CUSTOMER_TYPE.GUY:
 		case CUSTOMER_TYPE.KID:
-			type = CUSTOMER_CATEGORY.CATEGORY_2;
+			category = CUSTOMER_CATEGORY.CATEGORY_2;
 			break;
 		case CUSTOMER_TYPE.GRANDMA:
 		case CUSTOMER_TYPE.GIRL:
-			type = CUSTOMER_CATEGORY.CATEGORY_3;
+			category = CUSTOMER_CATEGORY.CATEGORY_3;
 			break;
 		case CUSTOMER_TYPE.NEW_GIRL:
 		case CUSTOMER_TYPE.NEW_KID:
-			type = CUSTOMER_CATEGORY.CATEGORY_4;
+			category = CUSTOMER_CATEGORY.CATEGORY_4;
 			break;
 		}
-		return type;
+		return category;
 	}
 }
