@@ -253,13 +253,13 @@ public class UiTest : Singleton<UiTest> {
             mapCount.transform.parent.gameObject.SetActive(false);
         }
     }
-    public void setMarketDealCount(int tempCount) {
+    public void setMarketDealCount(int extraCount) {
 
         if (marketCountUI!=null) {
             int count = Market.getNewSellerUnlockedCount();
-            // tempCount is added to the number of newly unlocked sellers so that a caller can show
+            // extraCount is added to the number of newly unlocked sellers so that a caller can show
             // a provisional badge. A total of zero or less hides the badge.
-            count += tempCount;
+            count += extraCount;
             if (count > 0) {
                 if(marketCountUI != null) {
                     marketCountUI.transform.parent.gameObject.SetActive(true);
@@ -347,8 +347,8 @@ public class UiTest : Singleton<UiTest> {
         SupermallEngine.timeLeft = GameEngine.xpDetails.Time;
         for (int i = 0; i < Singleton<SupermallEngine>.Instance.Shelves.Length; i++)
         {
-            ShelfView v = Singleton<SupermallEngine>.Instance.Shelves[i];
-            v.Shelf.ShelfBusy = false;
+            ShelfView shelfView = Singleton<SupermallEngine>.Instance.Shelves[i];
+            shelfView.Shelf.ShelfBusy = false;
         }
         Singleton<SupermallEngine>.Instance.AssignTargetNodeToAllShelf();
     }
@@ -378,22 +378,22 @@ public class UiTest : Singleton<UiTest> {
             SupermallEngine.CanPlay = true;
             if (Singleton<SupermallEngine>.Instance.ProductItemAvailableInMall.Count > 0)
             {
-                List<ProductInfo> ol = Singleton<SupermallEngine>.Instance.checkItemsAvailabiltyAndGenerateOrderList();
+                List<ProductInfo> missingProducts = Singleton<SupermallEngine>.Instance.checkItemsAvailabiltyAndGenerateOrderList();
                 // An empty list from the availability check starts the day. Otherwise, every shelf
                 // for each listed product gets its exclamation icon.
-                if (ol.Count == 0)
+                if (missingProducts.Count == 0)
                 {
                     startGame();
                 }
                 else
                 {
-                    List<Shelf> li = null;
-                    for (int i = 0; i < ol.Count; i++)
+                    List<Shelf> shelves = null;
+                    for (int i = 0; i < missingProducts.Count; i++)
                     {
-                        li = Singleton<SupermallEngine>.Instance.Info.GetShelvesForProductId(ol[i].Id);
-                        for (int j = 0; j < li.Count; j++)
+                        shelves = Singleton<SupermallEngine>.Instance.Info.GetShelvesForProductId(missingProducts[i].Id);
+                        for (int j = 0; j < shelves.Count; j++)
                         {
-						Shelf shelf = li [j];
+						Shelf shelf = shelves [j];
                         shelf.ShelfView.ExlamationIcon.SetActive(true);
                        }
                     }
@@ -469,8 +469,8 @@ public class UiTest : Singleton<UiTest> {
         Singleton<SupermallEngine>.Instance.resetAllShelvesQue();
         for (int i = 0; i < Singleton<SupermallEngine>.Instance.Shelves.Length; i++)
         {
-            ShelfView v = Singleton<SupermallEngine>.Instance.Shelves[i];
-            v.Shelf.ShelfBusy = false;
+            ShelfView shelfView = Singleton<SupermallEngine>.Instance.Shelves[i];
+            shelfView.Shelf.ShelfBusy = false;
         }
         Singleton<LoadinShutter>.Instance.closeSupermall(true);
         UIManager.CurrentPage = UI_PAGES_ID.NONE;
@@ -536,13 +536,13 @@ public class UiTest : Singleton<UiTest> {
 
     public void openInGameDecorations() {
         SoundManager.Play(SOUND.BTN_CLICK);
-        int tempInt = 1;
-        PlayerPrefs.SetInt("ingameDecVisited", tempInt);
+        int visited = 1;
+        PlayerPrefs.SetInt("ingameDecVisited", visited);
         PlayerPrefs.Save();
         if(exlaimationIngameDecoratives!=null) {
-            // tempInt is always 1 here, so this always takes the branch that hides the
+            // visited is always 1 here, so this always takes the branch that hides the
             // exclamation.
-            if(tempInt==-1) {
+            if(visited==-1) {
                 exlaimationIngameDecoratives.SetActive(true);
                 ingameDecorativeHighlighter.SetInteger(SupermallConstants.State, 1);
             } else {
