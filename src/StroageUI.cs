@@ -479,7 +479,7 @@ public class StroageUI : Singleton<StroageUI>
 	public void PurchaseResponce (JSONNode jsonString)
 	{
 		loadingRotater.gameObject.SetActive (false);
-		string result = (string)jsonString ["Result"];
+		string result = jsonString ["Result"];
 		// On anything but "OK", local stock and slot changes are undone and the selection is rebuilt.
 		if (result != null && result.Equals ("OK")) {      
 			
