@@ -283,10 +283,9 @@ public class StroageUI : Singleton<StroageUI>
 
             Singleton<CustomAnalytics>.Instance.SaleCreated();
 
-            int firstTimeSaleCreated = 0;
             // -1 marks that no sale has ever been recorded on this device, so the first-sale
             // analytics step fires once.
-            firstTimeSaleCreated = PlayerPrefs.GetInt("SaleCreated", -1);
+            int firstTimeSaleCreated = PlayerPrefs.GetInt("SaleCreated", -1);
             if (firstTimeSaleCreated == -1)
             {
                 //First Sale created
