@@ -41,7 +41,7 @@ public class ParabolicAnimation : MonoBehaviour
         yield return new WaitForSeconds(0.1f);
         for (int i = 0; i < count; i++)
         {
-            Transform trm = (Transform)Instantiate(product);
+            Transform trm = Instantiate(product);
             trm.position = startPos;
             trm.SetParent(transform);
 

@@ -32,7 +32,7 @@ public class ParabolicFill : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         for (int i = 0; i < count; i++)
         {
-            Transform trm = (Transform)Instantiate(product);
+            Transform trm = Instantiate(product);
             trm.GetComponent<SpriteRenderer>().sprite = sp;
             trm.GetComponent<SpriteRenderer>().sortingLayerName = SupermallConstants.FrontUI;
             trm.position = startPos;
