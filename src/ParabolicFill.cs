@@ -68,9 +68,8 @@ public class ParabolicFill : MonoBehaviour {
     void Arrived(Transform trm)
     {
 
-        int tempCount = 0;
         // Returns how many units actually moved. Below 1, the branch below tells the player why.
-        tempCount = Trolley.getInstance().fillFromTrolley(1, shelfView.Shelf.CurrentItemId);
+        int tempCount = Trolley.getInstance().fillFromTrolley(1, shelfView.Shelf.CurrentItemId);
         ProductInfo info = Inventory.GetProduct(shelfView.Shelf.CurrentItemId);
 
 
