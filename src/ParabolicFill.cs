@@ -69,11 +69,11 @@ public class ParabolicFill : MonoBehaviour {
     {
 
         // Returns how many units actually moved. Below 1, the branch below tells the player why.
-        int tempCount = Trolley.getInstance().fillFromTrolley(1, shelfView.Shelf.CurrentItemId);
+        int movedCount = Trolley.getInstance().fillFromTrolley(1, shelfView.Shelf.CurrentItemId);
         ProductInfo info = Inventory.GetProduct(shelfView.Shelf.CurrentItemId);
 
 
-        if (tempCount < 1)
+        if (movedCount < 1)
         {
             // Order matters: a full shelf is reported first, then a trolley lacking this product,
             // then an empty trolley.
@@ -98,8 +98,8 @@ public class ParabolicFill : MonoBehaviour {
         else
         {
             // The first element of RemoveCount's result is added to the shelf's organic count.
-            var removeCount = info.RemoveCount(tempCount);
-            shelfView.Shelf.AddCurrentItemsCount(tempCount);
+            var removeCount = info.RemoveCount(movedCount);
+            shelfView.Shelf.AddCurrentItemsCount(movedCount);
             shelfView.Shelf.addOrganicProductCount(removeCount[0]);
             shelfView.ProgressBar.fillAmount = 0;
             shelfView.Count.text = shelfView.Shelf.CurrentItemsCount.ToString() ;
