@@ -160,13 +160,13 @@ public class PathRequestManager : MonoBehaviour
     /// </summary>
     public void FinishedProcessingForPaths(ANode startNode, ANode targetNode, Shelf shelfNode, List<ANode> path, bool success, string name = "")
     {
-        ANode tempTargetNode = null;
+        ANode shelfTileNode = null;
         // Third callback argument is the shelf's tile node, or null when no shelf was passed.
         if (shelfNode != null)
         {
-            tempTargetNode = shelfNode.ShelfView.tile.node;
+            shelfTileNode = shelfNode.ShelfView.tile.node;
         }
-        currentPathRequest.callbackForShelf(startNode, targetNode, tempTargetNode, path, success);
+        currentPathRequest.callbackForShelf(startNode, targetNode, shelfTileNode, path, success);
         // The flag is cleared after the callback, so a request queued inside the callback waits
         // and starts through the TryProcessNext call below.
         isProcessingPath = false;
