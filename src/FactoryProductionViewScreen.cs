@@ -165,7 +165,7 @@ public class FactoryProductionViewScreen : MonoBehaviour {
         {
             // All goods have been collected. State 3 is the factory state used when nothing is
             // waiting on its shelves.
-            mapItemView.Item.State = 3;
+            mapItemView.Item.State = MapItem.STATE_IDLE;
         }
         SoundManager.Play(SOUND.BTN_CLICK);
     }
