@@ -10,8 +10,8 @@ public class CustomerOrderDetails : IComparable<CustomerOrderDetails> {
     /// <summary>
     /// Orders by qty only, smallest first.
     /// </summary>
-    public int CompareTo(CustomerOrderDetails obj)
+    public int CompareTo(CustomerOrderDetails other)
     {
-        return qty.CompareTo(obj.qty);
+        return qty.CompareTo(other.qty);
     }
 }
