@@ -32,7 +32,7 @@ public class ParabolicFill : MonoBehaviour {
         yield return new WaitForSeconds(0.1f);
         for (int i = 0; i < count; i++)
         {
-            Transform trm = (Transform)Instantiate(product);
+            Transform trm = Instantiate(product);
             trm.GetComponent<SpriteRenderer>().sprite = sp;
             trm.GetComponent<SpriteRenderer>().sortingLayerName = SupermallConstants.FrontUI;
             trm.position = startPos;
@@ -68,13 +68,12 @@ public class ParabolicFill : MonoBehaviour {
     void Arrived(Transform trm)
     {
 
-        int tempCount = 0;
         // Returns how many units actually moved. Below 1, the branch below tells the player why.
-        tempCount = Trolley.getInstance().fillFromTrolley(1, shelfView.Shelf.CurrentItemId);
+        int movedCount = Trolley.getInstance().fillFromTrolley(1, shelfView.Shelf.CurrentItemId);
         ProductInfo info = Inventory.GetProduct(shelfView.Shelf.CurrentItemId);
 
 
-        if (tempCount < 1)
+        if (movedCount < 1)
         {
             // Order matters: a full shelf is reported first, then a trolley lacking this product,
             // then an empty trolley.
@@ -99,8 +98,8 @@ public class ParabolicFill : MonoBehaviour {
         else
         {
             // The first element of RemoveCount's result is added to the shelf's organic count.
-            var removeCount = info.RemoveCount(tempCount);
-            shelfView.Shelf.AddCurrentItemsCount(tempCount);
+            var removeCount = info.RemoveCount(movedCount);
+            shelfView.Shelf.AddCurrentItemsCount(movedCount);
             shelfView.Shelf.addOrganicProductCount(removeCount[0]);
             shelfView.ProgressBar.fillAmount = 0;
             shelfView.Count.text = shelfView.Shelf.CurrentItemsCount.ToString() ;

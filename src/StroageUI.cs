@@ -283,10 +283,9 @@ public class StroageUI : Singleton<StroageUI>
 
             Singleton<CustomAnalytics>.Instance.SaleCreated();
 
-            int firstTimeSaleCreated = 0;
             // -1 marks that no sale has ever been recorded on this device, so the first-sale
             // analytics step fires once.
-            firstTimeSaleCreated = PlayerPrefs.GetInt("SaleCreated", -1);
+            int firstTimeSaleCreated = PlayerPrefs.GetInt("SaleCreated", -1);
             if (firstTimeSaleCreated == -1)
             {
                 //First Sale created
@@ -479,7 +478,7 @@ public class StroageUI : Singleton<StroageUI>
 	public void PurchaseResponce (JSONNode jsonString)
 	{
 		loadingRotater.gameObject.SetActive (false);
-		string result = (string)jsonString ["Result"];
+		string result = jsonString ["Result"];
 		// On anything but "OK", local stock and slot changes are undone and the selection is rebuilt.
 		if (result != null && result.Equals ("OK")) {      
 			
