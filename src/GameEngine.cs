@@ -79,9 +79,9 @@ public class GameEngine : Singleton<GameEngine>
         }
     }
 
-    public void CustomOnApplicationPause(bool hasFocus)
+    public void CustomOnApplicationPause(bool isPausing)
     {
-        OnApplicationPause(hasFocus);
+        OnApplicationPause(isPausing);
     }
     /// <summary>
     /// Losing focus counts as a pause, which is why the focus flag is inverted; ignored until
@@ -96,21 +96,18 @@ public class GameEngine : Singleton<GameEngine>
         OnApplicationPause(!hasFocus);
 
     }
-    /// <summary>
-    /// Despite its name, hasFocus true here means the app is pausing.
-    /// </summary>
-    void OnApplicationPause(bool hasFocus)
+    void OnApplicationPause(bool isPausing)
     {
-        if(hasFocus)
+        if(isPausing)
         {
             // Records when the pause began, both as game timer seconds and wall-clock time.
             timeInPause = (long) CustomTimer.Time_Since_Start;
             pauseTime = DateTime.Now.ToLocalTime();
         }        
-        pauseCalled = hasFocus;
+        pauseCalled = isPausing;
         // The gameplay pause is triggered on every scene except the map, storyboard and friends
         // scenes.
-        if(!Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && !Util.getCurrentSceneName().Equals(SupermallConstants.StoryBoard_SCENE_NAME) && !Util.getCurrentSceneName().Equals(SupermallConstants.FRIENDS_SCENE_NAME) && hasFocus)
+        if(!Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && !Util.getCurrentSceneName().Equals(SupermallConstants.StoryBoard_SCENE_NAME) && !Util.getCurrentSceneName().Equals(SupermallConstants.FRIENDS_SCENE_NAME) && isPausing)
         {
             
             Singleton<UiTest>.Instance.Pause();
@@ -120,7 +117,7 @@ public class GameEngine : Singleton<GameEngine>
         {
             return;
         }
-        if (hasFocus == true)
+        if (isPausing == true)
         {
             UIManager.Pause = true;
             saveData();
