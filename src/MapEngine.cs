@@ -524,7 +524,7 @@ public class MapEngine : MonoBehaviour {
 
 	public bool activateAchiementHelp()
 	{
-		if(XP.CurrentXP <= 4 && !Singleton<FtueManager>.Instance.AchivementHelpShown && ToDoHandler.getInstance().IsOnlyAchivementAvailableToCollect()
+		if(XP.CurrentXP <= 4 && !Singleton<FtueManager>.Instance.AchivementHelpShown && ToDoHandler.getInstance().IsAnyAchivementAvailableToCollect()
 		   && Singleton<FtueManager>.Instance.CreateItemHelpShown && DemandGenerationDetails.getInstance().singleDGen != null){
 			Singleton<FtueManager>.Instance.AchivementHelpShown = true;
 			dummyImageSocial.SetActive(true);

@@ -205,10 +205,9 @@ public class ToDoHandler
 		return false;
 	}
 	/// <summary>
-	/// Despite the name, this returns true whenever any achievement tier is ready to claim,
-	/// regardless of other tasks.
+	/// True whenever any achievement tier is ready to claim, regardless of other tasks.
 	/// </summary>
-	public bool IsOnlyAchivementAvailableToCollect()
+	public bool IsAnyAchivementAvailableToCollect()
 	{
 		for (int i = 0; i < achivements.Count; i++) {
 			if (achivements [i].CurrentCount >= achivements [i].Target && !achivements [i].Claimed ) {
@@ -482,7 +481,7 @@ public class ToDoHandler
 		}
 		// Re-requests the social UI count only while something is still pending and it is not only
 		// an unclaimed achievement.
-		if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && getInstance().IsAnyTaskAvailable() && !getInstance().IsOnlyAchivementAvailableToCollect()) {
+		if (Util.getCurrentSceneName().Equals(SupermallConstants.MAP_SCENE_NAME) && getInstance().IsAnyTaskAvailable() && !getInstance().IsAnyAchivementAvailableToCollect()) {
 			MapEngine.Instance.disableSocialUiCount (-1);
 		}
 	}

@@ -245,7 +245,7 @@ public class UiTest : Singleton<UiTest> {
             mapCount.text = count.ToString();
             mapCount.transform.parent.GetComponent<Image>().color = LoadAllAssets.Instance.BlueLight;
             mapCount.transform.parent.gameObject.SetActive(true);
-        }else if (ToDoHandler.getInstance().IsOnlyAchivementAvailableToCollect()) {
+        }else if (ToDoHandler.getInstance().IsAnyAchivementAvailableToCollect()) {
             mapCount.transform.parent.GetComponent<Image>().color = LoadAllAssets.Instance.RedDark;
             mapCount.text =Util.AppendString( LocalizationManager.getKritidevString("!"));
             mapCount.transform.parent.gameObject.SetActive(true);
