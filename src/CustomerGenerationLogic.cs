@@ -359,7 +359,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 			if(category == CUSTOMER_CATEGORY.CATEGORY_NONE){
 				break;
 			}
-			CUSTOMER_TYPE customerType = getCustomerTypeForType (category);
+			CUSTOMER_TYPE customerType = getCustomerTypeForCategory (category);
 			int remainingProducts = getRemainingProductsQty (productList);
 			if(remainingProducts <=0){
 				remainingProducts =0;
@@ -372,7 +372,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 			}else{
 				ordersPerCustomerToNormal--;
 				if(ordersPerCustomerToNormal <=0){
-					customerType = getCustomerTypeForType (category);
+					customerType = getCustomerTypeForCategory (category);
 					makeQtyOne = true;
 				}
 			}
@@ -580,7 +580,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 		return false;
 	}
 
-	public static CUSTOMER_TYPE getCustomerTypeForType(CUSTOMER_CATEGORY category){
+	public static CUSTOMER_TYPE getCustomerTypeForCategory(CUSTOMER_CATEGORY category){
 		CUSTOMER_TYPE type = CUSTOMER_TYPE.KID;
 		switch (category) {
 			
@@ -623,7 +623,7 @@ public class CustomerGenerationLogic : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Inverse of getCustomerTypeForType; any other type maps to CATEGORY_NONE.
+	/// Inverse of getCustomerTypeForCategory; any other type maps to CATEGORY_NONE.
 	/// </summary>
 	public static CUSTOMER_CATEGORY getCategoryForCustomerType(CUSTOMER_TYPE customerType){
 		CUSTOMER_CATEGORY category = CUSTOMER_CATEGORY.CATEGORY_NONE;
