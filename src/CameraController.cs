@@ -757,7 +757,6 @@ public class CameraController : MonoBehaviour
     /// </summary>
     private void CameraMovingStopped()
     {
-        bool shownHelp = false;
         if (clickedItemView != null && clickedItemView.FactoryType == FACTORY_TYPE.SALE_FACTORY)
         {
             if (Singleton<FtueManager>.Instance.IsDavidHelpShown == true)
@@ -800,7 +799,6 @@ public class CameraController : MonoBehaviour
         if (!fromStart)
         {
             FtueManager.callHelpActionDone();
-            bool shownMikePopup = false;
             Help currentHelp = Singleton<FtueManager>.Instance.getActualCurrentHelp();
 
             if (Singleton<FtueManager>.Instance.FTUE_INDEX == 11)
@@ -811,7 +809,6 @@ public class CameraController : MonoBehaviour
             if (MapDemandGenerationUnit.isMikeHelpActive == true && showUi == true)
             {
                 UIManager.ShowPage(UI_PAGES_ID.MIKE_POPUP);
-                shownMikePopup = true;
             }
             
             if (Singleton<FtueManager>.Instance.FTUE_INDEX >= 32)

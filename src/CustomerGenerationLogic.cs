@@ -347,7 +347,6 @@ public class CustomerGenerationLogic : MonoBehaviour
 		productList.Reverse ();
 		Debug.Log("maxItemsToBeSold "+maxItemsToBeSold);	
 		categoryOrderDetails.Clear();
-		int remainingItems =0;
 		bool lastPhaseStarted = false;
 		// Once at most 2 items remain, this counts down customers before switching to
 		// single-quantity picks.
@@ -551,7 +550,6 @@ public class CustomerGenerationLogic : MonoBehaviour
 
 	public static bool isListEmpty(List<ProductInfo> list){
 		int qty =0;
-		ProductInfo maxQty = null;
 		for(int i =0;i<list.Count;i++){
 			qty += list[i].Qty;
 		}
@@ -562,7 +560,6 @@ public class CustomerGenerationLogic : MonoBehaviour
 
 	public static int getRemainingProductsQty(List<ProductInfo> list){
 		int qty =0;
-		ProductInfo maxQty = null;
 		for(int i =0;i<list.Count;i++){
 			qty += list[i].Qty;
 		}
