@@ -418,7 +418,7 @@ public class CustomAnalytics : Singleton<CustomAnalytics> {
                     }
                 }
             }
-        }catch(Exception e){
+        }catch(Exception){
             Debug.Log("Refferer :Exception in retriving utm data s");
         }
 

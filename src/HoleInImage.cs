@@ -101,7 +101,7 @@ public class HoleInImage : Singleton<HoleInImage>
 
 				texture.SetPixels(x, y, length, length, colorPixel);
 			}
-			catch (UnityException e) { }
+			catch (UnityException) { }
 		}
 		texture.Apply(false);
 	}

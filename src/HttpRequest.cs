@@ -209,7 +209,7 @@ public class HttpRequest : MonoBehaviour
                         string cookieHeader = www.GetResponseHeader("Set-Cookie");
                         sessionID = cookieHeader.Substring(cookieHeader.LastIndexOf("PHPSESSID")).Split(';')[0];
                     }
-                } catch (Exception e1) {
+                } catch (Exception) {
                     Debug.Log("sessionId : Exception ");
                 }
 
@@ -265,7 +265,7 @@ public class HttpRequest : MonoBehaviour
                                 sessionID = cookieHeader.Substring(cookieHeader.LastIndexOf("PHPSESSID")).Split(';')[0];
                             }
                         }
-                        catch (Exception e1)
+                        catch (Exception)
                         {
                             Debug.Log("sessionId : Exception ");
                         }
