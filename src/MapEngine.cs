@@ -1605,7 +1605,6 @@ public class MapEngine : MonoBehaviour {
 		}
 		if (isSucessfull) {
 			bool found = false;
-			var lst = items.Values.ToList();
 			// The most recently added map item is tried first, but only when it belongs to this
 			// type and has a flip animator.
 			MapItem lastMapItem =  Instance.Map.ItemsOnMap.Last();

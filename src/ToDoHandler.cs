@@ -121,16 +121,13 @@ public class ToDoHandler
 	{
 		SimpleJSON.JSONObject jp = new SimpleJSON.JSONObject ();
 		SimpleJSON.JSONArray jArr = new SimpleJSON.JSONArray ();
-		SimpleJSON.JSONObject item = new SimpleJSON.JSONObject ();
 
 		foreach (TodoTask task in tasks) {
-			item = new SimpleJSON.JSONObject ();
 			jArr.Add (task.getJson ());
 		}
 		jp.Add ("tskList", jArr);
 		jArr = new SimpleJSON.JSONArray ();
 		foreach (AchiveMent achivement in achivements) {
-			item = new SimpleJSON.JSONObject ();
 			jArr.Add (achivement.getJson ());
 		}
 		jp.Add ("achiList", jArr);
@@ -258,12 +255,11 @@ public class ToDoHandler
 				if(task!=null)
 				{
 					int factoryCount=0;
-					bool val=Inventory.Instance.alreadyPlantedFactories.TryGetValue((FACTORY_TYPE)item.ItemId,out factoryCount);
+					Inventory.Instance.alreadyPlantedFactories.TryGetValue((FACTORY_TYPE)item.ItemId,out factoryCount);
 					// When a factory task already exists, it is replaced by one whose target is
 					// the remaining room, MaxFactories minus the factories already planted. For
 					// example, a maximum of 3 with 1 planted gives a target of 2. The new unlock
 					// count is then not added on top.
-					int count = factoryCount + placeCount + task.Target;
 					int totalCnt = factory.MaxFactories - factoryCount;
 					placeCount = totalCnt;
 					tasks.Remove (task);

@@ -703,7 +703,6 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         using (MemoryStream stream = new MemoryStream())
         {
 
-            BinaryFormatter formatter = new BinaryFormatter();
             BinaryWriter writer = new BinaryWriter(stream);
             objectToWrite.SerializeBinary(writer);
             return stream.ToArray();
@@ -835,7 +834,6 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
     public static bool isTimeCompleted(long initTime, long currentTime)
     {
         long total = 14400000;
-        long balance = total - (currentTime - initTime);
         if (currentTime - initTime >= total)
         {
             return true;
@@ -1029,10 +1027,8 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
     {
 
         PlayerProfile.getInstance().DataGlobalVersion++;
-        long currentDate = Util.getCurrentMillis();
 
 
-        BinaryFormatter formatter = new BinaryFormatter();
         FileStream file = null;
         if (!File.Exists(path))
         {
@@ -1041,7 +1037,6 @@ public static long getCurrentMillis(bool considerTimeIncrementer =true)
         }
         try
         {
-            long curTime = Util.getCurrentMillis();
 
             file = File.Open(path, FileMode.Create);
             BinaryWriter bw = new BinaryWriter(file);
