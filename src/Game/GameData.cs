@@ -334,8 +334,6 @@ namespace Game
         /// </summary>
         public SimpleJSON.JSONObject GameInfo()
         {
-            long starttime = Util.getCurrentMillis(true);
-
             SimpleJSON.JSONObject n = new SimpleJSON.JSONObject();
 
             inventory = global::Inventory.Instance;
@@ -348,15 +346,9 @@ namespace Game
             instance.barnUpgradeIndex = XP.BarnUpgradeIndex;
             instance.currentDay = XP.CurrentDAY;
 
-            starttime = Util.getCurrentMillis(true);
-
             n.Add("inv", inventory.getJsonData());
 
-            starttime = Util.getCurrentMillis(true);
-
             n.Add("mpI", mapInfo.getJsonData());
-
-            starttime = Util.getCurrentMillis(true);
 
             n.Add("nme", new SimpleJSON.JSONString(instance.name));
             n.Add("cns", new SimpleJSON.JSONNumber(coins));
@@ -642,7 +634,6 @@ namespace Game
                 ingameMatchesCountGlobal = N["iMCGlobal"].AsInt;
             }
                    
-            int outputDay = (int)(Util.getCurrentMillis(true) - gameStartedTime) / (1000 * 60 * 60 * 24);
         }
 
         /// <summary>
@@ -652,7 +643,6 @@ namespace Game
         {
             // Raised on every write, so a save made through SaveData raises it twice.
             PlayerProfile.getInstance().DataGlobalVersion++;
-            long starttime = Util.getCurrentMillis(true);
 
             string filePath = AdsManager.FilePath + CurrentfilePath;
 
